@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CareerZoneController_Portal : MonoBehaviour {
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing of its own; all behaviour comes from BaseWeaponLauncherGroup.
+/// </summary>
+public class HeroWeaponLauncherGroup : BaseWeaponLauncherGroup {
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System;
+using ExitGames.Client.Photon;
+using System.Diagnostics;
+using Debug = UnityEngine.Debug;
+
+public class CharacterHandlerBase {
+    public CharacterHandlerBase() {
+    }
+
+    /// <summary>
+    /// Static, so every character shares these two handlers.
+    /// </summary>
+    public static MoveHandler moveHandler;
+    public static FireHandler fireHandler;
+}
+
+/// <summary>
+/// Lets Unity serialize this when held in a component field.
+/// </summary>
+[System.Serializable]
+public class DelaySkillResult {
+    public float delayTimer;
+    public bool b_inState;
+    public SkillAttribute skillAttribute;
+}
