@@ -42,7 +42,7 @@ public class BaseWeaponLauncherGroup : BaseController {
 		
 		// Only MAGICALGIRL characters get a melee weapon, built from their character's template
 		// and placed at the local origin of the player root.
-		if (!meleeWeapon && this.baseRootManager.playerSpecies == BaseRootManager.PLAYER_SPECIES.MAGICALGIRL) {
+		if (!meleeWeapon && this.baseRootManager.playerSpecies == Species.MAGICALGIRL) {
 			int characterIndex = this.baseRootManager.gameplaymanager.gamemanager.CharacterIndex_To_ListIndex((int) this.baseRootManager.playerFightStatus.playerstatus.Obm_heroId);
 			GameObject meleeweapon = (GameObject)Object.Instantiate(this.baseRootManager.gameplaymanager.gamemanager.characters[characterIndex]._characterBase.baseMeleeWeapon.gameObject, transform.position, transform.rotation);
 			meleeweapon.transform.parent = this.transform.parent; // Under PlayerRoot
@@ -233,7 +233,7 @@ public class BaseWeaponLauncherGroup : BaseController {
 
 	public void SwitchWeaponLocally (int index) {
 		// In MULTIPLAYER_SINGLE status switches are ignored.
-		if (PUNSingleton.multipleGameStatus == PUNSingleton.MULTIPLE_GAME_STATUS.MULTIPLAYER_SINGLE) {
+		if (PUNSingleton.multipleGameStatus == FightingGameStatus.MULTIPLAYER_SINGLE) {
 			return;
 		}
 

@@ -806,6 +806,7 @@ public class CharacterSkillHandler : MonoBehaviour
 /// <summary>
 /// 延迟技能对象
 /// </summary>
+[System.Serializable]
 public class DelaySkillResult
 {
 	public SkillAttribute skillAttribute;

@@ -46,7 +46,7 @@ public class CharacterSkillResultController : MonoBehaviour {
                 if (damagemanager.ObHP <= 0) {
                     // Once HP reaches zero the kill is sent once and the timer is cleared.
                     // Returning here skips every other expiry check for this frame.
-                    damagemanager.TransmitGetKilled_FromAllKindOfApplyDamage();
+                    damagemanager.TransmitGetKilled_FromAllKindOfApplyDamage(-1);
                     timer_AddHP = 0;
                     return;
                 }
@@ -488,7 +488,7 @@ public class CharacterSkillResultController : MonoBehaviour {
         rootplayermanager.charactereffecthandler.ShowHideSupperVFX(false);
         if (GamePlaySingleton.b_ConnectNetwork) {
             if (GamePlaySingleton.mainplayerroot.transform == this.transform.root || rootplayermanager.b_IamAI) {
-                rootplayermanager.TransmitCharacterStatusChange((int)FightingCharacterStatus.NORMAL);
+                rootplayermanager.TransmitCharacterStatusChange((int)FightingCharacterStatus.NORMAL, 0);
             }
         }
     }

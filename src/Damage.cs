@@ -277,7 +277,7 @@ public class Damage : DamageBase
     private void NormalDamage(Transform collision, bool iscollision)
     {
         //联网
-        if (GamePlaySingleton.b_ConnectNetwork && basemanager && basemanager.ownerRootManager && basemanager.ownerRootManager.playerSpecies == PlayerSpecies._2D && basemanager.ownerRootManager.playerType == PlayerType.Role &&
+        if (GamePlaySingleton.b_ConnectNetwork && basemanager && basemanager.ownerRootManager && basemanager.ownerRootManager.playerSpecies == Species._2D && basemanager.ownerRootManager.playerType == PlayerType.Role &&
             !basemanager.ownerRootManager.b_IamAI && GamePlaySingleton.m_baseRootManager && GamePlaySingleton.m_baseRootManager != basemanager.ownerRootManager)
         {
             // This network gate is narrower than the explosion's, as it applies only to _2D

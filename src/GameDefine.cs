@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public enum ControlType
 {
-	Player,Robot
+	Player,Robot,Remote,User = Player
 }
 
 /// <summary>
@@ -63,7 +63,7 @@ public enum FriendStatusEnum{
 	InBattle = 1,
 	InRoom = 2,
 	Invited = 3,
-	Rejected = 4
+	Rejected = 4, 在线 = Inidle, 匹配中 = InBattle
 }
 
 /// <summary>
@@ -196,6 +196,7 @@ public enum FightingGameStatus
     Finished,           //结束战斗
     PRE_Overtime,       //临近加时
     OVERTIME,           //处于加时阶段
+    NONE = PRE_Start, None = PRE_Start, Wait = PRE_Start, Waiting = PRE_Start, WAITING = PRE_Start, WaitingForDraftPick = PRE_Start, ReadyToStart = PRE_Start, NonMultiple = PRE_Start, MULTIPLAYER_SINGLE = PRE_Start,
 }
 
 /// <summary>
@@ -243,7 +244,7 @@ public enum DropType
     RandomSKIN = 13, //随机皮肤
 
     EXP = 2,
-	Activity = 3
+	Activity = 3, SCROLL = COIN
 }
 
 public enum GamePlayType{
@@ -326,7 +327,8 @@ public enum BattleNameType
 /// </summary>
 public enum CareerLevelType{
 	占旗, // 第一关为占领旗
-	全杀	// 第二关为击杀
+	全杀,	// 第二关为击杀
+	BigBoss
 }
 
 public enum DamageType{
@@ -432,7 +434,7 @@ public enum BossMoveType
 {
     Run = 0,
     Jump = 1,
-    Fly = 2
+    Fly = 2, Rush = 3, MoveTo = Rush
 }
 
 /// <summary>

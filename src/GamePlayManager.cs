@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using CodeStage.AntiCheat.ObscuredTypes;
+using UI_OverKill = UIPanel_RENBEVIA;
 
 /// <summary>
 /// Runs one match. The shared state lives in PUNSingleton.multipleGameStatus; gameStatus is only a
@@ -414,21 +415,21 @@ public class GamePlayManager : MonoBehaviour
 			if (playerObj.GetComponent<BaseRootManager>())
 			{
 				playerObj.GetComponent<BaseRootManager>().mainController.InitialPlayer_Single(
-					camp:				PlayerCamp.Friend,
-					control:			ControlType.Player,
-					nickname:			PlayerSingleton.player_ShowingUserName,
-					heroindex:			(int)PUNSingleton.ObtakingHero,
-					iLevel:				(int)PUNSingleton.takingHeroAttribute.ObHeroLevel,
-					headOutlook:		(int)PUNSingleton.ObtakingHeroOutlookId,
-					skillpoints: 		(int)PUNSingleton.takingHeroAttribute.ObSkillBasePoint,
-					speed: 				(float)PUNSingleton.takingHeroAttribute.ObMoveSpeed,
+					playercamp:				PlayerCamp.Friend,
+					controltype:			ControlType.Player,
+					heroname:			PlayerSingleton.player_ShowingUserName,
+					heroid:			(int)PUNSingleton.ObtakingHero,
+					herolevel:				(int)PUNSingleton.takingHeroAttribute.ObHeroLevel,
+					herooutlookid:		(int)PUNSingleton.ObtakingHeroOutlookId,
+					skillbspoint: 		(int)PUNSingleton.takingHeroAttribute.ObSkillBasePoint,
+					ms: 				(float)PUNSingleton.takingHeroAttribute.ObMoveSpeed,
 					hp: 				(float)PUNSingleton.takingHeroAttribute.ObHP
 				);
 			}
 			else if (playerObj.GetComponent<ROOTPlayerManager>())
 			{
 				playerObj.GetComponent<ROOTPlayerManager>().Initial_M_Player(
-					camp:				PlayerCamp.Friend
+					playercamp:				PlayerCamp.Friend
 				);
 			}
 			
@@ -524,7 +525,7 @@ public class GamePlayManager : MonoBehaviour
 				{
 					if (game_root_child)
 					{
-						if (game_root_child.playerSpecies == CharacterSpecies.human && game_root_child.playerType == ControlType.Player)
+						if (game_root_child.playerSpecies == Species.Hero && game_root_child.playerType == PlayerType.Player)
 						{
 							if (game_root_child.characterstatus == FightingCharacterStatus.JUST_Revived)      game_root_child.characterstatus = FightingCharacterStatus.NORMAL;
 						}
@@ -572,7 +573,7 @@ public class GamePlayManager : MonoBehaviour
 				{
 					if (game_root_child)
 					{
-						if (game_root_child.playerSpecies == CharacterSpecies.human && game_root_child.playerType == ControlType.Player)
+						if (game_root_child.playerSpecies == Species.Hero && game_root_child.playerType == PlayerType.Player)
 						{
 							if (game_root_child.characterstatus != FightingCharacterStatus.JUST_Revived)            
 							{
@@ -593,7 +594,7 @@ public class GamePlayManager : MonoBehaviour
 				{
 					if (game_object_child)
 					{
-						if (game_object_child.playerType == ControlType.Player)
+						if (game_object_child.playerType == PlayerType.Player)
 						{
 							if (game_object_child.characterstatus == FightingCharacterStatus.JUST_Revived)  
 							{
@@ -607,7 +608,7 @@ public class GamePlayManager : MonoBehaviour
 				{
 					if (game_root_child)
 					{
-						if (game_root_child.playerSpecies == CharacterSpecies.human && game_root_child.playerType == ControlType.Player)
+						if (game_root_child.playerSpecies == Species.Hero && game_root_child.playerType == PlayerType.Player)
 						{
 							if (game_root_child.characterstatus == FightingCharacterStatus.JUST_Revived)            
 							{

@@ -648,7 +648,7 @@ public class GamePlayManagerSummary : MonoBehaviour
 
             GameMaster_CareerLevel gamemaster_career = (GameMaster_CareerLevel)FindObjectOfType(typeof(GameMaster_CareerLevel));
 
-            if (gamemaster_career.levelType == LevelType.Nonstrict)
+            if (gamemaster_career.levelType == CareerLevelType.占旗)
             {
                 // Nonstrict levels give stars only when no friendly player died. The star count is
                 // the number of Obm_flagBelong entries equal to 1, capped by the length of the

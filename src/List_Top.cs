@@ -9,7 +9,7 @@ public class List_Top : MonoBehaviour {
 	[SerializeField][Header("—————— 选择支付渠道 ——————")]
 	public PayChannel m_PayChannel;
 	[SerializeField][Header("—————— 选择用户登录渠道，暂时没用呢 ——————")]
-	public UserChannel m_UserChannel;
+	public AccountType m_UserChannel;
 	public SignType m_SignType;
 	
 	[SerializeField][Header("————— 是否打印第三方debug信息，正式上线要关掉——————")]

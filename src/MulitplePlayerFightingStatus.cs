@@ -3,8 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 
 //角色的战力状况
-public class MulitplePlayerFightingStatus : MonoBehaviour {
-	public MultiplePlayerStatusBase playerstatus;
+public class MulitplePlayerFightingStatus : BaseMultiplePlayerFightingStatus {
 	public NetworkActor networkplayer;
 	private bool initialized = false;
 	private Actor rootplayermanager;
@@ -51,9 +50,5 @@ public class MulitplePlayerFightingStatus : MonoBehaviour {
 		initialized=true;
 
 		}
-	public void InitialTakingWeapon(TakingWeaponAttribute[] weapon)//初始化携带武器
-	{
-		playerstatus.m_takingWeapons = weapon;
-	}
 
 }

@@ -197,7 +197,7 @@ public class NPCTargetHandler : MonoBehaviour {
 			// An ID of 0 or above the array length skips the loop and falls through to a null
 			// flag.
 			while(countIndex<=gamemastercareerlevel.ObflagBlongFriend.Length
-			      &&countIndex>0&&gamemastercareerlevel.ObflagBlongFriend[countIndex-1]==true)
+			      &&countIndex>0&&gamemastercareerlevel.ObflagBlongFriend[countIndex-1]==1)
 			{
 					
 					findtruenum++;

@@ -1236,7 +1236,7 @@ public class PlayerGameDataSingleton
 		antiUserClaimInfo.freeId = PlayerPrefs.GetInt("TodayFreeId", 0);
 	}
 
-	public static void RefreshServeDataFromUserDto_Claim(List<UserClaimDto> claimlist)
+	public static void RefreshServeDataFromUserDto_Claim(List<NormalizedUserClaimDto> claimlist)
 	{
 		#region ÂØπclaimlistÊéíÂ∫è
 		int minIndex = 0;
@@ -1250,7 +1250,7 @@ public class PlayerGameDataSingleton
 					minIndex = j;
 				}
 			}
-			UserClaimDto temp = claimlist[minIndex];
+			NormalizedUserClaimDto temp = claimlist[minIndex];
 			claimlist[minIndex] = claimlist[i];
 			claimlist[i] = temp;
 		}

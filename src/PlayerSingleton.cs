@@ -11,7 +11,7 @@ public class PlayerSingleton
     public static bool b_debugCostForSDK;
     public static bool b_useThirdSDK;
     public static PayChannel m_PayChannel;
-    public static UserChannel m_UserChannel;
+    public static AccountType m_UserChannel;
     public static SignType m_SignType;
 
     public static bool b_SaveOnLocal;//是否离线存储配置

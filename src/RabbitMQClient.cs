@@ -767,7 +767,7 @@ public class RabbitMQClient:MonoBehaviour {
     /// <summary>
     /// Decoded text is only queued here. All handling happens later in Update on the main thread.
     /// </summary>
-    public void Consumer_Received(IBasicConsumer sender, BasicDeliverEventArgs args) {
+    public void Consumer_Received(object sender, BasicDeliverEventArgs args) {
         var body = args.Body;
         var messageStrings = Encoding.UTF8.GetString(body);
 
@@ -781,15 +781,15 @@ public class RabbitMQClient:MonoBehaviour {
         return;
     }
 
-    private void Conn_ConnectionShutdown(IConnection connection, ShutdownEventArgs reason) {
+    private void Conn_ConnectionShutdown(object connection, ShutdownEventArgs reason) {
         DebugMessage("Conn_ConnectionShutdown", reason.ToString());
     }
 
-    private void Conn_ConnectionBlocked(IConnection sender, ConnectionBlockedEventArgs args) {
+    private void Conn_ConnectionBlocked(object sender, ConnectionBlockedEventArgs args) {
         DebugMessage("Conn_ConnectionBlocked", args.Reason.ToString());
     }
 
-    private void Conn_ConnectionUnblocked(IConnection sender) {
+    private void Conn_ConnectionUnblocked(object o, EventArgs e) { IConnection sender = (IConnection)o;
         DebugMessage("Conn_ConnectionUnblocked", sender.CloseReason.ToString());
     }
 

@@ -104,7 +104,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
         ShowOnTestLevel(message);
         if(message.content!=null)
         {
-            List<UserClaimDto> serverdata = PublicFunctions.DeserializeObject<List<UserClaimDto>>(message.content);
+            List<NormalizedUserClaimDto> serverdata = PublicFunctions.DeserializeObject<List<NormalizedUserClaimDto>>(message.content);
             PlayerGameDataSingleton.RefreshServeDataFromUserDto_Claim(serverdata);
         }
     }
@@ -524,7 +524,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
         ShowOnTestLevel(message);
         if(message.content!=null)
         {
-            List<UserClaimDto> userclaiminfo = PublicFunctions.DeserializeObject<List<UserClaimDto>>(message.content);
+            List<NormalizedUserClaimDto> userclaiminfo = PublicFunctions.DeserializeObject<List<NormalizedUserClaimDto>>(message.content);
             PlayerGameDataSingleton.RefreshServeDataFromUserDto_Claim(userclaiminfo);
         }
 

@@ -5,6 +5,7 @@ using UnityEngine;
 
 public class RankingSingleton
 {
+    public enum RankType { JJC_1v2 = 1, JJC_2v2 = 2, JJC_BOSS = 3, JJC_1v1 = 4 }
     public static List<ServeData_PlayerBase> myRankingList;
     public static RankingListBase worldRankingList = null;
     public static RankingListBase friendRankingList = null;

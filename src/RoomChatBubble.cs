@@ -15,12 +15,3 @@ public class CharacterHandlerBase {
     public static FireHandler fireHandler;
 }
 
-/// <summary>
-/// Lets Unity serialize this when held in a component field.
-/// </summary>
-[System.Serializable]
-public class DelaySkillResult {
-    public float delayTimer;
-    public bool b_inState;
-    public SkillAttribute skillAttribute;
-}

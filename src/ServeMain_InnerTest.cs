@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class ServeMain_InnerTest : ServerConnectManager
 , ServerConnectInterface_GetPlayerData
 , ServerConnectInterface_Account
-, ServerConnectInterface_CheckUid
+, ICheckUid
 , ServerConnectInterface_PublicImportantSystemMessage
 , ServerConnectInterface_PublicEmailSystemMessage
 , ServerConnectInterface_PublicSystemMessage

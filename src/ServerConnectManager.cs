@@ -5,7 +5,7 @@ using System.Collections;
 public class ServerConnectManager : MonoBehaviour
 {
     public ServerConnectInterface_Account serverlistener_account;
-    public ServerConnectInterface_CheckUid serverlistener_checkuid;
+    public ICheckUid serverlistener_checkuid;
     public ServerConnectInterface_GetPlayerData serverlistener_getplayerdata;
     public ServerConnectInterface_SetPlayerData serverlistener_setplayerdata;
     public ServerConnectInterface_FriendList serverlistener_friendlist;

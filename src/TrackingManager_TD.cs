@@ -79,19 +79,19 @@ public class TrackingManager_TD : TrackingManagerBase
         account.SetAccountName(PlayerSingleton.player_NickName);
         // Only these four channels set an account type. Any other channel leaves the type unset
         // but still sends the nickname.
-        if (PlayerSingleton.m_UserChannel == UserChannel.HaoXin)
+        if (PlayerSingleton.m_UserChannel == AccountType.HaoXin)
         {
             account.SetAccountType(AccountType.HaoXin);
         }
-        else if (PlayerSingleton.m_UserChannel == UserChannel.TapTap)
+        else if (PlayerSingleton.m_UserChannel == AccountType.TapTap)
         {
             account.SetAccountType(AccountType.TapTap);
         }
-        else if (PlayerSingleton.m_UserChannel == UserChannel.AppStore)
+        else if (PlayerSingleton.m_UserChannel == AccountType.AppStore)
         {
             account.SetAccountType(AccountType.AppStore);
         }
-        else if (PlayerSingleton.m_UserChannel == UserChannel.InnerTest)
+        else if (PlayerSingleton.m_UserChannel == AccountType.InnerTest)
         {
             account.SetAccountType(AccountType.InnerTest);
         }

@@ -42,7 +42,7 @@ public class UIPanel_BossHP : MonoBehaviour
 
     void Update()
     {
-        if(!gamemaster || PUNSingleton.multipleGameStatus == MultipleGameStatus.Wait)
+        if(!gamemaster || PUNSingleton.multipleGameStatus == FightingGameStatus.Wait)
             return;
 
         if (gamemaster.bosses != null)

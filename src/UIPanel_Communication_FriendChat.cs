@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using EnhancedUI.EnhancedScroller;
+using EnhancedUI;
 using Beebyte.Obfuscator;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIPanel_GuestToFormal : ServerConnectManager , ServerConnectInterface_CheckUid , ServerConnectInterface_GuestToFormal
+public class UIPanel_GuestToFormal : ServerConnectManager , ICheckUid , ServerConnectInterface_GuestToFormal
 {
     public Button buttonSignUp;
     public Text txt_Result;

@@ -473,7 +473,7 @@ public class UI_PUNMain : MonoBehaviour {
         else
         {
             GameObject obj = UIMethods.OpenPopUp(Panel_Message, this.transform);
-            obj.GetComponent<UIPanel_Message>().Initial(txt, time);
+            obj.GetComponent<UIPanel_Message>().Initial(txt, time, false);
         }
     }
     #endregion

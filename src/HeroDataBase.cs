@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of HeroDataStatus.
+/// </summary>
+[System.Serializable]
+public class HeroDataBase {
+}

@@ -1,0 +1,4 @@
+public interface IUpdateNickName{
+	void OnUpdateNickNameSuccess();
+	void OnUpdateNickNameFailed();
+}

@@ -1,0 +1,4 @@
+public interface IWriteActivityEventInfo{
+	void OnWriteActivityEventInfo_Success();
+	bool OnWriteActivityEventInfo_Failed();
+}

@@ -1,0 +1,4 @@
+public interface IWriteClaimInfo{
+	void OnWriteClaimInfo_Success();
+	bool OnWriteClaimInfo_Failed();
+}

@@ -1,0 +1,4 @@
+public interface IWriteHeroInfo{
+	void OnWriteHeroInfo_Success();
+	bool OnWriteHeroInfo_Failed();
+}

@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public interface IWritePurchaseInfo{
+	void OnWritePurchaseInfo(List<UserPurchaseDto> purchaseinfolist);
+}

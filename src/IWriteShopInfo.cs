@@ -1,0 +1,4 @@
+public interface IWriteShopInfo{
+	void OnWriteShopInfo_Success();
+	bool OnWriteShopInfo_Failed();
+}

@@ -1,0 +1,4 @@
+public interface IWriteSkinInfo{
+	void OnWriteSkinInfo_Success();
+	bool OnWriteSkinInfo_Failed();
+}

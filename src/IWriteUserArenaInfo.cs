@@ -1,0 +1,4 @@
+public interface IWriteUserArenaInfo{
+	void OnWriteUserArenaInfo_Success();
+	void OnWriteUserArenaInfo_Failed();
+}

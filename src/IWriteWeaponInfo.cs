@@ -1,0 +1,4 @@
+public interface IWriteWeaponInfo{
+	void OnWriteWeaponInfo_Success();
+	bool OnWriteWeaponInfo_Failed();
+}

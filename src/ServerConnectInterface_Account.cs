@@ -1,0 +1,8 @@
+public interface ServerConnectInterface_Account{
+	void OnPlayerLogin();
+	void OnPlayerLoginFailed();
+	void OnGuestLoginOrSign();
+	void OnGuestLoginOrSignFailed();
+	void OnPlayerSignup();
+	void OnPlayerSignupFailed();
+}

@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_AddFriend{
+	void OnSendAskRequest(string result);
+	void OnAskRequestFriendFailed();
+}

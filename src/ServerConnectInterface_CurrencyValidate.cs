@@ -1,0 +1,7 @@
+public interface ServerConnectInterface_CurrencyValidate{
+	void OnValidateCurrency();
+	void OnValidateCurrencyFailed();
+	void OnCostPromissionDiamondSuccess();
+	void OnCostPromissionDiamondFailed();
+	void OnCostPromissionDiamondError();
+}

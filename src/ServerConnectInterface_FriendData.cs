@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_FriendData{
+	void OnGetSingleFriendData();
+	void OnGetAllFriendData();
+}

@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_GetPlayerData{
+	void OnGetPlayerData();
+	void OnGetPlayerDataFailed();
+}

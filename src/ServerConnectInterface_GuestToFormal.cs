@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_GuestToFormal{
+	void OnUpdateGuest();
+	void OnUpdateGuestFailed();
+}

@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_PlayerActive{
+	void OnGetPlayerActiveRefresh();
+	void OnGetPlayerActiveRefreshFailed();
+}

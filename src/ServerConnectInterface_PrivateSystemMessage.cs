@@ -1,0 +1,5 @@
+public interface ServerConnectInterface_PrivateSystemMessage{
+	void OnGetPrivateSystemMessage();
+	void NoPrivateSystemMessage();
+	void OnGetTHEPrivateMessage();
+}

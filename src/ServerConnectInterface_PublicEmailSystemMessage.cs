@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_PublicEmailSystemMessage{
+	void OnGetPublicEmailSystemMessage();
+	void NoPublicEmailSystemMessage();
+}

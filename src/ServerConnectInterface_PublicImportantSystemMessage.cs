@@ -1,0 +1,5 @@
+public interface ServerConnectInterface_PublicImportantSystemMessage{
+	void OnGetPublicImportantSystemMessage();
+	void NoPublicImportantSystemMessage();
+	void OnGetPublicImportantSystemMessageError();
+}

@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_PublicNormalSystemMessage{
+	void OnGetPublicNormalSystemMessageList();
+	void NoPublicNormalSystemMessageList();
+}

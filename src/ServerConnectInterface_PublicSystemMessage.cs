@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_PublicSystemMessage{
+	void OnGetPublicSystemMessage();
+	void NoPublicSystemMessage();
+}

@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_PublicTrigger{
+	void OnGetPublicTrigger();
+	void NoPublicTrigger();
+}

@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_SearchFriend{
+	void OnSearchedFriend();
+	void OnSearchedFriendFailed();
+}

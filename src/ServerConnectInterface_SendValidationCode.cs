@@ -1,0 +1,6 @@
+public interface ServerConnectInterface_SendValidationCode{
+	void OnSendValidCode();
+	void OnSendValidCodeFailed();
+	void OnNewPsw();
+	void OnNewPswFailed();
+}

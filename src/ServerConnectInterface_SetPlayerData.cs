@@ -1,0 +1,4 @@
+public interface ServerConnectInterface_SetPlayerData{
+	void OnSetPlayerData();
+	void OnSetPlayerDataFailed();
+}

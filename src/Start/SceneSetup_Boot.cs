@@ -1,0 +1,160 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The boot scene (scene 0) as the scene holds it: the object "List_Top" with List_Top and the
+/// game's tables (the List_* components), their inspector values read from Data/*.json next to the
+/// program, and the two prefabs that List_Top.Awake instantiates: the RabbitMQ prefab
+/// (RabbitMQClient, RabbitMQMessageDistributor with its RabbitMQClientManager and
+/// TipsCenterManager, Canvas_RMQ with its message tips) and the CC_GameManager prefab (with the
+/// tracking, SDK-side, chat and pool components it carries).
+/// </summary>
+public static class SceneSetup_Boot
+{
+	public static void Setup()
+	{
+		GameObject top = new GameObject("List_Top");
+		List_Top listTop = top.AddComponent<List_Top>();
+		Load("List_Top", listTop);
+		listTop.List_Achievement = Table<List_Achievement>(top);
+		listTop.List_CharacterSkill = Table<List_CharacterSkill>(top);
+		listTop.List_Boss = Table<List_Boss>(top);
+		listTop.List_Chest = Table<List_Chest>(top);
+		listTop.List_CupTie = Table<List_CupTie>(top);
+		listTop.List_Exp = Table<List_Exp>(top);
+		listTop.List_WeaponUpgrade = Table<List_WeaponUpgrade>(top);
+		listTop.List_BattleField = Table<List_BattleField>(top);
+		listTop.List_ObjectPoolManager = Table<List_ObjectPoolManager>(top);
+		listTop.List_PlayerAvatar = top.AddComponent<List_PlayerAvatar>();
+		listTop.List_RandomShop = Table<List_RandomShop>(top);
+		listTop.List_CurrencyShop = Table<List_CurrencyShop>(top);
+		listTop.List_GameText = Table<List_GameText>(top);
+		listTop.List_Promotions = Table<List_Promotions>(top);
+		listTop.List_UpgradableControl = Table<List_UpgradableControl>(top);
+		listTop.List_JJCReward = Table<List_JJCReward>(top);
+		listTop.List_Outlook = Table<List_Outlook>(top);
+		listTop.List_AIManager = Table<List_AIManager>(top);
+		listTop.List_SignUp = Table<List_SignUp>(top);
+		listTop.List_DailyMission = Table<List_DailyMission>(top);
+
+		// Model and launcher prefabs of the heroes, weapons and bosses (blank, as the art is).
+		foreach (CharacterListBase hero in listTop.List_CharacterSkill.characters)
+		{
+			hero._characterBase.prefab = EngineHost.CreatePrefab("Hero_" + hero._characterIndex);
+			hero._characterBase.baseMeleeWeapon = EngineHost.CreatePrefab("MeleeWeapon_" + hero._characterIndex).AddComponent<BaseWeaponLauncher>();
+		}
+		foreach (WeaponListBase weapon in listTop.List_WeaponUpgrade.weapons)
+		{
+			weapon._weaponBase.prefab = EngineHost.CreatePrefab("Weapon_" + weapon._weaponIndex);
+			weapon._baseWeaponLauncherBase = EngineHost.CreatePrefab("WeaponLauncher_" + weapon._weaponIndex).AddComponent<BaseWeaponLauncher>();
+		}
+		foreach (BossListBase boss in listTop.List_Boss.bosses)
+		{
+			boss._bossBase.prefab = EngineHost.CreatePrefab("Boss_" + boss._bossIndex);
+		}
+
+		listTop.rabbitmqprefab = RabbitMQPrefab();
+		listTop.gamemanagerprefab = GameManagerPrefab();
+		listTop.chatManager = listTop.gamemanagerprefab.chatmanager.gameObject;
+
+		// ---------------------------------------------------------------------------------------
+		// Other objects of the boot scene (UIManager_LoginMenu, ServeMain_InnerTest,
+		// UIMenu_Account_Main, InitialPlayerPrefs, LoginMenuMain, Manager_AntiCheat, the "Canvas",
+		// ...) are added here by their owners.
+		// ---------------------------------------------------------------------------------------
+	}
+
+	static GameObject RabbitMQPrefab()
+	{
+		GameObject prefab = EngineHost.CreatePrefab("RabbitMQ");
+		RabbitMQClient client = prefab.AddComponent<RabbitMQClient>();
+		Load("RabbitMQClient", client);
+		RabbitMQMessageDistributor distributor = prefab.AddComponent<RabbitMQMessageDistributor>();
+		distributor.rabbitMQManager = prefab.AddComponent<RabbitMQClientManager>();
+		distributor.tipsmanager = Child(prefab, "TipsCenterManager").AddComponent<TipsCenterManager>();
+
+		Canvas_RMQ canvas = Child(prefab, "Canvas_RMQ").AddComponent<Canvas_RMQ>();
+		canvas.rabbitmqclient = client;
+		GameObject tips = EngineHost.CreatePrefab("tips_ImportantMessage");
+		tips.AddComponent<UIMsg_ImportantMessage>().m_pop = tips.AddComponent<Popup>();
+		canvas.tips_ImportantMessage = tips;
+		tips = EngineHost.CreatePrefab("tips_NormalMessage");
+		tips.AddComponent<UIMsg_NormalMessage>().m_pop = tips.AddComponent<Popup>();
+		canvas.tips_NormalMessage = tips;
+
+		client.canvas_RMQ = canvas;
+		client.RMQMessageDistributor = distributor;
+		return prefab;
+	}
+
+	static CC_GameManager GameManagerPrefab()
+	{
+		GameObject prefab = EngineHost.CreatePrefab("CC_GameManager");
+		CC_GameManager gamemanager = prefab.AddComponent<CC_GameManager>();
+		gamemanager.trackingManager = prefab.AddComponent<TrackingManager_TD>();
+		gamemanager.uiSpriteManager = prefab.AddComponent<UISpriteManager>();
+		gamemanager.adsSdkManager = prefab.AddComponent<AdsSdkManager>();
+		gamemanager.gamecentermanager = prefab.AddComponent<GameCenterManager>();
+		gamemanager.conditionPrefabs = new ConditionPrefabBase[0];
+		gamemanager.chatmanager = Child(prefab, "ChatManager").AddComponent<ChatManager>();
+		Load("ChatManager", gamemanager.chatmanager);
+		// The managers the menus and battles reach through their instance, kept with the game
+		// manager through every scene.
+		Child(prefab, "ChestDropManager").AddComponent<ChestDropManager>();
+		Child(prefab, "ObjectPoolController").AddComponent<ObjectPoolController>();
+		Child(prefab, "Outlook_Manager").AddComponent<Outlook_Manager>();
+		return gamemanager;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+
+	static T Table<T>(GameObject top) where T : Component
+	{
+		T table = top.AddComponent<T>();
+		Load(typeof(T).Name, table);
+		BlankArt(table);
+		return table;
+	}
+
+	static void Load(string name, object component)
+	{
+		JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")), component);
+	}
+
+	/// <summary>
+	/// Gives every empty Sprite of the table rows (icons, avatars, posters) a blank placeholder
+	/// named after its field, as the engine does for a component's own art.
+	/// </summary>
+	static void BlankArt(object row)
+	{
+		foreach (FieldInfo field in row.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+		{
+			object value = field.GetValue(row);
+			if (field.FieldType == typeof(Sprite))
+			{
+				if (value == null)
+					field.SetValue(row, new Sprite() { name = field.Name });
+			}
+			else if (value is IList)
+			{
+				foreach (object element in (IList)value)
+				{
+					if (element != null && element.GetType().IsDefined(typeof(SerializableAttribute), false))
+						BlankArt(element);
+				}
+			}
+			else if (value != null && !field.FieldType.IsEnum && field.FieldType.IsDefined(typeof(SerializableAttribute), false))
+			{
+				BlankArt(value);
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+public enum UserSortTypeEnum
+{
+	Cup,
+	Boss,
+	Lord,
+	Flag,
+	River
+}

@@ -1,0 +1,210 @@
+// Stand-in for EnhancedScroller v2 (not served on NuGet), a vertical list. ReloadData asks the
+// delegate for the number of cells, their sizes and their views (the delegate gets them through
+// GetCellView(prefab), which reuses a recycled view of that prefab or instantiates the prefab under
+// the scroller's container), and lays every cell out top to bottom in the container, which is the
+// ScrollRect's content. The scroll position is the container's local y. A velocity moves it and
+// decays; with snapping on, the motion ends by centring the cell under the middle of the view and
+// calling scrollerSnapped.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace EnhancedUI.EnhancedScroller
+{
+	public delegate void ScrollerSnappedDelegate(EnhancedScroller scroller, int cellIndex, int dataIndex);
+	public delegate void CellViewVisibilityChangedDelegate(EnhancedScrollerCellView cellView);
+
+	public class EnhancedScroller : MonoBehaviour
+	{
+		public enum TweenType
+		{
+			immediate
+		}
+
+		private const float DecelerationRate = 0.135f;
+
+		public bool snapping;
+		public float snapVelocityThreshold;
+		public ScrollerSnappedDelegate scrollerSnapped;
+		public CellViewVisibilityChangedDelegate cellViewVisibilityChanged;
+
+		private IEnhancedScrollerDelegate _delegate;
+		private bool _reloadData;
+		private RectTransform _container;
+		private Transform _recycled;
+		private readonly List<EnhancedScrollerCellView> _activeCellViews = new List<EnhancedScrollerCellView>();
+		private readonly List<EnhancedScrollerCellView> _recycledCellViews = new List<EnhancedScrollerCellView>();
+		private readonly List<float> _offsets = new List<float>();
+		private readonly List<float> _sizes = new List<float>();
+		private float _totalSize;
+
+		public IEnhancedScrollerDelegate Delegate
+		{
+			get { return _delegate; }
+			set { _delegate = value; _reloadData = true; }
+		}
+
+		public Vector2 Velocity { get; set; }
+
+		public float LinearVelocity
+		{
+			get { return Velocity.y; }
+			set { Velocity = new Vector2(0f, value); }
+		}
+
+		private RectTransform Container
+		{
+			get
+			{
+				if (!_container)
+				{
+					GameObject go = new GameObject("Container");
+					_container = go.AddComponent<RectTransform>();
+					_container.SetParent(transform, false);
+					ScrollRect scrollRect = GetComponent<ScrollRect>();
+					if (!scrollRect)
+						scrollRect = gameObject.AddComponent<ScrollRect>();
+					scrollRect.content = _container;
+					GameObject recycled = new GameObject("Recycled Cells");
+					recycled.transform.SetParent(transform, false);
+					recycled.SetActive(false);
+					_recycled = recycled.transform;
+				}
+				return _container;
+			}
+		}
+
+		private float ScrollPosition
+		{
+			get { return Container.localPosition.y; }
+			set { Vector3 p = Container.localPosition; Container.localPosition = new Vector3(p.x, value, p.z); }
+		}
+
+		private float ViewSize
+		{
+			get { RectTransform rt = transform as RectTransform; return rt != null ? rt.rect.height : 0f; }
+		}
+
+		private float MaxScrollPosition
+		{
+			get { return Mathf.Max(_totalSize - ViewSize, 0f); }
+		}
+
+		void Update()
+		{
+			if (_reloadData)
+				ReloadData();
+			if (Velocity.y == 0f)
+				return;
+			float position = ScrollPosition + Velocity.y * Time.deltaTime;
+			bool atEdge = position < 0f || position > MaxScrollPosition;
+			ScrollPosition = Mathf.Clamp(position, 0f, MaxScrollPosition);
+			LinearVelocity = Velocity.y * Mathf.Pow(DecelerationRate, Time.deltaTime);
+			float speed = Mathf.Abs(Velocity.y);
+			if (atEdge || speed < 1f || (snapping && speed < snapVelocityThreshold))
+			{
+				Velocity = Vector2.zero;
+				if (snapping)
+					Snap();
+			}
+		}
+
+		public void ReloadData()
+		{
+			_reloadData = false;
+			for (int i = _activeCellViews.Count - 1; i >= 0; i--)
+				RecycleCell(_activeCellViews[i]);
+			_activeCellViews.Clear();
+			_offsets.Clear();
+			_sizes.Clear();
+			_totalSize = 0f;
+			if (_delegate == null)
+				return;
+			int count = _delegate.GetNumberOfCells(this);
+			for (int i = 0; i < count; i++)
+			{
+				float size = _delegate.GetCellViewSize(this, i);
+				_offsets.Add(_totalSize);
+				_sizes.Add(size);
+				_totalSize += size;
+			}
+			Container.sizeDelta = new Vector2(Container.sizeDelta.x, _totalSize);
+			for (int i = 0; i < count; i++)
+			{
+				EnhancedScrollerCellView cellView = _delegate.GetCellView(this, i, i);
+				cellView.cellIndex = i;
+				cellView.dataIndex = i;
+				cellView.active = true;
+				cellView.transform.SetParent(Container, false);
+				cellView.transform.localPosition = new Vector3(0f, -_offsets[i], 0f);
+				RectTransform rt = cellView.transform as RectTransform;
+				if (rt != null)
+					rt.sizeDelta = new Vector2(rt.sizeDelta.x, _sizes[i]);
+				_activeCellViews.Add(cellView);
+				if (cellViewVisibilityChanged != null)
+					cellViewVisibilityChanged(cellView);
+			}
+			ScrollPosition = Mathf.Clamp(ScrollPosition, 0f, MaxScrollPosition);
+		}
+
+		public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
+		{
+			for (int i = 0; i < _recycledCellViews.Count; i++)
+			{
+				EnhancedScrollerCellView recycled = _recycledCellViews[i];
+				if (recycled && recycled.prefab == cellPrefab)
+				{
+					_recycledCellViews.RemoveAt(i);
+					recycled.transform.SetParent(Container, false);
+					return recycled;
+				}
+			}
+			EnhancedScrollerCellView cellView = Instantiate(cellPrefab);
+			cellView.prefab = cellPrefab;
+			cellView.gameObject.SetActive(true);
+			cellView.transform.SetParent(Container, false);
+			cellView.transform.localPosition = Vector3.zero;
+			cellView.transform.localRotation = Quaternion.identity;
+			return cellView;
+		}
+
+		public void JumpToDataIndex(int dataIndex, float scrollerOffset = 0, float cellOffset = 0, bool useSpacing = true, TweenType tweenType = TweenType.immediate, float tweenTime = 0f)
+		{
+			float position = _offsets[dataIndex] - scrollerOffset * ViewSize + cellOffset * _sizes[dataIndex];
+			ScrollPosition = Mathf.Clamp(position, 0f, MaxScrollPosition);
+		}
+
+		private void RecycleCell(EnhancedScrollerCellView cellView)
+		{
+			if (!cellView)
+				return;
+			cellView.transform.SetParent(_recycled, false);
+			cellView.cellIndex = 0;
+			cellView.dataIndex = 0;
+			cellView.active = false;
+			_recycledCellViews.Add(cellView);
+			if (cellViewVisibilityChanged != null)
+				cellViewVisibilityChanged(cellView);
+		}
+
+		// Centres the cell under the middle of the view and reports it.
+		private void Snap()
+		{
+			if (_sizes.Count == 0)
+				return;
+			float watch = ScrollPosition + ViewSize * 0.5f;
+			int index = _sizes.Count - 1;
+			for (int i = 0; i < _sizes.Count; i++)
+			{
+				if (watch < _offsets[i] + _sizes[i])
+				{
+					index = i;
+					break;
+				}
+			}
+			ScrollPosition = Mathf.Clamp(_offsets[index] + _sizes[index] * 0.5f - ViewSize * 0.5f, 0f, MaxScrollPosition);
+			if (scrollerSnapped != null)
+				scrollerSnapped(this, index, index);
+		}
+	}
+}

@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine's audio (components stand-in: no rendering, no sound, state only):
+// AudioSource, AudioListener and AudioClip keep their settings and sample data; nothing is heard.
+using System;
+
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		[SerializeField] private AudioClip m_Clip;
+		[SerializeField] private float m_Volume = 1f;
+		[SerializeField] private bool m_Mute;
+		[SerializeField] private bool m_Loop;
+		private bool m_Playing;
+
+		public AudioClip clip
+		{
+			get { return m_Clip; }
+			set { m_Clip = value; }
+		}
+
+		public float volume
+		{
+			get { return m_Volume; }
+			set { m_Volume = Mathf.Clamp01(value); }
+		}
+
+		public bool mute
+		{
+			get { return m_Mute; }
+			set { m_Mute = value; }
+		}
+
+		public bool loop
+		{
+			get { return m_Loop; }
+			set { m_Loop = value; }
+		}
+
+		// True from Play until Stop: no clip ever ends here.
+		public bool isPlaying
+		{
+			get { return m_Playing; }
+		}
+
+		public void Play() { m_Playing = true; }
+
+		public void Stop() { m_Playing = false; }
+
+		// Silent.
+		public void PlayOneShot(AudioClip clip) {}
+
+		public void PlayOneShot(AudioClip clip, float volumeScale) {}
+
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {}
+	}
+
+	public class AudioListener : Behaviour
+	{
+		private static bool s_Pause;
+		private static float s_Volume = 1f;
+
+		public static bool pause
+		{
+			get { return s_Pause; }
+			set { s_Pause = value; }
+		}
+
+		public static float volume
+		{
+			get { return s_Volume; }
+			set { s_Volume = value; }
+		}
+	}
+
+	// Interleaved float samples; a new clip is empty, one channel.
+	public class AudioClip : Object
+	{
+		private float[] m_Data = new float[0];
+		private int m_Channels = 1;
+
+		public AudioClip() {}
+
+		public int samples
+		{
+			get { return m_Data.Length / m_Channels; }
+		}
+
+		public int channels
+		{
+			get { return m_Channels; }
+		}
+
+		// Copies the clip's samples from offsetSamples on into data, as far as either goes.
+		public bool GetData(float[] data, int offsetSamples)
+		{
+			int start = offsetSamples * m_Channels;
+			int n = Math.Min(data.Length, m_Data.Length - start);
+			if (n > 0)
+				Array.Copy(m_Data, start, data, 0, n);
+			return true;
+		}
+
+		// Writes data into the clip from offsetSamples on, lengthening it where needed.
+		public bool SetData(float[] data, int offsetSamples)
+		{
+			int start = offsetSamples * m_Channels;
+			if (m_Data.Length < start + data.Length)
+				Array.Resize(ref m_Data, start + data.Length);
+			Array.Copy(data, 0, m_Data, start, data.Length);
+			return true;
+		}
+	}
+}
