@@ -38,7 +38,10 @@ public class BaseTargetController : BaseController {
 				baseRootManager.LockingTarget = GamePlaySingleton.m_baseRootManager.m_CharacterMain;
 			}
 		}
-		if (baseRootManager.playerSpecies != Species.Boss) {
+		// As in BaseStatusController, no target is chosen before the match, during the countdown
+		// or after it ends; a boss chooses when it is hit or its target dies.
+		bool fighting = PUNSingleton.multipleGameStatus != FightingGameStatus.Finished && PUNSingleton.multipleGameStatus != FightingGameStatus.NONE && PUNSingleton.multipleGameStatus != FightingGameStatus.CountDown;
+		if (fighting && baseRootManager.playerSpecies != Species.Boss) {
 			if (baseRootManager.controlType == ControlType.Robot) {
 				AutoSelectTarget_Robot ();
 			} else if (baseRootManager == GamePlaySingleton.m_baseRootManager) {

@@ -105,8 +105,8 @@ public class PlayerGuideSingleton
     public static void CheckDailyMissionAvailable(RabbitMQClientManager rabbitmqclientmanager = null)
     {
 
-		// Resets only when today's day-of-year number is greater than the stored one.
-		if((int)DailyMissionSingleton.mission.latestDayNum < GameTimeSingleton.DateOfYear(GameTimeSingleton.today()))
+		// Resets when today's day-of-year number differs from the stored one (a new day, also across New Year).
+		if((int)DailyMissionSingleton.mission.latestDayNum != GameTimeSingleton.DateOfYear(GameTimeSingleton.today()))
 		{
 			// The weekly reset is nested here, so it only runs on the first check of a new day.
 			if((int)DailyMissionSingleton.mission.latestWeekNum != GameTimeSingleton.weekOfYear(GameTimeSingleton.today()))

@@ -33,6 +33,14 @@ public class ROOTBossManager : Actor {
 		playerCamp = PlayerCamp.Enemy;
 	}
 
+	/// <summary>
+	/// Fills the boss's figures (name and owner id) and puts it to sleep until it is hit.
+	/// </summary>
+	void Start () {
+		playerFightStatus.Inz();
+		bossstatuscontroller.InitialStatus();
+	}
+
 	public void TransmitBossAwake () {
 		networkboss.TransmitBossAwake();
 	}

@@ -60,11 +60,35 @@ public static class SceneSetup_Boot
 		listTop.gamemanagerprefab = GameManagerPrefab();
 		listTop.chatManager = listTop.gamemanagerprefab.chatmanager.gameObject;
 
-		// ---------------------------------------------------------------------------------------
-		// Other objects of the boot scene (UIManager_LoginMenu, ServeMain_InnerTest,
-		// UIMenu_Account_Main, InitialPlayerPrefs, LoginMenuMain, Manager_AntiCheat, the "Canvas",
-		// ...) are added here by their owners.
-		// ---------------------------------------------------------------------------------------
+		// The login screens and the boot scene's other objects.
+		GameObject canvas = new GameObject("Canvas");
+		Child(canvas, "LoginMenuMain").AddComponent<LoginMenuMain>();
+		new GameObject("InitialPlayerPrefs").AddComponent<InitialPlayerPrefs>();
+		Child(canvas, "UIManager_LoginMenu").AddComponent<UIManager_LoginMenu>();
+		UIMenu_Account_Main account = Child(canvas, "UIMenu_Account_Main").AddComponent<UIMenu_Account_Main>();
+		account.panel_PublicMessage = Hidden(canvas, "panel_PublicMessage");
+		account.panel_PublicMessage.AddComponent<UIPanel_PublicMessage>();
+		account.panel_ImportantMessage = Hidden(canvas, "panel_ImportantMessage");
+		account.panel_ImportantMessage.AddComponent<UIPanel_ImportantMessage>();
+		account.signPanel = Hidden(canvas, "signPanel").AddComponent<UIPanel_GuestToFormal>();
+		account.signPanel.uimenumain = account;
+		Load("ServeMain_InnerTest", new GameObject("ServeMain_InnerTest").AddComponent<ServeMain_InnerTest>());
+		UIPanel_ForgetPassword forget = Hidden(canvas, "UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
+		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
+		forget.manager.panel = forget;
+		Manager_AntiCheat anticheat = new GameObject("Manager_AntiCheat").AddComponent<Manager_AntiCheat>();
+		Load("Manager_AntiCheat", anticheat);
+		anticheat.tips_DoNotCheat = EngineHost.CreatePrefab("tips_DoNotCheat");
+		anticheat.tips_DoNotCheat.AddComponent<Popup>();
+		anticheat.tips_DoNotCheat.AddComponent<UITips_DoNotCheat>();
+		new GameObject("UmengController").AddComponent<UmengController>();
+	}
+
+	static GameObject Hidden(GameObject parent, string name)
+	{
+		GameObject child = Child(parent, name);
+		child.SetActive(false);
+		return child;
 	}
 
 	static GameObject RabbitMQPrefab()

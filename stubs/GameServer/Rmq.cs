@@ -104,7 +104,7 @@ namespace GameServer
 				["returncode"] = code,
 				["timestamp"] = now,
 				["reqseq"] = reqseq,
-				["content"] = content ?? JValue.CreateNull(),
+				["content"] = content == null ? JValue.CreateNull() : content.DeepClone(),
 				["crc"] = Crc(action, now, content)
 			};
 		}

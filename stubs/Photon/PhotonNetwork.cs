@@ -99,11 +99,15 @@ public static class PhotonNetwork
 		if (state == ConnectionState.Disconnected)
 			return;
 		pending.Clear();
-		if (room != null)
-			Leave();
 		insideLobby = false;
 		state = ConnectionState.Disconnected;
-		Later(delegate { Callback("OnDisconnectedFromPhoton"); });
+		// As in PUN, the room is left when the disconnect completes, a frame later: code right after Disconnect() still reads it.
+		Later(delegate
+		{
+			if (room != null)
+				Leave();
+			Callback("OnDisconnectedFromPhoton");
+		});
 	}
 	#endregion
 

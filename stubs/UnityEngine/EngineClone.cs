@@ -215,6 +215,14 @@ namespace UnityEngine
 		// A scene would have filled each serialized field of an engine type; here each null one gets a blank object:
 		// a child GameObject named after the field (inactive when the field is a GameObject) holding the component,
 		// or a new asset.
+		static readonly HashSet<KeyValuePair<Component, string>> s_LeftEmpty = new HashSet<KeyValuePair<Component, string>>();
+
+		// A field that the scene leaves empty (None in the inspector): the scene-field fill passes it over.
+		public static void LeaveEmpty(Component c, string field)
+		{
+			s_LeftEmpty.Add(new KeyValuePair<Component, string>(c, field));
+		}
+
 		internal static void FillSceneFields(Component c)
 		{
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
@@ -222,7 +230,7 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract) continue;
 				if (ft != typeof(GameObject) && !IsEngineType(ft)) continue;
-				if ((Object)f.GetValue(c) != null) continue;
+				if ((Object)f.GetValue(c) != null || s_LeftEmpty.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;
 				if (ft.IsAssignableFrom(c.GetType())) continue;
 				object value = null;
 				if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))

@@ -1,0 +1,20 @@
+using Xunit;
+
+// Job 1: boot. List_Top.Awake instantiates the RabbitMQ and game-manager prefabs and hands the tables to CC_GameManager.
+[Collection("Engine")]
+public class BootTests
+{
+	[Fact]
+	public void Boot_HandsTheTablesToTheGameManager()
+	{
+		GameFixture.Boot();
+		CC_GameManager gm = GameFixture.Gm;
+		Assert.NotNull(gm);
+		Assert.NotNull(GameFixture.Find<RabbitMQClient>());
+		Assert.NotEmpty(gm.characters);
+		Assert.NotEmpty(gm.weapons);
+		Assert.Equal(1, gm.CharacterIndex_To_ListIndex(gm.characters[1]._characterIndex));
+		Assert.Equal(-1, gm.CharacterIndex_To_ListIndex(-5));
+		Assert.Equal("local-json-key", IOHelper.key);
+	}
+}
