@@ -85,10 +85,13 @@ public class GameTimeSingleton
 
 	/// <summary>
 	/// Days from day `from` to day `to` (both DateOfYear numbers, `to` in the current year). A
-	/// `from` after `to` lies in the year before.
+	/// `from` after `to` lies in the year before. A `from` of 0 is no day (a sign-in claim never
+	/// signed): -1, which the sign-in screens read as "not started".
 	/// </summary>
 	public static int DeltaDayBetweenDateOfYear(int from, int to)
 	{
+		if (from == 0)
+			return -1;
 		if (from <= to)
 			return to - from;
 		int daysLastYear = DateTime.IsLeapYear(today().Year - 1) ? 366 : 365;

@@ -127,12 +127,4 @@ public class PUNSingleton
 			MOH_killNum_3rdStar = third;
 		}
 	}
-
-	/// <summary>
-	/// MULTIPLAYER_SINGLE is the state of a match that is not a multiplayer one.
-	/// </summary>
-	public static class MULTIPLE_GAME_STATUS
-	{
-		public const FightingGameStatus MULTIPLAYER_SINGLE = FightingGameStatus.NonMultiple;
-	}
 }

@@ -242,7 +242,7 @@ public class RabbitMQSingleton
             timeRec = latestMessageTimestamp.n_writeachievement;
             latestMessageTimestamp.n_writeachievement = timestmp;
         }
-        else if (action == "WriteClaimInfo")
+        else if (action == "WriteClaimInfoRsp")
         {
             timeRec = latestMessageTimestamp.n_writeclaiminfo;
             latestMessageTimestamp.n_writeclaiminfo = timestmp;

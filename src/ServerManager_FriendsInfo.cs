@@ -296,7 +296,7 @@ public class ServerManager_FriendsInfo : ServerConnectManager, ServerConnectInte
 	/// </summary>
 	private ServeData_PlayerBase stringToPlayerBaseInfo(string str){
 		ServeData_PlayerBase tempbase=new ServeData_PlayerBase();
-		JObject jbase=PublicFunctions.DeserializeObject<JObject>(str);
+		JArray jbase=PublicFunctions.DeserializeObject<JArray>(str);
 		tempbase.uid=(long)jbase[0];
 		tempbase.nickname = (string)jbase[1];
 		tempbase.avatarid=int.Parse((string)jbase[2]);

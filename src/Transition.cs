@@ -8,14 +8,11 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Transition : MonoBehaviour
 {
-	private Color fadeColor;
-
 	public static void LoadLevel(string scene, float duration, Color color)
 	{
 		GameObject go = new GameObject("Transition");
 		DontDestroyOnLoad(go);
 		Transition transition = go.AddComponent<Transition>();
-		transition.fadeColor = color;
 		transition.StartCoroutine(transition.Fade(scene, duration));
 	}
 

@@ -36,6 +36,8 @@ public class UIPanel_CurrencySt : MonoBehaviour
 		toDiamond = fromDiamond + CurrencySingleton.tempAnimDiamond;
 		CurrencySingleton.tempAnimCoin = 0;
 		CurrencySingleton.tempAnimDiamond = 0;
+		lastCoin = (int)CurrencySingleton.antyScurrency.coin;
+		lastDiamond = (int)CurrencySingleton.antyScurrency.diamond;
 		timer = 0;
 		b_anim = true;
 	}
@@ -50,10 +52,8 @@ public class UIPanel_CurrencySt : MonoBehaviour
 			txt_Diamond.text = ((int)Mathf.Lerp(fromDiamond, toDiamond, t)).ToString();
 			if (t >= 1)
 			{
-				// The end value stays shown until the balance itself changes.
+				// The end value stays shown until the balance changes from what it was at the start.
 				b_anim = false;
-				lastCoin = (int)CurrencySingleton.antyScurrency.coin;
-				lastDiamond = (int)CurrencySingleton.antyScurrency.diamond;
 			}
 			return;
 		}

@@ -13,11 +13,8 @@ public class UIPanel_SearchFriend : ServerConnectManager, ServerConnectInterface
 	public GameObject panel_Result;
 	public Text txt_Result;
 
-	private CC_GameManager gamemanager;
-
 	public void Initial(CC_GameManager gamemanager)
 	{
-		this.gamemanager = gamemanager;
 		this.serverlistener_searchfriend = this;
 		this.serverlistener_addfriend = this;
 		input_SearchUid.text = string.Empty;

@@ -15,6 +15,6 @@ public class UIPanel_SystemSetting_Control : MonoBehaviour
     public void BttnClick_AutoLock(UIButtonSwitcher switcher)
     {
         ControllerSingleton.autoSelectTarget = switcher.isOn;
-        ControllerSingleton.LoadAutoSelectTarget();
+        ControllerSingleton.SaveAutoSelectTarget();
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace CydaLin
 {
 	/// <summary>
-	/// A stack of states: the top one is current and is the one updated. Pushing and popping tell
+	/// A stack of states: the top one is current and is the one updated. Pushing tells
 	/// OnStateChanged which state was current and which is now.
 	/// </summary>
 	public class BaseStackStateMachineComponent : MonoBehaviour
@@ -26,13 +26,6 @@ namespace CydaLin
 			IStackState prev = currentState;
 			states.Add(state);
 			OnStateChanged(prev, state);
-		}
-
-		public void PopState()
-		{
-			IStackState prev = currentState;
-			states.RemoveAt(states.Count - 1);
-			OnStateChanged(prev, currentState);
 		}
 
 		public void UpdateState(float deltaTime)

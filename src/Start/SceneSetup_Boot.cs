@@ -76,11 +76,6 @@ public static class SceneSetup_Boot
 		UIPanel_ForgetPassword forget = Hidden(canvas, "UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
 		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
 		forget.manager.panel = forget;
-		Manager_AntiCheat anticheat = new GameObject("Manager_AntiCheat").AddComponent<Manager_AntiCheat>();
-		Load("Manager_AntiCheat", anticheat);
-		anticheat.tips_DoNotCheat = EngineHost.CreatePrefab("tips_DoNotCheat");
-		anticheat.tips_DoNotCheat.AddComponent<Popup>();
-		anticheat.tips_DoNotCheat.AddComponent<UITips_DoNotCheat>();
 		new GameObject("UmengController").AddComponent<UmengController>();
 	}
 
@@ -130,6 +125,13 @@ public static class SceneSetup_Boot
 		Child(prefab, "ChestDropManager").AddComponent<ChestDropManager>();
 		Child(prefab, "ObjectPoolController").AddComponent<ObjectPoolController>();
 		Child(prefab, "Outlook_Manager").AddComponent<Outlook_Manager>();
+		// The anti-cheat manager reports through the game manager beside it.
+		Manager_AntiCheat anticheat = prefab.AddComponent<Manager_AntiCheat>();
+		Load("Manager_AntiCheat", anticheat);
+		anticheat.gamemanager = gamemanager;
+		anticheat.tips_DoNotCheat = EngineHost.CreatePrefab("tips_DoNotCheat");
+		anticheat.tips_DoNotCheat.AddComponent<Popup>();
+		anticheat.tips_DoNotCheat.AddComponent<UITips_DoNotCheat>();
 		return gamemanager;
 	}
 

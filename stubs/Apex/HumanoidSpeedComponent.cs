@@ -1,5 +1,5 @@
 // Stand-in for Apex Path / Apex Steer (not served on NuGet): HumanoidSpeedComponent holds the
-// walk, run and preferred speeds.
+// walk and run speeds.
 using UnityEngine;
 
 namespace Apex.Steering.Components
@@ -9,11 +9,9 @@ namespace Apex.Steering.Components
 		public float walkSpeed = 3f;
 		public float runSpeed = 6f;
 
-		private float preferredSpeed;
-
+		// Nothing walks here, so the speed asked for is not kept.
 		public void SetPreferredSpeed(float speed)
 		{
-			preferredSpeed = speed;
 		}
 	}
 }

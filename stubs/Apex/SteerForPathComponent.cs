@@ -1,5 +1,5 @@
-// Stand-in for Apex Path / Apex Steer (not served on NuGet): SteerForPathComponent holds the
-// destination it was asked to move to; no path is searched and nothing is steered.
+// Stand-in for Apex Path / Apex Steer (not served on NuGet): SteerForPathComponent; no path is
+// searched and nothing is steered.
 using UnityEngine;
 
 namespace Apex.Steering.Components
@@ -8,16 +8,12 @@ namespace Apex.Steering.Components
 	{
 		public float arrivalDistance = 0.2f;
 
-		private Vector3? destination;
-
 		public void MoveTo(Vector3 position, bool append)
 		{
-			destination = position;
 		}
 
 		public void Stop()
 		{
-			destination = null;
 		}
 	}
 }

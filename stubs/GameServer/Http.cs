@@ -1,6 +1,7 @@
 // Stand-in for the game server: the HTTP scripts (url_account, url_baseinfo, url_addFriend, url_activity,
 // url_publicmessage, url_publictrigger, url_privatemessage, url_sendValidationCodeToEmail, url_jjcRankList,
-// and Easy Save's web files on url_saveAndLoad / url_publicSystemMessage / url_privateSystemMessage).
+// Easy Save's web files on url_saveAndLoad / url_publicSystemMessage / url_privateSystemMessage, and the world
+// ranking files GET url_rankList + "R<from>-<to>.txt", the one request told apart by its path).
 // A request is told apart by its form field (one a request, as ServerConnectManager sends it), not by
 // its path, so any script name the client's settings use reaches the same handlers. Values are "|"-joined
 // parts encoded with Codec (the client's IOHelper); answers are those the client's callers compare with.
@@ -11,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -49,7 +51,10 @@ namespace GameServer
 				NameValueCollection form = HttpUtility.ParseQueryString(body);
 				lock (store)
 				{
-					if (form["mode"] != null)
+					string path = ctx.Request.Url.AbsolutePath;
+					if (ctx.Request.HttpMethod == "GET" && path.StartsWith("/ranking/") && path.EndsWith(".txt"))
+						reply = Ranking(path.Substring("/ranking/".Length), ref status);
+					else if (form["mode"] != null)
 						reply = EasySave(ctx.Request.QueryString["webfilename"] + "|" + ctx.Request.QueryString["tag"], form, ref status);
 					else
 						reply = Answer(form);
@@ -301,6 +306,42 @@ namespace GameServer
 				if (BaseInfoOf(store.ByUid(uid)) is string one)
 					sb.Append(one).Append('|');
 			return sb.Length == 0 ? string.Empty : Codec.Enc(sb.ToString());
+		}
+
+		/// <summary>ServeData_PlayerBase keys of a world ranking row, the ReadUserBaseInfoDto key each is kept under
+		/// (RabbitMQ WriteBaseInfo/UpdateBaseInfo), and its place among the upbsinfo fields (-1: not sent there).</summary>
+		static readonly (string key, string dto, int http)[] RankKeys =
+		{
+			("avatarid", "aid", 2), ("plevel", "plvl", 3), ("viplevel", "vlvl", 4), ("crrtexp", "exp", 5), ("btpwr", "btlpwr", 6),
+			("crrtcuptie", "cptier", 7), ("maxwin", "maxwin", 8), ("crrtstar", "star", 9), ("maxcup", "maxcup", 10),
+			("hbbyhero", "hbyhero", 11), ("hbbywpn", "hbywpn", 12), ("arnmax", "arnmax", 13), ("arnwin", "arnwin", 14),
+			("crrtcup", "cup", -1), ("maxstar", "maxstar", -1)
+		};
+
+		/// <summary>R&lt;from&gt;-&lt;to&gt;.txt: RankingListBase {"list":[ServeData_PlayerBase]}, plain JSON, of ranks from..to (1-based) of
+		/// all players, best first: most cups (crrtcup, the number a row shows), then level, then experience, then
+		/// the older account. A value upbsinfo sent (HTTP mode) goes before the RabbitMQ record's. Rows carry what the
+		/// row and its popup show: no login name, device id (a guest's sign-in) or payments.</summary>
+		string Ranking(string file, ref int status)
+		{
+			Match m = Regex.Match(file, @"^R(\d+)-(\d+)\.txt$");
+			if (!m.Success)
+			{
+				status = 404;
+				return string.Empty;
+			}
+			int from = int.Parse(m.Groups[1].Value), to = int.Parse(m.Groups[2].Value);
+			IEnumerable<JObject> rows = store.players.Values.Select(p =>
+			{
+				JObject o = new JObject { ["uid"] = p.uid, ["nickname"] = p.httpbase != null ? p.httpbase[1] : (string)p.baseinfo["nickname"] };
+				foreach (var k in RankKeys)
+					o[k.key] = p.httpbase != null && k.http >= 0 ? int.Parse(p.httpbase[k.http]) : (int?)p.baseinfo[k.dto] ?? 0;
+				return o;
+			});
+			List<JObject> list = rows.OrderByDescending(o => (int)o["crrtcup"]).ThenByDescending(o => (int)o["plevel"])
+				.ThenByDescending(o => (int)o["crrtexp"]).ThenBy(o => (long)o["uid"])
+				.Skip(from - 1).Take(to - from + 1).ToList();
+			return new JObject { ["list"] = new JArray(list) }.ToString(Formatting.None);
 		}
 
 		// ------------------------------------------------------------ friends

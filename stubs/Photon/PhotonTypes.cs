@@ -99,10 +99,8 @@ public enum PhotonTargets
 {
 	All,
 	Others,
-	MasterClient,
 	AllBuffered,
 	OthersBuffered,
-	AllViaServer,
 }
 
 public enum DisconnectCause

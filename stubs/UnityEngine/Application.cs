@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static int targetFrameRate = -1;
 		public static bool runInBackground;
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static string persistentDataPath { get { return EngineHost.DataPath; } }
 		public static void Quit() { EngineHost.s_Quit = true; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 	}
@@ -45,7 +44,6 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int s_Level;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 }

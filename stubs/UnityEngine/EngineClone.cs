@@ -228,6 +228,12 @@ namespace UnityEngine
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				Type ft = f.FieldType;
+				// The engine's own serializable settings (RectOffset, AnimationCurve, Gradient) are never null in a scene.
+				if (ft.IsClass && ft.Namespace == "UnityEngine" && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null && f.GetValue(c) == null)
+				{
+					f.SetValue(c, Activator.CreateInstance(ft));
+					continue;
+				}
 				if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract) continue;
 				if (ft != typeof(GameObject) && !IsEngineType(ft)) continue;
 				if ((Object)f.GetValue(c) != null || s_LeftEmpty.Contains(new KeyValuePair<Component, string>(c, f.Name))) continue;

@@ -193,8 +193,7 @@ namespace UnityEngine
 			}
 			if (type.Namespace == "UnityEngine.UI") MakeRectTransform(go);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.Get(t) == null) AddComponent(go, t);
+				if (req.m_Type0 != null && go.Get(req.m_Type0) == null) AddComponent(go, req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(go, c);
 			if (go.IsTemplate) return c;

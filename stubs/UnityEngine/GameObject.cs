@@ -25,11 +25,6 @@ namespace UnityEngine
 			EngineHost.RegisterGameObject(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
@@ -101,18 +96,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(Type type) { return Get(type); }
 		public T GetComponent<T>() { return (T)(object)Get(typeof(T)); }
 		public T[] GetComponents<T>() { List<Component> r = new List<Component>(); Collect(typeof(T), r); return Cast<T>(r); }
 		public T GetComponentInChildren<T>() { return (T)(object)GetInChildren(typeof(T), false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetInChildren(typeof(T), includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<Component> r = new List<Component>(); CollectInChildren(typeof(T), includeInactive, r); return Cast<T>(r); }
 		public T GetComponentInParent<T>() { return (T)(object)GetInParent(typeof(T)); }
 
-		public void SendMessage(string methodName) { EngineHost.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { EngineHost.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { EngineHost.SendMessage(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineHost.SendMessage(this, methodName, value, true, options); }
 
 		public static GameObject Find(string name)

@@ -14,7 +14,6 @@ namespace UnityEngine
 		{
 			string n = name.Trim();
 			if (n.Length == 1 && char.IsDigit(n[0])) n = "Alpha" + n;
-			else if (string.Equals(n, "enter", StringComparison.OrdinalIgnoreCase)) n = "Return";
 			n = n.Replace(" ", "");
 			return Enum.TryParse(n, true, out key) && key != KeyCode.None;
 		}
@@ -49,7 +48,5 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-		public static bool GetKey(string name) { return GetKey(Parse(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
 	}
 }

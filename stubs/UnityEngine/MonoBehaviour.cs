@@ -17,9 +17,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName, null, null); }
-		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, null, routine, null); }
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, null, null, routine); }
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null, null, null); }
 
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
 

@@ -70,7 +70,6 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineHost.DestroyNow(obj); }
 		public static void DestroyObject(Object obj) { EngineHost.ScheduleDestroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { EngineHost.ScheduleDestroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -87,7 +86,14 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-		public static Object[] FindObjectsOfType(Type type) { return EngineHost.FindLive(type).ToArray(); }
+		// As in Unity, the array is of the type asked for, so that (T[])FindObjectsOfType(typeof(T)) works.
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> live = EngineHost.FindLive(type);
+			Object[] found = (Object[])Array.CreateInstance(type, live.Count);
+			live.CopyTo(found);
+			return found;
+		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object { return EngineHost.FindLive(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
 	}

@@ -34,12 +34,6 @@ namespace UnityEngine
 		internal float MaxScale { get { Vector3 s = Abs(transform.lossyScale); return Math.Max(s.x, Math.Max(s.y, s.z)); } }
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 size = Vector3.one;
-		internal override Vector3 Extents { get { return Vector3.Scale(size, Abs(transform.lossyScale)) * 0.5f; } }
-	}
-
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
@@ -73,7 +67,6 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public bool isKinematic;
-		public bool useGravity = true;
 		bool m_Sleeping;
 
 		public void AddForce(Vector3 force)
@@ -108,8 +101,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public Transform transform { get { if (collider == null) return null; Rigidbody rb = rigidbody; return rb != null ? rb.transform : collider.transform; } }
@@ -118,7 +109,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int IgnoreRaycastLayer = 4;
 
 		internal static HashSet<long> s_Contacts = new HashSet<long>();
 
@@ -239,9 +229,7 @@ namespace UnityEngine
 				if (!hit || t > maxDistance || t >= best) continue;
 				best = t;
 				hitInfo.collider = c;
-				hitInfo.distance = t;
 				hitInfo.point = origin + d * t;
-				hitInfo.normal = -d;
 			}
 			return hitInfo.collider != null;
 		}

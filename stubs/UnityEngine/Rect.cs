@@ -19,8 +19,6 @@ namespace UnityEngine
 	[Serializable]
 	public class RectOffset
 	{
-		public int left;
-		public int right;
 		public int top;
 		public int bottom;
 	}
@@ -30,7 +28,6 @@ namespace UnityEngine
 	{
 		public int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 	}
@@ -42,9 +39,6 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 
@@ -52,12 +46,6 @@ namespace UnityEngine
 		{
 			Vector3 a0 = min, a1 = max, b0 = b.min, b1 = b.max;
 			return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-		}
-
-		public bool Contains(Vector3 p)
-		{
-			Vector3 a0 = min, a1 = max;
-			return p.x >= a0.x && p.x <= a1.x && p.y >= a0.y && p.y <= a1.y && p.z >= a0.z && p.z <= a1.z;
 		}
 
 		public Vector3 ClosestPoint(Vector3 p)

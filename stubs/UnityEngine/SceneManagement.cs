@@ -10,8 +10,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return m_Name; } }
 		public int buildIndex { get { return m_Name == null ? -1 : m_Index; } }
-		public bool isLoaded { get { return m_Name != null; } }
-		public bool IsValid() { return m_Name != null; }
 	}
 
 	public static class SceneManager
@@ -20,6 +18,5 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName) { EngineHost.RequestLoad(-1, sceneName); }
 		public static void LoadScene(int sceneBuildIndex) { EngineHost.RequestLoad(sceneBuildIndex, null); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return EngineHost.RequestLoad(-1, sceneName); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return EngineHost.RequestLoad(sceneBuildIndex, null); }
 	}
 }

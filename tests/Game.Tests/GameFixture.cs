@@ -54,6 +54,8 @@ public static class GameFixture
 
 	static void Photon_Disconnect()
 	{
-		if (PhotonNetwork.connected) PhotonNetwork.Disconnect();
+		if (!PhotonNetwork.connected) return;
+		PhotonNetwork.Disconnect();
+		EngineHost.Step(1);
 	}
 }

@@ -9,16 +9,8 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		[SerializeField] private float m_Speed = 1f;
 		private string m_StateName;
 		private Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-		private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-
-		public float speed
-		{
-			get { return m_Speed; }
-			set { m_Speed = value; }
-		}
 
 		public void Play(string stateName) { Play(stateName, -1); }
 
@@ -37,21 +29,7 @@ namespace UnityEngine
 
 		public void PlayInFixedTime(string stateName) { Play(stateName, -1); }
 
-		public void PlayInFixedTime(string stateName, int layer) { Play(stateName, layer); }
-
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
-
-		public bool GetBool(string name)
-		{
-			bool v;
-			m_Bools.TryGetValue(name, out v);
-			return v;
-		}
-
-		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-
-		// A trigger is a bool that a transition would reset; no transition runs here, so it stays set.
-		public void SetTrigger(string name) { m_Bools[name] = true; }
 
 		// One state for all layers: the one played last.
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -84,12 +62,6 @@ namespace UnityEngine
 		[SerializeField] private float m_Time;
 		[SerializeField] private float m_Value;
 
-		public Keyframe(float time, float value)
-		{
-			m_Time = time;
-			m_Value = value;
-		}
-
 		public float time { get { return m_Time; } set { m_Time = value; } }
 
 		public float value { get { return m_Value; } set { m_Value = value; } }
@@ -99,17 +71,6 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		[SerializeField] private Keyframe[] m_Curve;
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			m_Curve = keys;
-		}
-
-		public Keyframe[] keys
-		{
-			get { return m_Curve; }
-			set { m_Curve = value; }
-		}
 
 		// Straight lines between the keys (sorted by time); the end values hold outside them.
 		public float Evaluate(float time)

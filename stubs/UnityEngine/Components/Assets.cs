@@ -9,11 +9,6 @@ namespace UnityEngine
 	{
 		public Material() {}
 
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
 		// A copy of source's settings.
 		public Material(Material source)
 		{
@@ -36,21 +31,7 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-
 		public Shader() {}
-
-		// The shader of that name: the same object for the same name, as the engine's shader assets are.
-		public static Shader Find(string name)
-		{
-			Shader s;
-			if (!s_Shaders.TryGetValue(name, out s))
-			{
-				s = new Shader { name = name };
-				s_Shaders[name] = s;
-			}
-			return s;
-		}
 	}
 
 	public struct CombineInstance

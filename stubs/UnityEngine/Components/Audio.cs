@@ -6,45 +6,13 @@ namespace UnityEngine
 {
 	public class AudioSource : Behaviour
 	{
-		[SerializeField] private AudioClip m_Clip;
 		[SerializeField] private float m_Volume = 1f;
-		[SerializeField] private bool m_Mute;
-		[SerializeField] private bool m_Loop;
-		private bool m_Playing;
-
-		public AudioClip clip
-		{
-			get { return m_Clip; }
-			set { m_Clip = value; }
-		}
 
 		public float volume
 		{
 			get { return m_Volume; }
 			set { m_Volume = Mathf.Clamp01(value); }
 		}
-
-		public bool mute
-		{
-			get { return m_Mute; }
-			set { m_Mute = value; }
-		}
-
-		public bool loop
-		{
-			get { return m_Loop; }
-			set { m_Loop = value; }
-		}
-
-		// True from Play until Stop: no clip ever ends here.
-		public bool isPlaying
-		{
-			get { return m_Playing; }
-		}
-
-		public void Play() { m_Playing = true; }
-
-		public void Stop() { m_Playing = false; }
 
 		// Silent.
 		public void PlayOneShot(AudioClip clip) {}

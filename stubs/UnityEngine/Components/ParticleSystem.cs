@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's ParticleSystem (components stand-in: no rendering, no sound, state
-// only): it keeps whether it plays and its settings; no particle exists.
+// only): it keeps its settings; nothing plays and no particle exists.
 using System;
 
 namespace UnityEngine
@@ -10,12 +10,6 @@ namespace UnityEngine
 		[SerializeField] private float m_StartSize = 1f;
 		[SerializeField] private float m_PlaybackSpeed = 1f;
 		[SerializeField] private MinMaxGradient m_ColorOverLifetime;
-		private bool m_Playing;
-
-		public bool isPlaying
-		{
-			get { return m_Playing; }
-		}
 
 		public Color startColor
 		{
@@ -42,23 +36,11 @@ namespace UnityEngine
 
 		public void Play() { Play(true); }
 
-		// withChildren: the particle systems below this one play too.
-		public void Play(bool withChildren) { SetPlaying(true, withChildren); }
+		public void Play(bool withChildren) { }
 
 		public void Stop() { Stop(true); }
 
-		public void Stop(bool withChildren) { SetPlaying(false, withChildren); }
-
-		private void SetPlaying(bool playing, bool withChildren)
-		{
-			if (!withChildren)
-			{
-				m_Playing = playing;
-				return;
-			}
-			foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>(true))
-				ps.m_Playing = playing;
-		}
+		public void Stop(bool withChildren) { }
 
 		// A handle that writes straight into its particle system, as Unity's modules do.
 		public struct ColorOverLifetimeModule
@@ -94,10 +76,6 @@ namespace UnityEngine
 				m_Gradient = null;
 				m_Color = color;
 			}
-
-			public Gradient gradient { get { return m_Gradient; } }
-
-			public Color color { get { return m_Color; } }
 
 			public static implicit operator MinMaxGradient(Gradient gradient) { return new MinMaxGradient(gradient); }
 

@@ -25,12 +25,6 @@ namespace UnityEngine
 			set { m_SortingOrder = value; }
 		}
 
-		// No mesh is measured here: a unit cube at the object, scaled with it.
-		public Bounds bounds
-		{
-			get { return new Bounds(transform.position, transform.lossyScale); }
-		}
-
 		// As in Unity, reading material or materials first gives this renderer its own copies of the
 		// shared materials, so that changing them leaves other renderers alone.
 		public Material material
@@ -91,14 +85,7 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		[SerializeField] private Sprite m_Sprite;
 		[SerializeField] private Color m_Color = Color.white;
-
-		public Sprite sprite
-		{
-			get { return m_Sprite; }
-			set { m_Sprite = value; }
-		}
 
 		public Color color
 		{
@@ -134,12 +121,6 @@ namespace UnityEngine
 		[SerializeField] private Mesh m_Mesh;
 
 		public Mesh sharedMesh
-		{
-			get { return m_Mesh; }
-			set { m_Mesh = value; }
-		}
-
-		public Mesh mesh
 		{
 			get { return m_Mesh; }
 			set { m_Mesh = value; }

@@ -72,29 +72,11 @@ namespace UnityEngine.UI
 			set { m_FillRect = value; }
 		}
 
-		public float minValue
-		{
-			get { return m_MinValue; }
-			set { m_MinValue = value; Set(m_Value); }
-		}
-
-		public float maxValue
-		{
-			get { return m_MaxValue; }
-			set { m_MaxValue = value; Set(m_Value); }
-		}
-
 		// Kept between minValue and maxValue.
 		public virtual float value
 		{
 			get { return m_Value; }
 			set { Set(value); }
-		}
-
-		public SliderEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
 		}
 
 		private void Set(float input)
@@ -127,12 +109,6 @@ namespace UnityEngine.UI
 				m_Value = v;
 				m_OnValueChanged.Invoke(v);
 			}
-		}
-
-		public ScrollEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
 		}
 	}
 
@@ -167,12 +143,6 @@ namespace UnityEngine.UI
 			get { return m_OnEndEdit; }
 			set { m_OnEndEdit = value; }
 		}
-
-		public OnChangeEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
 	}
 
 	public class Dropdown : Selectable
@@ -183,8 +153,6 @@ namespace UnityEngine.UI
 			[SerializeField] private string m_Text;
 
 			public OptionData() {}
-
-			public OptionData(string text) { m_Text = text; }
 
 			public string text
 			{
@@ -220,12 +188,6 @@ namespace UnityEngine.UI
 				m_Value = v;
 				m_OnValueChanged.Invoke(v);
 			}
-		}
-
-		public DropdownEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
 		}
 	}
 }

@@ -27,13 +27,6 @@ namespace UnityEngine.Events
 			m_MethodName = call.Method.Name;
 		}
 
-		public bool Matches(Delegate call)
-		{
-			if ((object)m_Target == null)
-				return call.Equals(m_Delegate);
-			return ReferenceEquals(m_Target, call.Target) && m_MethodName == call.Method.Name;
-		}
-
 		// The delegate to call, or null when its object is destroyed.
 		public Delegate Get(Type delegateType)
 		{
@@ -72,16 +65,6 @@ namespace UnityEngine.Events
 			m_Calls.Add(new PersistentCall(call));
 		}
 
-		protected void RemoveCall(Delegate call)
-		{
-			m_Calls.RemoveAll(c => c.Matches(call));
-		}
-
-		public void RemoveAllListeners()
-		{
-			m_Calls.Clear();
-		}
-
 		// The listeners as they stand when Invoke starts, in the order they were added.
 		protected List<T> GetCalls<T>() where T : Delegate
 		{
@@ -103,8 +86,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) { AddCall(call); }
 
-		public void RemoveListener(UnityAction call) { RemoveCall(call); }
-
 		public void Invoke()
 		{
 			foreach (UnityAction call in GetCalls<UnityAction>())
@@ -116,10 +97,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public UnityEvent() {}
-
-		public void AddListener(UnityAction<T0> call) { AddCall(call); }
-
-		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
 		public void Invoke(T0 arg0)
 		{
