@@ -15,5 +15,10 @@ public static class GameStart
 	public static void RegisterScenes()
 	{
 		EngineHost.RegisterScene(0, "Login", SceneSetup_Boot.Setup);
+		EngineHost.RegisterScene(1, "ArmyChickenUI_Level_02", SceneSetup_MainMenu.Setup);
+		EngineHost.RegisterScene(2, SceneSetup_Tutorial.Name, SceneSetup_Tutorial.Setup);
+		EngineHost.RegisterScene(3, "Loading_Back", SceneSetup_LoadingBack.Setup);
+		SceneSetup_Battle.Register(4);
+		Prefabs.Register();
 	}
 }

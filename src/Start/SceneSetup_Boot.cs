@@ -43,12 +43,12 @@ public static class SceneSetup_Boot
 		// Model and launcher prefabs of the heroes, weapons and bosses (blank, as the art is).
 		foreach (CharacterListBase hero in listTop.List_CharacterSkill.characters)
 		{
-			hero._characterBase.prefab = EngineHost.CreatePrefab("Hero_" + hero._characterIndex);
+			hero._characterBase.prefab = Prefabs.HeroModel(hero);
 			hero._characterBase.baseMeleeWeapon = EngineHost.CreatePrefab("MeleeWeapon_" + hero._characterIndex).AddComponent<BaseWeaponLauncher>();
 		}
 		foreach (WeaponListBase weapon in listTop.List_WeaponUpgrade.weapons)
 		{
-			weapon._weaponBase.prefab = EngineHost.CreatePrefab("Weapon_" + weapon._weaponIndex);
+			weapon._weaponBase.prefab = Prefabs.WeaponModel(weapon);
 			weapon._baseWeaponLauncherBase = EngineHost.CreatePrefab("WeaponLauncher_" + weapon._weaponIndex).AddComponent<BaseWeaponLauncher>();
 		}
 		foreach (BossListBase boss in listTop.List_Boss.bosses)

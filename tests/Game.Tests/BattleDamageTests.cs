@@ -1,0 +1,147 @@
+using UnityEngine;
+using Xunit;
+
+// Job 45 and issue 10: target choice, damage and status on the heroes' rigs (ROOT_Hero_<id>), in a deathmatch map
+// played offline as the GO button starts it, with an enemy robot spawned as NPCSpawnerController spawns one.
+[Collection("Engine")]
+public class BattleDamageTests
+{
+	static GamePlayManager StartOfflineDeathmatch()
+	{
+		BattleFixture.NewPlayer();
+		BattleFixture.PickHeroAndWeapons();
+		PUNSingleton.selectedGamePlay = new GamePlayBase { battlenameType = BattleNameType.Cup_3v3, gameplayType = GamePlayType.RENBEVIA, multiPlayerType = MultiplePlayerType._3V3 };
+		PUNSingleton.maxPlayer = 6;
+		GameFixture.Gm.StartToPlay();
+		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f));
+		return GameFixture.Find<GamePlayManager>();
+	}
+
+	static BaseRootManager SpawnEnemyRobot(GamePlayManager gameplay, int heroid)
+	{
+		GameObject robot = (GameObject)Object.Instantiate(PUNSingleton.LoadResource_Hero(heroid), gameplay.spawnPoints[1].position, gameplay.spawnPoints[1].rotation);
+		BaseRootManager root = robot.GetComponent<BaseRootManager>();
+		root.mainController.InitialPlayer_Single(PlayerCamp.Enemy, ControlType.Robot, "Bot", heroid, 0, heroid * 100 + 1, 0, 3.5f, 500f);
+		// What it may do and where it patrols, as a spawner's table gives them.
+		NPCPatrolPoint point = new GameObject("PatrolPoint").AddComponent<NPCPatrolPoint>();
+		point.transform.position = gameplay.spawnPoints[1].position;
+		root.targetController.whatICan = new WhatNPCCanDo { b_ICanSee = true, b_ICanFire = true, ViewLength = 15, ListenCallDistance = 15 };
+		root.targetController.whatICan.m_PatrolPointList = new System.Collections.Generic.List<NPCPatrolPoint[]> { new[] { point } };
+		TakingWeaponAttribute[] weapons = { PUNSingleton.takingWeaponList[0] };
+		root.characterstatus = FightingCharacterStatus.NORMAL;
+		root.weaponController.SpawnWeapon(weapons);
+		root.playerFightStatus.InitialTakingWeapon(weapons);
+		gameplay.AddNewPlayerInScene(root);
+		gameplay.InitialAllPlayerList();
+		return root;
+	}
+
+	[Fact]
+	public void Hits_LowerHP_SpareTheProtected_AndLockTheVictimOnItsAttacker()
+	{
+		GamePlayManager gameplay = StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		EngineHost.Step(2);
+		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
+		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
+		Assert.NotEqual(playerId, robotId);
+		Assert.Equal("Enemy", robot.playerFightStatus.playerstatus.m_rootTag);
+
+		// The first five seconds of the match the players are protected: a hit does nothing.
+		Assert.Equal(FightingCharacterStatus.JUST_Revived, player.characterstatus);
+		float full = player.damageController.ObHP;
+		player.damageController.ApplyDamage_ByBullet(100, 1, playerId, robotId, 0);
+		Assert.Equal(full, (float)player.damageController.ObHP);
+
+		// A hit on the robot: HP and the fighter's figures drop, the attacker is recorded and the robot turns on it.
+		robot.damageController.ApplyDamage_ByBullet(120, 2, robotId, playerId, 0);
+		Assert.Equal(380f, (float)robot.damageController.ObHP);
+		Assert.Equal(380f, (float)robot.playerFightStatus.playerstatus.Obm_CrrtHP);
+		Assert.Equal(playerId, robot.targetController.WhoAttackedMeMost());
+		Assert.Equal(player.m_CharacterMain, robot.LockingTarget);
+
+		// A fighter under SUPER (overtime's start, a skill) takes nothing.
+		robot.targetController.whatICan.b_ICanFire = false;   // its shots are the next test's
+		robot.characterstatus = FightingCharacterStatus.SUPER;
+		robot.damageController.ApplyDamage_ByBullet(120, 3, robotId, playerId, 0);
+		Assert.Equal(380f, (float)robot.damageController.ObHP);
+
+		// After the sixth second the protection is gone.
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f));
+		player.damageController.ApplyDamage_ByBullet(100, 4, playerId, robotId, 0);
+		Assert.Equal(full - 100f, (float)player.damageController.ObHP);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void Kills_CountOncePerLife_AndCreditTheKiller()
+	{
+		GamePlayManager gameplay = StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
+		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
+
+		// The robot kills the player: one death for the player, one kill for the robot, however many hits land
+		// on the fallen hero; the player comes back 3 s later at full HP.
+		player.damageController.ApplyDamage_ByBullet(5000, 1, playerId, robotId, 0);
+		player.damageController.ApplyDamage_ByBullet(5000, 2, playerId, robotId, 0);
+		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Deaths);
+		Assert.Equal(1, (int)robot.playerFightStatus.playerstatus.Obm_Kills);
+		Assert.Equal(FightingCharacterStatus.DEAD, player.characterstatus);
+		Assert.True(BattleFixture.Until(() => player.characterstatus != FightingCharacterStatus.DEAD, 10f), BattleFixture.Errors());
+		Assert.Equal(player.damageController.ObInitialHP, player.damageController.ObHP);
+
+		// The player kills the robot: the kill is the player's, the robot is gone.
+		robot.damageController.ApplyDamage_ByBullet(5000, 3, robotId, playerId, 0);
+		robot.damageController.ApplyDamage_ByBullet(5000, 4, robotId, playerId, 0);
+		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
+		Assert.True(robot.b_IamReallyDead);
+		EngineHost.Step(45);
+		Assert.True(robot == null);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact(Skip = "The weapon launchers made at boot (SceneSetup_Boot) have no bullet prefab (BaseWeaponLauncher.Missile), so a shot fails in SpawnBullet")]
+	public void Robot_ShootsTheTargetItLockedOn()
+	{
+		GamePlayManager gameplay = StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		robot.transform.position = player.transform.position + new Vector3(0f, 0f, 6f);
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f));
+		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
+		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
+		float full = player.damageController.ObHP;
+
+		robot.damageController.ApplyDamage_ByBullet(10, 1, robotId, playerId, 0);
+		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < full, 10f), BattleFixture.Errors());
+		Assert.Equal(robotId, player.targetController.WhoAttackedMeMost());
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void Deathmatch_EndsWhenATeamHasTheThirdStarsKills()
+	{
+		GamePlayManager gameplay = StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		EngineHost.Step(1);
+		UIPanel_VFX vfx = gameplay.UI_Main.uipanel_vfx;
+
+		// 3v3: the third star is 10 team kills. One short of it for both teams: both match-point banners.
+		player.playerFightStatus.playerstatus.Obm_Kills = 9;
+		robot.playerFightStatus.playerstatus.Obm_Kills = 9;
+		player.statusController.CheckKillsLocally(true, "Bot", "tester");
+		Assert.True(vfx.Tip_MatchPoint_Friend.activeSelf);
+		Assert.True(vfx.Tip_MatchPoint_Enemy.activeSelf);
+		Assert.Equal(FightingGameStatus.Fighting, PUNSingleton.multipleGameStatus);
+
+		// A self-kill counts for the other team: the robot's team reaches 10 and the match is over.
+		player.playerFightStatus.playerstatus.Obm_SelfKill = 1;
+		player.statusController.CheckKillsLocally(false, "tester", "tester");
+		Assert.Equal(FightingGameStatus.Finished, PUNSingleton.multipleGameStatus);
+	}
+}

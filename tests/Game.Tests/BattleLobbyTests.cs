@@ -1,0 +1,86 @@
+using UnityEngine;
+using Xunit;
+
+// Job 39: the lobby. A mode button sets PUNSingleton's mode and calls UIPanel_Lobby.Initial_Main; PhotonManager_Lobby
+// connects, then creates, joins by name or matches a room, and OnJoinedRoom takes the room's mode and opens the room panel.
+[Collection("Engine")]
+public class BattleLobbyTests
+{
+	static UIPanel_Lobby Lobby()
+	{
+		BattleFixture.NewPlayer();
+		UIPanel_Lobby lobby = GameFixture.Find<UIPanel_Lobby>();
+		if (lobby == null)
+		{
+			// The lobby popup as the main menu holds it (until the main menu scene carries one).
+			GameObject go = new GameObject("UIPanel_Lobby");
+			lobby = go.AddComponent<UIPanel_Lobby>();
+			lobby.photonmanager = go.AddComponent<PhotonManager_Lobby>();
+			lobby.photonmanager.panel = lobby;
+		}
+		return lobby;
+	}
+
+	[Fact]
+	public void RandomMatch_WithNoOpenRoom_CreatesTheModesRoomAndOpensIt()
+	{
+		UIPanel_Lobby lobby = Lobby();
+		PUNSingleton.selectedGamePlay = new GamePlayBase { battlenameType = BattleNameType.Tug_3v3, gameplayType = GamePlayType.TUG, multiPlayerType = MultiplePlayerType._3V3 };
+		PUNSingleton.maxPlayer = 6;
+		PUNSingleton.selectedMapName = "PVP_Escort_01";
+
+		lobby.Initial_Main(false, true);
+		Assert.True(lobby.panel_Connecting.activeSelf);
+		Assert.True(GameFixture.StepUntil(() => PhotonNetwork.inRoom, 2f));
+		EngineHost.Step(2);
+
+		Room room = PhotonNetwork.room;
+		Assert.Equal(6, room.maxPlayers);
+		Assert.Equal((int)BattleNameType.Tug_3v3, room.customProperties["ty"]);
+		Assert.Equal("PVP_Escort_01", room.customProperties["mn"]);
+		Assert.Equal("True", room.customProperties["rm"]);
+		// The join deadline: 120 s per seat from the join.
+		Assert.InRange((float)room.customProperties["tm"], (float)PhotonNetwork.time + 700f, (float)PhotonNetwork.time + 720f);
+		// Another player's random match finds it by the listed "rm" and "ty".
+		RoomInfo listed = PhotonNetwork.GetRoomList()[0];
+		Assert.Equal("True", listed.customProperties["rm"]);
+		Assert.Equal((int)BattleNameType.Tug_3v3, listed.customProperties["ty"]);
+		Assert.Null(listed.customProperties["tm"]);
+		Assert.Equal(PlayerSingleton.player_NickName, PhotonNetwork.player.customProperties["pn"]);
+		Assert.True(lobby.panel_Room.activeSelf);
+		Assert.False(lobby.panel_Connecting.activeSelf);
+		Assert.Equal(MultiplePlayerType._3V3, PUNSingleton.selectedGamePlay.multiPlayerType);
+	}
+
+	[Fact]
+	public void FriendRoom_ThatIsGone_FailsTheJoin()
+	{
+		UIPanel_Lobby lobby = Lobby();
+		PUNSingleton.selectedGamePlay = new GamePlayBase { battlenameType = BattleNameType.Tug_3v3, gameplayType = GamePlayType.TUG, multiPlayerType = MultiplePlayerType._3V3 };
+		PUNSingleton.maxPlayer = 6;
+
+		// Join by number: an unknown number leaves the player connected to try another.
+		lobby.Initial_JoinRoomWithName();
+		Assert.True(GameFixture.StepUntil(() => lobby.panel_JoinRoomWithName.activeSelf, 2f));
+		lobby.input_RoomName.text = " 4242 ";
+		lobby.BttnClick_JoinRoomWithName();
+		EngineHost.Step(3);
+		Assert.False(PhotonNetwork.inRoom);
+		Assert.True(PhotonNetwork.connected);
+		Assert.Equal("32758", lobby.txt_FailedCode.text);
+		Assert.False(lobby.panel_Connecting.activeSelf);
+		PhotonNetwork.Disconnect();
+		EngineHost.Step(2);
+
+		// An invitation's room that was closed meanwhile: JoinOrCreateRoom makes a bare two-seat room, which
+		// OnJoinedRoom refuses (no mode in it) and disconnects.
+		PUNSingleton.customRoomName = "4242";
+		lobby.Initial_Main(false, false);
+		EngineHost.Step(4);
+		Assert.Equal(2, PUNSingleton.maxPlayer);
+		Assert.True(lobby.tips_JoinRoomFailed.activeSelf);
+		Assert.False(lobby.panel_Room.activeSelf);
+		Assert.False(PhotonNetwork.inRoom);
+		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
+	}
+}

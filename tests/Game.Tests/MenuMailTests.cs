@@ -1,0 +1,44 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 70: mail and system messages, from the server's activity list (ReadActivityInfo).
+[Collection("Engine")]
+public class MenuMailTests
+{
+	// A logout notice pops up when the menu starts, with no way to close it, and is marked read; an unread mail shows
+	// in the inbox with the new-mail badge, and taking it writes its goal as got and clears the badge.
+	[Fact]
+	public void Mail_LogoutNoticeAndInbox()
+	{
+		MenuFixture.Login(loadMenu: false);
+		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[
+			{id:1,type:6,title:'Gift',content:'For you',oddActivityEvents:[{id:11,activityid:1,minvalue:0,maxvalue:0,status:0}]},
+			{id:2,type:6,action:1,title:'Closing',content:'Server closes',oddActivityEvents:[{id:21,activityid:2,minvalue:0,maxvalue:0,status:2}]}]"));
+		MenuFixture.LoadMenu();
+
+		UIPanel_PrivateMessage notice = GameFixture.Find<UIPanel_PrivateMessage>();
+		Assert.Equal("Closing", notice.txt_title.text);
+		Assert.False(notice.button_close.gameObject.activeSelf);
+		Assert.Equal(21, (int)MenuFixture.Content(MenuFixture.Pending("WriteActivityEventsInfo"))["eventid"]);
+
+		Assert.Equal("", EngineHost.Command("click UIButton_Email"));
+		EngineHost.Step(2);
+		UIPanel_Email inbox = GameFixture.Find<UIPanel_Email>();
+		Assert.True(inbox.tips_NewSystemMsg.activeSelf);
+		UIItem_SystemMessage[] mails = Object.FindObjectsOfType<UIItem_SystemMessage>().OrderBy(m => m.dataIndex).ToArray();
+		Assert.Equal(new[] { "Gift", "Closing" }, mails.Select(m => m.txt_Title.text));
+		Assert.True(mails[0].button_Get.activeSelf);
+		Assert.False(mails[1].button_Get.activeSelf);
+
+		mails[0].BttnClick_Get();
+		JToken write = MenuFixture.Content(MenuFixture.Pending("WriteActivityEventsInfo"));
+		Assert.Equal(11, (int)write["eventid"]);
+		Assert.Equal(2, (int)write["status"]);
+		Assert.False(mails[0].button_Get.activeSelf);
+		Assert.False(inbox.tips_NewSystemMsg.activeSelf);
+		EngineHost.Step(1);
+		Assert.False(GameFixture.Find<UIButton_Email>().tips.activeSelf);
+	}
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 71 (settings) and 72 (help): the windows the main menu's buttons open, as a player uses them.
+[Collection("Engine")]
+public class MenuSettingsTests
+{
+	static T OpenSettings<T>() where T : Component
+	{
+		SystemSingleton.m_Language = SystemLanguage.ChineseSimplified;
+		SystemSingleton.b_SelfHost = false;
+		MenuFixture.Login();
+		Assert.Equal("", EngineHost.Command("click Bttn_SystemSetting"));
+		EngineHost.Step(2);
+		return GameFixture.Find<T>();
+	}
+
+	// Job 71: language and region change in memory at once (opening always picks China, the self-hosted server),
+	// and are saved only when the window closes.
+	[Fact]
+	public void Settings_LanguageAndRegion_AreSavedOnClose()
+	{
+		UIPanel_SystemSetting_Language panel = OpenSettings<UIPanel_SystemSetting_Language>();
+		Assert.True(SystemSingleton.b_SelfHost);
+		Assert.True(panel.selected_CHN.activeSelf);
+		Assert.True(panel.selected_China.activeSelf);
+
+		panel.BttnClick_Language_English();
+		panel.BttnClick_Region_US();
+		Assert.True(panel.selected_ENG.activeSelf);
+		Assert.False(panel.selected_CHN.activeSelf);
+		Assert.False(panel.selected_China.activeSelf);
+		Assert.Equal("English", Language.LanguageService.Instance.Language.Name);
+		Assert.False(SystemSingleton.b_SelfHost);
+		Assert.Equal(CloudRegionCode.us, SystemSingleton.m_Region);
+		Assert.False(PlayerPrefs.HasKey("m_Language"));
+
+		panel.BttnClick_Close();
+		Assert.Equal((int)SystemLanguage.English, PlayerPrefs.GetInt("m_Language"));
+		Assert.Equal((int)CloudRegionCode.us, PlayerPrefs.GetInt("m_Region"));
+		Assert.Equal(0, PlayerPrefs.GetInt("b_SelfHost", -1));
+		SystemSingleton.m_Language = SystemLanguage.ChineseSimplified;
+		Language.LanguageService.Instance.Language = null;
+	}
+
+	// Job 71: volume, quality, frame rate and auto-lock take effect and are saved at once.
+	[Fact]
+	public void Settings_VolumeQualityFrameAutoLock_TakeEffectAndAreSaved()
+	{
+		UIPanel_SystemSetting_Voice voice = OpenSettings<UIPanel_SystemSetting_Voice>();
+		voice.scroll_Voice.value = 0.25f;
+		voice.OnSliderValueChanged();
+		Assert.Equal(0.25f, AudioListener.volume);
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("m_Voice"));
+
+		UIpanel_SystemSetting_Quality quality = GameFixture.Find<UIpanel_SystemSetting_Quality>();
+		quality.BttnClick_Quality_Good(1);
+		Assert.Equal(1, PlayerPrefs.GetInt("m_Quality"));
+		Assert.True(quality.select_good.activeSelf);
+		Assert.False(quality.select_low.activeSelf);
+
+		UIpanel_SystemSetting_Frame frame = GameFixture.Find<UIpanel_SystemSetting_Frame>();
+		frame.BttnClick_High_60();
+		Assert.Equal(60, Application.targetFrameRate);
+		Assert.Equal(60, PlayerPrefs.GetInt("m_FrameQuality"));
+		frame.BttnClick_Fastest();
+		Assert.Equal(-1, Application.targetFrameRate);
+		Assert.Equal(-1, PlayerPrefs.GetInt("m_FrameQuality"));
+		Assert.True(frame.selected_Fastest.activeSelf);
+		Assert.False(frame.selected_High_60.activeSelf);
+
+		UIPanel_SystemSetting_Control control = GameFixture.Find<UIPanel_SystemSetting_Control>();
+		control.switcher_AutoLock.BttnClick_Switch();
+		control.BttnClick_AutoLock(control.switcher_AutoLock);
+		Assert.False(ControllerSingleton.autoSelectTarget);
+		ControllerSingleton.LoadAutoSelectTarget();
+		Assert.False(ControllerSingleton.autoSelectTarget);
+		ControllerSingleton.autoSelectTarget = true;
+	}
+
+	// Job 71: a theme is saved at once and the menu's theme panel follows it.
+	[Fact]
+	public void Settings_Theme_SwitchesTheMenuTheme()
+	{
+		UIPanel_SystemSetting_Theme theme = OpenSettings<UIPanel_SystemSetting_Theme>();
+		UIPanel_ThemeSwitch menu = GameFixture.Find<UIPanel_ThemeSwitch>();
+		theme.BttnClick_Theme_NewYear();
+		Assert.True(menu.panel_Theme_NewYear.activeSelf);
+		Assert.False(menu.panel_Theme_Default.activeSelf);
+		Assert.Equal((int)GameTheme.NewYear, PlayerPrefs.GetInt("m_GameTheme"));
+		theme.BttnClick_Theme_Default();
+		Assert.True(menu.panel_Theme_Default.activeSelf);
+	}
+
+	// Job 72: the help button's tip shows until the help window has been opened once; during the guide, before its
+	// result step, the button does nothing.
+	[Fact]
+	public void Help_OpensOnceGuideAllowsAndClearsItsTip()
+	{
+		PlayerGuideSingleton.tipsHelpPanel = 0;
+		MenuFixture.Login();
+		UIButton_Help help = GameFixture.Find<UIButton_Help>();
+		Assert.True(help.tip.activeSelf);
+
+		GamePlaySingleton.enableNewPlayerGuide = true;
+		PlayerGuideSingleton.playerGuideStep = NewPlayerGuide.Guide1_Freshman;
+		EngineHost.Command("click UIButton_Help");
+		GamePlaySingleton.enableNewPlayerGuide = false;
+		Assert.Null(GameFixture.Find<UIPanel_Help>());
+		Assert.True(help.tip.activeSelf);
+
+		Assert.Equal("", EngineHost.Command("click UIButton_Help"));
+		UIPanel_Help panel = GameFixture.Find<UIPanel_Help>();
+		Assert.NotNull(panel);
+		Assert.False(help.tip.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("tipsHelpPanel"));
+		panel.BttnClick_CupTier();
+		Assert.Equal(0.5f, panel.scrollbar.value);
+	}
+}

@@ -1,0 +1,283 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// Shop jobs of the main menu (55-64): the shop window opened from the menu's shop button.
+[Collection("Engine")]
+public class MenuShopTests
+{
+	static UIPanel_ShopMain OpenShop(int coin, int diamond)
+	{
+		MenuFixture.Login(coin, diamond);
+		Assert.Equal("", EngineHost.Command("click UIButton_Shop"));
+		EngineHost.Step(2);
+		return GameFixture.Find<UIPanel_ShopMain>();
+	}
+
+	/// <summary>The spend a confirm tip sends, answered as the server does when the balance covers it.</summary>
+	static JObject ConfirmAndPay()
+	{
+		GameFixture.Find<UITips_ConfirmCost>().BttnClick_Confirm();
+		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
+		JObject order = (JObject)((JArray)MenuFixture.Content(spend))[0];
+		order["status"] = 2;
+		MenuFixture.Answer(spend, new JArray(order));
+		return order;
+	}
+
+	// Job 58: the random card shop makes a new list of cards (one per slot, no card twice) and saves it; buying a hero
+	// card pays its coin price, adds the card to the hero and saves hero and shop.
+	[Fact]
+	public void RandomShop_NewListAndBuyACard()
+	{
+		OpenShop(1000, 0);
+		UIPanel_RandomShop shop = GameFixture.Find<UIPanel_RandomShop>();
+		Assert.NotNull(shop);
+		var products = CurrencySingleton.antiRandomProducts.randomProduct;
+		Assert.Equal(GameFixture.Gm.randomshop.productsInfoInShop.Length, products.Count);
+		Assert.Equal(products.Count, products.Select(p => (int)p.productID).Distinct().Count());
+		Assert.NotNull(MenuFixture.Pending("WriteUserShopInfo"));
+		Assert.Equal("10", shop.txt_CostForceRefresh.text);
+
+		int slot = products.FindIndex(p => p.productType == DropType.HERO);
+		int heroid = products[slot].productID;
+		shop.BttnClick_OpenACard(shop.items[slot]);
+		UIPop_RandomShopPurchase card = GameFixture.Find<UIPop_RandomShopPurchase>();
+		Assert.Equal("x5", card.txt_MaxNum.text);
+		card.BttnClick_Purchase_1();
+		JObject order = ConfirmAndPay();
+		Assert.Equal("Purchase_Card_" + heroid, (string)order["productid"]);
+		Assert.Equal(1000 - (int)order["fee"], (int)CurrencySingleton.antyScurrency.coin);
+
+		AntiCurrentInfo hero = PlayerGameDataSingleton.antiplayergamedata_hero.Single(h => h.id == heroid);
+		Assert.Equal(1, (int)hero.cfgm);
+		JObject write = (JObject)((JArray)MenuFixture.Content(MenuFixture.Pending("WriteHeroInfo")))[0];
+		Assert.Equal(heroid, (int)write["heroid"]);
+		Assert.Equal(1, (int)write["cfgm"]);
+		Assert.Equal(1, (int)products[slot].productPurchasedNum);
+		Assert.Contains("\"productPurchasedNum\":1", (string)MenuFixture.Content(MenuFixture.Pending("WriteUserShopInfo"))[0]["content"]);
+		Assert.Equal("x4", card.txt_MaxNum.text);
+	}
+
+	// Job 58: a paid refresh costs 10 diamonds more each time; once paid, the shop has a new, unbought list, saved.
+	[Fact]
+	public void RandomShop_PaidRefresh()
+	{
+		OpenShop(0, 100);
+		UIPanel_RandomShop shop = GameFixture.Find<UIPanel_RandomShop>();
+		CurrencySingleton.antiRandomProducts.randomProduct[1].productPurchasedNum = 5;
+		RMQMessageDtoReq first = MenuFixture.Pending("WriteUserShopInfo");
+
+		shop.BttnClick_ForceRefreshShop();
+		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
+		JObject order = (JObject)((JArray)MenuFixture.Content(spend))[0];
+		Assert.Equal("RefreshRandomShop_Card", (string)order["productid"]);
+		Assert.Equal(10, (int)order["fee"]);
+		Assert.Equal((int)PayChannel.Diamond, (int)order["paychannel"]);
+		MenuFixture.Answer(spend);
+
+		Assert.Equal(90, (int)CurrencySingleton.antyScurrency.diamond);
+		Assert.Equal(1, (int)CurrencySingleton.antiRandomProducts.rfhnum);
+		Assert.Equal("20", shop.txt_CostForceRefresh.text);
+		Assert.All(CurrencySingleton.antiRandomProducts.randomProduct, p => Assert.Equal(0, (int)p.productPurchasedNum));
+		Assert.NotEqual(first.sequence, MenuFixture.Pending("WriteUserShopInfo").sequence);
+	}
+
+	// Job 56: coins bought with diamonds: the diamond spend, once paid, sends the coin gain with its reason, and the
+	// server's record of it becomes the balance.
+	[Fact]
+	public void CurrencyShop_CoinsForDiamonds()
+	{
+		OpenShop(0, 200).BttnClick_OpenCurrencyShop();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_CurrencyShop>().BttnClick_PurchaseCoin(6);
+		UITips_ConfirmPurchaseCoin tip = GameFixture.Find<UITips_ConfirmPurchaseCoin>();
+		Assert.Equal("1000", tip.txt_GetNum.text);
+		Assert.Equal("10", tip.txt_Cost.text);
+		tip.BttnClick_Confirm();
+
+		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
+		JObject order = (JObject)((JArray)MenuFixture.Content(spend))[0];
+		Assert.Equal("PurchaseCoin", (string)order["productid"]);
+		Assert.Equal(10, (int)order["fee"]);
+		Assert.Equal((int)PayChannel.Diamond, (int)order["paychannel"]);
+		MenuFixture.Answer(spend);
+		Assert.Equal(190, (int)CurrencySingleton.antyScurrency.diamond);
+
+		RMQMessageDtoReq gain = MenuFixture.Pending("UpdateBaseInfo");
+		JToken content = MenuFixture.Content(gain);
+		Assert.Equal(1000, (int)content["baseinfo"]["coin"]);
+		Assert.Equal("钻石兑换", (string)content["reason"]);
+		MenuFixture.Answer(gain, JObject.FromObject(new ReadUserBaseInfoDto() { uid = MenuFixture.Uid, nickname = "tester", diamond = 190, coin = 1000, aid = 100101 }));
+		Assert.Equal(1000, (int)CurrencySingleton.antyScurrency.coin);
+		Assert.Null(GameFixture.Find<UITips_ConfirmPurchaseCoin>());
+	}
+
+	// Job 61: an egg (here the sign-in window's egg reward, opened as it opens it) draws its cards on this device:
+	// each hero, weapon or skin card adds its fragments and is written, coins and diamonds are sent as one gain.
+	[Fact]
+	public void Egg_DrawnCardsAreAddedAndWritten()
+	{
+		MenuFixture.Login();
+		UIPanel_SignUp signIn = GameFixture.Find<UIPanel_SignUp>();
+		RabbitMQSingleton.rmqMessageRequestList.Clear();
+		UIMethods.OpenPopUp(signIn.panel_OpenEgg, signIn.transform.parent, false).GetComponent<UIPanel_ChestDrop>().ChestSpawnerID = 100;
+		EngineHost.Step(1);
+
+		UIPanel_ChestDrop egg = GameFixture.Find<UIPanel_ChestDrop>();
+		Assert.Contains(egg.getCards, c => c._dropType == DropType.HERO);
+		foreach (Drops card in egg.getCards.Where(c => c._dropType == DropType.HERO))
+		{
+			int got = egg.getCards.Where(c => c._uniqueIndex == card._uniqueIndex).Sum(c => c.m_dropNum);
+			Assert.Equal(got, (int)PlayerGameDataSingleton.antiplayergamedata_hero.Single(h => h.id == card._uniqueIndex).cfgm);
+			Assert.Contains(RabbitMQSingleton.rmqMessageRequestList, r => r.action == "WriteHeroInfo" && (int)MenuFixture.Content(r)[0]["heroid"] == card._uniqueIndex);
+		}
+		foreach (Drops card in egg.getCards.Where(c => c._dropType == DropType.WEAPON))
+			Assert.Contains(RabbitMQSingleton.rmqMessageRequestList, r => r.action == "WriteWeaponInfo" && (int)MenuFixture.Content(r)[0]["weaponid"] == card._uniqueIndex);
+		int coins = egg.getCards.Where(c => c._dropType == DropType.COIN).Sum(c => c.m_dropNum);
+		RMQMessageDtoReq gain = MenuFixture.Pending("UpdateBaseInfo");
+		if (coins > 0)
+			Assert.Equal(coins, (int)MenuFixture.Content(gain)["baseinfo"]["coin"]);
+		else
+			Assert.Null(gain);
+	}
+
+	// Job 56, real money: buying diamonds writes an order (price in cents) for the server; when the server has taken
+	// it, the payment SDK is asked to pay, and as nothing is paid the player sees the validation failure and gets no
+	// diamonds.
+	[Fact]
+	public void CurrencyShop_UnpaidOrderDeliversNothing()
+	{
+		OpenShop(0, 5).BttnClick_OpenCurrencyShop();
+		EngineHost.Step(1);
+		UIPanel_ShopProcessing processing = GameFixture.Find<UIPanel_ShopProcessing>();
+		processing.BttnClick_PurchaseAndroid(0);
+
+		RMQMessageDtoReq write = MenuFixture.Pending("WriteUserPurchaseInfo");
+		JObject order = (JObject)((JArray)MenuFixture.Content(write))[0];
+		Assert.Equal("diamond_60", (string)order["productid"]);
+		Assert.Equal(600, (int)order["fee"]);
+		Assert.Equal(60, (int)order["purchasenum"]);
+		Assert.Equal((int)RabbitMQStatus.Sent, (int)order["status"]);
+
+		order["cbi"] = MenuFixture.Uid + "-" + order["localseq"];
+		MenuFixture.Answer(write, new JArray(order));
+		Assert.True(processing.panel_ValidationFailed.activeSelf);
+		EngineHost.Step(2);
+		Assert.Equal(5, (int)CurrencySingleton.antyScurrency.diamond);
+		Assert.Null(MenuFixture.Pending("UpdateBaseInfo"));
+	}
+
+	// Job 59: the random skin shop offers one skin of each rarity and saves its list; buying one pays its diamond
+	// price, the hero wears it (written), the shop marks it bought (saved); a bought skin only shows its details.
+	[Fact]
+	public void RandomSkinShop_BuyASkin()
+	{
+		OpenShop(0, 100);
+		UIPanel_RandomSkinShop shop = GameFixture.Find<UIPanel_RandomSkinShop>();
+		Assert.Equal(new[] { 100102, 100202, 100302 }, CurrencySingleton.antiRandomSkinProducts.randomProduct.Select(p => (int)p.productID));
+		Assert.Contains(RabbitMQSingleton.rmqMessageRequestList, r => r.action == "WriteUserShopInfo" && (int)MenuFixture.Content(r)[0]["shoptype"] == 2);
+
+		shop.BttnClick_PurchaseSkinPromotion(10);
+		shop.BttnClick_ConfirmPurchaseSkinPromotion();
+		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
+		JObject order = (JObject)((JArray)MenuFixture.Content(spend))[0];
+		Assert.Equal("Purchase_Skin_100102", (string)order["productid"]);
+		Assert.Equal(GameFixture.Gm.currencyShopProducts[10].costNum, (int)order["fee"]);
+		MenuFixture.Answer(spend);
+
+		Assert.Equal(100 - (int)order["fee"], (int)CurrencySingleton.antyScurrency.diamond);
+		Assert.True(CurrencySingleton.antiRandomSkinProducts.randomProduct[0].b_purchased);
+		Assert.Equal(100102, (int)MenuFixture.Content(MenuFixture.Pending("WriteHeroInfo"))[0]["colkidx"]);
+		Assert.Contains("\"b_purchased\":true", (string)MenuFixture.Content(MenuFixture.Pending("WriteUserShopInfo"))[0]["content"]);
+		Assert.Equal("x100", GameFixture.Find<UIMsg_PurchaseSkin>().txt_Num.text);
+
+		RabbitMQSingleton.rmqMessageRequestList.Clear();
+		shop.BttnClick_PurchaseSkinPromotion(10);
+		shop.BttnClick_ConfirmPurchaseSkinPromotion();
+		Assert.Null(MenuFixture.Pending("WriteUserPurchaseInternalInfo"));
+		Assert.NotNull(GameFixture.Find<UIPanel_ShopOutlookInfo>());
+	}
+
+	// Job 60: the hero skin shop shows the chosen hero's skins; a skin not owned shows its rarity's diamond price and
+	// can be bought (the confirm tip opens with that price); a locked hero's skins cannot be bought.
+	[Fact]
+	public void HeroSkinShop_PricesAndLockedHero()
+	{
+		OpenShop(0, 100).BttnClick_OpenHeroSkinShop(1001);
+		EngineHost.Step(1);
+		UIPanel_HeroSkinShop shop = GameFixture.Find<UIPanel_HeroSkinShop>();
+		UIItem_HeroSkinShop_HeroSkin[] skins = Object.FindObjectsOfType<UIItem_HeroSkinShop_HeroSkin>();
+		Assert.Equal(new[] { 100101, 100102 }, skins.Select(k => k.skinId).OrderBy(k => k));
+		Assert.False(shop.panel_LockedOutlook.activeSelf);
+
+		shop.ChangeHeroOutlook(skins.Single(k => k.skinId == 100102));
+		Assert.True(shop.panel_LockedOutlook.activeSelf);
+		Assert.Equal("60", shop.txt_CostUnlockOutlook.text);
+		shop.BttnClick_PurchaseOutlook();
+		UITips_ConfirmPurchaseSkin tip = GameFixture.Find<UITips_ConfirmPurchaseSkin>();
+		Assert.Equal("60", tip.txt_Cost.text);
+		tip.BttnClick_Close();
+		EngineHost.Step(1);
+
+		UIScrollItem_SelectWeapon hero1002 = Object.FindObjectsOfType<UIScrollItem_SelectWeapon>().Single(h => h.ID == 1002 && h.transform.parent == shop.heroitemcopy.transform.parent);
+		shop.BttnClick_SelectHero(hero1002);
+		Assert.True(shop.panel_HeroLocked.activeSelf);
+		shop.tweener_PleaseUnlockHeroFirst.enabled = false;
+		shop.BttnClick_PurchaseOutlook();
+		Assert.Null(GameFixture.Find<UITips_ConfirmPurchaseSkin>());
+		Assert.True(shop.tweener_PleaseUnlockHeroFirst.enabled);
+	}
+
+	// Job 63: a discount activity (an activity goal whose condition is paying coins or diamonds) shows in the shop's
+	// discount tab as its reward's card, with price, discount and count; a goal already taken shows as bought.
+	[Fact]
+	public void Discounts_ShowTheDiscountGoals()
+	{
+		MenuFixture.Login(loadMenu: false);
+		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[
+			{id:1,type:9,title:'Sale',oddActivityEvents:[
+				{id:11,activityid:1,conditionid:17,minvalue:50,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:1002,rewardnum:10}]},
+				{id:12,activityid:1,conditionid:18,minvalue:900,maxvalue:0,maxprogress:10,status:1,oddActivityEventsRewards:[{rewardid:31001,rewardnum:5}]}]}]"));
+		MenuFixture.LoadMenu();
+		EngineHost.Command("click UIButton_Shop");
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_ShopMain>().BttnClick_OpenDiscount();
+		EngineHost.Step(1);
+
+		UIPanel_Shop_Discount tab = GameFixture.Find<UIPanel_Shop_Discount>();
+		UIItem_Discount_Hero hero = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Hero>(), i => i != tab.item_Hero);
+		Assert.Equal(new[] { "Hero1002", "x10", "50", "30%" }, new[] { hero.txt_Name.text, hero.txt_Num.text, hero.txt_Cost.text, hero.txt_PersentOff.text });
+		Assert.False(hero.panel_Purchased.activeSelf);
+		UIItem_Discount_Weapon weapon = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Weapon>(), i => i != tab.item_Weapon);
+		Assert.Equal("900", weapon.txt_Cost.text);
+		Assert.True(weapon.panel_Purchased.activeSelf);
+		Assert.False(tab.tips_NoProduct.activeSelf);
+	}
+
+	// Job 57: the first-charge promotion shows what it gives (hero and weapon cards, skin, diamonds, slot machine
+	// turns) and leads to the diamond shop; the currency shop shows the new-year offer until it is bought.
+	[Fact]
+	public void Promotions_FirstChargeAndNewYearOffer()
+	{
+		MenuFixture.Login();
+		Assert.Equal("", EngineHost.Command("click UIButton_PromotionInfo"));
+		UIPanel_PromotionInfo info = GameFixture.Find<UIPanel_PromotionInfo>();
+		UIItem_Promotion offer = info.item_firstCharge;
+		Assert.Equal(new[] { "Hero1003", "20", "Weapon31001", "10", "1", "60", "1" },
+			new[] { offer.txt_HeroName.text, offer.txt_HeroNum.text, offer.txt_WeaponName.text, offer.txt_WpNum.text, offer.txt_HOutlookNum[0].text, offer.txt_Diamond.text, offer.txt_TigerMachine.text });
+		info.BttnClick_OpenShop();
+		EngineHost.Step(2);
+		Assert.True(GameFixture.Find<UIPanel_ShopMain>().panel_CurrencyShop.activeSelf);
+		Assert.False(GameFixture.Find<UIPanel_ShopMain>().panel_RandomShop.activeSelf);
+
+		UIPanel_CurrencyShop currency = GameFixture.Find<UIPanel_CurrencyShop>();
+		Assert.True(currency.item_NewYearPromotion.gameObject.activeSelf);
+		Assert.Equal("300", currency.item_NewYearPromotion.txt_Diamond.text);
+		MenuFixture.Reply("ReadBaseInfoRsp", 0, JObject.FromObject(new ReadUserBaseInfoDto() { uid = MenuFixture.Uid, nickname = "tester", aid = 100101, nychrd = 1 }));
+		currency.RefreshNewYearCharge();
+		Assert.False(currency.item_NewYearPromotion.gameObject.activeSelf);
+		Assert.True(currency.item_TeamIntro.activeSelf);
+	}
+}
