@@ -34,14 +34,16 @@ public class AIManager_MultiplePlayer : MonoBehaviour {
 		GameObject obj = (GameObject)Instantiate (PUNSingleton.LoadResource_Hero (ai.heroid), spawnpoint.position, spawnpoint.rotation);
 		obj.GetComponent<PhotonView>().viewID = viewid;
 
-		// The master tells every client who the robot is.
+		// The master tells every client who the robot is and which weapons it takes.
 		if (!PhotonNetwork.isMasterClient) {
 			return;
 		}
 		if (obj.GetComponent<BaseRootManager>()) {
 			obj.GetComponent<BaseRootManager>().networkListener.photonView.RPC ("SyncAITeamIndex", PhotonTargets.AllBuffered, ai.iqIndex, spawnindex, ai.playerName, ai.heroid, ai.herooutlookid, ai.herolevel);
+			obj.GetComponent<BaseRootManager>().transmitController.Transmit_SyncTakingWeapon (ai.weaponlist);
 		} else {
 			obj.GetComponent<NetworkPlayer>().TransmitSyncAITeamIndex (ai.iqIndex, spawnindex, ai.playerName, ai.heroid, ai.herooutlookid, ai.herolevel);
+			obj.GetComponent<NetworkPlayer>().Transmit_SyncTakingWeapon (ai.weaponlist);
 		}
 	}
 

@@ -474,11 +474,24 @@ public class CC_GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Starts the selected game play on this device, once hero and weapons are chosen: its map is
-	/// loaded without the network.
+	/// loaded without the network. A deathmatch is played as a room match (its robots come through
+	/// the room), so it gets a room of its own in Photon's offline mode, the player alone on team
+	/// 1 and robots in the other seats.
 	/// </summary>
 	public void StartToPlay()
 	{
 		GamePlaySingleton.b_ConnectNetwork = false;
+		if (PUNSingleton.selectedGamePlay.gameplayType == GamePlayType.RENBEVIA)
+		{
+			PhotonNetwork.offlineMode = true;
+			PhotonNetwork.CreateRoom(null, new RoomOptions() { MaxPlayers = (byte)PUNSingleton.maxPlayer }, null);
+			// What a room's seat and ready set on the player (PhotonManager_Lobby, PhotonManager_PlayerPosition).
+			PhotonNetwork.player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable {
+				{ "pn", PlayerSingleton.player_NickName }, { "pid", PlayerSingleton.player_UID }, { "id", 0 },
+				{ "hi", (int)PUNSingleton.ObtakingHero }, { "hl", (int)PUNSingleton.takingHeroAttribute.ObHeroLevel }, { "ho", (int)PUNSingleton.ObtakingHeroOutlookId } });
+			GamePlaySingleton.b_ConnectNetwork = true;
+			GetComponent<Manager_AIFillRule>().Fill_AI(PlayerSingleton.battleWin, 0, 1, 0, PlayerSingleton.antiplayerbasedata.crrtcuptie, 0, PhotonNetwork.playerList);
+		}
 		SceneManager.LoadScene(GetNextLevelName());
 	}
 	#endregion

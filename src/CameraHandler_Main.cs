@@ -47,6 +47,8 @@ public class CameraHandler_Main : MonoBehaviour {
 	/// shows. A level without a cinematic camera keeps the game camera, which backs away.
 	/// </summary>
 	public void PlayCinematicWhileFinishGame (float delay) {
+		// The summary shows once the finish cinematic has run its time.
+		Invoke ("ShowSummary", delay);
 		if (!cam_Cinematic) {
 			return;
 		}
@@ -56,6 +58,10 @@ public class CameraHandler_Main : MonoBehaviour {
 			cam_Cinematic.movealong.speed = cam_Cinematic.movealong.path.length / delay;
 		}
 		cam_Game.gameObject.SetActive (false);
+	}
+
+	void ShowSummary () {
+		((UI_PUNMain)FindObjectOfType (typeof(UI_PUNMain))).ShowSummary ();
 	}
 
 	void LateUpdate () {

@@ -41,6 +41,22 @@ public class PhotonManager_BattleMain : Photon.PunBehaviour
     {
         PhotonNetwork.room.open = false;
         gamemanager.GetNextLevelName();
+        // The master fills the empty seats with robots: even seats ("id") are team 1, odd seats team 2.
+        // The list is made anew here too, as a master that picked nothing before the room's time ran out never pressed GO.
+        AIManagerSingleton.AI = new AIManager() { AIs = new List<AIBehaviourBase>() };
+        int[] wl = new int[2], num = new int[2];
+        foreach (PhotonPlayer p in PhotonNetwork.playerList)
+        {
+            int team = p.customProperties["id"] == null ? 0 : (int)p.customProperties["id"] % 2;
+            num[team]++;
+            wl[team] += (int)p.customProperties["wl"];
+        }
+        int cuptier = PlayerSingleton.antiplayerbasedata.crrtcuptie;
+        Manager_AIFillRule aifill = (Manager_AIFillRule)FindObjectOfType(typeof(Manager_AIFillRule));
+        if (PUNSingleton.selectedGamePlay.battlenameType == BattleNameType.Arena_1v1 || PUNSingleton.selectedGamePlay.battlenameType == BattleNameType.Arena_Landlords_1v2)
+            aifill.Fill_ArenaAI(num[0], num[1], PhotonNetwork.playerList);
+        else
+            aifill.Fill_AI(wl[0], wl[1], num[0], num[1], cuptier, cuptier, PhotonNetwork.playerList);
         photonView.RPC("StartBattle", PhotonTargets.All, PUNSingleton.selectedMapName);
     }
     [PunRPC]

@@ -128,6 +128,11 @@ public class UIPanel_BattleMain : MonoBehaviour
 		PUNSingleton.takingHeroAttribute.ObHP = character._characterLevel[level].HP;
 		PUNSingleton.takingHeroAttribute.ObMoveSpeed = (float)character._characterLevel[level].MoveSpeed / 10;
 		PUNSingleton.takingHeroAttribute.ObSkillBasePoint = character._characterLevel[level].SkillBasePoint;
+		// As a ready player's seat does (PhotonManager_PlayerPosition.SyncPlayerReady): the battle makes the hero from these.
+		PhotonNetwork.player.customProperties["hi"] = heroid;
+		PhotonNetwork.player.customProperties["hl"] = level;
+		PhotonNetwork.player.customProperties["ho"] = (int)PUNSingleton.ObtakingHeroOutlookId;
+		PhotonNetwork.player.SetCustomProperties(PhotonNetwork.player.customProperties);
 
 		PUNSingleton.GetTakingWeaponList();
 		if (PUNSingleton.takingWeaponList == null || PUNSingleton.takingWeaponList.Count < 3)

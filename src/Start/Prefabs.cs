@@ -316,7 +316,9 @@ public static partial class Prefabs
 		HeroEffectController effect = (HeroEffectController)root.effectController;
 		effect.VFX_AnimingHelp = Child(Child(turret, "AnimingHelp"), "VFX_AnimingHelp", false);
 
-		Child<HeroWeaponLauncherGroup>(turret, "WeaponGroup").characterAnimHandler = Child<CharacterAnimHandler>(turret, "CharacterAnimHandler");
+		HeroWeaponLauncherGroup weaponGroup = Child<HeroWeaponLauncherGroup>(turret, "WeaponGroup");
+		weaponGroup.characterAnimHandler = Child<CharacterAnimHandler>(turret, "CharacterAnimHandler");
+		weaponGroup.gameObject.AddComponent<PhotonView>();   // in a room its id comes from the master (BaseWeaponLauncherGroup.InitialWeapon)
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
 		Fill(rig);
 		return rig;

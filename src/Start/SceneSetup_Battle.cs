@@ -155,6 +155,15 @@ public static class SceneSetup_Battle
 			gameplay.spawnPoints[i] = Prefabs.Child(main, "SpawnPoint_" + i).transform;
 			gameplay.spawnPoints[i].position = new Vector3(i % 2 == 0 ? -15f : 15f, 0f, (i / 2) * 4f - 4f);
 		}
+		// The robots' patrol routes, a row of nodes a side; the rows are in place before NPCPatrolPointMain reads them.
+		GameObject patrol = Prefabs.Child(main, "NPCPatrolPointMain");
+		for (int side = 0; side < 2; side++)
+		{
+			GameObject row = Prefabs.Child(patrol, "Row_" + side);
+			for (int i = 0; i < 3; i++)
+				Prefabs.Child<NPCPatrolPoint>(row, "Point_" + i).transform.position = new Vector3(side == 0 ? -10f : 10f, 0f, i * 6f - 6f);
+		}
+		gameplay.npcPatrolPointMain = patrol.AddComponent<NPCPatrolPointMain>();
 		main.AddComponent<PUNGamePlayManager>();
 		PUNPropsControl props = main.AddComponent<PUNPropsControl>();
 		props.items = new ItemBase[] { Prefabs.Item().GetComponent<ItemBase>() };

@@ -132,6 +132,8 @@ public static class SceneSetup_Boot
 		anticheat.tips_DoNotCheat = EngineHost.CreatePrefab("tips_DoNotCheat");
 		anticheat.tips_DoNotCheat.AddComponent<Popup>();
 		anticheat.tips_DoNotCheat.AddComponent<UITips_DoNotCheat>();
+		// The robots' fill for a match's empty seats, from the game manager's AI tables.
+		prefab.AddComponent<Manager_AIFillRule>().gamemanager = gamemanager;
 		return gamemanager;
 	}
 

@@ -50,7 +50,7 @@ public static class PhotonNetwork
 	public static bool isMasterClient { get { return room != null; } }
 	public static bool inRoom { get { return room != null; } }
 	public static bool insideLobby { get; private set; }
-	public static bool connected { get { return state == ConnectionState.Connected; } }
+	public static bool connected { get { return offlineMode || state == ConnectionState.Connected; } }
 	public static ConnectionState connectionState { get { return state; } }
 	public static NetworkingPeer networkingPeer { get { return peer; } }
 
@@ -63,6 +63,8 @@ public static class PhotonNetwork
 	#region connection
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
+		// As in PUN: connecting ends the offline mode.
+		offlineMode = false;
 		if (state != ConnectionState.Disconnected)
 		{
 			Debug.LogWarning("ConnectUsingSettings() failed. Can only connect while in state 'Disconnected'. Current state: " + state);
@@ -96,8 +98,10 @@ public static class PhotonNetwork
 
 	public static void Disconnect()
 	{
-		if (state == ConnectionState.Disconnected)
+		if (state == ConnectionState.Disconnected && !offlineMode)
 			return;
+		// As in PUN, a disconnect ends the offline mode.
+		offlineMode = false;
 		pending.Clear();
 		insideLobby = false;
 		state = ConnectionState.Disconnected;
@@ -124,6 +128,12 @@ public static class PhotonNetwork
 
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
+		// As in PUN, offline mode makes the room on this client at once, with no server.
+		if (offlineMode && room == null)
+		{
+			Create(roomName, roomOptions);
+			return true;
+		}
 		if (!OnMaster("CreateRoom"))
 			return false;
 		Later(delegate
@@ -192,7 +202,9 @@ public static class PhotonNetwork
 		Later(delegate
 		{
 			Callback("OnLeftRoom");
-			Later(OnMasterServer);
+			// An offline room has no server to go back to.
+			if (!offlineMode)
+				Later(OnMasterServer);
 		});
 		return true;
 	}

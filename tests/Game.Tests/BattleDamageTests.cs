@@ -25,7 +25,7 @@ public class BattleDamageTests
 		// What it may do and where it patrols, as a spawner's table gives them.
 		NPCPatrolPoint point = new GameObject("PatrolPoint").AddComponent<NPCPatrolPoint>();
 		point.transform.position = gameplay.spawnPoints[1].position;
-		root.targetController.whatICan = new WhatNPCCanDo { b_ICanSee = true, b_ICanFire = true, ViewLength = 15, ListenCallDistance = 15 };
+		root.targetController.whatICan = new WhatNPCCanDo { b_ICanSee = true, b_ICanFire = true, ViewLength = 15, ListenCallDistance = 15, timer_rolling_range = new FloatRange { min = 2, max = 4 } };
 		root.targetController.whatICan.m_PatrolPointList = new System.Collections.Generic.List<NPCPatrolPoint[]> { new[] { point } };
 		TakingWeaponAttribute[] weapons = { PUNSingleton.takingWeaponList[0] };
 		root.characterstatus = FightingCharacterStatus.NORMAL;
@@ -74,12 +74,20 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	static BaseRootManager RoomEnemy(GamePlayManager gameplay)
+	{
+		foreach (BaseRootManager root in gameplay.m_baseRoots)
+			if (root && root.playerFightStatus.playerstatus.m_rootTag == "Enemy") return root;
+		return null;
+	}
+
 	[Fact]
 	public void Kills_CountOncePerLife_AndCreditTheKiller()
 	{
 		GamePlayManager gameplay = StartOfflineDeathmatch();
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		// One of the robots that fill the room's enemy seats.
+		BaseRootManager robot = RoomEnemy(gameplay);
 		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
 		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
 		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
@@ -94,13 +102,12 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Until(() => player.characterstatus != FightingCharacterStatus.DEAD, 10f), BattleFixture.Errors());
 		Assert.Equal(player.damageController.ObInitialHP, player.damageController.ObHP);
 
-		// The player kills the robot: the kill is the player's, the robot is gone.
+		// The player kills the robot: the kill is the player's, the death the robot's.
+		Assert.True(BattleFixture.Until(() => robot.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
 		robot.damageController.ApplyDamage_ByBullet(5000, 3, robotId, playerId, 0);
 		robot.damageController.ApplyDamage_ByBullet(5000, 4, robotId, playerId, 0);
 		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
-		Assert.True(robot.b_IamReallyDead);
-		EngineHost.Step(45);
-		Assert.True(robot == null);
+		Assert.Equal(1, (int)robot.playerFightStatus.playerstatus.Obm_Deaths);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 

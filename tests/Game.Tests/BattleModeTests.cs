@@ -50,7 +50,7 @@ public class BattleModeTests
 		GameFixture.Log.Clear();
 	}
 
-	[Fact(Skip = "No robots in an offline deathmatch: nothing calls Manager_AIFillRule.Fill_AI and the map spawns no AI, so the 3v3 summary fails at GamePlayManagerSummary.RecordBattleHistory (friends[1], friends[2])")]
+	[Fact]
 	public void CupSingleMatch_PlaysTheDeathmatch_AndSavesTheCupResult()
 	{
 		Menu();
