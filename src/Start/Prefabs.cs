@@ -17,7 +17,7 @@ using UnityEngine.UI;
 /// tips, list cells) are made by each scene setup afresh (BeginScene), so that a window may point at
 /// the objects of the scene it opens in, as a window of that scene does.
 /// </summary>
-public static partial class Prefabs
+public static class Prefabs
 {
 	// ---------------------------------------------------------------------------------------------
 	// Helpers
@@ -442,13 +442,9 @@ public static partial class Prefabs
 		Fill(go);
 		return go;
 	}
-}
-
-// ---------------------------------------------------------------------------------------------------
-// The windows of the main menu
-// ---------------------------------------------------------------------------------------------------
-public static partial class Prefabs
-{
+	// ---------------------------------------------------------------------------------------------
+	// The windows of the main menu
+	// ---------------------------------------------------------------------------------------------
 	static GameObject Tip<T>(string name) where T : Component
 	{
 		return Window<T>(name, p => { });
@@ -914,13 +910,9 @@ public static partial class Prefabs
 			p.panel_Summary = summary;
 		});
 	}
-}
-
-// ---------------------------------------------------------------------------------------------------
-// The shop
-// ---------------------------------------------------------------------------------------------------
-public static partial class Prefabs
-{
+	// ---------------------------------------------------------------------------------------------
+	// The shop
+	// ---------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The scene's purchase managers, which the currency shop's processing panel works with (set by
 	/// the main menu setup before it builds its windows).
@@ -1082,13 +1074,9 @@ public static partial class Prefabs
 		page.panel_ConfirmPurchaseOutlook = ConfirmPurchaseSkin();
 		return page;
 	}
-}
-
-// ---------------------------------------------------------------------------------------------------
-// Collection, weapons, rankings, growth, activities, settings, arena, daily windows
-// ---------------------------------------------------------------------------------------------------
-public static partial class Prefabs
-{
+	// ---------------------------------------------------------------------------------------------
+	// Collection, weapons, rankings, growth, activities, settings, arena, daily windows
+	// ---------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The main menu's world ranking manager (set by the main menu setup).
 	/// </summary>
@@ -1341,13 +1329,9 @@ public static partial class Prefabs
 	public static GameObject NewItemAvailable() { return Tip<UITips_NewItemAvailable>("tip_NewItemAvailable"); }
 
 	public static GameObject FreeToday() { return Tip<UIPanel_FreeToday>("panel_FreeToday"); }
-}
-
-// ---------------------------------------------------------------------------------------------------
-// Battle: the boss, the flag, the items, the HUD bar and the battle windows
-// ---------------------------------------------------------------------------------------------------
-public static partial class Prefabs
-{
+	// ---------------------------------------------------------------------------------------------
+	// Battle: the boss, the flag, the items, the HUD bar and the battle windows
+	// ---------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The boss of the boss maps: the root (tag "Player", collider, PhotonView) with BaseRootManager
 	/// and the boss controllers.
@@ -1375,8 +1359,11 @@ public static partial class Prefabs
 			root.targetController = rig.GetComponent<BossTargetController>();
 			root.statusController = rig.GetComponent<BossStatusController>();
 			root.effectController = rig.GetComponent<BossEffectController>();
-			root.animatorController = rig.GetComponent<BossAnimatorController>();
+			BossAnimatorController animator = rig.GetComponent<BossAnimatorController>();
+			Load("BossAnimatorController", animator);
+			root.animatorController = animator;
 			BossSkillController skill = rig.GetComponent<BossSkillController>();
+			Load("BossSkillController", skill);
 			skill.skillResult = Child<SkillAttribute>(rig, "Skill");
 			root.skillController = skill;
 			root.skillresultController = rig.GetComponent<BaseSkillResultController>();

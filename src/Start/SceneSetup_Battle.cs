@@ -116,7 +116,7 @@ public static class SceneSetup_Battle
 			GameMaster_CareerLevel master = main.AddComponent<GameMaster_CareerLevel>();
 			master.flags = new Career_FlagHandler[] { Prefabs.Child<Career_FlagHandler>(main, "Career_Flag") };
 			new GameObject("NPCGamePlayManager").AddComponent<NPCGamePlayManager>();
-			Zone("CareerZone", null);
+			Prefabs.Fill(Zone("CareerZone", null).gameObject);
 		}
 		else if (map.StartsWith("PVP_Escape"))
 		{
@@ -347,7 +347,9 @@ public static class SceneSetup_Battle
 		GameObject go = Prefabs.Child(parent, name);
 		UITug_Base tug = new UITug_Base();
 		tug.img_Flag = Prefabs.Children<Image>(go, "img_Flag", 3);
-		tug.img_Flag_Anim = Prefabs.Children<Tweener>(go, "img_Flag_Anim", 3);
+		tug.img_Flag_Anim = new Tweener[3];
+		for (int i = 0; i < 3; i++)
+			tug.img_Flag_Anim[i] = Prefabs.Child<Image>(go, "img_Flag_Anim_" + i).gameObject.AddComponent<Tweener>();
 		return Prefabs.Fill(tug, go);
 	}
 
@@ -362,6 +364,7 @@ public static class SceneSetup_Battle
 		NPCSpawnerController spawner = Prefabs.Child<NPCSpawnerController>(zone.gameObject, "NPCSpawnerController");
 		Prefabs.Load("NPCSpawnerController", spawner);
 		spawner.transform.position = new Vector3(0f, 0f, 15f);
+		spawner.spawner.spawn.spawnPoint = spawner.transform;
 		return zone;
 	}
 }
