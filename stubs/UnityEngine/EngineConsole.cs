@@ -156,6 +156,14 @@ namespace UnityEngine
 			if (t == typeof(string)) return s;
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			if (t == typeof(bool)) return s == "1" || string.Equals(s, "true", StringComparison.OrdinalIgnoreCase) || string.Equals(s, "on", StringComparison.OrdinalIgnoreCase);
+			// A button bound in a scene may pass an object (a list item): given by its PATH, as `click` takes it.
+			if (typeof(GameObject) == t || typeof(Component).IsAssignableFrom(t))
+			{
+				string problem;
+				GameObject go = Resolve(s, out problem);
+				if (go == null) throw new ArgumentException(problem);
+				return t == typeof(GameObject) ? (object)go : go.Get(t);
+			}
 			return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
