@@ -68,7 +68,7 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	[Fact(Skip = "The boss rig (Prefabs.BossRig) has no HP-animation thresholds (BossAnimatorController.Initial sets playAnimBaseHp[0]) and no skills (BossSkillController.Boss_DeploySkill_StartLocally)")]
+	[Fact(Skip = "The boss rig's skill rows (Data/BossSkillController.json) have no skill prefab, so Boss_DeploySkill_StartLocally throws at BossSkillController.cs:367")]
 	public void SingleBoss_FightsTheDaysBoss_AndSavesTheBossRun()
 	{
 		Menu();
