@@ -301,7 +301,8 @@ public class CC_GameManager : MonoBehaviour {
 	/// <summary>
 	/// Gives the player one hero, weapon and skin entry for each row of the tables that has none
 	/// yet, in table order. A new hero or weapon is unlocked when it needs no fragments to unlock
-	/// (or when unlockAll), on its first skin; a new skin is unlocked when it is the plain one.
+	/// (or when unlockAll), on its first skin; a new skin is unlocked when it is the plain one. Each
+	/// career level gets its record as well.
 	/// </summary>
 	public void RefreshGameDataOnDataLoaded(bool unlockAll)
 	{
@@ -347,6 +348,20 @@ public class CC_GameManager : MonoBehaviour {
 				});
 			}
 		}
+
+		AddCareerLevels(PlayerGameDataSingleton.playergamedata_careerlvl_100, 100, battlefieldBase.careerlevels_100);
+		AddCareerLevels(PlayerGameDataSingleton.playergamedata_careerlvl_200, 200, battlefieldBase.careerlevels_200);
+		AddCareerLevels(PlayerGameDataSingleton.playergamedata_careerlvl_300, 300, battlefieldBase.careerlevels_300);
+	}
+
+	/// <summary>
+	/// A record, nothing won yet, for each level of the chapter that the player's data lacks: level 2
+	/// of chapter 200 is careerid 202 at index 1.
+	/// </summary>
+	void AddCareerLevels(ServeData_AntiGameData_CareerLevel career, int group, CareerLevelsBase levels)
+	{
+		for (int i = career.lvl.Count; i < levels.levelbase.Length; i++)
+			career.lvl.Add(new CareerLevelDataBase() { careerid = group + i + 1, strget = new List<int>() { 0, 0, 0 } });
 	}
 
 	/// <summary>

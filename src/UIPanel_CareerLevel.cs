@@ -30,6 +30,10 @@ public class UIPanel_CareerLevel : MonoBehaviour {
 
     public int levelGroupIndex = 100;
 
+	void Start() {
+		Inz((CC_GameManager)FindObjectOfType(typeof(CC_GameManager)));
+	}
+
 	public void Inz(CC_GameManager gmg) {
 
 		gamemanager = gmg;

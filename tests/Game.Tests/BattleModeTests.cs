@@ -85,7 +85,7 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	[Fact(Skip = "Nothing calls UIPanel_CareerLevel.Inz, so the career panel has no level items to pick")]
+	[Fact]
 	public void Career_PlaysTheChosenLevel_AndSavesTheCareer()
 	{
 		Menu();
