@@ -6,7 +6,7 @@ using Xunit;
 [Collection("Engine")]
 public class BattleDamageTests
 {
-	static GamePlayManager StartOfflineDeathmatch()
+	internal static GamePlayManager StartOfflineDeathmatch()
 	{
 		BattleFixture.NewPlayer();
 		BattleFixture.PickHeroAndWeapons();
