@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Job 44: the battle's controls, through the battle canvas's own buttons (UIPanel_Menu, UI_PUNMain) in an offline
-// deathmatch as GO starts it.
+// Jobs 44 and 50: the battle's controls, through the battle canvas's own buttons (UIPanel_Menu, UI_PUNMain), and its
+// kill notices (UI_PUNMainMessage), in an offline deathmatch as GO starts it.
 [Collection("Engine")]
 public class BattleControlTests
 {
@@ -32,6 +32,37 @@ public class BattleControlTests
 		menu.Bttn_Gun1(false);
 		EngineHost.Step(1);
 		Assert.Equal(0, weapons.CurrentWeapon);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void KillNotices_FirstBloodOnce_ThenRevengeOnTheLastKiller()
+	{
+		GamePlayManager gameplay = BattleDamageTests.StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = BattleDamageTests.RoomEnemy(gameplay);
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL && robot.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
+		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
+		string playerName = player.playerFightStatus.playerstatus.m_PlayerName;
+		string robotName = robot.playerFightStatus.playerstatus.m_PlayerName;
+
+		// The match's first death is announced with its killer, the player's own kill marked as such.
+		robot.damageController.ApplyDamage_ByBullet(5000, 1, robotId, playerId, 0);
+		UIPanel_FirstBlood first = GameFixture.Find<UIPanel_FirstBlood>();
+		Assert.NotNull(first);
+		Assert.Equal(playerName, first.txt_KillerName.text);
+		Assert.Equal(robotName, first.txt_DeathName.text);
+		Assert.Same(first.background_friendKill, first.img_Background.sprite);
+		Object.DestroyImmediate(first.gameObject);
+
+		// The robot's kill of the player (by a weapon's bullet) is no first blood; the player's next kill of it is revenge.
+		Assert.True(BattleFixture.Until(() => robot.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		player.damageController.ApplyDamage_ByBullet(5000, 2, playerId, robotId, (int)PUNSingleton.takingWeaponList[0].ObIndex);
+		Assert.Null(GameFixture.Find<UIPanel_FirstBlood>());
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		robot.damageController.ApplyDamage_ByBullet(5000, 3, robotId, playerId, 0);
+		Assert.NotNull(GameFixture.Find<UIPanel_RevengeState>());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 }

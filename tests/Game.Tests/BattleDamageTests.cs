@@ -74,7 +74,7 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	static BaseRootManager RoomEnemy(GamePlayManager gameplay)
+	internal static BaseRootManager RoomEnemy(GamePlayManager gameplay)
 	{
 		foreach (BaseRootManager root in gameplay.m_baseRoots)
 			if (root && root.playerFightStatus.playerstatus.m_rootTag == "Enemy") return root;
