@@ -1,8 +1,10 @@
+using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3 and 7 over RabbitMQ, against the game server stand-in (.ci/run starts it with the broker): the guest log-in
-// registers the device's account, connects, reads the player's records and enters the main menu.
+// Jobs 3, 4, 5 and 7 over RabbitMQ, against the game server stand-in (.ci/run starts it with the broker): the guest log-in
+// registers the device's account, connects, reads the player's records and enters the main menu; a signed-up account
+// logs in again by name and password.
 [Collection("Engine")]
 public class LoginTests
 {
@@ -15,5 +17,73 @@ public class LoginTests
 		Assert.NotEqual(0, PlayerSingleton.player_UID);
 		Assert.False(string.IsNullOrEmpty(PlayerSingleton.player_Token));
 		Assert.NotNull(CurrencySingleton.antyScurrency);
+	}
+
+	static string SignUp(string psw)
+	{
+		string name = "t" + System.Guid.NewGuid().ToString("N").Substring(0, 7);
+		GameFixture.Boot();
+		UIManager_LoginMenu login = GameFixture.Find<UIManager_LoginMenu>();
+		login.input_SignUun.text = name;
+		login.input_SignPsw.text = psw;
+		login.input_SignCfmPsw.text = psw;
+		login.input_SignEmail.text = name + "@example.com";
+		login.BttnClick_SignUp();
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		return name;
+	}
+
+	static UIManager_LoginMenu LogIn(string name, string psw)
+	{
+		UIManager_LoginMenu login = GameFixture.Find<UIManager_LoginMenu>();
+		login.input_Uun.text = name;
+		login.input_Psw.text = psw;
+		login.BttnClick_Login();
+		GameFixture.StepUntil(() => !login || !login.panel_Loading.activeSelf || SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f);
+		return login;
+	}
+
+	[Fact]
+	public void SignUp_ThenLogIn_AWrongPasswordIsRefused()
+	{
+		string name = SignUp("secret1");
+		long uid = PlayerSingleton.player_UID;
+
+		GameFixture.Boot();
+		UIManager_LoginMenu login = LogIn(name, "secret2");
+		Assert.StartsWith(StrUtil.GetText(FileType.Common, "登录失败"), login.txt_Result.text);
+		LogIn(name, "secret1");
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.Equal(uid, PlayerSingleton.player_UID);
+	}
+
+	// Job 6 runs over the HTTP scripts (with RabbitMQ on, ServerConnectManager sends nothing); the stand-in server
+	// writes the mailed code to its log (/tmp/gameserver.log, scripts/gameserver.sh).
+	[Fact]
+	public void ForgotPassword_TheMailedCodeSetsANewPassword()
+	{
+		string name = SignUp("secret1");
+		GameFixture.Boot();
+		ServerSingleton.b_useRabbitMQ = false;
+		UIPanel_ForgetPassword forget = GameFixture.Find<UIManager_LoginMenu>().transform.parent.Find("UIPanel_ForgetPassword").GetComponent<UIPanel_ForgetPassword>();
+		forget.gameObject.SetActive(true);
+		UnityEngine.EngineHost.Step(1);
+		forget.input_Uun.text = name;
+		forget.BttnClick_SendValidationCode();
+		Assert.True(GameFixture.StepUntil(() => forget.input_ValiCode.interactable, 10f), forget.txt_Result.text);
+		string code = System.Text.RegularExpressions.Regex.Match(File.ReadAllText("/tmp/gameserver.log"), "validation code for " + name + " <[^>]*>: (\\d+)").Groups[1].Value;
+
+		forget.input_ValiCode.text = "1" + code;
+		forget.input_newPsw.text = forget.input_newPsw2.text = "secret3";
+		forget.BttnClick_ConfirmNewPsw();
+		Assert.True(GameFixture.StepUntil(() => forget.txt_Result.text == StrUtil.GetText(FileType.Common, "验证码错误"), 10f));
+		forget.input_ValiCode.text = code;
+		forget.input_newPsw.text = forget.input_newPsw2.text = "secret3";
+		forget.BttnClick_ConfirmNewPsw();
+		Assert.True(GameFixture.StepUntil(() => !forget.gameObject.activeInHierarchy || PlayerSingleton.player_PSW == IOHelper.GetMd532("secret3"), 10f));
+
+		ServerSingleton.b_useRabbitMQ = true;
+		LogIn(name, "secret3");
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
 	}
 }
