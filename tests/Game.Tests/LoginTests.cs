@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3, 4, 5 and 7 over RabbitMQ, against the game server stand-in (.ci/run starts it with the broker): the guest log-in
+// Jobs 3 to 7 and 9 over RabbitMQ, against the game server stand-in (.ci/run starts it with the broker): the guest log-in
 // registers the device's account, connects, reads the player's records and enters the main menu; a signed-up account
 // logs in again by name and password.
 [Collection("Engine")]
@@ -85,5 +85,27 @@ public class LoginTests
 		ServerSingleton.b_useRabbitMQ = true;
 		LogIn(name, "secret3");
 		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+	}
+
+	// Job 9: the link to the broker drops (the connection closes under the client); the overlay shows it, and its
+	// reconnect button opens the link again with the account's uid and token and reads the player's base info again.
+	[Fact]
+	public void LostLink_ShowsTheDisconnectedPanel_ReconnectRestoresIt()
+	{
+		GameFixture.Boot();
+		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		RabbitMQClient client = GameFixture.Find<RabbitMQClient>();
+		Canvas_RMQ overlay = client.canvas_RMQ;
+		Assert.False(overlay.uipanel_disconnected.activeSelf);
+
+		((RabbitMQ.Client.IConnection)typeof(RabbitMQClient).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client)).Abort();
+		Assert.True(GameFixture.StepUntil(() => overlay.uipanel_disconnected.activeSelf, 10f));
+
+		// The base info read after reconnecting puts the server's record back in place of what the client holds.
+		string nickname = PlayerSingleton.player_NickName;
+		PlayerSingleton.player_NickName = "stale";
+		overlay.BttnClick_ReconnectRMQ();
+		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf && PlayerSingleton.player_NickName == nickname, 20f));
 	}
 }
