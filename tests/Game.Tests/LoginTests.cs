@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3 to 7 and 9 over RabbitMQ, against the game server stand-in (.ci/run starts it with the broker): the guest log-in
+// Jobs 3 to 7, 9 and 16 over RabbitMQ (6 and 16 over the HTTP scripts), against the game server stand-in (.ci/run starts it with the broker): the guest log-in
 // registers the device's account, connects, reads the player's records and enters the main menu; a signed-up account
 // logs in again by name and password.
 [Collection("Engine")]
@@ -107,5 +107,27 @@ public class LoginTests
 		PlayerSingleton.player_NickName = "stale";
 		overlay.BttnClick_ReconnectRMQ();
 		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf && PlayerSingleton.player_NickName == nickname, 20f));
+	}
+
+	// Job 16 runs over the HTTP scripts (sruid, then adfd): a signed-up player finds another by uid and asks them.
+	[Fact]
+	public void AddFriend_SearchesTheUidOverHttp_ThenSendsTheRequest()
+	{
+		SignUp("secret1");
+		long other = PlayerSingleton.player_UID;
+		SignUp("secret1");
+		ServerSingleton.b_useRabbitMQ = false;
+		UnityEngine.EngineHost.Command("click UIButton_Socialize");
+		UnityEngine.EngineHost.Step(2);
+		GameFixture.Find<UIPanel_Communication>().BttnClick_OpenAddFriend();
+		UIPanel_SearchFriend search = GameFixture.Find<UIPanel_SearchFriend>();
+
+		search.input_SearchUid.text = "999999";
+		search.BttnClick_Search();
+		Assert.True(GameFixture.StepUntil(() => search.txt_Result.text == StrUtil.GetText(FileType.Common, "该用户名不存在"), 10f), search.txt_Result.text);
+		search.input_SearchUid.text = other.ToString();
+		search.BttnClick_Search();
+		Assert.True(GameFixture.StepUntil(() => search.txt_Result.text == StrUtil.GetText(FileType.Common, "好友请求已发送"), 10f), search.txt_Result.text);
+		ServerSingleton.b_useRabbitMQ = true;
 	}
 }
