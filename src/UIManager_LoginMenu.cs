@@ -68,13 +68,16 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 	}
 
 	/// <summary>
-	/// A guest is known by the device; the password is the hash of an empty one.
+	/// A guest is known by the device and sends the hash of an empty password; as after the HTTP
+	/// guest log-in, it keeps no nickname or password of its own, which marks it a guest
+	/// (CheckIsGuest).
 	/// </summary>
 	[SkipRename]
 	public void BttnClick_GuestLogin()
 	{
-		PlayerSingleton.player_PSW = IOHelper.GetMd532(string.Empty);
-		RegisterAndLogin(PlayerSingleton.player_DeviceID, PlayerSingleton.player_PSW, null, null, SignType.Tourist, ActionEnum.Login);
+		PlayerSingleton.player_NickName = null;
+		PlayerSingleton.player_PSW = null;
+		RegisterAndLogin(PlayerSingleton.player_DeviceID, IOHelper.GetMd532(string.Empty), null, null, SignType.Tourist, ActionEnum.Login);
 	}
 
 	[SkipRename]
@@ -162,7 +165,7 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 	{
 		if (m_signType == SignType.Tourist && action == ActionEnum.Login)
 		{
-			RegisterAndLogin(PlayerSingleton.player_DeviceID, PlayerSingleton.player_PSW, null, null, SignType.Tourist, ActionEnum.Register);
+			RegisterAndLogin(PlayerSingleton.player_DeviceID, IOHelper.GetMd532(string.Empty), null, null, SignType.Tourist, ActionEnum.Register);
 			return;
 		}
 		panel_Loading.SetActive(false);

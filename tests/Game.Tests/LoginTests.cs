@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3 to 7, 9 and 16 over RabbitMQ (6 and 16 over the HTTP scripts), against the game server stand-in (.ci/run starts it with the broker): the guest log-in
+// Jobs 3 to 7, 9, 13 and 16 over RabbitMQ (6, 13 and 16 over the HTTP scripts), against the game server stand-in (.ci/run starts it with the broker): the guest log-in
 // registers the device's account, connects, reads the player's records and enters the main menu; a signed-up account
 // logs in again by name and password.
 [Collection("Engine")]
@@ -129,5 +129,42 @@ public class LoginTests
 		search.BttnClick_Search();
 		Assert.True(GameFixture.StepUntil(() => search.txt_Result.text == StrUtil.GetText(FileType.Common, "好友请求已发送"), 10f), search.txt_Result.text);
 		ServerSingleton.b_useRabbitMQ = true;
+	}
+
+	// Job 13 runs over the HTTP scripts (ckun, gtf): a guest takes a free name and a password from the profile and then
+	// logs in with them as the same player.
+	[Fact]
+	public void GuestToFormal_TakesAFreeName_ThenLogsInByIt()
+	{
+		GameFixture.Boot();
+		// A new device, so a new guest account.
+		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		long uid = PlayerSingleton.player_UID;
+		ServerSingleton.b_useRabbitMQ = false;
+		UnityEngine.EngineHost.Command("click Bttn_PlayerProfile");
+		UnityEngine.EngineHost.Step(2);
+		UIPanel_PlayerBaseProfile profile = GameFixture.Find<UIPanel_PlayerBaseProfile>();
+		Assert.True(profile.button_GuestToFormal.activeSelf);
+		profile.BttnClick_GuestToFormal();
+		UnityEngine.EngineHost.Step(1);
+		UIPanel_GuestToFormal formal = profile.panel_GuestToFormal.GetComponent<UIPanel_GuestToFormal>();
+
+		string name = "g" + System.Guid.NewGuid().ToString("N").Substring(0, 7);
+		formal.input_Uid.text = name;
+		formal.Bttn_Checkuid();
+		Assert.True(GameFixture.StepUntil(() => formal.buttonSignUp.interactable, 10f), formal.txt_checkUidResult.text);
+		formal.input_psw.text = formal.input_cfmpsw.text = "secret1";
+		formal.input_email_name.text = name + "@example.com";
+		formal.Bttn_Sign();
+		Assert.True(GameFixture.StepUntil(() => !formal.gameObject.activeSelf, 10f), formal.txt_Result.text);
+		Assert.False(profile.button_GuestToFormal.activeSelf);
+
+		ServerSingleton.b_useRabbitMQ = true;
+		GameFixture.Boot();
+		LogIn(name, "secret1");
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.Equal(uid, PlayerSingleton.player_UID);
 	}
 }
