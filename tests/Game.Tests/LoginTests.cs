@@ -102,11 +102,10 @@ public class LoginTests
 		((RabbitMQ.Client.IConnection)typeof(RabbitMQClient).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client)).Abort();
 		Assert.True(GameFixture.StepUntil(() => overlay.uipanel_disconnected.activeSelf, 10f));
 
-		// The base info read after reconnecting puts the server's record back in place of what the client holds.
-		string nickname = PlayerSingleton.player_NickName;
-		PlayerSingleton.player_NickName = "stale";
+		// The base info read after reconnecting replaces the record the client holds.
+		PlayerSingleton.originalPlayerBaseInfo.lastlogintime = 0;
 		overlay.BttnClick_ReconnectRMQ();
-		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf && PlayerSingleton.player_NickName == nickname, 20f));
+		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf && PlayerSingleton.originalPlayerBaseInfo.lastlogintime != 0, 20f));
 	}
 
 	// Job 16 runs over the HTTP scripts (sruid, then adfd): a signed-up player finds another by uid and asks them.
