@@ -356,10 +356,12 @@ public class CC_GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// A record, nothing won yet, for each level of the chapter that the player's data lacks: level 2
-	/// of chapter 200 is careerid 202 at index 1.
+	/// of chapter 200 is careerid 202 at index 1. Before the player's data is made (at start) there is none.
 	/// </summary>
 	void AddCareerLevels(ServeData_AntiGameData_CareerLevel career, int group, CareerLevelsBase levels)
 	{
+		if (career == null)
+			return;
 		for (int i = career.lvl.Count; i < levels.levelbase.Length; i++)
 			career.lvl.Add(new CareerLevelDataBase() { careerid = group + i + 1, strget = new List<int>() { 0, 0, 0 } });
 	}

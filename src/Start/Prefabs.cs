@@ -391,6 +391,23 @@ public static class Prefabs
 		return model;
 	}
 
+	/// <summary>
+	/// The bullet a weapon launcher fires (BaseWeaponLauncher.Missile): BulletBaseManager with its parts,
+	/// Damage (the hit) and MoverBullet (flies by the launcher's push), a Rigidbody and a trigger collider.
+	/// </summary>
+	public static GameObject Bullet(string name)
+	{
+		GameObject bullet = EngineHost.CreatePrefab(name);
+		bullet.tag = "Bullet";
+		BulletBaseManager manager = bullet.AddComponent<BulletBaseManager>();
+		Damage damage = bullet.AddComponent<Damage>();
+		damage.basemanager = manager;
+		damage.m_rigidbody = bullet.AddComponent<Rigidbody>();
+		bullet.AddComponent<MoverBullet>().basemanager = manager;
+		bullet.AddComponent<SphereCollider>().isTrigger = true;
+		return bullet;
+	}
+
 	// ---------------------------------------------------------------------------------------------
 	// Windows of a scene
 	// ---------------------------------------------------------------------------------------------

@@ -40,16 +40,20 @@ public static class SceneSetup_Boot
 		listTop.List_SignUp = Table<List_SignUp>(top);
 		listTop.List_DailyMission = Table<List_DailyMission>(top);
 
-		// Model and launcher prefabs of the heroes, weapons and bosses (blank, as the art is).
+		// Model, launcher and bullet prefabs of the heroes, weapons and bosses (blank, as the art is).
 		foreach (CharacterListBase hero in listTop.List_CharacterSkill.characters)
 		{
 			hero._characterBase.prefab = Prefabs.HeroModel(hero);
 			hero._characterBase.baseMeleeWeapon = EngineHost.CreatePrefab("MeleeWeapon_" + hero._characterIndex).AddComponent<BaseWeaponLauncher>();
+			hero._characterBase.baseMeleeWeapon.Missile = Prefabs.Bullet("MeleeBullet_" + hero._characterIndex);
+			Load("BaseWeaponLauncher", hero._characterBase.baseMeleeWeapon);
 		}
 		foreach (WeaponListBase weapon in listTop.List_WeaponUpgrade.weapons)
 		{
 			weapon._weaponBase.prefab = Prefabs.WeaponModel(weapon);
 			weapon._baseWeaponLauncherBase = EngineHost.CreatePrefab("WeaponLauncher_" + weapon._weaponIndex).AddComponent<BaseWeaponLauncher>();
+			weapon._baseWeaponLauncherBase.Missile = Prefabs.Bullet("Bullet_" + weapon._weaponIndex);
+			Load("BaseWeaponLauncher", weapon._baseWeaponLauncherBase);
 		}
 		foreach (BossListBase boss in listTop.List_Boss.bosses)
 		{

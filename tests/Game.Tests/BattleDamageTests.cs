@@ -111,14 +111,15 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	[Fact(Skip = "The weapon launchers made at boot (SceneSetup_Boot) have no bullet prefab (BaseWeaponLauncher.Missile), so a shot fails in SpawnBullet")]
+	[Fact]
 	public void Robot_ShootsTheTargetItLockedOn()
 	{
 		GamePlayManager gameplay = StartOfflineDeathmatch();
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
-		robot.transform.position = player.transform.position + new Vector3(0f, 0f, 6f);
 		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f));
+		// Behind the player, away from the player's team: a robot fires at its target from 5 units on.
+		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		robot.transform.position = player.transform.position + new Vector3(0f, 0f, -6f);
 		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
 		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
 		float full = player.damageController.ObHP;
