@@ -443,6 +443,11 @@ public class GamePlayManager : MonoBehaviour
 			}
 		}
 
+		// The level's NPC spawners start with the player's weapons: their levels (from 1) summed, and their number.
+		int weaponlevelsum = 0;
+		foreach (TakingWeaponAttribute weapon in PUNSingleton.takingWeaponList)	weaponlevelsum += (int)weapon.ObLevel + 1;
+		foreach (NPCSpawnerController npcspawner in FindObjectsOfType<NPCSpawnerController>())	npcspawner.Initial(gamemanager, this, weaponlevelsum, PUNSingleton.takingWeaponList.Count);
+
 		// The rent for the hero and weapons is charged as one combined sum. Tracking events are
 		// then sent per rented item.
 		if ((int)PUNSingleton.sumRentCost_Hero + (int)PUNSingleton.sumRentCost_Weapon > 0)

@@ -115,7 +115,7 @@ public static class SceneSetup_Battle
 		{
 			GameMaster_CareerLevel master = main.AddComponent<GameMaster_CareerLevel>();
 			master.flags = new Career_FlagHandler[] { Prefabs.Child<Career_FlagHandler>(main, "Career_Flag") };
-			new GameObject("NPCGamePlayManager").AddComponent<NPCGamePlayManager>();
+			Prefabs.Load("NPCGamePlayManager", new GameObject("NPCGamePlayManager").AddComponent<NPCGamePlayManager>());
 			Prefabs.Fill(Zone("CareerZone", null).gameObject);
 		}
 		else if (map.StartsWith("PVP_Escape"))
@@ -355,7 +355,7 @@ public static class SceneSetup_Battle
 
 	/// <summary>
 	/// A fighting zone of the PvE maps: its NPC spawner (values from Data/NPCSpawnerController.json)
-	/// and the guide steps shown when it opens and when it is cleared.
+	/// with its patrol points, and the guide steps shown when it opens and when it is cleared.
 	/// </summary>
 	public static CareerZoneController Zone(string name, PlayerGuideBattleManager guide)
 	{
@@ -365,6 +365,9 @@ public static class SceneSetup_Battle
 		Prefabs.Load("NPCSpawnerController", spawner);
 		spawner.transform.position = new Vector3(0f, 0f, 15f);
 		spawner.spawner.spawn.spawnPoint = spawner.transform;
+		// Its NPCs' patrol route, the points under it.
+		for (int i = 0; i < 2; i++)
+			Prefabs.Child<NPCPatrolPoint>(spawner.gameObject, "NPCPatrolPoint_" + i).transform.position = new Vector3(i * 8f - 4f, 0f, 15f);
 		return zone;
 	}
 }

@@ -40,7 +40,8 @@ public static class SceneSetup_Boot
 		listTop.List_SignUp = Table<List_SignUp>(top);
 		listTop.List_DailyMission = Table<List_DailyMission>(top);
 
-		// Model, launcher and bullet prefabs of the heroes, weapons and bosses (blank, as the art is).
+		// Model, launcher and bullet prefabs of the heroes, weapons and bosses (blank, as the art is); the
+		// launchers' values from Data/BaseWeaponLauncher.json.
 		foreach (CharacterListBase hero in listTop.List_CharacterSkill.characters)
 		{
 			hero._characterBase.prefab = Prefabs.HeroModel(hero);

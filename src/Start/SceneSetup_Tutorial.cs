@@ -4,8 +4,8 @@ using UnityEngine;
 /// The tutorial level "PVE_normal_JiaoCheng" as the scene holds it: the parts of every battle map
 /// (SceneSetup_Battle.Build, no time limit), the guide text panel (PlayerGuideBattleManager) on the
 /// battle canvas, the fighting zone with its NPC spawner and guide steps (Data/CareerZoneController.json),
-/// NPCGamePlayManager, and the tutorial's first tracking point (a UIObjects with its
-/// Trigger_SendTrackingData, which reports the step when shown).
+/// NPCGamePlayManager (Data/NPCGamePlayManager.json), and the tutorial's first tracking point (a
+/// UIObjects with its Trigger_SendTrackingData, which reports the step when shown).
 /// </summary>
 public static class SceneSetup_Tutorial
 {
@@ -20,7 +20,7 @@ public static class SceneSetup_Tutorial
 		PlayerGuideBattleManager guide = Prefabs.Child<PlayerGuideBattleManager>(canvas);
 		CareerZoneController zone = SceneSetup_Battle.Zone("CareerZone", guide);
 		Prefabs.Load("CareerZoneController", zone);
-		new GameObject("NPCGamePlayManager").AddComponent<NPCGamePlayManager>();
+		Prefabs.Load("NPCGamePlayManager", new GameObject("NPCGamePlayManager").AddComponent<NPCGamePlayManager>());
 
 		GameObject start = new GameObject("Trigger_start");
 		start.AddComponent<Trigger_SendTrackingData>().trackingPoint = Trigger_SendTrackingData.NewPlayerTrackingPoint.start;

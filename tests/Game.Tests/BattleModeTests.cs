@@ -85,8 +85,7 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	[Fact]
-	public void Career_PlaysTheChosenLevel_AndSavesTheCareer()
+	static void StartCareerLevel()
 	{
 		Menu();
 		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_Career();
@@ -96,9 +95,35 @@ public class BattleModeTests
 		career.BttnClick_StartCareer();
 		PickAndGo();
 		Assert.StartsWith("PVE_Career_1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void Career_PlaysTheChosenLevel_AndSavesTheCareer()
+	{
+		StartCareerLevel();
 
 		List<string> sent = FinishAndShowSummary<UIPanel_CareerReward>();
 		Assert.Contains("WriteCareerInfo", sent);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	// Job 48: the level's spawner (Data/NPCSpawnerController.json), started with the player's weapons, sends its NPC
+	// into the fight: registered with the gameplay manager on the enemy side, its death is the player's kill, and the
+	// spawner sends the next one RespawnDeltaTime (10 s) later.
+	[Fact]
+	public void Career_SpawnerSendsItsNPCsIntoTheFight()
+	{
+		StartCareerLevel();
+		GamePlayManager gameplay = GameFixture.Find<GamePlayManager>();
+		NPCSpawner spawner = GameFixture.Find<NPCSpawnerController>().spawner;
+		Assert.True(BattleFixture.Until(() => spawner.npcBaseRoots.Count == 1 && gameplay.m_baseRoots.Contains(spawner.npcBaseRoots[0]), 5f), BattleFixture.Errors());
+		BaseRootManager npc = spawner.npcBaseRoots[0];
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		Assert.Equal("Enemy", npc.tag);
+
+		npc.damageController.ApplyDamage_ByBullet(5000, 1, npc.playerFightStatus.playerstatus.Obm_ownerId, player.playerFightStatus.playerstatus.Obm_ownerId, 0);
+		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
+		Assert.True(BattleFixture.Until(() => spawner.npcBaseRoots.Count == 1 && spawner.npcBaseRoots[0] != npc, 15f), BattleFixture.Errors());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 }
