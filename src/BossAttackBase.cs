@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// One boss skill: its start, running and end animations, whether it moves or fires while it
-/// runs, and the effects on the body and at the end.
+/// One boss skill of a row: its skill prefab (the start, running and end animations, whether it
+/// moves or fires while it runs, and the effects on the body and at the end) and the turrets it
+/// fires from.
 /// </summary>
 [System.Serializable]
 public class BossAttackBase
@@ -34,12 +35,6 @@ public class BossAttackBase
 		public BaseWeaponLauncher weaponLauncher;
 	}
 
-	[System.Serializable]
-	public class SkillPrefab
-	{
-		public Skill crrtSkill;
-	}
-
-	public SkillPrefab skillPrefab;
+	public BossSkillPrefab skillPrefab;
 	public BaseTurretHandler[] baseTurrets;
 }

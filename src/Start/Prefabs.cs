@@ -1364,6 +1364,7 @@ public static class Prefabs
 			root.animatorController = animator;
 			BossSkillController skill = rig.GetComponent<BossSkillController>();
 			Load("BossSkillController", skill);
+			BossSkillPrefabs(skill);
 			skill.skillResult = Child<SkillAttribute>(rig, "Skill");
 			root.skillController = skill;
 			root.skillresultController = rig.GetComponent<BaseSkillResultController>();
@@ -1377,7 +1378,7 @@ public static class Prefabs
 			GameObject body = Child(rig, "CharacterMain");
 			root.m_CharacterMain = body.transform;
 			root.m_FacingMain = body.transform;
-			body.AddComponent<Animator>();
+			body.AddComponent<Animator>().runtimeAnimatorController = BossAnimator();
 			root.effectController.m_Mesh = Child(body, "Mesh").transform;
 			GameObject turret = Child(rig, "Turret");
 			root.m_Turret = turret.transform;
@@ -1387,6 +1388,64 @@ public static class Prefabs
 			EngineHost.LeaveEmpty(root, "m_LockingTarget");   // no target until one is chosen
 			root.effectController.HUDFollowObject = Child(rig, "HUDFollowObject");
 		});
+	}
+
+	/// <summary>
+	/// The skill prefabs the boss's skill rows hold: BossSkill_Attack in each row of AttackSkills,
+	/// BossSkill_Crazy in each row of CrazySkills.
+	/// </summary>
+	static void BossSkillPrefabs(BossSkillController skill)
+	{
+		BossSkillPrefab attack = BossSkillPrefab("BossSkill_Attack"), crazy = BossSkillPrefab("BossSkill_Crazy");
+		foreach (BossSkillHandlerBase row in skill.AttackSkills)
+			foreach (BossSkillHandlerBase.AttackGroup group in row.attackGroup)
+				foreach (BossAttackBase one in group.Skills)
+					one.skillPrefab = attack;
+		foreach (BossSkillHandlerBase row in skill.CrazySkills)
+			foreach (BossSkillHandlerBase.AttackGroup group in row.attackGroup)
+				foreach (BossAttackBase one in group.Skills)
+					one.skillPrefab = crazy;
+	}
+
+	/// <summary>
+	/// A boss skill (Data/&lt;name&gt;.json); a move attack carries the hitbox on the boss's body
+	/// while it runs.
+	/// </summary>
+	static BossSkillPrefab BossSkillPrefab(string name)
+	{
+		return ScenePrefab<BossSkillPrefab>(name, p =>
+		{
+			Load(name, p);
+			if (p.crrtSkill.b_MoveAttack)
+				p.crrtSkill.prefabOnBody = BossHitbox();
+		}).GetComponent<BossSkillPrefab>();
+	}
+
+	/// <summary>
+	/// The hitbox a boss's move attack carries on its body: a skill bullet (Damage, Data/BossHitbox.json)
+	/// with a trigger collider.
+	/// </summary>
+	static GameObject BossHitbox()
+	{
+		return ScenePrefab<BulletBaseManager>("BossHitbox", p =>
+		{
+			Load("BossHitbox", p.gameObject.AddComponent<Damage>());
+			p.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+			SphereCollider hit = p.gameObject.AddComponent<SphereCollider>();
+			hit.isTrigger = true;
+			hit.radius = 2f;
+		});
+	}
+
+	/// <summary>
+	/// The boss's animator controller: the clips that lead on to the next (Data/Boss_Animator.json).
+	/// </summary>
+	static RuntimeAnimatorController BossAnimator()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "Boss_Animator";
+		Load("Boss_Animator", controller);
+		return controller;
 	}
 
 	/// <summary>

@@ -68,7 +68,7 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	[Fact(Skip = "The boss rig's skill rows (Data/BossSkillController.json) have no skill prefab, so Boss_DeploySkill_StartLocally throws at BossSkillController.cs:367")]
+	[Fact]
 	public void SingleBoss_FightsTheDaysBoss_AndSavesTheBossRun()
 	{
 		Menu();
@@ -78,6 +78,14 @@ public class BattleModeTests
 		GameFixture.Find<UIPanel_BossMatch>().BttnClick_SingleBoss();
 		PickAndGo();
 		Assert.StartsWith("BOSS_", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		// The boss sleeps until it is hit; then its skills (a rush with a hitbox on its body) hurt the player.
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager boss = GameFixture.Find<GamePlayManager>().gamemaster_boss.baseBossManagers[0];
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		float full = player.damageController.ObHP;
+		boss.damageController.ApplyDamage_ByBullet(10, 1, boss.playerFightStatus.playerstatus.Obm_ownerId, player.playerFightStatus.playerstatus.Obm_ownerId, 0);
+		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < full, 10f), BattleFixture.Errors());
 
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);

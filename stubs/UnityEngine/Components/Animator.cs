@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's animation components (components stand-in: no rendering, no sound,
-// state only): Animator remembers the state last played and its parameters; nothing moves. The state
-// machine a controller asset would hold does not exist here, so a state changes only when a script
+// state only): Animator remembers the state last played and its parameters; nothing moves. Of the
+// state machine a controller asset holds, only the transitions on exit time are kept: a state with one
+// is left for its next state once its clip has played; any other state changes only when a script
 // plays one.
 using System;
 using System.Collections.Generic;
@@ -10,13 +11,17 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		private string m_StateName;
+		private float m_StateTime;
 		private Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
 		public void Play(string stateName) { Play(stateName, -1); }
 
 		public void Play(string stateName, int layer)
 		{
 			m_StateName = stateName;
+			m_StateTime = Time.time;
 		}
 
 		public void Play(int stateNameHash) { Play(stateNameHash, -1); }
@@ -34,7 +39,34 @@ namespace UnityEngine
 		// One state for all layers: the one played last.
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
+			// The states whose clips have played since, one after another.
+			RuntimeAnimatorController.Transition next;
+			while (runtimeAnimatorController != null && (next = runtimeAnimatorController.From(m_StateName)) != null && Time.time >= m_StateTime + next.exitTime)
+			{
+				m_StateName = next.to;
+				m_StateTime += next.exitTime;
+			}
 			return new AnimatorStateInfo(m_StateName);
+		}
+	}
+
+	// A controller asset: its transitions on exit time, each from a state to the next once the state's clip (exitTime
+	// seconds long) has played.
+	public class RuntimeAnimatorController : Object
+	{
+		[Serializable]
+		public class Transition
+		{
+			public string from;
+			public string to;
+			public float exitTime;
+		}
+
+		public Transition[] transitions = new Transition[0];
+
+		internal Transition From(string state)
+		{
+			return state == null ? null : Array.Find(transitions, t => t.from == state);
 		}
 	}
 
