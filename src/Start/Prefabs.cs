@@ -320,8 +320,44 @@ public static class Prefabs
 		weaponGroup.characterAnimHandler = Child<CharacterAnimHandler>(turret, "CharacterAnimHandler");
 		weaponGroup.gameObject.AddComponent<PhotonView>();   // in a room its id comes from the master (BaseWeaponLauncherGroup.InitialWeapon)
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
+		HeroSkills(root.skillController);
 		Fill(rig);
 		return rig;
+	}
+
+	static GameObject s_SkillBomb;
+
+	/// <summary>
+	/// A hero's skills as its prefab holds them: the charge (Data/BaseSkillController.json), the skill
+	/// (Data/HeroSkill.json), a bomb thrown at the target, and the charge-full skill
+	/// (Data/HeroBigSkill.json).
+	/// </summary>
+	static void HeroSkills(BaseSkillController skill)
+	{
+		Load("BaseSkillController", skill);
+		Load("HeroSkill", skill.skillResult);
+		if (!s_SkillBomb)
+			s_SkillBomb = SkillBomb();
+		skill.skillResult._extraprefab.obj = s_SkillBomb;
+		skill.skillResult._extraprefab.obj_remote = s_SkillBomb;
+		skill.skillResult_ChargeFull = Child<SkillAttribute>(skill.gameObject, "BigSkill");
+		Load("HeroBigSkill", skill.skillResult_ChargeFull);
+	}
+
+	/// <summary>
+	/// The bomb of the heroes' skill: a skill bullet (Damage, Data/SkillBomb.json) with a trigger
+	/// collider, that goes off on the first fighter it touches.
+	/// </summary>
+	static GameObject SkillBomb()
+	{
+		GameObject bomb = EngineHost.CreatePrefab("SkillBomb");
+		bomb.AddComponent<BulletBaseManager>();
+		Load("SkillBomb", bomb.AddComponent<Damage>());
+		bomb.AddComponent<Rigidbody>().isKinematic = true;
+		SphereCollider hit = bomb.AddComponent<SphereCollider>();
+		hit.isTrigger = true;
+		hit.radius = 1.5f;
+		return bomb;
 	}
 
 	/// <summary>

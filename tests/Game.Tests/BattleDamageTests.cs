@@ -129,6 +129,34 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	// Job 46: the battle's skill button deploys the hero's skill once damage dealt has filled a charge tier; hero 1001's
+	// skill throws a bomb at its target.
+	[Fact]
+	public void HeroSkillButton_SpendsTheCharge_AndItsBombHurtsTheTarget()
+	{
+		GamePlayManager gameplay = StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		robot.transform.position = player.transform.position + new Vector3(0f, 0f, 6f);
+		robot.targetController.whatICan.b_ICanFire = false;
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		AntiHeroChargeFullSkillBase charge = player.skillController.antichargeFullSkillBase;
+		UIPanel_Menu controls = GameFixture.Find<UIPanel_Menu>();
+
+		// With no charge the button does nothing.
+		controls.Bttn_DeployHeroSkill();
+		EngineHost.Step(3);
+		Assert.Equal(500f, (float)robot.damageController.ObHP);
+
+		player.skillController.ChargingSkillPower((int)charge.basePoint);
+		Assert.Equal(1, (int)charge.crrtPointTier);
+		controls.Bttn_DeployHeroSkill();
+		Assert.Equal(0, (int)charge.crrtPointTier);
+		Assert.True(BattleFixture.Until(() => robot.damageController.ObHP < 500f, 2f), BattleFixture.Errors());
+		Assert.Equal((int)player.playerFightStatus.playerstatus.Obm_ownerId, robot.targetController.WhoAttackedMeMost());
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
 	[Fact]
 	public void Deathmatch_EndsWhenATeamHasTheThirdStarsKills()
 	{
