@@ -320,8 +320,44 @@ public static class Prefabs
 		weaponGroup.characterAnimHandler = Child<CharacterAnimHandler>(turret, "CharacterAnimHandler");
 		weaponGroup.gameObject.AddComponent<PhotonView>();   // in a room its id comes from the master (BaseWeaponLauncherGroup.InitialWeapon)
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
+		HeroSkills(root.skillController);
 		Fill(rig);
 		return rig;
+	}
+
+	static GameObject s_SkillBomb;
+
+	/// <summary>
+	/// A hero's skills as its prefab holds them: the charge (Data/BaseSkillController.json), the skill
+	/// (Data/HeroSkill.json), a bomb thrown at the target, and the charge-full skill
+	/// (Data/HeroBigSkill.json).
+	/// </summary>
+	static void HeroSkills(BaseSkillController skill)
+	{
+		Load("BaseSkillController", skill);
+		Load("HeroSkill", skill.skillResult);
+		if (!s_SkillBomb)
+			s_SkillBomb = SkillBomb();
+		skill.skillResult._extraprefab.obj = s_SkillBomb;
+		skill.skillResult._extraprefab.obj_remote = s_SkillBomb;
+		skill.skillResult_ChargeFull = Child<SkillAttribute>(skill.gameObject, "BigSkill");
+		Load("HeroBigSkill", skill.skillResult_ChargeFull);
+	}
+
+	/// <summary>
+	/// The bomb of the heroes' skill: a skill bullet (Damage, Data/SkillBomb.json) with a trigger
+	/// collider, that goes off on the first fighter it touches.
+	/// </summary>
+	static GameObject SkillBomb()
+	{
+		GameObject bomb = EngineHost.CreatePrefab("SkillBomb");
+		bomb.AddComponent<BulletBaseManager>();
+		Load("SkillBomb", bomb.AddComponent<Damage>());
+		bomb.AddComponent<Rigidbody>().isKinematic = true;
+		SphereCollider hit = bomb.AddComponent<SphereCollider>();
+		hit.isTrigger = true;
+		hit.radius = 1.5f;
+		return bomb;
 	}
 
 	/// <summary>
@@ -1381,6 +1417,7 @@ public static class Prefabs
 			root.animatorController = animator;
 			BossSkillController skill = rig.GetComponent<BossSkillController>();
 			Load("BossSkillController", skill);
+			BossSkillPrefabs(skill);
 			skill.skillResult = Child<SkillAttribute>(rig, "Skill");
 			root.skillController = skill;
 			root.skillresultController = rig.GetComponent<BaseSkillResultController>();
@@ -1394,7 +1431,7 @@ public static class Prefabs
 			GameObject body = Child(rig, "CharacterMain");
 			root.m_CharacterMain = body.transform;
 			root.m_FacingMain = body.transform;
-			body.AddComponent<Animator>();
+			body.AddComponent<Animator>().runtimeAnimatorController = BossAnimator();
 			root.effectController.m_Mesh = Child(body, "Mesh").transform;
 			GameObject turret = Child(rig, "Turret");
 			root.m_Turret = turret.transform;
@@ -1404,6 +1441,64 @@ public static class Prefabs
 			EngineHost.LeaveEmpty(root, "m_LockingTarget");   // no target until one is chosen
 			root.effectController.HUDFollowObject = Child(rig, "HUDFollowObject");
 		});
+	}
+
+	/// <summary>
+	/// The skill prefabs the boss's skill rows hold: BossSkill_Attack in each row of AttackSkills,
+	/// BossSkill_Crazy in each row of CrazySkills.
+	/// </summary>
+	static void BossSkillPrefabs(BossSkillController skill)
+	{
+		BossSkillPrefab attack = BossSkillPrefab("BossSkill_Attack"), crazy = BossSkillPrefab("BossSkill_Crazy");
+		foreach (BossSkillHandlerBase row in skill.AttackSkills)
+			foreach (BossSkillHandlerBase.AttackGroup group in row.attackGroup)
+				foreach (BossAttackBase one in group.Skills)
+					one.skillPrefab = attack;
+		foreach (BossSkillHandlerBase row in skill.CrazySkills)
+			foreach (BossSkillHandlerBase.AttackGroup group in row.attackGroup)
+				foreach (BossAttackBase one in group.Skills)
+					one.skillPrefab = crazy;
+	}
+
+	/// <summary>
+	/// A boss skill (Data/&lt;name&gt;.json); a move attack carries the hitbox on the boss's body
+	/// while it runs.
+	/// </summary>
+	static BossSkillPrefab BossSkillPrefab(string name)
+	{
+		return ScenePrefab<BossSkillPrefab>(name, p =>
+		{
+			Load(name, p);
+			if (p.crrtSkill.b_MoveAttack)
+				p.crrtSkill.prefabOnBody = BossHitbox();
+		}).GetComponent<BossSkillPrefab>();
+	}
+
+	/// <summary>
+	/// The hitbox a boss's move attack carries on its body: a skill bullet (Damage, Data/BossHitbox.json)
+	/// with a trigger collider.
+	/// </summary>
+	static GameObject BossHitbox()
+	{
+		return ScenePrefab<BulletBaseManager>("BossHitbox", p =>
+		{
+			Load("BossHitbox", p.gameObject.AddComponent<Damage>());
+			p.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+			SphereCollider hit = p.gameObject.AddComponent<SphereCollider>();
+			hit.isTrigger = true;
+			hit.radius = 2f;
+		});
+	}
+
+	/// <summary>
+	/// The boss's animator controller: the clips that lead on to the next (Data/Boss_Animator.json).
+	/// </summary>
+	static RuntimeAnimatorController BossAnimator()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "Boss_Animator";
+		Load("Boss_Animator", controller);
+		return controller;
 	}
 
 	/// <summary>
