@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
+// Job 23: the world ranking, the server's ranking file (url_rankList + "R1-50.txt").
 // Job 24: the friend ranking, from the friends' base info the server sent (ReadFriendListWithBaseInfo).
 [Collection("Engine")]
 public class MenuRankingTests
@@ -27,5 +28,30 @@ public class MenuRankingTests
 		Assert.True(rows[3].background_N.activeSelf);
 		Assert.True(rows[1].m_Rank.activeSelf);
 		Assert.False(rows[0].m_Rank.activeSelf);
+	}
+
+	// The world page's top-50 button fetches the server's file and lists its players in its order, ranked from 1.
+	[Fact]
+	public void WorldRanking_ListsTheServersTopFifty()
+	{
+		MenuFixture.Login();
+		RankingSingleton.worldRankingList = null;
+		Assert.Equal("", EngineHost.Command("click Bttn_Ranking"));
+		EngineHost.Step(1);
+		UIPanel_Ranking window = GameFixture.Find<UIPanel_Ranking>();
+		window.BttnClick_WorldRank();
+		window.BttnClick_WorldRank_1_50();
+		Assert.True(GameFixture.StepUntil(() => RankingSingleton.worldRankingList != null));
+		EngineHost.Step(1);
+
+		WWW file = new WWW(ServerSingleton.url_rankList + "R1-50.txt");
+		Assert.True(GameFixture.StepUntil(() => file.isDone));
+		JArray served = (JArray)JObject.Parse(file.text)["list"];
+		RankingSlotCellView[] rows = window.uipanel_world.w_slotcontroller.GetComponentsInChildren<RankingSlotCellView>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
+		Assert.NotEmpty(rows);
+		Assert.Equal(served.Take(rows.Length).Select(p => (string)p["uid"]), rows.Select(r => r.txt_PlayerUid.text));
+		Assert.Equal(served.Take(rows.Length).Select(p => (string)p["crrtcup"]), rows.Select(r => r.txt_PlayerCup.text));
+		Assert.Equal("1", rows[0].txt_RankNum.text);
+		Assert.True(window.panel_worldRanking.activeSelf);
 	}
 }
