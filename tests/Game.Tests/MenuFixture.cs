@@ -31,6 +31,10 @@ public static class MenuFixture
 		PlayerGameDataSingleton.antiplayergamedata_weapon = null;
 		PlayerGameDataSingleton.antiplayergamedata_heroskin = null;
 		PlayerGameDataSingleton.antiUserClaimInfo = null;
+		PlayerGameDataSingleton.playergamedata_arena_cup = null;
+		PlayerGameDataSingleton.lastplayergamedata_arena_cup = null;
+		PlayerGameDataSingleton.playergamedata_arena_usersortlist = null;
+		PlayerGameDataSingleton.lastplayergamedata_arena_usersortlist = null;
 		SocialSingleton._friendChatData = new EnhancedUI.SmallList<ChatMessageBase>();
 		SocialSingleton.friendRequestMessageList = new List<FriendRequestMsgBase>();
 		SocialSingleton.worldChatMessageList = null;

@@ -5,6 +5,7 @@ using Xunit;
 
 // Job 23: the world ranking, the server's ranking file (url_rankList + "R1-50.txt").
 // Job 24: the friend ranking, from the friends' base info the server sent (ReadFriendListWithBaseInfo).
+// Job 25: the cup arena's daily sort list, opened from the cup match window (UserSortStart, ReadUserSort, WriteUserArenaInfo).
 [Collection("Engine")]
 public class MenuRankingTests
 {
@@ -53,5 +54,66 @@ public class MenuRankingTests
 		Assert.Equal(served.Take(rows.Length).Select(p => (string)p["crrtcup"]), rows.Select(r => r.txt_PlayerCup.text));
 		Assert.Equal("1", rows[0].txt_RankNum.text);
 		Assert.True(window.panel_worldRanking.activeSelf);
+	}
+
+	static JObject Arena(int date, int status, int tier, int wins)
+	{
+		return new JObject { ["uid"] = MenuFixture.Uid, ["sortdate"] = date, ["sorttype"] = 1, ["groupid"] = 3, ["sequenceid"] = 1,
+			["value"] = JObject.FromObject(new UserSortValueDto() { nickname = "tester", avatarid = 100101, rewardsstatus = status, arenatier = tier, wintimes = wins, battletimes = status == 3 ? 5 : 0 }) };
+	}
+
+	// Yesterday's finished arena shows the group's ranking read from the server; first of five moves up a tier and
+	// pays that band's coins; today's arena can then be entered at the new tier.
+	[Fact]
+	public void CupArena_YesterdaysRewardThenRegisterToday()
+	{
+		MenuFixture.Login();
+		int today = GameTimeSingleton.DateOfYear(GameTimeSingleton.today()), yesterday = GameTimeSingleton.DateOfYear(GameTimeSingleton.yesterday());
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		EngineHost.Step(1);
+		foreach (RMQMessageDtoReq read in RabbitMQSingleton.rmqMessageRequestList.Where(r => r.action == "ReadUserArenaInfo").ToList())
+		{
+			int date = (int)MenuFixture.Content(read)["sortdate"];
+			Assert.Equal(1, (int)MenuFixture.Content(read)["sorttype"]);
+			MenuFixture.Answer(read, date == yesterday ? Arena(yesterday, 3, 1, 3) : Arena(today, 0, 0, 0));
+		}
+		UIPanel_CupMatch cup = GameFixture.Find<UIPanel_CupMatch>();
+		Assert.True(cup.panel_ArenaGetReward.activeSelf);
+
+		cup.BttnClick_OpenUserSort();
+		RMQMessageDtoReq sort = MenuFixture.Pending("ReadUserSort");
+		Assert.Equal(yesterday, (int)MenuFixture.Content(sort)["sortdate"]);
+		Assert.Equal(3, (int)MenuFixture.Content(sort)["groupid"]);
+		JArray members = new JArray(new[] { ("ann", 1), ("tester", 3), ("bob", 0), ("cid", 2), ("dan", 0) }.Select((m, i) => new JObject {
+			["sortdata"] = JObject.FromObject(new UserSortValueDto() { rewardsstatus = 3, arenatier = 1, wintimes = m.Item2 }),
+			["baseinfo"] = new JObject { ["uid"] = m.Item1 == "tester" ? MenuFixture.Uid : 7000 + i, ["nickname"] = m.Item1, ["aid"] = 100101 } }));
+		MenuFixture.Answer(sort, new JObject { ["sortdate"] = yesterday, ["groupid"] = 3, ["sequenceid"] = 1, ["members"] = members });
+		UIPanel_ArenaSortList_Cup list = GameFixture.Find<UIPanel_ArenaSortList_Cup>();
+		UIitem_ArenaInfo[] rows = list.GetComponentsInChildren<UIitem_ArenaInfo>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
+		Assert.Equal(new[] { "tester", "cid", "ann" }, rows.Take(3).Select(r => r.txt_Name.text));
+		Assert.True(rows[0].panel_Mine.activeSelf);
+		Assert.Equal("1", list.txt_lastRankResult.text);
+		Assert.Equal("进级", list.txt_lastArenaTierResult.text);
+
+		list.BttnClick_GetReward();
+		RMQMessageDtoReq gain = MenuFixture.Pending("UpdateBaseInfo");
+		Assert.Equal(400, (int)MenuFixture.Content(gain)["baseinfo"]["coin"]);
+		JToken written = MenuFixture.Content(MenuFixture.Pending("WriteUserArenaInfo"));
+		Assert.Equal(yesterday, (int)written["sortdate"]);
+		Assert.Equal(2, (int)written["value"]["arenatier"]);
+		Assert.Equal((int)ArenaRewardsStatus.rewarded, (int)written["value"]["rewardsstatus"]);
+		MenuFixture.Answer(MenuFixture.Pending("WriteUserArenaInfo"));
+		MenuFixture.Answer(gain, JObject.FromObject(new ReadUserBaseInfoDto() { uid = MenuFixture.Uid, nickname = "tester", aid = 100101, coin = 400 }));
+		Assert.Equal(400, (int)CurrencySingleton.antyScurrency.coin);
+		Assert.True(list.panel_Status_NotStart.activeSelf);
+
+		list.BttnClick_Register();
+		RMQMessageDtoReq start = MenuFixture.Pending("UserSortStart");
+		Assert.Equal(today, (int)MenuFixture.Content(start)["sortdate"]);
+		Assert.Equal(2, (int)MenuFixture.Content(start)["value"]["arenatier"]);
+		MenuFixture.Answer(start);
+		Assert.True(list.panel_Status_Progressing.activeSelf);
+		Assert.Equal("300", list.txt_Reward_Mid.text);
+		Assert.True(cup.panel_ArenaInProgress.activeSelf);
 	}
 }
