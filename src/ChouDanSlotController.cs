@@ -42,7 +42,7 @@ public class ChouDanSlotController : MonoBehaviour,IEnhancedScrollerDelegate
 	{
 		_data.Clear();
 		for(var i=0;i<t.Length;i++)
-			{ _data.Add(new SlotData(){sprite=t});}
+			{ _data.Add(new SlotData(){sprite=new Sprite[]{t[i]}});}
 		scroller.ReloadData();
 	}
 	

@@ -1000,7 +1000,8 @@ public static class Prefabs
 		UIPanel_ChouDanNew machine = Child<UIPanel_ChouDanNew>(shop, "panel_ChouDan", false);
 		Load("UIPanel_ChouDanNew", machine);
 		MachineLoot(machine.allslots);
-		machine._slotControllers = SlotController(machine.gameObject, machine.slotMaxNum);
+		// One prize a reel row (ChouDanSlotController.Reload), so one image a cell.
+		machine._slotControllers = SlotController(machine.gameObject, 1);
 		machine._scroller = machine._slotControllers.scroller;
 		machine.audioClips = new AudioClip[0];
 		machine.chestPanel = ChestDrop();

@@ -4,7 +4,9 @@
 // the scroller's container), and lays every cell out top to bottom in the container, which is the
 // ScrollRect's content. The scroll position is the container's local y. A velocity moves it and
 // decays; with snapping on, the motion ends by centring the cell under the middle of the view and
-// calling scrollerSnapped.
+// calling scrollerSnapped. A new layout (ReloadData) is a change of the ScrollRect's value too: on the
+// next Update a snapping scroller no faster than its snap threshold snaps then, as the ScrollRect's
+// onValueChanged makes it do.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,6 +32,7 @@ namespace EnhancedUI.EnhancedScroller
 
 		private IEnhancedScrollerDelegate _delegate;
 		private bool _reloadData;
+		private bool _laidOut;
 		private RectTransform _container;
 		private Transform _recycled;
 		private readonly List<EnhancedScrollerCellView> _activeCellViews = new List<EnhancedScrollerCellView>();
@@ -94,6 +97,15 @@ namespace EnhancedUI.EnhancedScroller
 		{
 			if (_reloadData)
 				ReloadData();
+			if (_laidOut)
+			{
+				_laidOut = false;
+				if (snapping && Mathf.Abs(Velocity.y) <= snapVelocityThreshold)
+				{
+					Snap();
+					return;
+				}
+			}
 			if (Velocity.y == 0f)
 				return;
 			float position = ScrollPosition + Velocity.y * Time.deltaTime;
@@ -145,6 +157,7 @@ namespace EnhancedUI.EnhancedScroller
 					cellViewVisibilityChanged(cellView);
 			}
 			ScrollPosition = Mathf.Clamp(ScrollPosition, 0f, MaxScrollPosition);
+			_laidOut = true;
 		}
 
 		public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)

@@ -280,4 +280,30 @@ public class MenuShopTests
 		Assert.False(currency.item_NewYearPromotion.gameObject.activeSelf);
 		Assert.True(currency.item_TeamIntro.activeSelf);
 	}
+
+	// Job 62: the slot machine: each reel row shows its own prize; with 200 coins a turn starts, the lever pulls itself
+	// a second later and the row the reel stops on is paid.
+	[Fact]
+	public void SlotMachine_PaysTheRowItStopsOn()
+	{
+		OpenShop(200, 0).BttnClick_OpenChouDan();
+		EngineHost.Step(2);
+		UIPanel_ChouDanNew machine = GameFixture.Find<UIPanel_ChouDanNew>();
+		machine.BttnClick_OpenCostCoin();
+		Assert.True(machine.panel_Running.activeSelf);
+		EngineHost.Step(45);
+
+		ChouDanSlotCellView[] rows = machine._slotControllers.GetComponentsInChildren<ChouDanSlotCellView>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
+		Assert.Equal(machine.slotMaxNum, rows.Length);
+		Assert.Equal(machine.m_slotList.Select(l => l.sprite), rows.Select(r => r.slotImage.Single().sprite));
+		Assert.False(machine.panel_Running.activeSelf);
+		TigerMachineLoot prize = machine.m_slot;
+		Assert.Contains(prize, machine.m_slotList);
+		if (prize.rewardType == RewardType.金币)
+			Assert.Equal(200 + prize.GetNum, (int)CurrencySingleton.antyScurrency.coin);
+		else if (prize.rewardType == RewardType.钻石)
+			Assert.Equal(prize.GetNum, (int)CurrencySingleton.antyScurrency.diamond);
+		else
+			Assert.Equal(prize.RewardID, (int)MenuFixture.Content(MenuFixture.Pending(prize.rewardType == RewardType.英雄碎片 ? "WriteHeroInfo" : "WriteWeaponInfo"))[0][prize.rewardType == RewardType.英雄碎片 ? "heroid" : "weaponid"]);
+	}
 }
