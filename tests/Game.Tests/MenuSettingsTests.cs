@@ -1,7 +1,8 @@
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 71 (settings) and 72 (help): the windows the main menu's buttons open, as a player uses them.
+// Jobs 71 (settings), 72 (help) and 73 (the cheat window): the windows the main menu's buttons open, as a player uses them.
 [Collection("Engine")]
 public class MenuSettingsTests
 {
@@ -116,5 +117,26 @@ public class MenuSettingsTests
 		Assert.Equal(1, PlayerPrefs.GetInt("tipsHelpPanel"));
 		panel.BttnClick_CupTier();
 		Assert.Equal(0.5f, panel.scrollbar.value);
+	}
+
+	// Job 73: the cheat window's hero page: a fragment added to the shown hero is written to the server at once.
+	[Fact]
+	public void Cheat_HeroPageWritesTheAddedFragment()
+	{
+		MenuFixture.Login(loadMenu: false);
+		MenuFixture.Reply("ReadHeroInfoRsp", 0, JArray.Parse("[{heroid:1001,unlckd:true,clvl:2,cfgm:10,colkidx:100101}]"));
+		MenuFixture.LoadMenu();
+		Assert.Equal("", EngineHost.Command("click Bttn_Cheat"));
+		EngineHost.Step(1);
+		UIPanel_Cheat cheat = GameFixture.Find<UIPanel_Cheat>();
+		cheat.BttnClick_Page1();
+		Assert.Equal("10", cheat.cell_hero.txt_CrrtFragment.text);
+
+		cheat.BttnClick_AddHeroFragment();
+		JObject write = (JObject)((JArray)MenuFixture.Content(MenuFixture.Pending("WriteHeroInfo")))[0];
+		Assert.Equal(1001, (int)write["heroid"]);
+		Assert.Equal(11, (int)write["cfgm"]);
+		Assert.Equal(2, (int)write["clvl"]);
+		Assert.Equal("11", cheat.cell_hero.txt_CrrtFragment.text);
 	}
 }
