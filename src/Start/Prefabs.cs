@@ -722,6 +722,9 @@ public static class Prefabs
 		{
 			p.m_pop = p.GetComponent<Popup>();
 			p.panel_Play = Play();
+			// The stakes to pick from.
+			p.dropDown_Coin = Child<Dropdown>(p.gameObject, "dropDown_Coin");
+			Load("UIPanel_2v1Match_dropDown_Coin", p.dropDown_Coin);
 		});
 	}
 

@@ -101,4 +101,31 @@ public class BattleModeTests
 		Assert.Contains("WriteCareerInfo", sent);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	[Fact]
+	public void Landlord_StakedMatch_PlaysOneAgainstTwo_AndSpendsTheStake()
+	{
+		Menu();
+		CurrencySingleton.antyScurrency.coin = 1000;
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_Open2v1();
+		EngineHost.Step(1);
+		UIPanel_2v1Match landlord = GameFixture.Find<UIPanel_2v1Match>();
+		landlord.dropDown_Coin.value = 1;
+		landlord.BttnClick_Start();
+		BattleFixture.Sent();
+		PickAndGo();
+		Assert.Equal(BattleNameType.Arena_Landlords_1v2, PUNSingleton.selectedGamePlay.battlenameType);
+		// The two robots: the player's partner and the landlord.
+		Assert.Equal(2, AIManagerSingleton.AI.AIs.Count);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_anti2v1Data.robnum);
+		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
+		Assert.Contains("GamePlay_2v1", MenuFixture.Content(spend).ToString());
+		Assert.Equal(200, (int)MenuFixture.Content(spend)[0]["fee"]);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
