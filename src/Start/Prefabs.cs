@@ -320,6 +320,8 @@ public static class Prefabs
 		weaponGroup.characterAnimHandler = Child<CharacterAnimHandler>(turret, "CharacterAnimHandler");
 		weaponGroup.gameObject.AddComponent<PhotonView>();   // in a room its id comes from the master (BaseWeaponLauncherGroup.InitialWeapon)
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
+		// The escape mode's three skill slots (filled by EscapeGP_AddHeroSkill).
+		root.skillController.escape_SkillResult = new SkillAttribute[3];
 		Fill(rig);
 		return rig;
 	}

@@ -126,6 +126,7 @@ public static class SceneSetup_Battle
 			{
 				InteractableProp box = Prefabs.Child<InteractableProp>(zone.gameObject, "Box_" + i);
 				box.m_maincontroller = zone;
+				Prefabs.Load("InteractableProp", box);
 				box.transform.position = new Vector3(i * 8f - 8f, 0f, 8f);
 			}
 		}

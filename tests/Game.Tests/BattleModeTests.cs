@@ -128,4 +128,38 @@ public class BattleModeTests
 		Assert.Contains("WriteGamePlayInfo", sent);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	[Fact]
+	public void Escape_LootsABox_FinishesAndGoesBackThroughLoadingBack()
+	{
+		Menu();
+		// Escape has no pick panel: it takes the hero picked for the last match.
+		BattleFixture.PickHeroAndWeapons();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		EngineHost.Step(1);
+		GameObject.Find("button_Escape").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_EscapeMatch>().BttnClick_SingleMatch();
+		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f), BattleFixture.Errors());
+		Assert.StartsWith("PVP_Escape", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		// The player walks up to a box, opens it and takes what it holds.
+		InteractableProp box = GameFixture.Find<InteractableProp>();
+		GamePlaySingleton.m_baseRootManager.m_CharacterMain.position = box.transform.position;
+		EngineHost.Step(2);
+		UIPanel_Escape escape = GameFixture.Find<UIPanel_Escape>();
+		Assert.True(escape.button_OpenBox.activeSelf);
+		escape.Bttn_Click_OpenBox();
+		escape.Bttn_Click_PickUpAll();
+		Assert.True(box.m_drops.TrueForAll(d => d.ObIndex == 0));
+		Assert.Equal(21001, (int)PUNSingleton.esp_TakingWeaponList[0].ObIndex);
+		Assert.Equal(1002, (int)PUNSingleton.esp_TakingHeroSkillList[0].ObIndex);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Escape>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		GameFixture.Find<UIPanel_Summary_Escape>().BttnClick_OK();
+		EngineHost.Step(2);
+		Assert.Equal("Loading_Back", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
