@@ -489,15 +489,16 @@ public class CC_GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Starts the selected game play on this device, once hero and weapons are chosen: its map is
-	/// loaded without the network. A deathmatch or a landlord match is played as a room match (its
-	/// robots come through the room), so it gets a room of its own in Photon's offline mode, the
+	/// loaded without the network. A deathmatch, landlord, tug or pennon match is played as a room
+	/// match (its robots come through the room), so it gets a room of its own in Photon's offline mode, the
 	/// player alone in seat 0 and robots in the other seats, filled as the room's start fills them
 	/// (PhotonManager_BattleMain.SyncStartBattle).
 	/// </summary>
 	public void StartToPlay()
 	{
 		GamePlaySingleton.b_ConnectNetwork = false;
-		if (PUNSingleton.selectedGamePlay.gameplayType == GamePlayType.RENBEVIA || PUNSingleton.selectedGamePlay.gameplayType == GamePlayType.LANDLORD)
+		GamePlayType type = PUNSingleton.selectedGamePlay.gameplayType;
+		if (type == GamePlayType.RENBEVIA || type == GamePlayType.LANDLORD || type == GamePlayType.TUG || type == GamePlayType.PENNON)
 		{
 			PhotonNetwork.offlineMode = true;
 			PhotonNetwork.CreateRoom(null, new RoomOptions() { MaxPlayers = (byte)PUNSingleton.maxPlayer }, null);
@@ -506,7 +507,7 @@ public class CC_GameManager : MonoBehaviour {
 				{ "pn", PlayerSingleton.player_NickName }, { "pid", PlayerSingleton.player_UID }, { "id", 0 },
 				{ "hi", (int)PUNSingleton.ObtakingHero }, { "hl", (int)PUNSingleton.takingHeroAttribute.ObHeroLevel }, { "ho", (int)PUNSingleton.ObtakingHeroOutlookId } });
 			GamePlaySingleton.b_ConnectNetwork = true;
-			if (PUNSingleton.selectedGamePlay.gameplayType == GamePlayType.LANDLORD)
+			if (type == GamePlayType.LANDLORD)
 				GetComponent<Manager_AIFillRule>().Fill_ArenaAI(1, 0, PhotonNetwork.playerList);
 			else
 				GetComponent<Manager_AIFillRule>().Fill_AI(PlayerSingleton.battleWin, 0, 1, 0, PlayerSingleton.antiplayerbasedata.crrtcuptie, 0, PhotonNetwork.playerList);

@@ -76,7 +76,8 @@ public static class SceneSetup_Battle
 	{
 		Prefabs.BeginScene();
 		bool pve = map.StartsWith("PVE_") || map.StartsWith("BOSS_");
-		GamePlayManager gameplay = Build(pve ? 0 : 180);
+		// The tug and pennon robots patrol a row a logic type (a flag): three rows; the others a row a side.
+		GamePlayManager gameplay = Build(pve ? 0 : 180, map.StartsWith("PVP_Pennon") || map.StartsWith("PVP_Escort") ? 3 : 2);
 		GameObject main = gameplay.gameObject;
 
 		if (map.StartsWith("PVP_Pennon"))
@@ -141,9 +142,9 @@ public static class SceneSetup_Battle
 
 	/// <summary>
 	/// The parts every battle map holds (the tutorial builds on them too); matchTime is the length
-	/// of a match in seconds (0: no time limit).
+	/// of a match in seconds (0: no time limit); patrolRows the robots' patrol routes.
 	/// </summary>
-	public static GamePlayManager Build(int matchTime)
+	public static GamePlayManager Build(int matchTime, int patrolRows = 2)
 	{
 		GameObject main = new GameObject("GamePlayManager");
 		main.AddComponent<PhotonView>().viewID = 1;
@@ -158,11 +159,11 @@ public static class SceneSetup_Battle
 		}
 		// The robots' patrol routes, a row of nodes a side; the rows are in place before NPCPatrolPointMain reads them.
 		GameObject patrol = Prefabs.Child(main, "NPCPatrolPointMain");
-		for (int side = 0; side < 2; side++)
+		for (int side = 0; side < patrolRows; side++)
 		{
 			GameObject row = Prefabs.Child(patrol, "Row_" + side);
 			for (int i = 0; i < 3; i++)
-				Prefabs.Child<NPCPatrolPoint>(row, "Point_" + i).transform.position = new Vector3(side == 0 ? -10f : 10f, 0f, i * 6f - 6f);
+				Prefabs.Child<NPCPatrolPoint>(row, "Point_" + i).transform.position = new Vector3(side * 20f / (patrolRows - 1) - 10f, 0f, i * 6f - 6f);
 		}
 		gameplay.npcPatrolPointMain = patrol.AddComponent<NPCPatrolPointMain>();
 		main.AddComponent<PUNGamePlayManager>();

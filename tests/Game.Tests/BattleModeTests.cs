@@ -126,6 +126,7 @@ public class BattleModeTests
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);
 		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_anti2v1Data.btlnum);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
@@ -160,6 +161,44 @@ public class BattleModeTests
 		GameFixture.Find<UIPanel_Summary_Escape>().BttnClick_OK();
 		EngineHost.Step(2);
 		Assert.Equal("Loading_Back", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void TugSingleMatch_PlaysThreeAgainstThree_AndSavesTheTugResult()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenTug();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_TugMatch>().BttnClick_SingleMatch();
+		PickAndGo();
+		Assert.StartsWith("PVP_Escort", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_antiTugData.btlnum);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void PennonSingleMatch_PlaysThreeAgainstThree_AndSavesThePennonResult()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenPennon();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_PennonMatch>().BttnClick_SingleMatch();
+		PickAndGo();
+		Assert.StartsWith("PVP_Pennon", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_antiPennonData.btlnum);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 }
