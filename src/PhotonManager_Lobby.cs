@@ -199,7 +199,7 @@ public class PhotonManager_Lobby : Photon.PunBehaviour
             {"mn", PUNSingleton.selectedMapName},
             {"rm", PUNSingleton.GrpBttle_randomMatch.ToString()},
             {"wd", PlayerSingleton.player_UID.ToString()},
-            {"wn", PlayerSingleton.player_NickName.ToString()},
+            {"wn", PlayerSingleton.player_NickName},
             {"v", ServerSingleton.m_versionId}
         };
         options.CustomRoomPropertiesForLobby = new[] { "wd", "wn",

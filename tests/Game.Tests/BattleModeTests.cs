@@ -201,4 +201,21 @@ public class BattleModeTests
 		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_antiPennonData.btlnum);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	[Fact]
+	public void TugTeamMatch_ForAGuest_OpensTheOwnersRoom()
+	{
+		Menu();
+		// A guest has no nickname (its name shows as its uid).
+		PlayerSingleton.player_NickName = null;
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenTug();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_TugMatch>().BttnClick_TeamMatch();
+		Assert.True(GameFixture.StepUntil(() => PhotonNetwork.inRoom, 2f), BattleFixture.Errors());
+		EngineHost.Step(2);
+		Assert.Equal((int)BattleNameType.Tug_3v3, PhotonNetwork.room.customProperties["ty"]);
+		Assert.True(GameFixture.Find<UIPanel_Lobby>().panel_Room.activeSelf);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
