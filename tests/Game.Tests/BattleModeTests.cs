@@ -218,4 +218,22 @@ public class BattleModeTests
 		Assert.True(GameFixture.Find<UIPanel_Lobby>().panel_Room.activeSelf);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	[Fact]
+	public void Training_PlaysTheTrainingLevel_AndShowsTheSummary()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_Training();
+		PickAndGo();
+		Assert.Equal("PVE_normal_JiaoCheng", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Equal(BattleNameType.Casual_Training, PUNSingleton.selectedGamePlay.battlenameType);
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteHeroInfo", sent);
+		// Training counts in no mode's record.
+		Assert.DoesNotContain("WriteGamePlayInfo", sent);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
