@@ -619,6 +619,9 @@ public static class Prefabs
 			UIMod_BattleType battleType = mode.AddComponent<UIMod_BattleType>();
 			battleType.manager = mode.AddComponent<PhotonManager_BattleType>();
 			battleType.manager.panel = battleType;
+			// The modes a friend room plays: deathmatch, pennon, tug.
+			battleType.dropdown_BattleType = Child<Dropdown>(mode, "dropdown_BattleType");
+			Load("UIMod_BattleType_dropdown_BattleType", battleType.dropdown_BattleType);
 
 			GameObject chat = Child(room, "mod_ChatField");
 			chat.AddComponent<PhotonView>().viewID = 905;

@@ -83,4 +83,55 @@ public class BattleLobbyTests
 		Assert.False(PhotonNetwork.inRoom);
 		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
 	}
+
+	/// <summary>The owner's room of a tug team match, opened from the main menu.</summary>
+	static UIPanel_Lobby TugRoom()
+	{
+		MenuFixture.Login();
+		GameFixture.Log.Clear();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenTug();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_TugMatch>().BttnClick_TeamMatch();
+		Assert.True(GameFixture.StepUntil(() => PhotonNetwork.inRoom, 2f));
+		EngineHost.Step(2);
+		return GameFixture.Find<UIPanel_Lobby>();
+	}
+
+	[Fact]
+	public void FriendRoom_OwnerPicksPennon_TheRoomPlaysAFriendPennonMatch()
+	{
+		TugRoom();
+		// A team room is a friend 3v3 match of the owner's choosing, tug at first.
+		Assert.Equal(BattleNameType.Friend_3v3, PUNSingleton.selectedGamePlay.battlenameType);
+		Assert.Equal(GamePlayType.TUG, PUNSingleton.selectedGamePlay.gameplayType);
+		Assert.Equal("PVP_Escort_01", PhotonNetwork.room.customProperties["mn"]);
+
+		UIMod_BattleType battleType = GameFixture.Find<UIMod_BattleType>();
+		battleType.dropdown_BattleType.value = 1;
+		battleType.OnInputField_EndEdited();
+		EngineHost.Step(1);
+		Assert.Equal(GamePlayType.PENNON, PUNSingleton.selectedGamePlay.gameplayType);
+		Assert.Equal((int)GamePlayType.PENNON, PhotonNetwork.room.customProperties["gt"]);
+		Assert.Equal("PVP_Pennon_01", PUNSingleton.selectedMapName);
+		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
+	}
+
+	[Fact]
+	public void RoomChat_SendsTheFilteredMessage_ToTheRoom()
+	{
+		TugRoom();
+		UIMod_ChatField chat = GameFixture.Find<UIMod_ChatField>();
+		chat.input_ChatMessage.text = "so bad";
+		SentiWordsSingleton.SentiWords = new string[] { "bad" };
+		chat.BttnClick_SendChatMessage();
+		SentiWordsSingleton.SentiWords = null;
+		EngineHost.Step(1);
+		Assert.Equal("", chat.input_ChatMessage.text);
+		RoomChatMessageBase got = SocialSingleton._roomChatMessage[0];
+		Assert.Equal("tester", got.sender);
+		Assert.Equal("so （..咕咕咕..）", got.message);
+		Assert.Contains(chat.GetComponentsInChildren<UIItem_RoomChatMessage>(), i => i.gameObject.activeSelf);
+		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
+	}
 }
