@@ -321,6 +321,8 @@ public static class Prefabs
 		weaponGroup.gameObject.AddComponent<PhotonView>();   // in a room its id comes from the master (BaseWeaponLauncherGroup.InitialWeapon)
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
 		HeroSkills(root.skillController);
+		// The escape mode's three skill slots (filled by EscapeGP_AddHeroSkill).
+		root.skillController.escape_SkillResult = new SkillAttribute[3];
 		Fill(rig);
 		return rig;
 	}
@@ -670,6 +672,9 @@ public static class Prefabs
 			UIMod_BattleType battleType = mode.AddComponent<UIMod_BattleType>();
 			battleType.manager = mode.AddComponent<PhotonManager_BattleType>();
 			battleType.manager.panel = battleType;
+			// The modes a friend room plays: deathmatch, pennon, tug.
+			battleType.dropdown_BattleType = Child<Dropdown>(mode, "dropdown_BattleType");
+			Load("UIMod_BattleType_dropdown_BattleType", battleType.dropdown_BattleType);
 
 			GameObject chat = Child(room, "mod_ChatField");
 			chat.AddComponent<PhotonView>().viewID = 905;
@@ -775,6 +780,9 @@ public static class Prefabs
 		{
 			p.m_pop = p.GetComponent<Popup>();
 			p.panel_Play = Play();
+			// The stakes to pick from.
+			p.dropDown_Coin = Child<Dropdown>(p.gameObject, "dropDown_Coin");
+			Load("UIPanel_2v1Match_dropDown_Coin", p.dropDown_Coin);
 		});
 	}
 

@@ -29,6 +29,7 @@ public static class BattleFixture
 		PUNSingleton.selectedGamePlay = new GamePlayBase();
 		PUNSingleton.multipleGameStatus = FightingGameStatus.NONE;
 		PUNSingleton.b_WatchBattleMode = false;
+		PUNSingleton.b_espOpeningBox = false;
 		PUNSingleton.GrpBttle_randomMatch = false;
 		GamePlaySingleton.b_ConnectNetwork = false;
 		GamePlaySingleton.m_baseRootManager = null;

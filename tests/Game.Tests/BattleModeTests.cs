@@ -134,4 +134,139 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Until(() => spawner.npcBaseRoots.Count == 1 && spawner.npcBaseRoots[0] != npc, 15f), BattleFixture.Errors());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	[Fact]
+	public void Landlord_StakedMatch_PlaysOneAgainstTwo_AndSpendsTheStake()
+	{
+		Menu();
+		CurrencySingleton.antyScurrency.coin = 1000;
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_Open2v1();
+		EngineHost.Step(1);
+		UIPanel_2v1Match landlord = GameFixture.Find<UIPanel_2v1Match>();
+		landlord.dropDown_Coin.value = 1;
+		landlord.BttnClick_Start();
+		BattleFixture.Sent();
+		PickAndGo();
+		Assert.Equal(BattleNameType.Arena_Landlords_1v2, PUNSingleton.selectedGamePlay.battlenameType);
+		// The two robots: the player's partner and the landlord.
+		Assert.Equal(2, AIManagerSingleton.AI.AIs.Count);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_anti2v1Data.robnum);
+		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
+		Assert.Contains("GamePlay_2v1", MenuFixture.Content(spend).ToString());
+		Assert.Equal(200, (int)MenuFixture.Content(spend)[0]["fee"]);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_anti2v1Data.btlnum);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void Escape_LootsABox_FinishesAndGoesBackThroughLoadingBack()
+	{
+		Menu();
+		// Escape has no pick panel: it takes the hero picked for the last match.
+		BattleFixture.PickHeroAndWeapons();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		EngineHost.Step(1);
+		GameObject.Find("button_Escape").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_EscapeMatch>().BttnClick_SingleMatch();
+		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f), BattleFixture.Errors());
+		Assert.StartsWith("PVP_Escape", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		// The player walks up to a box, opens it and takes what it holds.
+		InteractableProp box = GameFixture.Find<InteractableProp>();
+		GamePlaySingleton.m_baseRootManager.m_CharacterMain.position = box.transform.position;
+		EngineHost.Step(2);
+		UIPanel_Escape escape = GameFixture.Find<UIPanel_Escape>();
+		Assert.True(escape.button_OpenBox.activeSelf);
+		escape.Bttn_Click_OpenBox();
+		escape.Bttn_Click_PickUpAll();
+		Assert.True(box.m_drops.TrueForAll(d => d.ObIndex == 0));
+		Assert.Equal(21001, (int)PUNSingleton.esp_TakingWeaponList[0].ObIndex);
+		Assert.Equal(1002, (int)PUNSingleton.esp_TakingHeroSkillList[0].ObIndex);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Escape>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		GameFixture.Find<UIPanel_Summary_Escape>().BttnClick_OK();
+		EngineHost.Step(2);
+		Assert.Equal("Loading_Back", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void TugSingleMatch_PlaysThreeAgainstThree_AndSavesTheTugResult()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenTug();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_TugMatch>().BttnClick_SingleMatch();
+		PickAndGo();
+		Assert.StartsWith("PVP_Escort", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_antiTugData.btlnum);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void PennonSingleMatch_PlaysThreeAgainstThree_AndSavesThePennonResult()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenPennon();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_PennonMatch>().BttnClick_SingleMatch();
+		PickAndGo();
+		Assert.StartsWith("PVP_Pennon", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteGamePlayInfo", sent);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.playergamedata_antiPennonData.btlnum);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void TugTeamMatch_ForAGuest_OpensTheOwnersRoom()
+	{
+		Menu();
+		// A guest has no nickname (its name shows as its uid).
+		PlayerSingleton.player_NickName = null;
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenTug();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_TugMatch>().BttnClick_TeamMatch();
+		Assert.True(GameFixture.StepUntil(() => PhotonNetwork.inRoom, 2f), BattleFixture.Errors());
+		EngineHost.Step(2);
+		Assert.Equal((int)BattleNameType.Tug_3v3, PhotonNetwork.room.customProperties["ty"]);
+		Assert.True(GameFixture.Find<UIPanel_Lobby>().panel_Room.activeSelf);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void Training_PlaysTheTrainingLevel_AndShowsTheSummary()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
+		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_Training();
+		PickAndGo();
+		Assert.Equal("PVE_normal_JiaoCheng", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
+		Assert.Equal(BattleNameType.Casual_Training, PUNSingleton.selectedGamePlay.battlenameType);
+		Assert.Contains("UpdateBaseInfo", sent);
+		Assert.Contains("WriteHeroInfo", sent);
+		// Training counts in no mode's record.
+		Assert.DoesNotContain("WriteGamePlayInfo", sent);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }

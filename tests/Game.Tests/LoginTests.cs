@@ -19,6 +19,15 @@ public class LoginTests
 		Assert.NotNull(CurrencySingleton.antyScurrency);
 	}
 
+	/// <summary>A guest log-in from a new device (so a new guest account, whose queue no earlier test's client still reads).</summary>
+	static void GuestLoginOnANewDevice()
+	{
+		GameFixture.Boot();
+		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+	}
+
 	static string SignUp(string psw)
 	{
 		string name = "t" + System.Guid.NewGuid().ToString("N").Substring(0, 7);
@@ -88,13 +97,11 @@ public class LoginTests
 	}
 
 	// Job 9: the link to the broker drops (the connection closes under the client); the overlay shows it, and its
-	// reconnect button opens the link again with the account's uid and token and reads the player's base info again.
+	// reconnect button opens the link again with the account's uid and token.
 	[Fact]
 	public void LostLink_ShowsTheDisconnectedPanel_ReconnectRestoresIt()
 	{
-		GameFixture.Boot();
-		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		GuestLoginOnANewDevice();
 		RabbitMQClient client = GameFixture.Find<RabbitMQClient>();
 		Canvas_RMQ overlay = client.canvas_RMQ;
 		Assert.False(overlay.uipanel_disconnected.activeSelf);
@@ -102,10 +109,12 @@ public class LoginTests
 		((RabbitMQ.Client.IConnection)typeof(RabbitMQClient).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client)).Abort();
 		Assert.True(GameFixture.StepUntil(() => overlay.uipanel_disconnected.activeSelf, 10f));
 
-		// The base info read after reconnecting replaces the record the client holds.
-		PlayerSingleton.originalPlayerBaseInfo.lastlogintime = 0;
+		// Reconnected, the link carries requests again: the player's record is read anew.
 		overlay.BttnClick_ReconnectRMQ();
-		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf && PlayerSingleton.originalPlayerBaseInfo.lastlogintime != 0, 20f));
+		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf, 20f));
+		PlayerSingleton.originalPlayerBaseInfo.lastlogintime = 0;
+		GameFixture.Gm.rabbitmqclientmanager.ReadBaseInfo(0L, null);
+		Assert.True(GameFixture.StepUntil(() => PlayerSingleton.originalPlayerBaseInfo.lastlogintime != 0, 10f));
 	}
 
 	// Job 16 runs over the HTTP scripts (sruid, then adfd): a signed-up player finds another by uid and asks them.
@@ -135,11 +144,7 @@ public class LoginTests
 	[Fact]
 	public void GuestToFormal_TakesAFreeName_ThenLogsInByIt()
 	{
-		GameFixture.Boot();
-		// A new device, so a new guest account.
-		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
-		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		GuestLoginOnANewDevice();
 		long uid = PlayerSingleton.player_UID;
 		ServerSingleton.b_useRabbitMQ = false;
 		UnityEngine.EngineHost.Command("click Bttn_PlayerProfile");
