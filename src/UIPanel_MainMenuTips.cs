@@ -122,18 +122,14 @@ public class UIPanel_MainMenuTips : MonoBehaviour
     private void CheckFreeToday()
     {
         // The free box applies when days equals deltaDaysFromFirstSign and nothing has been
-        // claimed today (got == 0). Today's free item (prefs TodayFreeId) is shown first; its
-        // close goes on to the sign-in.
+        // claimed today (got == 0).
         if (PlayerGameDataSingleton.antiUserClaimInfo != null
         && PlayerGameDataSingleton.antiUserClaimInfo.days == PlayerGameDataSingleton.antiUserClaimInfo.deltaDaysFromFirstSign
         && PlayerGameDataSingleton.antiUserClaimInfo.got == 0
         )
         {
-            PlayerGameDataSingleton.GetTodayFreeId();
-            if (PlayerGameDataSingleton.antiUserClaimInfo.freeId == 0)
-                CheckOpenSignUpPanel();
-            else
-                UIMethods.OpenPopUp(panel_FreeToday, null, false).GetComponent<UIPanel_FreeToday>().Initial(gamemanager, PlayerGameDataSingleton.antiUserClaimInfo.freeId, this);
+            PlayerGameDataSingleton.antiUserClaimInfo.freeId = 0;
+            CheckOpenSignUpPanel();
         }
     }
 

@@ -306,25 +306,4 @@ public class MenuShopTests
 		else
 			Assert.Equal(prize.RewardID, (int)MenuFixture.Content(MenuFixture.Pending(prize.rewardType == RewardType.英雄碎片 ? "WriteHeroInfo" : "WriteWeaponInfo"))[0][prize.rewardType == RewardType.英雄碎片 ? "heroid" : "weaponid"]);
 	}
-
-	// Job 64: the day's free item (prefs TodayFreeId) is offered as the menu opens, before the sign-in, and taken: the
-	// heroes window marks that hero free; closing the offer goes on to the sign-in.
-	[Fact]
-	public void FreeToday_OfferedBeforeTheSignIn()
-	{
-		MenuFixture.Login(loadMenu: false);
-		PlayerPrefs.SetInt("TodayFreeId", 1002);
-		MenuFixture.LoadMenu();
-		UIPanel_FreeToday offer = GameFixture.Find<UIPanel_FreeToday>();
-		Assert.Equal("Hero1002", offer.txt_FreeName.text);
-		Assert.Null(GameFixture.Find<UIPanel_SignUp>());
-		offer.BttnClick_Close();
-		Assert.NotNull(GameFixture.Find<UIPanel_SignUp>());
-
-		Assert.Equal("", EngineHost.Command("click Bttn_Heroes"));
-		EngineHost.Step(2);
-		Transform heroes = GameFixture.Find<UIPanel_AllCharacterList>().heroItemCopy.transform.parent;
-		Assert.True(heroes.Find("heroItem_1002").GetComponent<UIScrollItem_SelectWeapon>().free.activeSelf);
-		Assert.False(heroes.Find("heroItem_1001").GetComponent<UIScrollItem_SelectWeapon>().free.activeSelf);
-	}
 }
