@@ -253,8 +253,8 @@ public static class Prefabs
 	}
 
 	/// <summary>
-	/// A hero in battle: the root (tag "Player", collider, PhotonView) with BaseRootManager and the
-	/// controllers it wires, the body (CharacterMain) holding the animator and one mesh per skin
+	/// A hero in battle: the root (tag "Player", Rigidbody, PhotonView) with BaseRootManager and the
+	/// controllers it wires, the body (CharacterMain, with the collider) holding the animator and one mesh per skin
 	/// (MESH_Player_&lt;outlook id&gt;), the weapon group and the hero's skill.
 	/// </summary>
 	static GameObject HeroRig(CharacterListBase hero)
@@ -262,7 +262,6 @@ public static class Prefabs
 		GameObject rig = EngineHost.CreatePrefab("ROOT_Hero_" + hero._characterIndex);
 		rig.tag = "Player";
 		PhotonView view = rig.AddComponent<PhotonView>();
-		rig.AddComponent<CapsuleCollider>();
 		rig.AddComponent<Rigidbody>();
 		rig.AddComponent<AudioSource>();
 		Steering(rig);
@@ -294,9 +293,12 @@ public static class Prefabs
 		root.playerFightStatus = rig.GetComponent<BaseMultiplePlayerFightingStatus>();
 		view.ObservedComponents.Add(root.networkListener);
 
+		// The body walks (the root stays where it was spawned), so its collider is on the body, tagged "Player" as
+		// the hits of heroes and bosses look for; the root's Rigidbody gets its contacts.
 		GameObject body = Child(rig, "CharacterMain");
+		body.tag = "Player";
 		root.m_CharacterMain = body.transform;
-		root.m_CollisionMain = rig.GetComponent<CapsuleCollider>();
+		root.m_CollisionMain = body.AddComponent<CapsuleCollider>();
 		root.m_FacingMain = body.transform;
 		body.AddComponent<Animator>();
 		foreach (OutlookBase outlook in hero._characterOutlook)
@@ -1523,15 +1525,17 @@ public static class Prefabs
 	}
 
 	/// <summary>
-	/// An item that PUNPropsControl drops on the map (picked up on contact).
+	/// An item that PUNPropsControl drops on the map (picked up on contact): what it does from
+	/// Data/Item_0.json, and a glow that follows the fighter who took it.
 	/// </summary>
 	public static GameObject Item()
 	{
 		return ScenePrefab<ItemBase>("Item_0", p =>
 		{
 			p.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+			Load("Item_0", p);
 			p.HitFX = new GameObject[0];
-			p.FollowHitterFX = new GameObject[0];
+			p.FollowHitterFX = new GameObject[] { EngineHost.CreatePrefab("Item_0_FX") };
 		});
 	}
 

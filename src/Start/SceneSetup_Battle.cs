@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// the spawn points and the GameMaster of the map's mode), "CameraHandler_Main" with its game,
 /// cinematic and HUD-bar cameras, and the battle "Canvas" (UICanvas_Main, UI_PUNMain and the
 /// panels it shows). The map's mode comes from its name: PVP_Pennon_*, PVP_Escort_*, BOSS_*,
-/// PVE_Career_*, PVP_Escape_*; the other maps (PVP_AI_ctf_*) are deathmatch maps.
+/// PVE_Career_*, PVP_Escape_*; the other maps (PVP_AI_ctf_*) are deathmatch maps, with two bushes.
 /// </summary>
 public static class SceneSetup_Battle
 {
@@ -96,11 +96,13 @@ public static class SceneSetup_Battle
 		{
 			GameMaster_EscortLevel master = main.AddComponent<GameMaster_EscortLevel>();
 			BezierPath path = new GameObject("EscortPath").AddComponent<BezierPath>();
-			path.nodes = new Vector3[] { new Vector3(-20f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(20f, 0f, 0f) };
+			// The thing stands in the middle of its path, which reaches the third star's distance either way.
+			path.nodes = new Vector3[] { new Vector3(-30f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(30f, 0f, 0f) };
 			GameObject thing = new GameObject("SendingThing");
 			thing.AddComponent<PhotonView>().viewID = 2;
 			master.moveAlongPath = thing.AddComponent<MoveAlongPath>();
 			master.moveAlongPath.path = path;
+			master.moveAlongPath.distance = 30f;
 			thing.AddComponent<SendingThingController>().m_movealong = master.moveAlongPath;
 			Prefabs.Child<Tug_BonFireHandler>(thing, "Tug_BonFireHandler");
 		}
@@ -134,6 +136,9 @@ public static class SceneSetup_Battle
 		else
 		{
 			Prefabs.Child<UICanvas_JFB>(GameObject.Find("Canvas"), "UICanvas_JFB");
+			// The bushes (GamePlayManager finds them), one a side, off the middle where the items drop.
+			for (int i = 0; i < 2; i++)
+				Prefabs.Child<SceneProp_CaoControl>(main, "Cao_" + i).transform.position = new Vector3(i * 16f - 8f, 0f, 12f);
 		}
 
 		foreach (GameObject root in new GameObject[] { main, GameObject.Find("Canvas"), GameObject.Find("CameraHandler_Main") })

@@ -8,7 +8,7 @@ using Xunit;
 public class BattleModeTests
 {
 	/// <summary>The pick panel as a player uses it: the first hero, the owned weapons into the three slots, GO.</summary>
-	static void PickAndGo()
+	internal static void PickAndGo()
 	{
 		EngineHost.Step(2);
 		UIPanel_GO go = GameFixture.Find<UIPanel_GO>();
@@ -32,7 +32,7 @@ public class BattleModeTests
 	}
 
 	/// <summary>The cheat finish, then the summary's panel; returns the writes the summary sent.</summary>
-	static List<string> FinishAndShowSummary<TPanel>() where TPanel : Object
+	internal static List<string> FinishAndShowSummary<TPanel>() where TPanel : Object
 	{
 		BattleFixture.Sent();
 		GamePlaySingleton.enableCheat = true;
@@ -42,7 +42,7 @@ public class BattleModeTests
 		return BattleFixture.Sent();
 	}
 
-	static void Menu()
+	internal static void Menu()
 	{
 		MenuFixture.Login();
 		PUNSingleton.multipleGameStatus = FightingGameStatus.NONE;
