@@ -1329,15 +1329,12 @@ public static class Prefabs
 	}
 
 	/// <summary>
-	/// The ranking list of one arena mode: the page and its manager.
+	/// The ranking list of one arena mode (its manager is kept with the game manager: the hub, the
+	/// page and the battle find it).
 	/// </summary>
-	static GameObject JJCRanklist<TPage, TManager>(string name) where TPage : UIPanel_Ranking_JJC where TManager : Manager_JJCRankingMain
+	static GameObject JJCRanklist<TPage>(string name) where TPage : UIPanel_Ranking_JJC
 	{
-		return Window<TPage>(name, p =>
-		{
-			RankingJJC(p);
-			p.gameObject.AddComponent<TManager>().panel = p;
-		});
+		return Window<TPage>(name, RankingJJC);
 	}
 
 	static ArenaGameplayUIBase ArenaUI(GameObject parent, string name, GameObject ranklist)
@@ -1361,10 +1358,10 @@ public static class Prefabs
 			p.panel_CreateRoom = Lobby();
 			p.panel_play = Play();
 			p.shared_UnlockAnim = FlyingIcon();
-			p.ArenaUI_1v1 = ArenaUI(p.gameObject, "ArenaUI_1v1", JJCRanklist<UIPanel_Ranking_JJC1v1, Manager_JJCRanking_1v1>("panel_Ranklist_1v1"));
-			p.ArenaUI_1v2 = ArenaUI(p.gameObject, "ArenaUI_1v2", JJCRanklist<UIPanel_Ranking_JJC1v2, Manager_JJCRanking_1v2>("panel_Ranklist_1v2"));
-			p.ArenaUI_2v2 = ArenaUI(p.gameObject, "ArenaUI_2v2", JJCRanklist<UIPanel_Ranking_JJC2v2, Manager_JJCRanking_2v2>("panel_Ranklist_2v2"));
-			p.ArenaUI_Boss = ArenaUI(p.gameObject, "ArenaUI_Boss", JJCRanklist<UIPanel_Ranking_JJCBoss, Manager_JJCRanking_Boss>("panel_Ranklist_Boss"));
+			p.ArenaUI_1v1 = ArenaUI(p.gameObject, "ArenaUI_1v1", JJCRanklist<UIPanel_Ranking_JJC1v1>("panel_Ranklist_1v1"));
+			p.ArenaUI_1v2 = ArenaUI(p.gameObject, "ArenaUI_1v2", JJCRanklist<UIPanel_Ranking_JJC1v2>("panel_Ranklist_1v2"));
+			p.ArenaUI_2v2 = ArenaUI(p.gameObject, "ArenaUI_2v2", JJCRanklist<UIPanel_Ranking_JJC2v2>("panel_Ranklist_2v2"));
+			p.ArenaUI_Boss = ArenaUI(p.gameObject, "ArenaUI_Boss", JJCRanklist<UIPanel_Ranking_JJCBoss>("panel_Ranklist_Boss"));
 		});
 	}
 

@@ -139,6 +139,12 @@ public static class SceneSetup_Boot
 		anticheat.tips_DoNotCheat.AddComponent<UITips_DoNotCheat>();
 		// The robots' fill for a match's empty seats, from the game manager's AI tables.
 		prefab.AddComponent<Manager_AIFillRule>().gamemanager = gamemanager;
+		// The arena (JJC) managers: sign-up, tickets, results and the ranking lists over url_jjcRankList,
+		// found by the arena hub, its ranking pages and the battle.
+		prefab.AddComponent<Manager_JJCRanking_1v1>();
+		prefab.AddComponent<Manager_JJCRanking_1v2>();
+		prefab.AddComponent<Manager_JJCRanking_2v2>();
+		prefab.AddComponent<Manager_JJCRanking_Boss>();
 		return gamemanager;
 	}
 

@@ -148,10 +148,11 @@ namespace GameServer
 			return players.Values.FirstOrDefault(p => p.guest && p.deviceid == deviceid);
 		}
 
-		/// <summary>The check code of a player (IOHelper.GetCodeUidPsw): a guest has the device id for password.</summary>
+		/// <summary>The check code of a player (IOHelper.GetCodeUidPsw): a guest has the device id for password (the
+		/// RabbitMQ log-in stores the hash of an empty one).</summary>
 		public static string KeyOf(Player p)
 		{
-			return Codec.MdMd(p.uid.ToString(), string.IsNullOrEmpty(p.psw) ? p.deviceid : p.psw);
+			return Codec.MdMd(p.uid.ToString(), p.guest || string.IsNullOrEmpty(p.psw) ? p.deviceid : p.psw);
 		}
 
 		public static int Day() { return DateTime.Now.DayOfYear; }

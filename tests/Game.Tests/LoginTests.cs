@@ -28,7 +28,7 @@ public class LoginTests
 		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
 	}
 
-	static string SignUp(string psw)
+	internal static string SignUp(string psw)
 	{
 		string name = "t" + System.Guid.NewGuid().ToString("N").Substring(0, 7);
 		GameFixture.Boot();

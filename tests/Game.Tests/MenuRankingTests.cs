@@ -6,6 +6,9 @@ using Xunit;
 // Job 23: the world ranking, the server's ranking file (url_rankList + "R1-50.txt").
 // Job 24: the friend ranking, from the friends' base info the server sent (ReadFriendListWithBaseInfo).
 // Job 25: the cup arena's daily sort list, opened from the cup match window (UserSortStart, ReadUserSort, WriteUserArenaInfo).
+// Job 26: an arena (JJC) ranking page, opened from the arena window: its list from the server (getrankinfo on
+// url_jjcRankList) and its season reward.
+// Job 28: the cup season: a new week's season, and last season's reward taken in the cup match window.
 [Collection("Engine")]
 public class MenuRankingTests
 {
@@ -115,5 +118,90 @@ public class MenuRankingTests
 		Assert.True(list.panel_Status_Progressing.activeSelf);
 		Assert.Equal("300", list.txt_Reward_Mid.text);
 		Assert.True(cup.panel_ArenaInProgress.activeSelf);
+	}
+
+	/// <summary>The server's clock just past a stamp (Unix seconds), as the server's next reply would set it.</summary>
+	static void ServerClockPasses(int stamp)
+	{
+		GameTimeSingleton.RefreshLocalTime((stamp + 1) * 1000L);
+	}
+
+	// The boss arena's ranking page (ranked by boss damage): a player signed up for the season (signup) finds it
+	// waiting for its result once the arena's hours are over (no hours are open: CheckArenaAvailableStatus is empty);
+	// past the refresh stamp and the 30 s wait the list is read again and shows the tier's players with the player's
+	// rank, and the result pops up: a new player, last of its tier, falls in the bottom band and taking the reward
+	// moves it down a tier and closes the season.
+	[Fact]
+	public void ArenaBossRanking_ListShowsAndTheSeasonRewardIsTaken()
+	{
+		// The arena's HTTP calls carry the account's check code, so the player is an account of the server.
+		string name = LoginTests.SignUp("secret1");
+		EngineHost.Step(2);
+		Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
+		EngineHost.Step(2);
+		UIPanel_KZ_JJC hub = GameFixture.Find<UIPanel_KZ_JJC>();
+		hub.BttnClick_StartRegistJJCBoss();
+		Assert.True(GameFixture.StepUntil(() => PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking != null && !hub.panel_JJCloading.activeSelf));
+		ServeData_AntiJJCRankingBase season = PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking;
+		Assert.Equal(1, (int)season.tierId);
+
+		hub.BttnClick_OpenRankingBoss();
+		EngineHost.Step(2);
+		UIPanel_Ranking_JJCBoss page = GameFixture.Find<UIPanel_Ranking_JJCBoss>();
+		Assert.Equal("赛季已结束，请耐心等待比赛结果", page.panelMain.txt_JJCStatus.text);
+		ServerClockPasses(season.stmp);
+		Assert.True(GameFixture.StepUntil(() => (int)season.rfstm != 0));
+		ServerClockPasses(season.rfstm);
+		Assert.True(GameFixture.StepUntil(() => page.panelMain.panel_CanGetReward.activeSelf));
+
+		RankingJJCSlotCellView[] rows = page.panelMain.m_SlotController.GetComponentsInChildren<RankingJJCSlotCellView>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
+		Assert.Equal(RankingSingleton.antiRanking_JJCBoss.list.Count, rows.Length);
+		Assert.Equal(name, rows.Last().txt_PlayerName.text);
+		Assert.Equal(rows.Length.ToString(), page.panelMain.txt_FinalRankId.text);
+		Assert.True(page.panelMain.panel_Tier_DOWN.activeSelf);
+
+		page.BttnClick_GetReward();
+		Assert.NotNull(GameFixture.Find<UIPanel_CareerReward>());
+		Assert.False(page.panelMain.panel_CanGetReward.activeSelf);
+		Assert.Null(PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking);
+		Assert.Equal(0, (int)PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking.tierId);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking.got);
+		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
+	}
+
+	// The menu finds a new week (a new season): it reads the cup records, and the player's last-week record becomes
+	// last season while a new season starts with the stars and the brave score reset, and is written. The cup window
+	// then pays last season's reward: its skin (not taken then) and the diamonds of its best tier, written as taken.
+	[Fact]
+	public void CupSeason_NewWeekStartsASeason_AndLastSeasonsRewardIsTaken()
+	{
+		MenuFixture.Login(new ReadUserBaseInfoDto() { diamond = 5, cup = 1200, cptier = 1, star = 2 });
+		int season = PlayerGuideSingleton.crrtCupSeasonIndex;
+		MenuFixture.Answer(MenuFixture.Pending("ReadCupInfo"), JArray.FromObject(new[] { new UserCupDto() { seasonid = season - 1, maxcuptier = 2, btlnum = 6, winnum = 4, sttlmtch = 2 } }));
+		Assert.True(PlayerGuideSingleton.b_NewCupSeasonAvailable);
+		Assert.Equal(season, (int)PlayerGameDataSingleton.antiplayergamedata_cupSeasonData.seasonid);
+		Assert.Equal(0, (int)PlayerSingleton.antiplayerbasedata.crrtstar);
+		Assert.Equal(0, (int)PlayerSingleton.antiplayerbasedata.crrtcup);
+		Assert.Equal(season, (int)MenuFixture.Content(MenuFixture.Pending("WriteCupInfo"))[0]["seasonid"]);
+
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		EngineHost.Step(1);
+		UIPanel_CupMatch cup = GameFixture.Find<UIPanel_CupMatch>();
+		Assert.False(PlayerGuideSingleton.b_NewCupSeasonAvailable);
+		Assert.Equal(season.ToString(), cup.txt_SeasonId.text);
+		Assert.True(cup.historyRewardButton.activeSelf);
+
+		cup.BttnClick_GetHistoryReward();
+		Assert.Equal("x1", GameFixture.Find<UIMsg_PurchaseSkin>().txt_Num.text);
+		JToken written = MenuFixture.Content(MenuFixture.Pending("WriteCupInfo"))[0];
+		Assert.Equal(season - 1, (int)written["seasonid"]);
+		Assert.Equal(1, (int)written["skingotstatus"]);
+		Assert.Equal(1, (int)written["dmndgotstatus"]);
+		RMQMessageDtoReq gain = MenuFixture.Pending("UpdateBaseInfo");
+		Assert.Equal(5 + GameFixture.Gm.cupTies[2].CupMatchReward_Diamond, (int)MenuFixture.Content(gain)["baseinfo"]["diamond"]);
+		MenuFixture.Answer(gain, JObject.FromObject(new ReadUserBaseInfoDto() { uid = MenuFixture.Uid, nickname = "tester", aid = 100101, diamond = 35 }));
+		Assert.Equal(35, (int)CurrencySingleton.antyScurrency.diamond);
+		Assert.NotNull(GameFixture.Find<UIMsg_Purchase>());
+		Assert.False(cup.historyRewardButton.activeSelf);
 	}
 }
