@@ -175,7 +175,12 @@ public class MenuRankingTests
 	[Fact]
 	public void CupSeason_NewWeekStartsASeason_AndLastSeasonsRewardIsTaken()
 	{
-		MenuFixture.Login(new ReadUserBaseInfoDto() { diamond = 5, cup = 1200, cptier = 1, star = 2 });
+		MenuFixture.Login(new ReadUserBaseInfoDto() { diamond = 5, cup = 1200, cptier = 1, star = 2 }, false);
+		// A day in a week past the year's first (whose season 0 has no last season), by the game's own cheat date (the
+		// next boot puts List_Top's setting back).
+		GamePlaySingleton.enableCheatTime = true;
+		GameTimeSingleton.cheatNow = GameTimeSingleton.cheatToday = new System.DateTime(2026, 6, 17);
+		MenuFixture.LoadMenu();
 		int season = PlayerGuideSingleton.crrtCupSeasonIndex;
 		MenuFixture.Answer(MenuFixture.Pending("ReadCupInfo"), JArray.FromObject(new[] { new UserCupDto() { seasonid = season - 1, maxcuptier = 2, btlnum = 6, winnum = 4, sttlmtch = 2 } }));
 		Assert.True(PlayerGuideSingleton.b_NewCupSeasonAvailable);
