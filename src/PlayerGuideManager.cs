@@ -4,13 +4,17 @@ using UnityEngine.UI;
 /// <summary>
 /// The new-player guide of the menu: for the guide step the player is at, the hand points at the
 /// button its GuideBase names (hierarchyPath) with the step's description; with no such button
-/// showing, the hand and description hide.
+/// showing, the hand and description hide. The menu checks it as it opens.
 /// </summary>
 public class PlayerGuideManager : MonoBehaviour {
 	[SerializeField][Header("----------------按NewPlayerGuide步骤排列")]
 	public GuideBase[] guides;
 	public Transform guide_hand;
 	public Text txt_description;
+
+	void Start () {
+		MenuTips.RefreshGuides ();
+	}
 
 	public void CheckGuideStep () {
 		int step = (int)PlayerGuideSingleton.playerGuideStep;

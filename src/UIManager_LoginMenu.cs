@@ -252,6 +252,8 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 
 		GameTimeSingleton.requestFriendMessageTime = GameTimeSingleton.now();
 		PUNSingleton.GetTakingWeaponList();
+		// The guide step the server keeps in the player's base info.
+		PlayerGuideSingleton.playerGuideStep = (NewPlayerGuide)PlayerSingleton.pPlayerBase.guide;
 
 		if (GamePlaySingleton.enableCheatStartNewPlayerGuide)
 		{

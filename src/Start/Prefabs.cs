@@ -253,16 +253,15 @@ public static class Prefabs
 	}
 
 	/// <summary>
-	/// A hero in battle: the root (tag "Player", collider, PhotonView) with BaseRootManager and the
-	/// controllers it wires, the body (CharacterMain) holding the animator and one mesh per skin
-	/// (MESH_Player_&lt;outlook id&gt;), the weapon group and the hero's skill.
+	/// A hero in battle: the root (PhotonView, Rigidbody) with BaseRootManager and the controllers it
+	/// wires, its collider on a child tagged "Player", the body (CharacterMain) holding the animator
+	/// and one mesh per skin (MESH_Player_&lt;outlook id&gt;), the weapon group and the hero's skill.
 	/// </summary>
 	static GameObject HeroRig(CharacterListBase hero)
 	{
 		GameObject rig = EngineHost.CreatePrefab("ROOT_Hero_" + hero._characterIndex);
 		rig.tag = "Player";
 		PhotonView view = rig.AddComponent<PhotonView>();
-		rig.AddComponent<CapsuleCollider>();
 		rig.AddComponent<Rigidbody>();
 		rig.AddComponent<AudioSource>();
 		Steering(rig);
@@ -296,7 +295,11 @@ public static class Prefabs
 
 		GameObject body = Child(rig, "CharacterMain");
 		root.m_CharacterMain = body.transform;
-		root.m_CollisionMain = rig.GetComponent<CapsuleCollider>();
+		// The root takes its team's tag; what meets a fighter (a zone's door, a hero's hit) looks for a "Player"
+		// collider under a BaseRootManager.
+		GameObject collision = Child(rig, "CollisionMain");
+		collision.tag = "Player";
+		root.m_CollisionMain = collision.AddComponent<CapsuleCollider>();
 		root.m_FacingMain = body.transform;
 		body.AddComponent<Animator>();
 		foreach (OutlookBase outlook in hero._characterOutlook)

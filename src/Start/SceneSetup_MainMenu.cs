@@ -92,6 +92,7 @@ public static class SceneSetup_MainMenu
 		Prefabs.Child<UIPanel_ThemeSwitch>(canvas);
 
 		PlayerGuideManager guide = Prefabs.Child<PlayerGuideManager>(canvas);
+		guide.guide_hand = Prefabs.Child(guide.gameObject, "guide_hand", false).transform;
 		Prefabs.Load("PlayerGuideManager", guide);
 
 		ServerMessageManager messages = new GameObject("ServerMessageManager").AddComponent<ServerMessageManager>();
