@@ -134,4 +134,21 @@ public class BattleLobbyTests
 		Assert.Contains(chat.GetComponentsInChildren<UIItem_RoomChatMessage>(), i => i.gameObject.activeSelf);
 		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
 	}
+
+	// Job 39 past the room: a team room that never fills starts when its time (120 s a seat) runs out; the master
+	// fills the empty seats with robots, every player (a master who picked nothing gets a hero and weapons) loads the
+	// map, and the match is fought over the network.
+	[Fact]
+	public void TeamRoom_StartsWhenItsTimeRunsOut_WithRobotsInTheEmptySeats()
+	{
+		TugRoom();
+		EngineHost.Step(6 * 120 + 5, 1f);
+		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 30f), BattleFixture.Errors());
+		Assert.StartsWith("PVP_Escort", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.True(GamePlaySingleton.b_ConnectNetwork);
+		Assert.False(PhotonNetwork.room.open);
+		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+		Assert.NotNull(GamePlaySingleton.m_baseRootManager);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
