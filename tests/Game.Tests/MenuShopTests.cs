@@ -169,6 +169,22 @@ public class MenuShopTests
 		Assert.Null(MenuFixture.Pending("UpdateBaseInfo"));
 	}
 
+	// Job 75: an order the server has seen paid while the game was closed is found as the menu opens: it is marked
+	// checked and written back, once; an order still waiting for payment is left alone.
+	[Fact]
+	public void PaidOrderFoundAtStart_IsMarkedCheckedAndWrittenBack()
+	{
+		MenuFixture.Login();
+		RMQMessageDtoReq read = MenuFixture.Pending("ReadUserPurchaseInfo");
+		MenuFixture.Answer(read, JArray.FromObject(new[] {
+			new UserPurchaseDto() { uid = MenuFixture.Uid, localseq = 1, cbi = MenuFixture.Uid + "-1", productid = "diamond_60", fee = 600, purchasenum = 60, status = (int)RabbitMQStatus.Sent },
+			new UserPurchaseDto() { uid = MenuFixture.Uid, localseq = 2, cbi = MenuFixture.Uid + "-2", productid = "diamond_60", fee = 600, purchasenum = 60, status = (int)RabbitMQStatus.Success } }));
+		JArray written = (JArray)MenuFixture.Content(MenuFixture.Pending("WriteUserPurchaseInfo"));
+		Assert.Single(written);
+		Assert.Equal(2, (int)written[0]["localseq"]);
+		Assert.Equal((int)RabbitMQStatus.Checked, (int)written[0]["status"]);
+	}
+
 	// Job 59: the random skin shop offers one skin of each rarity and saves its list; buying one pays its diamond
 	// price, the hero wears it (written), the shop marks it bought (saved); a bought skin only shows its details.
 	[Fact]
