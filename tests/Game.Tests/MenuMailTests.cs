@@ -3,7 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 70: mail and system messages, from the server's activity list (ReadActivityInfo).
+// Job 70: mail and system messages, from the server's activity list (ReadActivityInfo); and the notices of job 9 that
+// this list brings at log-in.
 [Collection("Engine")]
 public class MenuMailTests
 {
@@ -40,5 +41,30 @@ public class MenuMailTests
 		Assert.False(inbox.tips_NewSystemMsg.activeSelf);
 		EngineHost.Step(1);
 		Assert.False(GameFixture.Find<UIButton_Email>().tips.activeSelf);
+	}
+
+	// Job 9: an important notice in the log-in's activity read holds the player on the log-in screen; an update notice's
+	// button opens its link and goes no further, a plain one's button lets the player into the menu.
+	[Fact]
+	public void LoginNotice_HoldsTheLogInUntilRead_AnUpdateNoticeGoesNoFurther()
+	{
+		MenuFixture.Login(loadMenu: false);
+		GameFixture.Gm.rabbitmqclientmanager.iReadActivityInfo = GameFixture.Find<UIManager_LoginMenu>();
+		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[
+			{id:3,type:7,action:4,title:'New version',content:'Please update',extra:'http://127.0.0.1:8088/update'}]"));
+		UIMsg_ImportantMessage notice = GameFixture.Find<UIMsg_ImportantMessage>();
+		Assert.Equal("New version", notice.txt_Title.text);
+		notice.BttnClick_Close();
+		EngineHost.Step(2);
+		Assert.Contains("OpenURL: http://127.0.0.1:8088/update", GameFixture.Log);
+		Assert.Equal("Login", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Object.DestroyImmediate(notice.gameObject);
+
+		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[{id:4,type:7,title:'Welcome',content:'Have fun'}]"));
+		notice = GameFixture.Find<UIMsg_ImportantMessage>();
+		Assert.Equal("Welcome", notice.txt_Title.text);
+		notice.BttnClick_Close();
+		EngineHost.Step(2);
+		Assert.Equal("ArmyChickenUI_Level_02", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 }
