@@ -2,9 +2,9 @@ using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3 to 7, 9, 13 and 16 over RabbitMQ (6, 13 and 16 over the HTTP scripts), against the game server stand-in (.ci/run starts it with the broker): the guest log-in
-// registers the device's account, connects, reads the player's records and enters the main menu; a signed-up account
-// logs in again by name and password.
+// Jobs 3 to 7, 9, 13 and 16 over RabbitMQ (3, 6, 7, 13 and 16 also or only over the HTTP scripts), against the game
+// server stand-in (.ci/run starts it with the broker): the guest log-in registers the device's account, connects,
+// reads the player's records and enters the main menu; a signed-up account logs in again by name and password.
 [Collection("Engine")]
 public class LoginTests
 {
@@ -170,5 +170,22 @@ public class LoginTests
 		LogIn(name, "secret1");
 		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
 		Assert.Equal(uid, PlayerSingleton.player_UID);
+	}
+
+	// Jobs 3 and 7 over the HTTP scripts (the other backend, with RabbitMQ off): a new device's guest log-in makes its
+	// account (gid), the player's data is made, and the player enters the menu.
+	[Fact]
+	public void HttpGuestLogin_MakesTheAccountAndItsSave_ThenEntersTheMenu()
+	{
+		GameFixture.Boot();
+		ServerSingleton.b_useRabbitMQ = false;
+		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		PlayerSingleton.player_UID = 0;
+		GameFixture.Find<ServeMain_InnerTest>().Guest_LoginOrSign();
+		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 20f));
+		Assert.NotEqual(0, PlayerSingleton.player_UID);
+		Assert.NotNull(CurrencySingleton.antyScurrency);
+		Assert.DoesNotContain(GameFixture.Log, l => l.Contains("Exception"));
+		ServerSingleton.b_useRabbitMQ = true;
 	}
 }
