@@ -356,12 +356,21 @@ public static class Prefabs
 	{
 		GameObject bomb = EngineHost.CreatePrefab("SkillBomb");
 		bomb.AddComponent<BulletBaseManager>();
-		Load("SkillBomb", bomb.AddComponent<Damage>());
-		bomb.AddComponent<Rigidbody>().isKinematic = true;
-		SphereCollider hit = bomb.AddComponent<SphereCollider>();
-		hit.isTrigger = true;
-		hit.radius = 1.5f;
+		SkillHit(bomb, "SkillBomb", 1.5f);
 		return bomb;
+	}
+
+	/// <summary>
+	/// The hit of a skill bullet (its BulletBaseManager on hit): Damage with the values of
+	/// Data/&lt;name&gt;.json, a kinematic Rigidbody and a trigger collider of radius.
+	/// </summary>
+	static void SkillHit(GameObject hit, string name, float radius)
+	{
+		Load(name, hit.AddComponent<Damage>());
+		hit.AddComponent<Rigidbody>().isKinematic = true;
+		SphereCollider collider = hit.AddComponent<SphereCollider>();
+		collider.isTrigger = true;
+		collider.radius = radius;
 	}
 
 	/// <summary>
@@ -1457,15 +1466,16 @@ public static class Prefabs
 	/// </summary>
 	static void BossSkillPrefabs(BossSkillController skill)
 	{
-		BossSkillPrefab attack = BossSkillPrefab("BossSkill_Attack"), crazy = BossSkillPrefab("BossSkill_Crazy");
-		foreach (BossSkillHandlerBase row in skill.AttackSkills)
+		SetSkillPrefab(skill.AttackSkills, BossSkillPrefab("BossSkill_Attack"));
+		SetSkillPrefab(skill.CrazySkills, BossSkillPrefab("BossSkill_Crazy"));
+	}
+
+	static void SetSkillPrefab(BossSkillHandlerBase[] rows, BossSkillPrefab prefab)
+	{
+		foreach (BossSkillHandlerBase row in rows)
 			foreach (BossSkillHandlerBase.AttackGroup group in row.attackGroup)
 				foreach (BossAttackBase one in group.Skills)
-					one.skillPrefab = attack;
-		foreach (BossSkillHandlerBase row in skill.CrazySkills)
-			foreach (BossSkillHandlerBase.AttackGroup group in row.attackGroup)
-				foreach (BossAttackBase one in group.Skills)
-					one.skillPrefab = crazy;
+					one.skillPrefab = prefab;
 	}
 
 	/// <summary>
@@ -1488,14 +1498,7 @@ public static class Prefabs
 	/// </summary>
 	static GameObject BossHitbox()
 	{
-		return ScenePrefab<BulletBaseManager>("BossHitbox", p =>
-		{
-			Load("BossHitbox", p.gameObject.AddComponent<Damage>());
-			p.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-			SphereCollider hit = p.gameObject.AddComponent<SphereCollider>();
-			hit.isTrigger = true;
-			hit.radius = 2f;
-		});
+		return ScenePrefab<BulletBaseManager>("BossHitbox", p => SkillHit(p.gameObject, "BossHitbox", 2f));
 	}
 
 	/// <summary>

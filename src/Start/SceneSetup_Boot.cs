@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 
@@ -18,7 +17,7 @@ public static class SceneSetup_Boot
 	{
 		GameObject top = new GameObject("List_Top");
 		List_Top listTop = top.AddComponent<List_Top>();
-		Load("List_Top", listTop);
+		Prefabs.Load("List_Top", listTop);
 		listTop.List_Achievement = Table<List_Achievement>(top);
 		listTop.List_CharacterSkill = Table<List_CharacterSkill>(top);
 		listTop.List_Boss = Table<List_Boss>(top);
@@ -45,16 +44,12 @@ public static class SceneSetup_Boot
 		foreach (CharacterListBase hero in listTop.List_CharacterSkill.characters)
 		{
 			hero._characterBase.prefab = Prefabs.HeroModel(hero);
-			hero._characterBase.baseMeleeWeapon = EngineHost.CreatePrefab("MeleeWeapon_" + hero._characterIndex).AddComponent<BaseWeaponLauncher>();
-			hero._characterBase.baseMeleeWeapon.Missile = Prefabs.Bullet("MeleeBullet_" + hero._characterIndex);
-			Load("BaseWeaponLauncher", hero._characterBase.baseMeleeWeapon);
+			hero._characterBase.baseMeleeWeapon = Launcher("MeleeWeapon_" + hero._characterIndex, "MeleeBullet_" + hero._characterIndex);
 		}
 		foreach (WeaponListBase weapon in listTop.List_WeaponUpgrade.weapons)
 		{
 			weapon._weaponBase.prefab = Prefabs.WeaponModel(weapon);
-			weapon._baseWeaponLauncherBase = EngineHost.CreatePrefab("WeaponLauncher_" + weapon._weaponIndex).AddComponent<BaseWeaponLauncher>();
-			weapon._baseWeaponLauncherBase.Missile = Prefabs.Bullet("Bullet_" + weapon._weaponIndex);
-			Load("BaseWeaponLauncher", weapon._baseWeaponLauncherBase);
+			weapon._baseWeaponLauncherBase = Launcher("WeaponLauncher_" + weapon._weaponIndex, "Bullet_" + weapon._weaponIndex);
 		}
 		foreach (BossListBase boss in listTop.List_Boss.bosses)
 		{
@@ -77,7 +72,7 @@ public static class SceneSetup_Boot
 		account.panel_ImportantMessage.AddComponent<UIPanel_ImportantMessage>();
 		account.signPanel = Hidden(canvas, "signPanel").AddComponent<UIPanel_GuestToFormal>();
 		account.signPanel.uimenumain = account;
-		Load("ServeMain_InnerTest", new GameObject("ServeMain_InnerTest").AddComponent<ServeMain_InnerTest>());
+		Prefabs.Load("ServeMain_InnerTest", new GameObject("ServeMain_InnerTest").AddComponent<ServeMain_InnerTest>());
 		UIPanel_ForgetPassword forget = Hidden(canvas, "UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
 		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
 		forget.manager.panel = forget;
@@ -95,7 +90,7 @@ public static class SceneSetup_Boot
 	{
 		GameObject prefab = EngineHost.CreatePrefab("RabbitMQ");
 		RabbitMQClient client = prefab.AddComponent<RabbitMQClient>();
-		Load("RabbitMQClient", client);
+		Prefabs.Load("RabbitMQClient", client);
 		RabbitMQMessageDistributor distributor = prefab.AddComponent<RabbitMQMessageDistributor>();
 		distributor.rabbitMQManager = prefab.AddComponent<RabbitMQClientManager>();
 		distributor.tipsmanager = Child(prefab, "TipsCenterManager").AddComponent<TipsCenterManager>();
@@ -124,7 +119,7 @@ public static class SceneSetup_Boot
 		gamemanager.gamecentermanager = prefab.AddComponent<GameCenterManager>();
 		gamemanager.conditionPrefabs = new ConditionPrefabBase[0];
 		gamemanager.chatmanager = Child(prefab, "ChatManager").AddComponent<ChatManager>();
-		Load("ChatManager", gamemanager.chatmanager);
+		Prefabs.Load("ChatManager", gamemanager.chatmanager);
 		// The managers the menus and battles reach through their instance, kept with the game
 		// manager through every scene.
 		Child(prefab, "ChestDropManager").AddComponent<ChestDropManager>();
@@ -132,7 +127,7 @@ public static class SceneSetup_Boot
 		Child(prefab, "Outlook_Manager").AddComponent<Outlook_Manager>();
 		// The anti-cheat manager reports through the game manager beside it.
 		Manager_AntiCheat anticheat = prefab.AddComponent<Manager_AntiCheat>();
-		Load("Manager_AntiCheat", anticheat);
+		Prefabs.Load("Manager_AntiCheat", anticheat);
 		anticheat.gamemanager = gamemanager;
 		anticheat.tips_DoNotCheat = EngineHost.CreatePrefab("tips_DoNotCheat");
 		anticheat.tips_DoNotCheat.AddComponent<Popup>();
@@ -155,17 +150,23 @@ public static class SceneSetup_Boot
 		return child;
 	}
 
+	/// <summary>
+	/// A weapon launcher prefab with its bullet prefab, its values from Data/BaseWeaponLauncher.json.
+	/// </summary>
+	static BaseWeaponLauncher Launcher(string name, string bullet)
+	{
+		BaseWeaponLauncher launcher = EngineHost.CreatePrefab(name).AddComponent<BaseWeaponLauncher>();
+		launcher.Missile = Prefabs.Bullet(bullet);
+		Prefabs.Load("BaseWeaponLauncher", launcher);
+		return launcher;
+	}
+
 	static T Table<T>(GameObject top) where T : Component
 	{
 		T table = top.AddComponent<T>();
-		Load(typeof(T).Name, table);
+		Prefabs.Load(typeof(T).Name, table);
 		BlankArt(table);
 		return table;
-	}
-
-	static void Load(string name, object component)
-	{
-		JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")), component);
 	}
 
 	/// <summary>
