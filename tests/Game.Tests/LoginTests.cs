@@ -13,10 +13,16 @@ public class LoginTests
 	{
 		GameFixture.Boot();
 		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.True(EntersTheMenu());
 		Assert.NotEqual(0, PlayerSingleton.player_UID);
 		Assert.False(string.IsNullOrEmpty(PlayerSingleton.player_Token));
 		Assert.NotNull(CurrencySingleton.antyScurrency);
+	}
+
+	/// <summary>Runs frames until the main menu scene is loaded, at most seconds.</summary>
+	internal static bool EntersTheMenu(float seconds = 30f)
+	{
+		return GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", seconds);
 	}
 
 	/// <summary>A guest log-in from a new device (so a new guest account, whose queue no earlier test's client still reads).</summary>
@@ -25,7 +31,7 @@ public class LoginTests
 		GameFixture.Boot();
 		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
 		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.True(EntersTheMenu());
 	}
 
 	internal static string SignUp(string psw)
@@ -38,7 +44,7 @@ public class LoginTests
 		login.input_SignCfmPsw.text = psw;
 		login.input_SignEmail.text = name + "@example.com";
 		login.BttnClick_SignUp();
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.True(EntersTheMenu());
 		return name;
 	}
 
@@ -62,7 +68,7 @@ public class LoginTests
 		UIManager_LoginMenu login = LogIn(name, "secret2");
 		Assert.StartsWith(StrUtil.GetText(FileType.Common, "登录失败"), login.txt_Result.text);
 		LogIn(name, "secret1");
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.True(EntersTheMenu());
 		Assert.Equal(uid, PlayerSingleton.player_UID);
 	}
 
@@ -93,7 +99,7 @@ public class LoginTests
 
 		ServerSingleton.b_useRabbitMQ = true;
 		LogIn(name, "secret3");
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.True(EntersTheMenu());
 	}
 
 	// Job 9: the link to the broker drops (the connection closes under the client); the overlay shows it, and its
@@ -168,21 +174,21 @@ public class LoginTests
 		ServerSingleton.b_useRabbitMQ = true;
 		GameFixture.Boot();
 		LogIn(name, "secret1");
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+		Assert.True(EntersTheMenu());
 		Assert.Equal(uid, PlayerSingleton.player_UID);
 	}
 
 	// Jobs 3 and 7 over the HTTP scripts (the other backend, with RabbitMQ off): a new device's guest log-in makes its
 	// account (gid), the player's data is made, and the player enters the menu.
 	[Fact]
-	public void HttpGuestLogin_MakesTheAccountAndItsSave_ThenEntersTheMenu()
+	public void HttpGuestLogin_MakesTheAccountAndItsData_ThenEntersTheMenu()
 	{
 		GameFixture.Boot();
 		ServerSingleton.b_useRabbitMQ = false;
 		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
 		PlayerSingleton.player_UID = 0;
 		GameFixture.Find<ServeMain_InnerTest>().Guest_LoginOrSign();
-		Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 20f));
+		Assert.True(EntersTheMenu(20f));
 		Assert.NotEqual(0, PlayerSingleton.player_UID);
 		Assert.NotNull(CurrencySingleton.antyScurrency);
 		Assert.DoesNotContain(GameFixture.Log, l => l.Contains("Exception"));

@@ -45,12 +45,14 @@ public class TutorialTests
 			Assert.True(GameFixture.Find<PlayerGuideManager>().guide_hand.gameObject.activeSelf);
 			Assert.False(GameFixture.Find<UIPanel_Start>().button_JoinRoom.activeSelf);
 
-			// The next start of the program reads the step from the server: the log-in goes to the menu.
+			// The next start of the program reads the step from the server: the log-in goes to the menu. The menu's
+			// own reads are answered first, as this program's replies would not reach the next one.
+			Assert.True(GameFixture.StepUntil(() => RabbitMQSingleton.rmqMessageRequestList.Count == 0, 10f));
 			PlayerGuideSingleton.playerGuideStep = NewPlayerGuide.Guide0_NULL;
 			GameFixture.Boot();
 			PlayerSingleton.player_DeviceID = device;
 			GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
-			Assert.True(GameFixture.StepUntil(() => SceneManager.GetActiveScene().name == "ArmyChickenUI_Level_02", 30f));
+			Assert.True(LoginTests.EntersTheMenu());
 			Assert.Equal(NewPlayerGuide.Guide1_Freshman, PlayerGuideSingleton.playerGuideStep);
 			Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 		}
