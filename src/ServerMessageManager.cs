@@ -87,11 +87,13 @@ public class ServerMessageManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// An accepted request fetches the target's profile; any other reply drops the uid locally and
-	/// saves the friend list.
+	/// An accepted request keeps the target as a friend, saves the friend list and fetches the
+	/// target's profile; any other reply drops the uid locally and saves the friend list.
 	/// </summary>
 	public void Answer_OK(bool b_gotagreemsg, string gottargetuid){
 		if (b_gotagreemsg){
+			SocialSingleton.AddNewFriendUid(gottargetuid);
+			gamemanager.rabbitmqclientmanager.WriteFriendListInfo();
 			gamemanager.rabbitmqclientmanager.ReadBaseInfo(long.Parse(gottargetuid),null);
 		}
 		else{

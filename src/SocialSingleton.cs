@@ -132,7 +132,7 @@ public class SocialSingleton
 	/// <summary>
 	/// content is "roomname#creation time" for an invitation, or "rjb" when the friend declined the
 	/// player's. An invitation that arrives during a battle (in a room) is declined at once. Returns
-	/// true for a new invitation waiting for an answer.
+	/// true for a new message to show (an invitation waiting for an answer, or a refusal).
 	/// </summary>
 	public static bool RefreshServeDataFromDto_InvitationMessage_Battle(UserInteractionDto info, RabbitMQClientManager rabbitmqclientmanager)
 	{
@@ -155,7 +155,7 @@ public class SocialSingleton
 			targetdeviceid = PlayerSingleton.player_DeviceID,
 			requeststatus = info.content,
 		});
-		return info.content != "rjb";
+		return true;
 	}
 
 	/// <summary>
