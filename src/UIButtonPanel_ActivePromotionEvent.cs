@@ -25,8 +25,8 @@ public class UIButtonPanel_ActivePromotionEvent : MonoBehaviour {
             }
         }
         buttonitems = new List<UIButton_ActiveEvent>();
-        // The Count >= typeindex test still lets typeindex equal Count, which is outside the list.
-        if (ActiveEventSingleton.activePromotionList != null && ActiveEventSingleton.activePromotionList.Count >= typeindex)
+        // Only a type that is in the list has events to build.
+        if (ActiveEventSingleton.activePromotionList != null && ActiveEventSingleton.activePromotionList.Count > typeindex)
         {
             for (int i = 0; i < ActiveEventSingleton.activePromotionList[typeindex].activities.Count; i++)
             {

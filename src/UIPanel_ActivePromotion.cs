@@ -39,6 +39,7 @@ public class UIPanel_ActivePromotion : MonoBehaviour
 	/// <param name="eventindex">Eventindex.</param>
 	public void RefreshContent_OnSelectEvent(int typeindex, int eventindex)
 	{
+		this.panel_Event_N.gameObject.SetActive (true);
 		this.panel_Event_N.Refresh (typeindex, eventindex, this);
 		// Selecting an event may change the tip count, so its type button is refreshed too.
 		this.buttonPanel_Type.RefreshTip (typeindex);

@@ -1284,7 +1284,7 @@ public static class Prefabs
 			p.buttonPanel_Type.uiButton_copy = Template<UIButton_ActiveType>(p.buttonPanel_Type.gameObject, "uiButton_copy");
 			p.buttonPanel_Event = Child<UIButtonPanel_ActivePromotionEvent>(p.gameObject, "buttonPanel_Event");
 			p.buttonPanel_Event.uiButton_copy = Template<UIButton_ActiveEvent>(p.buttonPanel_Event.gameObject, "uiButton_copy");
-			UIPanel_ActivePromotionEvent_N events = Child<UIPanel_ActivePromotionEvent_N>(p.gameObject, "panel_Event_N");
+			UIPanel_ActivePromotionEvent_N events = Child<UIPanel_ActivePromotionEvent_N>(p.gameObject, "panel_Event_N", false);
 			events.m_panelMain = p;
 			events.scroller = Scroller(events.gameObject);
 			events.uiitem = Template<UIItem_ActiveEventReward>(events.gameObject, "uiitem");
