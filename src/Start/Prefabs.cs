@@ -1012,10 +1012,10 @@ public static class Prefabs
 			p.panel_Promotion = promotion.gameObject;
 			p.panel_ChouDan = SlotMachine(go);
 			UIPanel_Shop_Discount discount = Child<UIPanel_Shop_Discount>(go, "panel_Discount", false);
-			discount.item_Hero = Child<UIItem_Discount_Hero>(discount.gameObject, "item_Hero");
-			discount.item_Weapon = Child<UIItem_Discount_Weapon>(discount.gameObject, "item_Weapon");
-			discount.item_Skin = Child<UIItem_Discount_Skin>(discount.gameObject, "item_Skin");
-			discount.item_RandomEgg = Child<UIItem_Discount_RandomEgg>(discount.gameObject, "item_RandomEgg");
+			discount.item_Hero = Template<UIItem_Discount_Hero>(discount.gameObject, "item_Hero");
+			discount.item_Weapon = Template<UIItem_Discount_Weapon>(discount.gameObject, "item_Weapon");
+			discount.item_Skin = Template<UIItem_Discount_Skin>(discount.gameObject, "item_Skin");
+			discount.item_RandomEgg = Template<UIItem_Discount_RandomEgg>(discount.gameObject, "item_RandomEgg");
 			p.panel_Discount = discount.gameObject;
 		});
 	}
