@@ -676,6 +676,8 @@ public static class Prefabs
 			position.panelmain = battle;
 			position.panel_Play = Play();
 			position.uiitems = Children<UIItem_CreateRoom_Unit>(seats, "uiitem", 6);
+			for (int i = 0; i < position.uiitems.Length; i++)
+				position.uiitems[i].itemIndex = i;
 			battle.mod_PlayerPosition = position;
 
 			GameObject mode = Child(room, "mod_BattleType");
