@@ -840,12 +840,16 @@ public static class Prefabs
 	}
 
 	/// <summary>
-	/// The career chapter: one item per level, each with its lock, name and three stars.
+	/// The career chapter (group 100, 200 or 300): one item per level, each with its lock, name and three stars,
+	/// and the button that opens the next chapter.
 	/// </summary>
-	public static GameObject CareerLevel()
+	public static GameObject CareerLevel(int group = 100)
 	{
-		return Window<UIPanel_CareerLevel>("openPanel_Career", p =>
+		return Window<UIPanel_CareerLevel>(group == 100 ? "openPanel_Career" : "openPanel_Career_" + group, p =>
 		{
+			p.levelGroupIndex = group;
+			if (group < 300)
+				Opener(p.gameObject, "button_Career_" + (group + 100), CareerLevel(group + 100));
 			p.selectWeaponPanel = Play();
 			p.startPanel = Child(p.gameObject, "startPanel");
 			p.txt_CanGet = Grouped<Text>(p.gameObject, "txt_CanGet");
