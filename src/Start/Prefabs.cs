@@ -583,6 +583,9 @@ public static class Prefabs
 			UIPanel_Communication_FriendList list = Child<UIPanel_Communication_FriendList>(p.gameObject, "panel_FriendList");
 			list.scroller = Scroller(list.gameObject);
 			list.cellViewPrefab = Template<FriendListSlotCellView>(list.gameObject, "cellViewPrefab");
+			FriendListSlotCellView row = (FriendListSlotCellView)list.cellViewPrefab;
+			row.buttonChat = Child<Button>(row.gameObject, "buttonChat");
+			row.buttonChat.onClick.AddListener(row.BttnClick_OpenChatPanel);
 			p.panel_FriendList = list;
 			UIPanel_Communication_FriendChat chat = Child<UIPanel_Communication_FriendChat>(p.gameObject, "panel_FriendChat", false);
 			chat.scroller = Scroller(chat.gameObject);
@@ -594,6 +597,8 @@ public static class Prefabs
 			groups.cellViewPrefab = Template<FriendListSlotCellView>(groups.gameObject, "cellViewPrefab");
 			p.panel_GroupList = groups;
 			p.panel_GroupChat = Child<UIPanel_Communication_GroupChat>(p.gameObject, "panel_GroupChat", false);
+			// The group tab, whose change calls BttnClick_GroupList with the tab itself.
+			Child<Toggle>(p.gameObject, "toggle_GroupList");
 			p.panel_SearchFriend = Child<UIPanel_SearchFriend>(p.gameObject, "panel_SearchFriend", false);
 		});
 	}
