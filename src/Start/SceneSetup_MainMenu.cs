@@ -37,6 +37,13 @@ public static class SceneSetup_MainMenu
 		Prefabs.currencyHeader = currency;
 		Prefabs.rankingManager = ranking;
 
+		// ---- what opens by itself (before the play panel, whose badge shows the mode its Start recommends) ----
+		UIPanel_MainMenuTips tips = Prefabs.Child<UIPanel_MainMenuTips>(canvas);
+		tips.panel_PopUpMessage = Prefabs.PopupMessage();
+		tips.panel_SignUp = Prefabs.SignUp();
+		tips.panel_FreeToday = Prefabs.FreeToday();
+		tips.tip_NewItemAvailable = Prefabs.NewItemAvailable();
+
 		UIPanel_Start start = StartPanel(canvas);
 
 		UIPanel_PlayerInfo info = Prefabs.Child<UIPanel_PlayerInfo>(canvas);
@@ -45,13 +52,6 @@ public static class SceneSetup_MainMenu
 		info.stars = Prefabs.Slots(info.panel_Stars, "star", 3);
 		info.PanelTips_PlayerLevelUp = Prefabs.PlayerLevelUp();
 		info.animGetNew = Prefabs.FlyingIcon();
-
-		// ---- what opens by itself ----
-		UIPanel_MainMenuTips tips = Prefabs.Child<UIPanel_MainMenuTips>(canvas);
-		tips.panel_PopUpMessage = Prefabs.PopupMessage();
-		tips.panel_SignUp = Prefabs.SignUp();
-		tips.panel_FreeToday = Prefabs.FreeToday();
-		tips.tip_NewItemAvailable = Prefabs.NewItemAvailable();
 
 		// ---- the menu buttons ----
 		UIButton_WorldChat worldChat = Prefabs.Child<UIButton_WorldChat>(canvas);
