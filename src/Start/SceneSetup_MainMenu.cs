@@ -79,6 +79,10 @@ public static class SceneSetup_MainMenu
 		Button social = Prefabs.Opener(canvas, "UIButton_Socialize", Prefabs.Communication());
 		social.onClick.AddListener(social.gameObject.AddComponent<UIButton_Socialize>().BttnClick);
 		Prefabs.Opener(canvas, "UIButton_DailyMission", Prefabs.GrowGuide()).gameObject.AddComponent<UIButton_DailyMission>();
+		// The "I want" guides (List_GameText's rows, which the game manager holds) lead to this scene's windows: the
+		// shop at their page, or the heroes to get stronger.
+		foreach (BaseGuide iwant in ((CC_GameManager)Object.FindObjectOfType(typeof(CC_GameManager))).guides)
+			iwant.goesTo_prefab = iwant.goesTo_ShopIndex >= 0 ? Prefabs.Shop() : iwant.baseGuideType == BaseGuideType.我要变强 ? Prefabs.AllCharacterList() : null;
 
 		Prefabs.Opener(canvas, "Bttn_PlayerProfile", Prefabs.PlayerProfile());
 		Prefabs.Opener(canvas, "Bttn_Heroes", Prefabs.AllCharacterList());
