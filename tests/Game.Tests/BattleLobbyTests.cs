@@ -151,4 +151,18 @@ public class BattleLobbyTests
 		Assert.NotNull(GamePlaySingleton.m_baseRootManager);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	// The player changes seat: the chosen seat shows them, the seat they left is empty and offered again.
+	[Fact]
+	public void Room_SeatChange_MovesThePlayerToTheChosenSeat()
+	{
+		TugRoom();
+		UIMod_PlayerPosition seats = GameFixture.Find<UIMod_PlayerPosition>();
+		string name = seats.uiitems[0].txt_PlayerName.text;
+		Assert.NotEqual("", name);
+		seats.BttnClick_SwitchPosition(seats.uiitems[3]);
+		Assert.Equal(name, seats.uiitems[3].txt_PlayerName.text);
+		Assert.Equal("", seats.uiitems[0].txt_PlayerName.text);
+		Assert.True(seats.uiitems[0].switchPosButton.activeSelf);
+	}
 }

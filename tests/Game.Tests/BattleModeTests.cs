@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -113,6 +115,25 @@ public class BattleModeTests
 		List<string> sent = FinishAndShowSummary<UIPanel_CareerReward>();
 		Assert.Contains("WriteCareerInfo", sent);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	// Job 37: with chapter 100 cleared (the server's career records), chapter 100's window opens chapter 200's, whose
+	// first level is played.
+	[Fact]
+	public void Career_Chapter200_OpensFromChapter100_AndPlaysItsLevel()
+	{
+		Menu();
+		MenuFixture.Reply("ReadCareerInfoRsp", 0, JArray.Parse("[{careerid:101,unlocked:1},{careerid:102,unlocked:1},{careerid:103,unlocked:1},{careerid:201},{careerid:202},{careerid:203},{careerid:301},{careerid:302},{careerid:303}]"));
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_Career();
+		EngineHost.Step(1);
+		Assert.Equal("", EngineHost.Command("click button_Career_200"));
+		EngineHost.Step(1);
+		UIPanel_CareerLevel career = Object.FindObjectsOfType<UIPanel_CareerLevel>().Single(c => c.levelGroupIndex == 200);
+		Assert.Equal("PVE_Career_201", career.items[0].transform.Find("txt_LevelName").GetComponent<UnityEngine.UI.Text>().text);
+		career.BttnClick_LevelSelect(career.items[0]);
+		career.BttnClick_StartCareer();
+		PickAndGo();
+		Assert.Equal("PVE_Career_201", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
 	// Job 48: the level's spawner (Data/NPCSpawnerController.json), started with the player's weapons, sends its NPC

@@ -44,4 +44,17 @@ public class MenuActivityTests
 		Assert.True(goal.panel_Got.activeSelf);
 		Assert.False(daily.tips.activeSelf);
 	}
+
+	// With no activity the window opens quietly: no event is shown and nothing is thrown.
+	[Fact]
+	public void Activities_NoneOpensQuietly()
+	{
+		MenuFixture.Login();
+		GameFixture.Log.Clear();
+		Assert.Equal("", EngineHost.Command("click Bttn_ActivePromotion"));
+		EngineHost.Step(3);
+		Assert.NotNull(GameFixture.Find<UIPanel_ActivePromotion>());
+		Assert.Null(GameFixture.Find<UIPanel_ActivePromotionEvent_N>());
+		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
+	}
 }

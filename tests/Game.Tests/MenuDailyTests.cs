@@ -74,7 +74,7 @@ public class MenuDailyTests
 		Assert.False(guide.tips_NewAchievement.activeSelf);
 	}
 
-	// Job 68: the "I want" page of the daily window lists the guides of the chosen kind.
+	// Job 68: the "I want" page of the daily window lists the guides of the chosen kind, each leading to its window.
 	[Fact]
 	public void IWant_ListsTheGuidesOfOneKind()
 	{
@@ -88,6 +88,12 @@ public class MenuDailyTests
 		UIItem_Iwant guide = Assert.Single(Object.FindObjectsOfType<UIItem_Iwant>());
 		Assert.Equal("Guide1", guide.txt_title.text);
 		Assert.Equal("GuideContent1", guide.txt_content.text);
+		Assert.True(guide.buttonGoesTo.activeSelf);
+
+		// Its go-to button opens the shop at the coins' page.
+		guide.BttnClick_GoesTo();
+		EngineHost.Step(1);
+		Assert.True(GameFixture.Find<UIPanel_ShopMain>().panel_CurrencyShop.activeSelf);
 	}
 
 	// Job 66: the server's mission progress is kept; play that completes a mission marks it reached, badges the

@@ -3,7 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Profile jobs: the profile window and the menu header (10), nickname (11), avatar (12), battle history (14).
+// Profile jobs: the profile window and the menu header (10), nickname (11), avatar (12), battle history (14); the play
+// hub's badge of the recommended mode (29).
 [Collection("Engine")]
 public class MenuProfileTests
 {
@@ -31,6 +32,18 @@ public class MenuProfileTests
 		Assert.Equal("N/A", p.txt_HobbyWeapon.text);
 		Assert.True(p.button_PlayerSetting.activeSelf);
 		Assert.False(p.button_GuestToFormal.activeSelf);
+	}
+
+	// Job 29: at the menu's open the play hub badges the mode recommended today (tug, open every day in the settings).
+	[Fact]
+	public void PlayHub_BadgesTheRecommendedModeAtOpen()
+	{
+		GamePlaySingleton.recommandGameplayType = 0;   // a fresh start of the program: none recommended yet
+		MenuFixture.Login();
+		UIPanel_Start hub = GameFixture.Find<UIPanel_Start>();
+		Assert.Equal(GamePlayType.TUG, GamePlaySingleton.recommandGameplayType);
+		Assert.True(hub.panel_TugType.activeSelf);
+		Assert.False(hub.panel_BossType.activeSelf);
 	}
 
 	// Experience waiting from earlier play flies into the header: enough for two levels raises the level twice,

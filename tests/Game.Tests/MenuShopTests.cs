@@ -263,10 +263,11 @@ public class MenuShopTests
 		EngineHost.Step(1);
 
 		UIPanel_Shop_Discount tab = GameFixture.Find<UIPanel_Shop_Discount>();
-		UIItem_Discount_Hero hero = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Hero>(), i => i != tab.item_Hero);
+		UIItem_Discount_Hero hero = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Hero>());
 		Assert.Equal(new[] { "Hero1002", "x10", "50", "30%" }, new[] { hero.txt_Name.text, hero.txt_Num.text, hero.txt_Cost.text, hero.txt_PersentOff.text });
 		Assert.False(hero.panel_Purchased.activeSelf);
-		UIItem_Discount_Weapon weapon = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Weapon>(), i => i != tab.item_Weapon);
+		UIItem_Discount_Weapon weapon = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Weapon>());
+		Assert.Empty(Object.FindObjectsOfType<UIItem_Discount_Skin>());
 		Assert.Equal("900", weapon.txt_Cost.text);
 		Assert.True(weapon.panel_Purchased.activeSelf);
 		Assert.False(tab.tips_NoProduct.activeSelf);
@@ -291,6 +292,10 @@ public class MenuShopTests
 		UIPanel_CurrencyShop currency = GameFixture.Find<UIPanel_CurrencyShop>();
 		Assert.True(currency.item_NewYearPromotion.gameObject.activeSelf);
 		Assert.Equal("300", currency.item_NewYearPromotion.txt_Diamond.text);
+		// The countdown shows the hours left until the offer's end.
+		EngineHost.Step(1);
+		int hours = (int)(System.DateTime.Parse(GameFixture.Gm.promotions.newYearPromotions.EndTime) - GameTimeSingleton.now()).TotalHours;
+		Assert.InRange(int.Parse(currency.item_NewYearPromotion.txt_CountDown_hour.text), hours - 1, hours);
 		MenuFixture.Reply("ReadBaseInfoRsp", 0, JObject.FromObject(new ReadUserBaseInfoDto() { uid = MenuFixture.Uid, nickname = "tester", aid = 100101, nychrd = 1 }));
 		currency.RefreshNewYearCharge();
 		Assert.False(currency.item_NewYearPromotion.gameObject.activeSelf);

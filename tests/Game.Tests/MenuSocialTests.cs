@@ -1,10 +1,12 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Social jobs of the main menu: the friend list and its online state (15), friend requests (17), a friend leaving
-// (18), private chat (19), world chat (20), battle invitations (22). Other players' messages
+// (18), private chat (19), world chat (20), the group tab (21), battle
+// invitations (22). Other players' messages
 // come as pushes on the player's queue (UserEcho, UserCommunication), crafted here as the peer's client sends them.
 [Collection("Engine")]
 public class MenuSocialTests
@@ -53,7 +55,7 @@ public class MenuSocialTests
 	{
 		SentiWordsSingleton.SentiWords = new string[] { "bad" };
 		OpenFriends();
-		Rows().Single(r => r.fiendName.text == "ann").BttnClick_OpenChatPanel();
+		Rows().Single(r => r.fiendName.text == "ann").buttonChat.onClick.Invoke();
 		UIPanel_Communication_FriendChat chat = GameFixture.Find<UIPanel_Communication_FriendChat>();
 		Assert.Equal("ann", chat.txt_FriendName.text);
 		chat.inputfield.text = "a bad day";
@@ -98,6 +100,35 @@ public class MenuSocialTests
 		Assert.Empty(SocialSingleton._friendUidList);
 		Assert.Empty(SocialSingleton._friendList);
 		Assert.Equal(2, RabbitMQSingleton.rmqMessageRequestList.Count(r => r.action == "WriteFriendListInfo"));
+	}
+
+	// Job 17, the asking side: the other player's agreement pops up; OK keeps them as a friend, saves the list and
+	// reads their profile into the friends.
+	[Fact]
+	public void FriendRequest_AgreedByThem_KeepsTheFriend()
+	{
+		MenuFixture.Login();
+		MenuFixture.Reply("FriendInvitation", 0, FromPeer(7003, "cid", "1"));
+		UIPop_FriendMessage answer = GameFixture.Find<UIPop_FriendMessage>();
+		Assert.True(answer.panel_addfriend_info.activeSelf);
+
+		answer.BttnClick_OK();
+		Assert.Equal(new[] { "7003" }, MenuFixture.Content(MenuFixture.Pending("WriteFriendListInfo"))["frienduidlist"].Select(u => (string)u));
+		MenuFixture.Answer(MenuFixture.Pending("ReadBaseInfo"), JObject.FromObject(new ReadUserBaseInfoDto() { uid = 7003, nickname = "cid", deviceid = "dev7003", aid = 100101 }));
+		Assert.Equal("cid", Assert.Single(SocialSingleton._friendList).friendBaseData.nickname);
+		Assert.Equal(new[] { "7003" }, SocialSingleton._friendUidList);
+	}
+
+	// Job 21: the friends window's group tab is not open yet: choosing it shows a tip.
+	[Fact]
+	public void GroupTab_ShowsNotOpenYet()
+	{
+		OpenFriends();
+		UIPanel_Communication window = GameFixture.Find<UIPanel_Communication>();
+		Toggle tab = window.transform.Find("toggle_GroupList").GetComponent<Toggle>();
+		tab.isOn = true;
+		window.BttnClick_GroupList(tab);
+		Assert.Equal("功能暂未开放", TipsCenterManager.instance.txt_Tips.text);
 	}
 
 	// Job 20: a world message shows on the menu's chat button and in the world chat list; an empty or over-long
@@ -173,5 +204,17 @@ public class MenuSocialTests
 		Assert.Equal("room42", PUNSingleton.customRoomName);
 		Assert.NotNull(GameFixture.Find<UIPanel_Lobby>());
 		Assert.Null(GameFixture.Find<UIPop_JoinBattleMsg>());
+	}
+
+	// Job 22: a friend's refusal of the player's invitation ("rjb") pops up as a notice to the inviter.
+	[Fact]
+	public void BattleInvitation_RefusalIsShownToTheInviter()
+	{
+		MenuFixture.Login();
+		MenuFixture.Reply("BattleInvitation", 0, FromPeer(7001, "ann", "rjb"));
+		UIPop_JoinBattleMsg refusal = Assert.Single(Object.FindObjectsOfType<UIPop_JoinBattleMsg>());
+		Assert.True(refusal.panel_info.activeSelf);
+		Assert.False(refusal.panel_ask.activeSelf);
+		Assert.Equal("ann", refusal.txt_hisUid.text);
 	}
 }
