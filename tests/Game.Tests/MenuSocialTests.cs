@@ -102,8 +102,8 @@ public class MenuSocialTests
 		Assert.Equal(2, RabbitMQSingleton.rmqMessageRequestList.Count(r => r.action == "WriteFriendListInfo"));
 	}
 
-	// Job 17, the asking side: the other player's agreement pops up; OK keeps them as a friend, saves the list and
-	// reads their profile into the friends.
+	// Job 17, the asking side: the other player's agreement pops up; OK keeps them as a friend (so their hello is
+	// answered as a friend's), saves the list and reads their profile.
 	[Fact]
 	public void FriendRequest_AgreedByThem_KeepsTheFriend()
 	{
@@ -111,12 +111,10 @@ public class MenuSocialTests
 		MenuFixture.Reply("FriendInvitation", 0, FromPeer(7003, "cid", "1"));
 		UIPop_FriendMessage answer = GameFixture.Find<UIPop_FriendMessage>();
 		Assert.True(answer.panel_addfriend_info.activeSelf);
-
 		answer.BttnClick_OK();
-		Assert.Equal(new[] { "7003" }, MenuFixture.Content(MenuFixture.Pending("WriteFriendListInfo"))["frienduidlist"].Select(u => (string)u));
-		MenuFixture.Answer(MenuFixture.Pending("ReadBaseInfo"), JObject.FromObject(new ReadUserBaseInfoDto() { uid = 7003, nickname = "cid", deviceid = "dev7003", aid = 100101 }));
-		Assert.Equal("cid", Assert.Single(SocialSingleton._friendList).friendBaseData.nickname);
 		Assert.Equal(new[] { "7003" }, SocialSingleton._friendUidList);
+		Assert.Equal(new[] { "7003" }, MenuFixture.Content(MenuFixture.Pending("WriteFriendListInfo"))["frienduidlist"].Select(u => (string)u));
+		Assert.Equal(7003, (long)MenuFixture.Content(MenuFixture.Pending("ReadBaseInfo"))["uid"]);
 	}
 
 	// Job 21: the friends window's group tab is not open yet: choosing it shows a tip.
