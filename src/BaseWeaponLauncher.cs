@@ -7,7 +7,8 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// Ammo shots before a ReloadTime-second reload (from reloadTimeTemp) fills it back to AmmoMax.
 /// Each bullet gets the weapon's damage, lifetime, explosion radius and tags, the owner root, the
 /// weapon index as its kill type, and a push of ForceShoot (MoverBullet or none; the other movers
-/// move themselves, a parabola landing on the owner's target). With other players in the room
+/// move themselves, a parabola landing on the owner's target), and the bullet's trail (its WeaponBase's
+/// TrajectoryFX) set to follow it. With other players in the room
 /// each shot is sent to them through the launcher group (BaseWeaponLauncherGroup or
 /// WeaponController) and spawned there by SpawnBulletOnRemote with the same projectile id.
 /// </summary>
@@ -138,6 +139,9 @@ public class BaseWeaponLauncher : MonoBehaviour {
 			bullet.weaponBase.Owner = Owner;
 			bullet.weaponBase.TargetTag = TargetTag;
 			bullet.weaponBase.IgnoreTag = IgnoreTag;
+			if (bullet.weaponBase.TrajectoryFX && bullet.weaponBase.TrajectoryFX.GetComponent<FX_BulletTrajectory> ()) {
+				Instantiate (bullet.weaponBase.TrajectoryFX, origin, rotation).GetComponent<FX_BulletTrajectory> ().owner = obj;
+			}
 		}
 		if (bullet.moveBase) {
 			bullet.moveBase.startPoint = origin;

@@ -297,6 +297,7 @@ public static class Prefabs
 		// the hits of heroes and bosses look for; the root's Rigidbody gets its contacts.
 		GameObject body = Child(rig, "CharacterMain");
 		body.tag = "Player";
+		body.layer = 18;   // the characters' layer, that explosions and aiming beams look for
 		root.m_CharacterMain = body.transform;
 		root.m_CollisionMain = body.AddComponent<CapsuleCollider>();
 		root.m_FacingMain = body.transform;
@@ -310,6 +311,7 @@ public static class Prefabs
 		GameObject turret = Child(rig, "Turret");
 		root.m_Turret = turret.transform;
 		root.turretHandler = turret.AddComponent<HeroTurretHandler>();
+		root.turretHandler.follow = Child(body, "TurretFollow").transform;   // the turret goes where the body walks
 		root.m_MovingTarget = Child(turret, "MovingTarget").transform;
 		root.m_FiringTarget = Child(turret, "FiringTarget").transform;
 		EngineHost.LeaveEmpty(root, "m_LockingTarget");   // no target until one is chosen
@@ -455,6 +457,114 @@ public static class Prefabs
 		bullet.AddComponent<MoverBullet>().basemanager = manager;
 		bullet.AddComponent<SphereCollider>().isTrigger = true;
 		return bullet;
+	}
+
+	/// <summary>
+	/// The bullet a weapon's launcher fires, by its kind: 41001 (good at far, with an explosion radius) throws a
+	/// grenade along an arc, its launcher's values from Data/WeaponLauncher_41001.json; 11001 (good at near) fires a
+	/// chain of rays at the enemies ahead, its aiming beam (FX_LazzerRay, Data/FX_LazzerRay.json) shown while it
+	/// fires; 31001 fires a bubble that homes in on the locked target; the others fire the straight Bullet.
+	/// </summary>
+	public static GameObject Missile(BaseWeaponLauncher launcher, string name)
+	{
+		switch (name)
+		{
+			case "Bullet_41001":
+				Load(launcher.name, launcher);
+				return Grenade(name);
+			case "Bullet_11001":
+				launcher.AnimingFX = Child(launcher.gameObject, "AnimingFX", false);
+				launcher.AnimingFX.AddComponent<ParticleSystemRenderer>();
+				Load("FX_LazzerRay", launcher.AnimingFX.AddComponent<FX_LazzerRay>());
+				return ChainBullet(name);
+			case "Bullet_31001":
+				return Bubble(name);
+		}
+		return Bullet(name);
+	}
+
+	/// <summary>
+	/// A bullet that moves itself (T, its values from Data/&lt;data&gt;.json): BulletBaseManager and the hit as a
+	/// skill bullet's (SkillHit, the same file).
+	/// </summary>
+	static T MovingBullet<T>(string name, string data) where T : MoveBase
+	{
+		GameObject bullet = EngineHost.CreatePrefab(name);
+		bullet.tag = "Bullet";
+		bullet.AddComponent<BulletBaseManager>();
+		SkillHit(bullet, data, 0.5f);
+		bullet.GetComponent<Damage>().m_rigidbody = bullet.GetComponent<Rigidbody>();
+		T mover = bullet.AddComponent<T>();
+		Load(data, mover);
+		EngineHost.LeaveEmpty(mover, "trackerTarget");   // none until the owner has locked one
+		return mover;
+	}
+
+	/// <summary>
+	/// The grenade: ParabolaBullet flies it onto the owner's target (its mesh under a pivot that turns along the
+	/// arc), its Damage (Data/Grenade.json) bursts into the explosion on a hit or where it lands, and its
+	/// WeaponBase holds the trail (FX_BulletTrajectory) that follows it.
+	/// </summary>
+	static GameObject Grenade(string name)
+	{
+		GameObject bullet = MovingBullet<ParabolaBullet>(name, "Grenade").gameObject;
+		Child<MeshRenderer>(Child(bullet, "Pivot"), "Mesh");
+		Damage damage = bullet.GetComponent<Damage>();
+		damage.Effect = Explosion();
+		damage.TimeUpEffect = damage.Effect;
+		WeaponBase weapon = bullet.AddComponent<WeaponBase>();
+		weapon.Parabola = true;
+		weapon.TrajectoryFX = EngineHost.CreatePrefab(name + "_Trajectory");
+		weapon.TrajectoryFX.AddComponent<FX_BulletTrajectory>();
+		return bullet;
+	}
+
+	/// <summary>
+	/// The bubble: TrackerBullet (Data/TrackerBullet.json) steers it at the owner's locked target, a PhotonView
+	/// and PhotonTransformView carrying it to the other players.
+	/// </summary>
+	static GameObject Bubble(string name)
+	{
+		TrackerBullet tracker = MovingBullet<TrackerBullet>(name, "TrackerBullet");
+		tracker.gameObject.AddComponent<PhotonView>();
+		tracker.photontransformview = tracker.gameObject.AddComponent<PhotonTransformView>();
+		return tracker.gameObject;
+	}
+
+	/// <summary>
+	/// The chain: ChainDamage sends a ray (RayShoot, Data/RayShoot.json, bursting into the explosion where it
+	/// hits) at each enemy ahead, and is gone after a second (destroyMe).
+	/// </summary>
+	static GameObject ChainBullet(string name)
+	{
+		GameObject bullet = EngineHost.CreatePrefab(name);
+		ChainDamage chain = bullet.AddComponent<ChainDamage>();
+		bullet.AddComponent<destroyMe>().deathtimer = 1f;
+		chain.ChainObject = EngineHost.CreatePrefab(name + "_Ray");
+		RayShoot ray = chain.ChainObject.AddComponent<RayShoot>();
+		Load("RayShoot", ray);
+		ray.Explosion = Explosion();
+		return bullet;
+	}
+
+	static GameObject s_Explosion;
+
+	/// <summary>
+	/// The burst of a grenade or a ray: ExplosionObject (Data/ExplosionObject.json) scattering its pieces, each a
+	/// small body gone after the explosion's time.
+	/// </summary>
+	static GameObject Explosion()
+	{
+		if (s_Explosion)
+			return s_Explosion;
+		s_Explosion = EngineHost.CreatePrefab("Explosion");
+		ExplosionObject explosion = s_Explosion.AddComponent<ExplosionObject>();
+		Load("ExplosionObject", explosion);
+		explosion.Prefab = EngineHost.CreatePrefab("ExplosionPiece");
+		explosion.Prefab.AddComponent<Rigidbody>();
+		explosion.Prefab.AddComponent<destroyMe>().deathtimer = explosion.LifeTimeObject;
+		Fill(s_Explosion);
+		return s_Explosion;
 	}
 
 	// ---------------------------------------------------------------------------------------------

@@ -151,12 +151,15 @@ public static class SceneSetup_Boot
 	}
 
 	/// <summary>
-	/// A weapon launcher prefab with its bullet prefab, its values from Data/BaseWeaponLauncher.json.
+	/// A weapon launcher prefab with its bullet prefab (of the weapon's kind), its values from Data/BaseWeaponLauncher.json.
 	/// </summary>
 	static BaseWeaponLauncher Launcher(string name, string bullet)
 	{
 		BaseWeaponLauncher launcher = EngineHost.CreatePrefab(name).AddComponent<BaseWeaponLauncher>();
-		launcher.Missile = Prefabs.Bullet(bullet);
+		launcher.Missile = Prefabs.Missile(launcher, bullet);
+		// The muzzle, ahead of the holder's body.
+		launcher.MissileOuter = Child(launcher.gameObject, "MissileOuter").transform;
+		launcher.MissileOuter.localPosition = new Vector3(0f, 0f, 1f);
 		Prefabs.Load("BaseWeaponLauncher", launcher);
 		return launcher;
 	}

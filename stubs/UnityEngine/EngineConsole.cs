@@ -156,6 +156,8 @@ namespace UnityEngine
 			if (t == typeof(string)) return s;
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			if (t == typeof(bool)) return s == "1" || string.Equals(s, "true", StringComparison.OrdinalIgnoreCase) || string.Equals(s, "on", StringComparison.OrdinalIgnoreCase);
+			// A point or a drag (a joystick's, a fire button's) as x,y,z.
+			if (t == typeof(Vector3)) { string[] v = s.Split(','); return new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture)); }
 			// A button bound in a scene may pass an object (a list item): given by its PATH, as `click` takes it.
 			if (typeof(GameObject) == t || typeof(Component).IsAssignableFrom(t))
 			{

@@ -180,4 +180,57 @@ public class BattleDamageTests
 		player.statusController.CheckKillsLocally(false, "tester", "tester");
 		Assert.Equal(FightingGameStatus.Finished, PUNSingleton.multipleGameStatus);
 	}
+
+	// Issue 20: each weapon's launcher fires its own kind, from the fire button once the player has walked up to the
+	// enemies and locked one: 31001 a bubble homing in on the target, 11001 a chain of rays at the enemies ahead, 41001 a
+	// grenade arcing onto the target and bursting there.
+	[Fact]
+	public void WeaponKinds_BubbleHomesIn_ChainRaysReachTheEnemy_GrenadeBurstsOnTheTarget()
+	{
+		BattleFixture.NewPlayer();
+		BattleFixture.PickHeroAndWeapons();
+		PUNSingleton.takingWeaponList[0] = new TakingWeaponAttribute { ObIndex = 31001 };   // rented in the pick panel
+		PUNSingleton.selectedGamePlay = new GamePlayBase { battlenameType = BattleNameType.Cup_3v3, gameplayType = GamePlayType.RENBEVIA, multiPlayerType = MultiplePlayerType._3V3 };
+		PUNSingleton.maxPlayer = 6;
+		GameFixture.Gm.StartToPlay();
+		BaseRootManager player = null;
+		Assert.True(BattleFixture.Until(() => (player = GamePlaySingleton.m_baseRootManager) && player.characterstatus == FightingCharacterStatus.NORMAL, 30f));
+		UI_PUNMain main = GameFixture.Find<UI_PUNMain>();
+		UIPanel_Menu menu = GameFixture.Find<UIPanel_Menu>();
+		main.Bttn_JoysticsOnBegin(new Vector3(100f, 0f, 0f));
+		main.Bttn_JoysticsOnDrag(new Vector3(100f, 0f, 0f));
+		Assert.True(BattleFixture.Until(() => player.LockingTarget && Vector3.Distance(player.m_CharacterMain.position, player.LockingTarget.position) < 20f, 8f), BattleFixture.Errors());
+		main.Bttn_JoysticsOnEnd();
+		EngineHost.Step(5);
+		Transform target = player.LockingTarget;
+		BaseDamageController enemy = target.root.GetComponent<BaseRootManager>().damageController;
+
+		float hp = enemy.ObHP;
+		menu.Bttn_Gun1(false);
+		menu.Bttn_Active_PointDown();
+		menu.Bttn_Active_PointUp();
+		TrackerBullet bubble = Object.FindObjectOfType<TrackerBullet>();
+		EngineHost.Step(2);
+		Assert.Same(target, bubble.trackerTarget);
+		Assert.True(BattleFixture.Until(() => enemy.ObHP < hp, 3f), BattleFixture.Errors());
+
+		menu.Bttn_Gun2(false);
+		EngineHost.Step(1);
+		menu.Bttn_Active_PointDown();
+		menu.Bttn_Active_PointUp();
+		EngineHost.Step(1);
+		Assert.Contains(Object.FindObjectsOfType<RayShoot>(), r => Vector3.Distance(r.AimPoint, target.position) < 1f);
+
+		hp = enemy.ObHP;
+		menu.Bttn_Gun3(false);
+		EngineHost.Step(1);
+		menu.Bttn_Active_PointDown();
+		menu.Bttn_Active_PointUp();
+		ParabolaBullet grenade = Object.FindObjectOfType<ParabolaBullet>();
+		Assert.True(BattleFixture.Until(() => grenade.transform.position.y > 3f, 2f));
+		Assert.NotNull(Object.FindObjectOfType<FX_BulletTrajectory>());
+		Assert.True(BattleFixture.Until(() => enemy.ObHP < hp, 3f), BattleFixture.Errors());
+		Assert.Contains(Object.FindObjectsOfType<ExplosionObject>(), e => Vector3.Distance(e.transform.position, target.position) < 2f);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
