@@ -1646,6 +1646,9 @@ public static class Prefabs
 			Load("Item_0", p);
 			p.HitFX = new GameObject[0];
 			p.FollowHitterFX = new GameObject[] { EngineHost.CreatePrefab("Item_0_FX") };
+			// The effect's sound, played as it appears.
+			Prop_AudioClipController sound = p.FollowHitterFX[0].AddComponent<Prop_AudioClipController>();
+			sound.audiosource = p.FollowHitterFX[0].AddComponent<AudioSource>();
 		});
 	}
 

@@ -193,6 +193,7 @@ public static class SceneSetup_Battle
 		game.AddComponent<Camera>();
 		cameraMain.cam_Game = game.AddComponent<CameraHandler_Game>();
 		cameraMain.cam_Game.tmpShakeTarget = Prefabs.Child<Animator>(game, "tmpShakeTarget");
+		cameraMain.cam_Game.tmpShakeTarget.gameObject.AddComponent<CharacterCameraTarget>();   // the camera's target, still once the match is over
 
 		GameObject cinematic = Prefabs.Child(cameraMain.gameObject, "cam_Cinematic", false);
 		cinematic.AddComponent<Camera>();
@@ -372,6 +373,7 @@ public static class SceneSetup_Battle
 		Prefabs.Load("NPCSpawnerController", spawner);
 		spawner.transform.position = new Vector3(0f, 0f, 15f);
 		spawner.spawner.spawn.spawnPoint = spawner.transform;
+		Prefabs.Child<CareerZoneController_Portal>(zone.gameObject, "Portal");
 		// Its NPCs' patrol route, the points under it.
 		for (int i = 0; i < 2; i++)
 			Prefabs.Child<NPCPatrolPoint>(spawner.gameObject, "NPCPatrolPoint_" + i).transform.position = new Vector3(i * 8f - 4f, 0f, 15f);
