@@ -228,7 +228,7 @@ public class BattleDamageTests
 		menu.Bttn_Active_PointUp();
 		ParabolaBullet grenade = Object.FindObjectOfType<ParabolaBullet>();
 		Assert.True(BattleFixture.Until(() => grenade.transform.position.y > 3f, 2f));
-		Assert.NotNull(Object.FindObjectOfType<FX_BulletTrajectory>());
+		Assert.True(Vector3.Distance(Object.FindObjectOfType<FX_BulletTrajectory>().transform.position, grenade.transform.position) < 0.5f);   // its trail follows it
 		Assert.True(BattleFixture.Until(() => enemy.ObHP < hp, 3f), BattleFixture.Errors());
 		Assert.Contains(Object.FindObjectsOfType<ExplosionObject>(), e => Vector3.Distance(e.transform.position, target.position) < 2f);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
