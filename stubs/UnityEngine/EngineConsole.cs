@@ -32,7 +32,7 @@ namespace UnityEngine
 						Input.Press(k);
 						return "";
 					case "wait":
-						Paced(float.Parse(rest, CultureInfo.InvariantCulture), s_Fps);
+						Paced(float.Parse(rest, CultureInfo.InvariantCulture), FrameRate());
 						return "";
 					case "quit":
 						s_Quit = true;
@@ -54,6 +54,34 @@ namespace UnityEngine
 			return p;
 		}
 
+		// The path with each name that active siblings share told apart by its place among them: name#1, name#2...
+		static string NumberedPathOf(GameObject go)
+		{
+			string p = null;
+			for (Transform t = go.m_Transform; t != null; t = t.m_Parent)
+			{
+				string name = t.m_GameObject.name;
+				int n = 0, k = 0;
+				foreach (Transform s in t.m_Parent != null ? t.m_Parent.m_Children : Roots())
+				{
+					if (!s.m_GameObject.m_ActiveSelf || s.m_GameObject.m_Destroyed || s.m_GameObject.name != name) continue;
+					n++;
+					if (s == t) k = n;
+				}
+				if (n > 1) name += "#" + k;
+				p = p == null ? name : name + "/" + p;
+			}
+			return p;
+		}
+
+		static List<Transform> Roots()
+		{
+			List<Transform> r = new List<Transform>();
+			foreach (GameObject go in LiveGameObjects())
+				if (go.m_Transform.m_Parent == null) r.Add(go.m_Transform);
+			return r;
+		}
+
 		static GameObject Resolve(string path, out string problem)
 		{
 			problem = null;
@@ -62,7 +90,9 @@ namespace UnityEngine
 			{
 				if (!go.activeInHierarchy) continue;
 				if (PathOf(go) == path) return go;
-				if (go.name == path) byName.Add(go);
+				string numbered = path.IndexOf('#') < 0 ? null : NumberedPathOf(go);
+				if (numbered == path) return go;
+				if (go.name == path || (numbered != null && numbered.EndsWith("/" + path))) byName.Add(go);
 			}
 			if (byName.Count == 1) return byName[0];
 			problem = byName.Count == 0 ? "no active object: " + path : "more than one active object named " + path + ": give its path";
@@ -81,7 +111,7 @@ namespace UnityEngine
 
 		static void ListObject(GameObject go, int depth, StringBuilder sb)
 		{
-			sb.Append(' ', depth * 2).Append(PathOf(go));
+			sb.Append(' ', depth * 2).Append(NumberedPathOf(go));
 			List<string> names = new List<string>();
 			StringBuilder values = new StringBuilder();
 			foreach (Component c in go.m_Components)
@@ -92,6 +122,7 @@ namespace UnityEngine
 				else if (c is InputField) values.Append(" input=").Append(Quote(((InputField)c).text));
 				else if (c is Toggle) values.Append(" isOn=").Append(((Toggle)c).isOn);
 				else if (c is Slider) values.Append(" value=").Append(((Slider)c).value.ToString(CultureInfo.InvariantCulture));
+				else if (c is Scrollbar) values.Append(" value=").Append(((Scrollbar)c).value.ToString(CultureInfo.InvariantCulture));
 				else if (c is Dropdown)
 				{
 					Dropdown d = (Dropdown)c;
@@ -164,6 +195,14 @@ namespace UnityEngine
 				if (go == null) throw new ArgumentException(problem);
 				return t == typeof(GameObject) ? (object)go : go.Get(t);
 			}
+			// A vector is given as x,y,z (Vector3) or x,y (Vector2).
+			if (t == typeof(Vector3) || t == typeof(Vector2))
+			{
+				string[] xyz = s.Split(',');
+				if (xyz.Length != (t == typeof(Vector3) ? 3 : 2)) throw new ArgumentException("a " + t.Name + " is given as " + (t == typeof(Vector3) ? "x,y,z" : "x,y") + ": " + s);
+				float x = float.Parse(xyz[0], CultureInfo.InvariantCulture), y = float.Parse(xyz[1], CultureInfo.InvariantCulture);
+				return t == typeof(Vector2) ? (object)new Vector2(x, y) : new Vector3(x, y, float.Parse(xyz[2], CultureInfo.InvariantCulture));
+			}
 			return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		}
 
@@ -209,11 +248,13 @@ namespace UnityEngine
 				Toggle toggle = go.GetComponent<Toggle>();
 				Slider slider = go.GetComponent<Slider>();
 				Dropdown dropdown = go.GetComponent<Dropdown>();
+				Scrollbar scrollbar = go.GetComponent<Scrollbar>();
 				if (input != null) Guarded(() => { input.text = value; input.onEndEdit.Invoke(value); });
 				else if (toggle != null) { bool on = (bool)Convert(value.Trim(), typeof(bool)); Guarded(() => toggle.isOn = on); }
 				else if (slider != null) { float f = float.Parse(value.Trim(), CultureInfo.InvariantCulture); Guarded(() => slider.value = f); }
 				else if (dropdown != null) { int i2 = int.Parse(value.Trim(), CultureInfo.InvariantCulture); Guarded(() => dropdown.value = i2); }
-				else return "no InputField, Toggle, Slider or Dropdown on " + PathOf(go);
+				else if (scrollbar != null) { float f = float.Parse(value.Trim(), CultureInfo.InvariantCulture); Guarded(() => scrollbar.value = f); }
+				else return "no InputField, Toggle, Slider, Dropdown or Scrollbar on " + PathOf(go);
 				return "";
 			}
 			return problem;

@@ -616,13 +616,18 @@ namespace UnityEngine
 
 		static void Paced(float seconds, int fps)
 		{
-			float dt = 1f / fps;
 			float end = Time.time + seconds;
 			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
 			int n = 0;
 			while (Time.time < end - 1e-4f && !s_Quit)
 			{
-				Frame(dt, false);
+				if (fps != FrameRate())
+				{
+					fps = FrameRate();
+					n = 0;
+					sw.Restart();
+				}
+				Frame(1f / fps, false);
 				n++;
 				int wait = (int)(n * 1000.0 / fps - sw.Elapsed.TotalMilliseconds);
 				if (wait > 0) Thread.Sleep(wait);
@@ -630,6 +635,9 @@ namespace UnityEngine
 		}
 
 		static int s_Fps = 30;
+
+		// The game's Application.targetFrameRate when it sets one, else the player's own rate.
+		static int FrameRate() { return Application.targetFrameRate > 0 ? Application.targetFrameRate : s_Fps; }
 
 		public static void Run(System.IO.TextReader input, System.IO.TextWriter output, int fps = 30)
 		{
@@ -651,8 +659,15 @@ namespace UnityEngine
 			reader.Start();
 			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
 			long n = 0;
+			int rate = FrameRate();
 			while (!s_Quit)
 			{
+				if (rate != FrameRate())
+				{
+					rate = FrameRate();
+					n = 0;
+					sw.Restart();
+				}
 				string cmd = null;
 				bool done;
 				lock (lines)
@@ -670,14 +685,16 @@ namespace UnityEngine
 					n = 0;
 					sw.Restart();
 				}
-				Frame(1f / fps, false);
+				Frame(1f / rate, false);
 				n++;
-				int wait = (int)(n * 1000.0 / fps - sw.Elapsed.TotalMilliseconds);
+				int wait = (int)(n * 1000.0 / rate - sw.Elapsed.TotalMilliseconds);
 				if (wait > 0) Thread.Sleep(wait);
 			}
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (!mb.m_Destroyed && !mb.m_GameObject.IsTemplate) Send(mb, "OnApplicationQuit");
 			lock (s_LogLock) s_Out.Flush();
+			// The player's process ends here, as on a device, whatever threads (the broker link's) are still running.
+			Environment.Exit(0);
 		}
 
 		public static void Reset()
