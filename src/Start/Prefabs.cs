@@ -1048,6 +1048,8 @@ public static class Prefabs
 			machine.panel_chouDanMain = camp;
 			machine._slotControllers = SlotController(machine.gameObject, 6);
 			machine._scroller = machine._slotControllers.scroller;
+			// The reel spins round its rows (some 3000 units of spin over 10 rows of 150).
+			machine._scroller.loop = true;
 			machine._scrollerRect = machine._scroller.gameObject.AddComponent<ScrollRect>();
 			machine._scrollerRect.content = Child(machine._scroller.gameObject, "content").AddComponent<RectTransform>();
 			machine.audioClips = new AudioClip[0];

@@ -6,7 +6,8 @@
 // decays; with snapping on, the motion ends by centring the cell under the middle of the view and
 // calling scrollerSnapped. A new layout (ReloadData) is a change of the ScrollRect's value too: on the
 // next Update a snapping scroller no faster than its snap threshold snaps then, as the ScrollRect's
-// onValueChanged makes it do.
+// onValueChanged makes it do. As the position moves, cellViewVisibilityChanged is raised for each cell that comes
+// into or leaves the view. A looping scroller (loop) wraps its position round the list instead of stopping at an edge.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,6 +26,7 @@ namespace EnhancedUI.EnhancedScroller
 
 		private const float DecelerationRate = 0.135f;
 
+		public bool loop;
 		public bool snapping;
 		public float snapVelocityThreshold;
 		public ScrollerSnappedDelegate scrollerSnapped;
@@ -39,6 +41,7 @@ namespace EnhancedUI.EnhancedScroller
 		private readonly List<EnhancedScrollerCellView> _recycledCellViews = new List<EnhancedScrollerCellView>();
 		private readonly List<float> _offsets = new List<float>();
 		private readonly List<float> _sizes = new List<float>();
+		private readonly List<bool> _visible = new List<bool>();
 		private float _totalSize;
 
 		public IEnhancedScrollerDelegate Delegate
@@ -109,9 +112,10 @@ namespace EnhancedUI.EnhancedScroller
 			if (Velocity.y == 0f)
 				return;
 			float position = ScrollPosition + Velocity.y * Time.deltaTime;
-			bool atEdge = position < 0f || position > MaxScrollPosition;
-			ScrollPosition = Mathf.Clamp(position, 0f, MaxScrollPosition);
+			bool atEdge = !loop && (position < 0f || position > MaxScrollPosition);
+			ScrollPosition = loop ? Wrap(position) : Mathf.Clamp(position, 0f, MaxScrollPosition);
 			LinearVelocity = Velocity.y * Mathf.Pow(DecelerationRate, Time.deltaTime);
+			RaiseVisibilityChanges();
 			float speed = Mathf.Abs(Velocity.y);
 			if (atEdge || speed < 1f || (snapping && speed < snapVelocityThreshold))
 			{
@@ -129,6 +133,7 @@ namespace EnhancedUI.EnhancedScroller
 			_activeCellViews.Clear();
 			_offsets.Clear();
 			_sizes.Clear();
+			_visible.Clear();
 			_totalSize = 0f;
 			if (_delegate == null)
 				return;
@@ -157,7 +162,35 @@ namespace EnhancedUI.EnhancedScroller
 					cellViewVisibilityChanged(cellView);
 			}
 			ScrollPosition = Mathf.Clamp(ScrollPosition, 0f, MaxScrollPosition);
+			for (int i = 0; i < count; i++)
+				_visible.Add(InView(i));
 			_laidOut = true;
+		}
+
+		private float Wrap(float position)
+		{
+			return _totalSize > 0f ? ((position % _totalSize) + _totalSize) % _totalSize : 0f;
+		}
+
+		// Whether a part of cell i lies in the view (for a looping scroller, also where the list starts over).
+		private bool InView(int i)
+		{
+			float top = ScrollPosition, bottom = ScrollPosition + ViewSize;
+			bool shown = _offsets[i] < bottom && _offsets[i] + _sizes[i] > top;
+			return shown || (loop && _offsets[i] + _totalSize < bottom);
+		}
+
+		private void RaiseVisibilityChanges()
+		{
+			for (int i = 0; i < _activeCellViews.Count; i++)
+			{
+				bool shown = InView(i);
+				if (shown == _visible[i])
+					continue;
+				_visible[i] = shown;
+				if (cellViewVisibilityChanged != null)
+					cellViewVisibilityChanged(_activeCellViews[i]);
+			}
 		}
 
 		public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
@@ -206,6 +239,8 @@ namespace EnhancedUI.EnhancedScroller
 			if (_sizes.Count == 0)
 				return;
 			float watch = ScrollPosition + ViewSize * 0.5f;
+			if (loop)
+				watch = Wrap(watch);
 			int index = _sizes.Count - 1;
 			for (int i = 0; i < _sizes.Count; i++)
 			{
@@ -215,7 +250,9 @@ namespace EnhancedUI.EnhancedScroller
 					break;
 				}
 			}
-			ScrollPosition = Mathf.Clamp(_offsets[index] + _sizes[index] * 0.5f - ViewSize * 0.5f, 0f, MaxScrollPosition);
+			float centred = _offsets[index] + _sizes[index] * 0.5f - ViewSize * 0.5f;
+			ScrollPosition = loop ? Wrap(centred) : Mathf.Clamp(centred, 0f, MaxScrollPosition);
+			RaiseVisibilityChanges();
 			if (scrollerSnapped != null)
 				scrollerSnapped(this, index, index);
 		}

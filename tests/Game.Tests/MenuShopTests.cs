@@ -322,4 +322,22 @@ public class MenuShopTests
 		else
 			Assert.Equal(prize.RewardID, (int)MenuFixture.Content(MenuFixture.Pending(prize.rewardType == RewardType.英雄碎片 ? "WriteHeroInfo" : "WriteWeaponInfo"))[0][prize.rewardType == RewardType.英雄碎片 ? "heroid" : "weaponid"]);
 	}
+
+	// Job 61: the one-egg machine spins its reel, snaps on a row once it slows, and the row's egg opens the chest popup.
+	[Fact]
+	public void EggMachine_StopsOnARow_AndOpensItsChest()
+	{
+		OpenShop(0, 0).BttnClick_OpenEggCamp();
+		EngineHost.Step(2);
+		UIPanel_Shop_ChouDan_1 machine = Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == 1);
+		machine.StartToDrop(GameFixture.Gm, false);
+		EngineHost.Step(60);
+		Assert.Equal(UIPanel_Shop_ChouDan_1.GameStateEnum.Rolling, machine._gameState);
+		EngineHost.Step(240);
+
+		Assert.Equal(UIPanel_Shop_ChouDan_1.GameStateEnum.GameOver, machine._gameState);
+		Assert.Contains(machine.m_slotGrp, machine.m_slotGrpList);
+		Assert.Equal(machine.m_slotGrp[0].RewardID, GameFixture.Find<UIPanel_ChestDrop>().ChestSpawnerID);
+		Assert.True(machine.panel_chouDanMain.panel_Buttons.activeSelf);
+	}
 }
