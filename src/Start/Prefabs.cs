@@ -1071,6 +1071,10 @@ public static class Prefabs
 	{
 		return Window<UIPanel_ChestDrop>("chestPanel", p =>
 		{
+			// Each egg's breaking animation, which OpenTheChest plays.
+			foreach (FieldInfo egg in typeof(UIPanel_ChestDrop).GetFields())
+				if (egg.FieldType == typeof(ChestUIBase))
+					egg.SetValue(p, new ChestUIBase { animEgg = Child<Animation>(p.gameObject, egg.Name + "_animEgg", false).gameObject });
 			p.heroCard = ShowACard(p.gameObject, "heroCard");
 			p.weaponCard = ShowACard(p.gameObject, "weaponCard");
 			p.diamondCard = ShowACard(p.gameObject, "diamondCard");
