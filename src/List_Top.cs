@@ -172,6 +172,11 @@ public class List_Top : MonoBehaviour {
             List_AIManager.InitialGamemanager(go_gamemanager);
 			List_SignUp.InitialGamemanager(go_gamemanager);
 			List_DailyMission.InitialGamemanager(go_gamemanager);
+			// What the player saved on this device: controls, help tip and mode clicks, arena rankings, battle history.
+			ControllerSingleton.GetMustInfo();
+			PlayerGuideSingleton.GetMustInfo();
+			RankingSingleton.GetMustInfo();
+			BattleRecordSingleton.GetMustInfo();
 			
             PlayerSingleton.m_PayChannel = m_PayChannel;
             PlayerSingleton.m_UserChannel = m_UserChannel;

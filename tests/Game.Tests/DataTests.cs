@@ -91,6 +91,42 @@ public class DataTests
 		Assert.Equal("old-plain", PlayerSingleton.player_Token);
 	}
 
+	// N2: the controls, help tip, mode clicks, arena ranking and battle record saved in one run are read back by the
+	// next start (List_Top.Awake).
+	[Fact]
+	public void SavedPrefs_SettingsAndRecordsAreReadBackAtTheNextStart()
+	{
+		GameFixture.Boot();
+		ControllerSingleton.b_AttackMethod_ManuFire = true;
+		ControllerSingleton.SaveAttackMethod();
+		PlayerGuideSingleton.tipsHelpPanel = 1;
+		PlayerGuideSingleton.SetTipsHelpPanel();
+		PlayerGuideSingleton.SetModeUnlockedStatus("b_PlayerClick_UnlockGameplay_1v2", "True");
+		RankingSingleton.antiRanking_JJC1v1 = new AntiJJCRankingBase();
+		RankingSingleton.SetAntiRankingJJC1v1();
+		BattleRecordSingleton.battleRecords.Add(new BattleRecordBase() { deltaCupNum = 7 });
+		BattleRecordSingleton.SetBattleRecord();
+
+		string data = EngineHost.DataPath;
+		ControllerSingleton.b_AttackMethod_ManuFire = false;
+		PlayerGuideSingleton.tipsHelpPanel = 0;
+		RankingSingleton.antiRanking_JJC1v1 = null;
+		BattleRecordSingleton.battleRecords = new List<BattleRecordBase>();
+		EngineHost.Reset();
+		EngineHost.DataPath = data;
+		GameStart.RegisterScenes();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+		EngineHost.Step(3);
+		Assert.True(ControllerSingleton.b_AttackMethod_ManuFire);
+		Assert.Equal(1, PlayerGuideSingleton.tipsHelpPanel);
+		Assert.True(PlayerGuideSingleton.b_PlayerClick_UnlockGameplay_1v2);
+		Assert.NotNull(RankingSingleton.antiRanking_JJC1v1);
+		Assert.Equal(7, BattleRecordSingleton.battleRecords[0].deltaCupNum);
+		PlayerGuideSingleton.tipsHelpPanel = 0;
+		PlayerGuideSingleton.b_PlayerClick_UnlockGameplay_1v2 = false;
+		RankingSingleton.antiRanking_JJC1v1 = null;
+	}
+
 	[Fact]
 	public void Records_RoundTripBetweenTheServerFormsAndTheObscuredCopies()
 	{
