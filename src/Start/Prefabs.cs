@@ -650,8 +650,9 @@ public static class Prefabs
 	// ---- lobby and room ----
 
 	/// <summary>
-	/// The lobby popup: UIPanel_Lobby with its Photon manager, and the room panel (seats, mode,
-	/// room chat, friends to invite), each Photon manager with a PhotonView of its own.
+	/// The lobby popup: UIPanel_Lobby with its Photon manager, the room panel (seats, mode,
+	/// room chat, friends to invite, lobby screen), each Photon manager with a PhotonView of its own,
+	/// and the watch window.
 	/// </summary>
 	public static GameObject Lobby()
 	{
@@ -698,6 +699,24 @@ public static class Prefabs
 			friends.scroller = Scroller(friends.gameObject);
 			friends.cellViewPrefab = Template<FriendListBattleSlotCellView>(friends.gameObject, "cellViewPrefab");
 			position.manager.friendpanel = friends;
+
+			// The room's lobby screen (status, timers) with the cheat build's mode switches.
+			UI_LobbyMain lobbyMain = Child<UI_LobbyMain>(room);
+			lobbyMain.roommanager = lobbyMain.gameObject.AddComponent<JoinRoomManager>();
+			lobbyMain.txt_JJCTicket = Grouped<Text>(lobbyMain.gameObject, "txt_JJCTicket");
+			lobbyMain.button_Back = Child<Button>(lobbyMain.gameObject, "button_Back").gameObject;
+			lobbyMain.button_Back.GetComponent<Button>().onClick.AddListener(lobbyMain.BttnClick_BackToHome);
+			Child<Button>(lobbyMain.gameObject, "button_ForceRENBEVIA").onClick.AddListener(lobbyMain.BttnClick_ForceRENBEVIA);
+			Child<Button>(lobbyMain.gameObject, "button_ForceEscort").onClick.AddListener(lobbyMain.BttnClick_ForceEscort);
+			Child<Button>(lobbyMain.gameObject, "button_ForcePennon").onClick.AddListener(lobbyMain.BttnClick_ForcePennon);
+			Child<Button>(lobbyMain.gameObject, "button_ForceLoadLevel").onClick.AddListener(lobbyMain.BttnClick_ForceLoadLevel);
+
+			// The watch window: the rooms open to spectators, one row each.
+			UIMod_WatchBattle watch = Child<UIMod_WatchBattle>(p.gameObject, "mod_WatchBattle");
+			Child<Button>(watch.gameObject, "button_Refresh").onClick.AddListener(watch.BttnClick_Refresh);
+			UIItem_RoomInfo roomitem = Template<UIItem_RoomInfo>(watch.gameObject, "roomitem");
+			roomitem.gameObject.AddComponent<Button>().onClick.AddListener(roomitem.BttnClick_Watch);
+			watch.roomitem = roomitem.gameObject;
 		});
 	}
 

@@ -45,6 +45,13 @@ public static class SceneSetup_MainMenu
 		info.stars = Prefabs.Slots(info.panel_Stars, "star", 3);
 		info.PanelTips_PlayerLevelUp = Prefabs.PlayerLevelUp();
 		info.animGetNew = Prefabs.FlyingIcon();
+		// The cheat build's test buttons, which the header shows when cheats are on.
+		info.cheatButton_ReleaseAll = Prefabs.Child<Button>(info.gameObject, "cheatButton_ReleaseAll").gameObject;
+		info.cheatButton_ReleaseAll.GetComponent<Button>().onClick.AddListener(info.BttnClick_UnlockAllHeroWeapon);
+		info.cheatButton_DeleteAll = Prefabs.Child<Button>(info.gameObject, "cheatButton_DeleteAll").gameObject;
+		info.cheatButton_DeleteAll.GetComponent<Button>().onClick.AddListener(info.BttnClick_DeleteAll);
+		info.cheatButton_LoadAILevel = Prefabs.Child<Button>(info.gameObject, "cheatButton_LoadAILevel").gameObject;
+		info.cheatButton_LoadAILevel.GetComponent<Button>().onClick.AddListener(info.BttnClick_LoadAILevel);
 
 		// ---- what opens by itself ----
 		UIPanel_MainMenuTips tips = Prefabs.Child<UIPanel_MainMenuTips>(canvas);

@@ -135,6 +135,43 @@ public class BattleLobbyTests
 		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
 	}
 
+	// Jobs 35 and 73: the room's cheat switch forces escort on the room; without cheats it does nothing.
+	[Fact]
+	public void LobbyCheat_ForceEscort_ChangesTheRoomOnlyWithCheats()
+	{
+		TugRoom();
+		Assert.Equal("", EngineHost.Command("click button_ForceEscort"));
+		Assert.Equal(BattleNameType.Friend_3v3, PUNSingleton.selectedGamePlay.battlenameType);
+		GamePlaySingleton.enableCheat = true;
+		EngineHost.Command("click button_ForceEscort");
+		GamePlaySingleton.enableCheat = false;
+		Assert.Equal(BattleNameType.Cup_3v3, PUNSingleton.selectedGamePlay.battlenameType);
+		Assert.Equal((int)BattleNameType.Cup_3v3, PhotonNetwork.room.customProperties["ty"]);
+		Assert.Contains(PUNSingleton.selectedMapName, GameFixture.Gm.battlefieldBase.Battle_Escort_3V3.levelName);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	// Job 41: the lobby's watch window lists the rooms open to spectators ("tv", set by a battle in watch mode);
+	// a row loads its room's map in watch mode.
+	[Fact]
+	public void WatchWindow_ListsTheWatchableRooms_AndARowWatchesOne()
+	{
+		TugRoom();
+		UIMod_WatchBattle watch = GameFixture.Find<UIMod_WatchBattle>();
+		Assert.DoesNotContain(watch.GetComponentsInChildren<UIItem_RoomInfo>(), i => i.gameObject.activeSelf);
+		PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "tv", "true" } });
+		PhotonNetwork.room.SetPropertiesListedInLobby(new string[] { "ty", "gt", "mp", "mn", "tv" });
+		watch.BttnClick_Refresh();
+		UIItem_RoomInfo row = System.Array.Find(watch.GetComponentsInChildren<UIItem_RoomInfo>(), i => i.gameObject.activeSelf);
+		Assert.Equal(PhotonNetwork.room.name, row.txt_RoomName.text);
+		row.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineHost.Step(2);
+		Assert.True(PUNSingleton.b_WatchBattleMode);
+		Assert.Equal(row.txt_RoomName.text, PUNSingleton.WatchBattleRoomName);
+		Assert.Equal("PVP_Escort_01", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		PUNSingleton.b_WatchBattleMode = false;
+	}
+
 	// Job 39 past the room: a team room that never fills starts when its time (120 s a seat) runs out; the master
 	// fills the empty seats with robots, every player (a master who picked nothing gets a hero and weapons) loads the
 	// map, and the match is fought over the network.

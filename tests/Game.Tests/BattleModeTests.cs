@@ -269,4 +269,22 @@ public class BattleModeTests
 		Assert.DoesNotContain("WriteGamePlayInfo", sent);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	// Job 38: the header's AI level button shows only in the cheat build and loads the AI map with the hero taken.
+	[Fact]
+	public void CheatAILevel_ShowsWithCheats_AndPlaysTheAIMap()
+	{
+		MenuFixture.Login(loadMenu: false);
+		GamePlaySingleton.enableCheat = true;
+		MenuFixture.LoadMenu();
+		GamePlaySingleton.enableCheat = false;
+		Assert.True(GameFixture.Find<UIPanel_PlayerInfo>().cheatButton_LoadAILevel.activeSelf);
+		BattleFixture.PickHeroAndWeapons();
+		GamePlaySingleton.enableCheat = true;
+		EngineHost.Command("click cheatButton_LoadAILevel");
+		GamePlaySingleton.enableCheat = false;
+		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f), BattleFixture.Errors());
+		Assert.Equal("PVP_AI_ctf_02", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }
