@@ -77,6 +77,13 @@ public static class SceneSetup_Boot
 		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
 		forget.manager.panel = forget;
 		new GameObject("UmengController").AddComponent<UmengController>();
+		canvas.AddComponent<Canvas>();
+		// The tester's quick log-in list, which List_Top.Awake copies onto the canvas when b_openFastLogin is on.
+		UIPanel_JustForMe fastLogin = Hidden(canvas, "panel_FastLogin").AddComponent<UIPanel_JustForMe>();
+		fastLogin.uimanager = canvas.transform.Find("UIManager_LoginMenu").GetComponent<UIManager_LoginMenu>();
+		for (int i = 0; i < 2; i++)
+			Prefabs.Load("UIitem_JustForMe_" + i, Child(fastLogin.gameObject, "item_" + i).AddComponent<UIitem_JustForMe>());
+		listTop.panel_FastLogin = fastLogin.gameObject;
 	}
 
 	static GameObject Hidden(GameObject parent, string name)

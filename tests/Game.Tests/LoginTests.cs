@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -17,6 +18,24 @@ public class LoginTests
 		Assert.NotEqual(0, PlayerSingleton.player_UID);
 		Assert.False(string.IsNullOrEmpty(PlayerSingleton.player_Token));
 		Assert.NotNull(CurrencySingleton.antyScurrency);
+	}
+
+	// Job 5: with the tester's switch on, the boot copies the quick log-in list onto the canvas; an entry with no
+	// password logs in as a guest under the entry's name.
+	[Fact]
+	public void FastLogin_GuestEntry_EntersTheMenuUnderItsName()
+	{
+		GameFixture.Boot();
+		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		List_Top top = GameFixture.Find<List_Top>();
+		Assert.Null(GameFixture.Find<UIPanel_JustForMe>());
+		// The boot scene as the tester's build holds it: the switch on when List_Top wakes.
+		top.b_openFastLogin = true;
+		typeof(List_Top).GetMethod("Awake", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(top, null);
+		EngineHost.Step(1);
+		Assert.Equal("", EngineHost.Command("call UIPanel_JustForMe.BttnClick_Login Canvas/panel_FastLogin(Clone)/item_0"));
+		Assert.True(EntersTheMenu());
+		Assert.Equal("guest", PlayerSingleton.player_NickName);
 	}
 
 	/// <summary>Runs frames until the main menu scene is loaded, at most seconds.</summary>
