@@ -16,6 +16,7 @@ using UnityEngine.UI;
 public static class SceneSetup_Battle
 {
 	static readonly string[] s_OtherMaps = { "BOSS_01", "BOSS_02", "PVP_AI_ctf_01", "PVP_AI_ctf_02" };
+	static string[] s_Maps3v3;
 
 	/// <summary>
 	/// Registers a scene for each battle map, from build index firstIndex on.
@@ -26,6 +27,7 @@ public static class SceneSetup_Battle
 		Prefabs.Load("List_BattleField", table);
 		List<string> maps = new List<string>();
 		LevelNames(table.battlefieldBase, maps);
+		s_Maps3v3 = table.battlefieldBase.Battle_RENBEVIA_3V3.levelName;
 		Object.DestroyImmediate(table.gameObject);
 		foreach (string map in s_OtherMaps)
 		{
@@ -136,6 +138,13 @@ public static class SceneSetup_Battle
 		else
 		{
 			Prefabs.Child<UICanvas_JFB>(GameObject.Find("Canvas"), "UICanvas_JFB");
+			// The 3v3 deathmatch maps show the three enemies' lives.
+			if (System.Array.IndexOf(s_Maps3v3, map) >= 0)
+			{
+				UIPanel_RENBEVIA_3V3 lives = Prefabs.Child<UIPanel_RENBEVIA_3V3>(GameObject.Find("UI_PUNMain"), "panel_RENBEVIA_3V3");
+				for (int i = 0; i < lives.enemyStatus.Length; i++)
+					lives.enemyStatus[i] = Prefabs.Fill(new UIPanel_RENBEVIA_3V3_HeroDeaths(), Prefabs.Child(lives.gameObject, "enemyStatus_" + i));
+			}
 			// The bushes (GamePlayManager finds them), one a side, off the middle where the items drop.
 			for (int i = 0; i < 2; i++)
 				Prefabs.Child<SceneProp_CaoControl>(main, "Cao_" + i).transform.position = new Vector3(i * 16f - 8f, 0f, 12f);

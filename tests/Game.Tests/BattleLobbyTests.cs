@@ -172,6 +172,24 @@ public class BattleLobbyTests
 		PUNSingleton.b_WatchBattleMode = false;
 	}
 
+	// Job 36: a friend room set to deathmatch plays a 3v3 map, whose panel shows the three enemies' lives.
+	[Fact]
+	public void FriendRoom_Deathmatch_ShowsTheEnemiesLives()
+	{
+		TugRoom();
+		UIMod_BattleType battleType = GameFixture.Find<UIMod_BattleType>();
+		battleType.dropdown_BattleType.value = 0;
+		battleType.OnInputField_EndEdited();
+		EngineHost.Step(6 * 120 + 5, 1f);
+		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 30f), BattleFixture.Errors());
+		Assert.Equal("PVP_AI_ctf_03", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		EngineHost.Step(2);
+		UIPanel_RENBEVIA_3V3 lives = GameFixture.Find<UIPanel_RENBEVIA_3V3>();
+		Assert.Equal(3, lives.enemys.Count);
+		Assert.All(lives.enemyStatus, e => Assert.Equal("3", e.txt_LifeNum.text));
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
 	// Job 39 past the room: a team room that never fills starts when its time (120 s a seat) runs out; the master
 	// fills the empty seats with robots, every player (a master who picked nothing gets a hero and weapons) loads the
 	// map, and the match is fought over the network.
