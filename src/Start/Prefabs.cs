@@ -700,6 +700,12 @@ public static class Prefabs
 			friends.cellViewPrefab = Template<FriendListBattleSlotCellView>(friends.gameObject, "cellViewPrefab");
 			position.manager.friendpanel = friends;
 
+			// The room's channel on Photon Chat, named after the room.
+			RoomChatSlotController roomChat = Child<RoomChatSlotController>(room, "RoomChatSlotController");
+			roomChat.m_scroller = Scroller(roomChat.gameObject);
+			roomChat.chatCellView = Template<ChatSlotCellView>(roomChat.gameObject, "chatCellView");
+			Child<Button>(roomChat.gameObject, "button_Send").onClick.AddListener(roomChat.Bttn_SendFriendMessage);
+
 			// The room's lobby screen (status, timers) with the cheat build's mode switches.
 			UI_LobbyMain lobbyMain = Child<UI_LobbyMain>(room);
 			lobbyMain.roommanager = lobbyMain.gameObject.AddComponent<JoinRoomManager>();
@@ -1095,6 +1101,8 @@ public static class Prefabs
 		machine._slotControllers = SlotController(machine.gameObject, 1);
 		machine._scroller = machine._slotControllers.scroller;
 		machine.audioClips = new AudioClip[0];
+		// The machine plays its own sounds: the menu's music fades while it is open.
+		machine.gameObject.AddComponent<MuteBackgroundMusic>();
 		machine.chestPanel = ChestDrop();
 		machine.tips_notEnoughCoin = NotEnoughCoin();
 		machine.tips_notEnoughDiamond = NotEnoughDiamond();
@@ -1336,7 +1344,12 @@ public static class Prefabs
 
 	public static GameObject Cheat()
 	{
-		return Window<UIPanel_Cheat>("panel_Cheat", p => p.m_pop = p.GetComponent<Popup>());
+		return Window<UIPanel_Cheat>("panel_Cheat", p =>
+		{
+			p.m_pop = p.GetComponent<Popup>();
+			// The arena test page: each arena's state and opening hours, set by hand.
+			Child<Panel_ArenaTest>(p.gameObject, "Panel_ArenaTest");
+		});
 	}
 
 	public static GameObject CareerReward() { return Tip<UIPanel_CareerReward>("panel_Reward"); }
@@ -1392,6 +1405,10 @@ public static class Prefabs
 			p.ArenaUI_1v2 = ArenaUI(p.gameObject, "ArenaUI_1v2", JJCRanklist<UIPanel_Ranking_JJC1v2>("panel_Ranklist_1v2"));
 			p.ArenaUI_2v2 = ArenaUI(p.gameObject, "ArenaUI_2v2", JJCRanklist<UIPanel_Ranking_JJC2v2>("panel_Ranklist_2v2"));
 			p.ArenaUI_Boss = ArenaUI(p.gameObject, "ArenaUI_Boss", JJCRanklist<UIPanel_Ranking_JJCBoss>("panel_Ranklist_Boss"));
+			// The arena tiers' badges, one a tier of Data/List_JJCReward.json.
+			UIPanel_JJCTier tiers = Child<UIPanel_JJCTier>(p.gameObject, "panel_JJCTier");
+			tiers.txt_S = Children<Text>(tiers.gameObject, "txt_S", 5);
+			tiers.img_Icon = Children<Image>(tiers.gameObject, "img_Icon", 5);
 		});
 	}
 

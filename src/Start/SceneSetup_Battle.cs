@@ -192,6 +192,8 @@ public static class SceneSetup_Battle
 
 		Camera();
 		gameplay.UI_Main = Canvas();
+		// The mode being played, taken when the map starts (an offline device gets the disconnect notice).
+		Prefabs.Child<Serve_RefreshCurrentPlayMode>(main, "Serve_RefreshCurrentPlayMode");
 		return gameplay;
 	}
 
@@ -255,6 +257,10 @@ public static class SceneSetup_Battle
 		escape.button_RemoveMode = Prefabs.Objects(escape.gameObject, "button_RemoveMode", 6, false);
 		ui.panel_Escape = escape;
 
+		// The match's time left, pulsing then red near the end.
+		UIPanel_CountDownPanel countDown = Prefabs.Child<UIPanel_CountDownPanel>(go, "panel_CountDown");
+		countDown.countDownTimeGrp = Prefabs.Child<Tweener>(countDown.gameObject, "countDownTimeGrp").gameObject;
+		countDown.countDownTime = Prefabs.Child<Text>(countDown.countDownTimeGrp, "countDownTime");
 		UIPanel_BossHP boss = Prefabs.Child<UIPanel_BossHP>(go, "panel_Boss", false);
 		boss.e_slider = new EscortUISlider[] { Slider(boss.gameObject, "e_slider_0") };
 		ui.panel_Boss = boss.gameObject;

@@ -70,6 +70,7 @@ public static class SceneSetup_Boot
 		account.panel_PublicMessage.AddComponent<UIPanel_PublicMessage>();
 		account.panel_ImportantMessage = Hidden(canvas, "panel_ImportantMessage");
 		account.panel_ImportantMessage.AddComponent<UIPanel_ImportantMessage>();
+		Hidden(canvas, "panel_PublicNormalMessage").AddComponent<UIPanel_PublicNormalMessage>();
 		account.signPanel = Hidden(canvas, "signPanel").AddComponent<UIPanel_GuestToFormal>();
 		account.signPanel.uimenumain = account;
 		Prefabs.Load("ServeMain_InnerTest", new GameObject("ServeMain_InnerTest").AddComponent<ServeMain_InnerTest>());
@@ -84,6 +85,9 @@ public static class SceneSetup_Boot
 		for (int i = 0; i < 2; i++)
 			Prefabs.Load("UIitem_JustForMe_" + i, Child(fastLogin.gameObject, "item_" + i).AddComponent<UIitem_JustForMe>());
 		listTop.panel_FastLogin = fastLogin.gameObject;
+		// The cheat build's RabbitMQ test panel, whose status the message distributor writes.
+		if (listTop.enableCheat)
+			new GameObject("RabbitMQConnectTest").AddComponent<RabbitMQConnectTest>();
 	}
 
 	static GameObject Hidden(GameObject parent, string name)
@@ -139,6 +143,8 @@ public static class SceneSetup_Boot
 		anticheat.tips_DoNotCheat = EngineHost.CreatePrefab("tips_DoNotCheat");
 		anticheat.tips_DoNotCheat.AddComponent<Popup>();
 		anticheat.tips_DoNotCheat.AddComponent<UITips_DoNotCheat>();
+		// The wall-hack detector warns with the same tip.
+		prefab.AddComponent<Manager_WallHackDetector>().tips_DoNotCheat = anticheat.tips_DoNotCheat;
 		// The robots' fill for a match's empty seats, from the game manager's AI tables.
 		prefab.AddComponent<Manager_AIFillRule>().gamemanager = gamemanager;
 		// The arena (JJC) managers: sign-up, tickets, results and the ranking lists over url_jjcRankList,

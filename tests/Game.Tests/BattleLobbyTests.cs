@@ -187,6 +187,8 @@ public class BattleLobbyTests
 		UIPanel_RENBEVIA_3V3 lives = GameFixture.Find<UIPanel_RENBEVIA_3V3>();
 		Assert.Equal(3, lives.enemys.Count);
 		Assert.All(lives.enemyStatus, e => Assert.Equal("3", e.txt_LifeNum.text));
+		// The match's time left shows above.
+		Assert.Equal(PublicFunctions.Convert_Second_To_String((int)PUNSingleton.ObtotalTime - (int)PUNSingleton.ObpassTime), GameFixture.Find<UIPanel_CountDownPanel>().countDownTime.text);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 

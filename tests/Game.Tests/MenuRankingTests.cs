@@ -169,6 +169,22 @@ public class MenuRankingTests
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 	}
 
+	// Job 27: the arena hub's tier badges name each tier of the table and dim those above the best tier reached in an
+	// open arena season.
+	[Fact]
+	public void ArenaHub_TierBadges_DimTheTiersNotReached()
+	{
+		MenuFixture.Login();
+		PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking = null;
+		PlayerGameDataSingleton.GetDataToServe_GameData_JJC2v2Ranking(new ServeData_JJCRankingBase() { open = 1, maxtier = 1 });
+		Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
+		EngineHost.Step(2);
+		UIPanel_JJCTier tiers = GameFixture.Find<UIPanel_JJCTier>();
+		PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking = null;
+		Assert.Equal(GameFixture.Gm.JJCTier.JJCTiers[4].formalName, tiers.txt_S[4].text);
+		Assert.Equal(new[] { 1f, 1f, 0.4f, 0.4f, 0.4f }, tiers.img_Icon.Select(i => i.color.a));
+	}
+
 	// The menu finds a new week (a new season): it reads the cup records, and the player's last-week record becomes
 	// last season while a new season starts with the stars and the brave score reset, and is written. The cup window
 	// then pays last season's reward: its skin (not taken then) and the diamonds of its best tier, written as taken.

@@ -308,6 +308,8 @@ public class MenuShopTests
 		machine.BttnClick_OpenCostCoin();
 		Assert.True(machine.panel_Running.activeSelf);
 		EngineHost.Step(45);
+		// The machine plays its own sounds: the menu's music has faded out.
+		Assert.Equal(0f, GameObject.Find("BackgroundMusic").GetComponent<AudioSource>().volume);
 
 		ChouDanSlotCellView[] rows = machine._slotControllers.GetComponentsInChildren<ChouDanSlotCellView>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
 		Assert.Equal(machine.slotMaxNum, rows.Length);
