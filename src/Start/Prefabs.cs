@@ -1330,6 +1330,10 @@ public static class Prefabs
 		return Window<UIPanel_SystemSetting>("panel_SystemSetting", p =>
 		{
 			p.tips_ConfirmExitGame = Child(p.gameObject, "tips_ConfirmExitGame_Prefab", false);
+			// The window's title, a text that follows the language chosen.
+			Language.LanguageText title = Child<Language.LanguageText>(p.gameObject, "txt_Title");
+			Load("UIPanel_SystemSetting_txt_Title", title);
+			Load("UIPanel_SystemSetting_txt_Title", title.GetComponent<Text>());
 			Child<UIPanel_SystemSetting_Language>(p.gameObject, "panel_Language");
 			Child<UIPanel_SystemSetting_Theme>(p.gameObject, "panel_Theme");
 			Child<UIPanel_SystemSetting_Voice>(p.gameObject, "panel_Voice");

@@ -281,6 +281,10 @@ public static class SceneSetup_Battle
 		ui.FinishPanel_2V2 = Prefabs.SummaryMultiplayer("FinishPanel_2V2");
 		ui.FinishPanel_3V3 = Prefabs.SummaryMultiplayer("FinishPanel_3V3");
 		ui.FinishPanel_ArenaTeam_2v2 = Prefabs.SummaryMultiplayer("FinishPanel_ArenaTeam_2v2");
+		// The arena summary's part that uploads the result to the arena ranking, with its retry.
+		UIPanel_Summary_JJC arena = Prefabs.Child<UIPanel_Summary_JJC>(ui.FinishPanel_ArenaTeam_2v2, "panel_Summary_JJC");
+		arena.summarymain = ui.FinishPanel_ArenaTeam_2v2.GetComponent<UIPanel_Summary_Multipleplayer>();
+		Prefabs.Fill(arena.gameObject);
 		ui.FinishPanel_ArenaLandlords_1v2 = ui.FinishPanel_3V3;
 		ui.FinishPanel_Career = Prefabs.SummaryCareer();
 		ui.FinishPanel_Boss = Prefabs.SummaryBoss();
