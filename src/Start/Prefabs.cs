@@ -700,12 +700,6 @@ public static class Prefabs
 			friends.cellViewPrefab = Template<FriendListBattleSlotCellView>(friends.gameObject, "cellViewPrefab");
 			position.manager.friendpanel = friends;
 
-			// The room's channel on Photon Chat, named after the room.
-			RoomChatSlotController roomChat = Child<RoomChatSlotController>(room, "RoomChatSlotController");
-			roomChat.m_scroller = Scroller(roomChat.gameObject);
-			roomChat.chatCellView = Template<ChatSlotCellView>(roomChat.gameObject, "chatCellView");
-			Child<Button>(roomChat.gameObject, "button_Send").onClick.AddListener(roomChat.Bttn_SendFriendMessage);
-
 			// The room's lobby screen (status, timers) with the cheat build's mode switches.
 			UI_LobbyMain lobbyMain = Child<UI_LobbyMain>(room);
 			lobbyMain.roommanager = lobbyMain.gameObject.AddComponent<JoinRoomManager>();

@@ -139,4 +139,24 @@ public class MenuSettingsTests
 		Assert.Equal(2, (int)write["clvl"]);
 		Assert.Equal("11", cheat.cell_hero.txt_CrrtFragment.text);
 	}
+
+	// Job 73: the cheat window's arena test page sets an arena's state and closing hour by hand.
+	[Fact]
+	public void Cheat_ArenaTestPageSetsTheArenaHours()
+	{
+		MenuFixture.Login();
+		Assert.Equal("", EngineHost.Command("click Bttn_Cheat"));
+		EngineHost.Step(1);
+		Panel_ArenaTest page = GameFixture.Find<Panel_ArenaTest>();
+		int close = GameTimeSingleton.fakeTime_CloseTime_1v1;
+		Assert.Equal(close.ToString(), page.input_1v1_CloseTime_H.text);
+		page.input_1v1_CrrtStatus.text = "1";
+		page.input_1v1_CloseTime_H.text = "23";
+		page.BttnClick_Confirm1v1();
+		Assert.Equal(23, GameTimeSingleton.fakeTime_CloseTime_1v1);
+		Assert.Equal(1, (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.open);
+		GameTimeSingleton.fakeTime_CloseTime_1v1 = close;
+		PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking = null;
+		GameTimeSingleton.RefreshArenaTime();
+	}
 }
