@@ -889,6 +889,12 @@ public static class Prefabs
 			UIItem_Grading item = Template<UIItem_Grading>(p.gameObject, "uiitemcopy");
 			item.cardcopy_H = Template<UIItem_GradingCard>(item.gameObject, "cardcopy_H");
 			item.cardcopy_W = Template<UIItem_GradingCard>(item.gameObject, "cardcopy_W");
+			// The tier's chests, one a chest reward of a tier in Data/List_CupTie.json; a card count's row hides when none.
+			foreach (UIItem_GradingEgg egg in Children<UIItem_GradingEgg>(item.gameObject, "eggItem", 4))
+			{
+				egg.txt_HeroNum = Grouped<Text>(egg.gameObject, "txt_HeroNum");
+				egg.txt_HeroOutlookNum = Grouped<Text>(egg.gameObject, "txt_HeroOutlookNum");
+			}
 			p.uiitemcopy = item;
 		});
 	}

@@ -185,6 +185,25 @@ public class MenuRankingTests
 		Assert.Equal(new[] { 1f, 1f, 0.4f, 0.4f, 0.4f }, tiers.img_Icon.Select(i => i.color.a));
 	}
 
+	// Job 28: the cup tiers window shows each tier's chests (a coin range, diamonds only when there are some).
+	[Fact]
+	public void CupGrading_EachTierShowsItsChests()
+	{
+		MenuFixture.Login();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_CupMatch>().BttnClick_OpenGradingPanel();
+		EngineHost.Step(2);
+		UIItem_GradingEgg[] eggs = GameFixture.Find<UIPanel_Grading>().GetComponentsInChildren<UIItem_GradingEgg>();
+		Assert.Equal(4 * GameFixture.Gm.cupTies.Length, eggs.Length);
+		Assert.Equal("", eggs[0].txt_Diamond.text);
+		Assert.Equal("20-40", eggs[1].txt_CoinRange.text);
+		Assert.Equal("1", eggs[1].txt_Diamond.text);
+		// A chest with no skin card hides that row.
+		Assert.False(eggs[1].txt_HeroOutlookNum.transform.parent.gameObject.activeSelf);
+		Assert.True(eggs[2].txt_HeroOutlookNum.transform.parent.gameObject.activeSelf);
+	}
+
 	// The menu finds a new week (a new season): it reads the cup records, and the player's last-week record becomes
 	// last season while a new season starts with the stars and the brave score reset, and is written. The cup window
 	// then pays last season's reward: its skin (not taken then) and the diamonds of its best tier, written as taken.
