@@ -765,8 +765,9 @@ public static class Prefabs
 	// ---- lobby and room ----
 
 	/// <summary>
-	/// The lobby popup: UIPanel_Lobby with its Photon manager, and the room panel (seats, mode,
-	/// room chat, friends to invite), each Photon manager with a PhotonView of its own.
+	/// The lobby popup: UIPanel_Lobby with its Photon manager, the room panel (seats, mode,
+	/// room chat, friends to invite, lobby screen), each Photon manager with a PhotonView of its own,
+	/// and the watch window.
 	/// </summary>
 	public static GameObject Lobby()
 	{
@@ -815,6 +816,24 @@ public static class Prefabs
 			friends.scroller = Scroller(friends.gameObject);
 			friends.cellViewPrefab = Template<FriendListBattleSlotCellView>(friends.gameObject, "cellViewPrefab");
 			position.manager.friendpanel = friends;
+
+			// The room's lobby screen (status, timers) with the cheat build's mode switches.
+			UI_LobbyMain lobbyMain = Child<UI_LobbyMain>(room);
+			lobbyMain.roommanager = lobbyMain.gameObject.AddComponent<JoinRoomManager>();
+			lobbyMain.txt_JJCTicket = Grouped<Text>(lobbyMain.gameObject, "txt_JJCTicket");
+			lobbyMain.button_Back = Child<Button>(lobbyMain.gameObject, "button_Back").gameObject;
+			lobbyMain.button_Back.GetComponent<Button>().onClick.AddListener(lobbyMain.BttnClick_BackToHome);
+			Child<Button>(lobbyMain.gameObject, "button_ForceRENBEVIA").onClick.AddListener(lobbyMain.BttnClick_ForceRENBEVIA);
+			Child<Button>(lobbyMain.gameObject, "button_ForceEscort").onClick.AddListener(lobbyMain.BttnClick_ForceEscort);
+			Child<Button>(lobbyMain.gameObject, "button_ForcePennon").onClick.AddListener(lobbyMain.BttnClick_ForcePennon);
+			Child<Button>(lobbyMain.gameObject, "button_ForceLoadLevel").onClick.AddListener(lobbyMain.BttnClick_ForceLoadLevel);
+
+			// The watch window: the rooms open to spectators, one row each.
+			UIMod_WatchBattle watch = Child<UIMod_WatchBattle>(p.gameObject, "mod_WatchBattle");
+			Child<Button>(watch.gameObject, "button_Refresh").onClick.AddListener(watch.BttnClick_Refresh);
+			UIItem_RoomInfo roomitem = Template<UIItem_RoomInfo>(watch.gameObject, "roomitem");
+			roomitem.gameObject.AddComponent<Button>().onClick.AddListener(roomitem.BttnClick_Watch);
+			watch.roomitem = roomitem.gameObject;
 		});
 	}
 
@@ -991,6 +1010,12 @@ public static class Prefabs
 			UIItem_Grading item = Template<UIItem_Grading>(p.gameObject, "uiitemcopy");
 			item.cardcopy_H = Template<UIItem_GradingCard>(item.gameObject, "cardcopy_H");
 			item.cardcopy_W = Template<UIItem_GradingCard>(item.gameObject, "cardcopy_W");
+			// The tier's chests, one a chest reward of a tier in Data/List_CupTie.json; a card count's row hides when none.
+			foreach (UIItem_GradingEgg egg in Children<UIItem_GradingEgg>(item.gameObject, "eggItem", 4))
+			{
+				egg.txt_HeroNum = Grouped<Text>(egg.gameObject, "txt_HeroNum");
+				egg.txt_HeroOutlookNum = Grouped<Text>(egg.gameObject, "txt_HeroOutlookNum");
+			}
 			p.uiitemcopy = item;
 		});
 	}
@@ -1203,6 +1228,8 @@ public static class Prefabs
 		machine._slotControllers = SlotController(machine.gameObject, 1);
 		machine._scroller = machine._slotControllers.scroller;
 		machine.audioClips = new AudioClip[0];
+		// The machine plays its own sounds: the menu's music fades while it is open.
+		machine.gameObject.AddComponent<MuteBackgroundMusic>();
 		machine.chestPanel = ChestDrop();
 		machine.tips_notEnoughCoin = NotEnoughCoin();
 		machine.tips_notEnoughDiamond = NotEnoughDiamond();
@@ -1430,6 +1457,10 @@ public static class Prefabs
 		return Window<UIPanel_SystemSetting>("panel_SystemSetting", p =>
 		{
 			p.tips_ConfirmExitGame = Child(p.gameObject, "tips_ConfirmExitGame_Prefab", false);
+			// The window's title, a text that follows the language chosen.
+			Language.LanguageText title = Child<Language.LanguageText>(p.gameObject, "txt_Title");
+			Load("UIPanel_SystemSetting_txt_Title", title);
+			Load("UIPanel_SystemSetting_txt_Title", title.GetComponent<Text>());
 			Child<UIPanel_SystemSetting_Language>(p.gameObject, "panel_Language");
 			Child<UIPanel_SystemSetting_Theme>(p.gameObject, "panel_Theme");
 			Child<UIPanel_SystemSetting_Voice>(p.gameObject, "panel_Voice");
@@ -1444,7 +1475,12 @@ public static class Prefabs
 
 	public static GameObject Cheat()
 	{
-		return Window<UIPanel_Cheat>("panel_Cheat", p => p.m_pop = p.GetComponent<Popup>());
+		return Window<UIPanel_Cheat>("panel_Cheat", p =>
+		{
+			p.m_pop = p.GetComponent<Popup>();
+			// The arena test page: each arena's state and opening hours, set by hand.
+			Child<Panel_ArenaTest>(p.gameObject, "Panel_ArenaTest");
+		});
 	}
 
 	public static GameObject CareerReward() { return Tip<UIPanel_CareerReward>("panel_Reward"); }
@@ -1500,6 +1536,10 @@ public static class Prefabs
 			p.ArenaUI_1v2 = ArenaUI(p.gameObject, "ArenaUI_1v2", JJCRanklist<UIPanel_Ranking_JJC1v2>("panel_Ranklist_1v2"));
 			p.ArenaUI_2v2 = ArenaUI(p.gameObject, "ArenaUI_2v2", JJCRanklist<UIPanel_Ranking_JJC2v2>("panel_Ranklist_2v2"));
 			p.ArenaUI_Boss = ArenaUI(p.gameObject, "ArenaUI_Boss", JJCRanklist<UIPanel_Ranking_JJCBoss>("panel_Ranklist_Boss"));
+			// The arena tiers' badges, one a tier of Data/List_JJCReward.json.
+			UIPanel_JJCTier tiers = Child<UIPanel_JJCTier>(p.gameObject, "panel_JJCTier");
+			tiers.txt_S = Children<Text>(tiers.gameObject, "txt_S", 5);
+			tiers.img_Icon = Children<Image>(tiers.gameObject, "img_Icon", 5);
 		});
 	}
 

@@ -16,6 +16,7 @@ using UnityEngine.UI;
 public static class SceneSetup_Battle
 {
 	static readonly string[] s_OtherMaps = { "BOSS_01", "BOSS_02", "PVP_AI_ctf_01", "PVP_AI_ctf_02" };
+	static string[] s_Maps3v3;
 
 	/// <summary>
 	/// Registers a scene for each battle map, from build index firstIndex on.
@@ -26,6 +27,7 @@ public static class SceneSetup_Battle
 		Prefabs.Load("List_BattleField", table);
 		List<string> maps = new List<string>();
 		LevelNames(table.battlefieldBase, maps);
+		s_Maps3v3 = table.battlefieldBase.Battle_RENBEVIA_3V3.levelName;
 		Object.DestroyImmediate(table.gameObject);
 		foreach (string map in s_OtherMaps)
 		{
@@ -136,6 +138,13 @@ public static class SceneSetup_Battle
 		else
 		{
 			Prefabs.Child<UICanvas_JFB>(GameObject.Find("Canvas"), "UICanvas_JFB");
+			// The 3v3 deathmatch maps show the three enemies' lives.
+			if (System.Array.IndexOf(s_Maps3v3, map) >= 0)
+			{
+				UIPanel_RENBEVIA_3V3 lives = Prefabs.Child<UIPanel_RENBEVIA_3V3>(GameObject.Find("UI_PUNMain"), "panel_RENBEVIA_3V3");
+				for (int i = 0; i < lives.enemyStatus.Length; i++)
+					lives.enemyStatus[i] = Prefabs.Fill(new UIPanel_RENBEVIA_3V3_HeroDeaths(), Prefabs.Child(lives.gameObject, "enemyStatus_" + i));
+			}
 			// The bushes (GamePlayManager finds them), one a side, off the middle where the items drop.
 			for (int i = 0; i < 2; i++)
 				Prefabs.Child<SceneProp_CaoControl>(main, "Cao_" + i).transform.position = new Vector3(i * 16f - 8f, 0f, 12f);
@@ -183,6 +192,8 @@ public static class SceneSetup_Battle
 
 		Camera();
 		gameplay.UI_Main = Canvas();
+		// The mode being played, taken when the map starts (an offline device gets the disconnect notice).
+		Prefabs.Child<Serve_RefreshCurrentPlayMode>(main, "Serve_RefreshCurrentPlayMode");
 		return gameplay;
 	}
 
@@ -247,6 +258,10 @@ public static class SceneSetup_Battle
 		escape.button_RemoveMode = Prefabs.Objects(escape.gameObject, "button_RemoveMode", 6, false);
 		ui.panel_Escape = escape;
 
+		// The match's time left, pulsing then red near the end.
+		UIPanel_CountDownPanel countDown = Prefabs.Child<UIPanel_CountDownPanel>(go, "panel_CountDown");
+		countDown.countDownTimeGrp = Prefabs.Child<Tweener>(countDown.gameObject, "countDownTimeGrp").gameObject;
+		countDown.countDownTime = Prefabs.Child<Text>(countDown.countDownTimeGrp, "countDownTime");
 		UIPanel_BossHP boss = Prefabs.Child<UIPanel_BossHP>(go, "panel_Boss", false);
 		boss.e_slider = new EscortUISlider[] { Slider(boss.gameObject, "e_slider_0") };
 		ui.panel_Boss = boss.gameObject;
@@ -267,6 +282,10 @@ public static class SceneSetup_Battle
 		ui.FinishPanel_2V2 = Prefabs.SummaryMultiplayer("FinishPanel_2V2");
 		ui.FinishPanel_3V3 = Prefabs.SummaryMultiplayer("FinishPanel_3V3");
 		ui.FinishPanel_ArenaTeam_2v2 = Prefabs.SummaryMultiplayer("FinishPanel_ArenaTeam_2v2");
+		// The arena summary's part that uploads the result to the arena ranking, with its retry.
+		UIPanel_Summary_JJC arena = Prefabs.Child<UIPanel_Summary_JJC>(ui.FinishPanel_ArenaTeam_2v2, "panel_Summary_JJC");
+		arena.summarymain = ui.FinishPanel_ArenaTeam_2v2.GetComponent<UIPanel_Summary_Multipleplayer>();
+		Prefabs.Fill(arena.gameObject);
 		ui.FinishPanel_ArenaLandlords_1v2 = ui.FinishPanel_3V3;
 		ui.FinishPanel_Career = Prefabs.SummaryCareer();
 		ui.FinishPanel_Boss = Prefabs.SummaryBoss();
