@@ -708,7 +708,8 @@ public static class Prefabs
 			p.panel_GroupList = groups;
 			p.panel_GroupChat = Child<UIPanel_Communication_GroupChat>(p.gameObject, "panel_GroupChat", false);
 			// The group tab, whose change calls BttnClick_GroupList with the tab itself.
-			Child<Toggle>(p.gameObject, "toggle_GroupList");
+			Toggle groupTab = Child<Toggle>(p.gameObject, "toggle_GroupList");
+			groupTab.onValueChanged.AddPersistentListener(p, "BttnClick_GroupList", groupTab);
 			p.panel_SearchFriend = Child<UIPanel_SearchFriend>(p.gameObject, "panel_SearchFriend", false);
 		});
 	}
@@ -1463,7 +1464,9 @@ public static class Prefabs
 			Load("UIPanel_SystemSetting_txt_Title", title.GetComponent<Text>());
 			Child<UIPanel_SystemSetting_Language>(p.gameObject, "panel_Language");
 			Child<UIPanel_SystemSetting_Theme>(p.gameObject, "panel_Theme");
-			Child<UIPanel_SystemSetting_Voice>(p.gameObject, "panel_Voice");
+			UIPanel_SystemSetting_Voice voice = Child<UIPanel_SystemSetting_Voice>(p.gameObject, "panel_Voice");
+			voice.scroll_Voice = Child<Scrollbar>(voice.gameObject, "scroll_Voice");
+			voice.scroll_Voice.onValueChanged.AddPersistentListener(voice, "OnSliderValueChanged");
 			UIPanel_SystemSetting_Control control = Child<UIPanel_SystemSetting_Control>(p.gameObject, "panel_Control");
 			control.switcher_AutoLock = Child<UIButtonSwitcher>(control.gameObject, "switcher_AutoLock");
 			Child<UIpanel_SystemSetting_Quality>(p.gameObject, "panel_Quality");

@@ -50,7 +50,6 @@ public class MenuSettingsTests
 	{
 		UIPanel_SystemSetting_Voice voice = OpenSettings<UIPanel_SystemSetting_Voice>();
 		voice.scroll_Voice.value = 0.25f;
-		voice.OnSliderValueChanged();
 		Assert.Equal(0.25f, AudioListener.volume);
 		Assert.Equal(0.25f, PlayerPrefs.GetFloat("m_Voice"));
 

@@ -123,9 +123,7 @@ public class MenuSocialTests
 	{
 		OpenFriends();
 		UIPanel_Communication window = GameFixture.Find<UIPanel_Communication>();
-		Toggle tab = window.transform.Find("toggle_GroupList").GetComponent<Toggle>();
-		tab.isOn = true;
-		window.BttnClick_GroupList(tab);
+		window.transform.Find("toggle_GroupList").GetComponent<Toggle>().isOn = true;
 		Assert.Equal("功能暂未开放", TipsCenterManager.instance.txt_Tips.text);
 	}
 

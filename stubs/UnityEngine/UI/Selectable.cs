@@ -97,6 +97,8 @@ namespace UnityEngine.UI
 		[SerializeField] private float m_Value;
 		[SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
+		public ScrollEvent onValueChanged { get { return m_OnValueChanged; } }
+
 		// 0..1.
 		public float value
 		{
