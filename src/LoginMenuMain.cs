@@ -15,5 +15,6 @@ public class LoginMenuMain : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        txt_VersionCode.text = ServerSingleton.m_version;
     }
 }

@@ -1,6 +1,7 @@
 using Xunit;
 
-// Job 1: boot. List_Top.Awake instantiates the RabbitMQ and game-manager prefabs and hands the tables to CC_GameManager.
+// Job 1: boot. List_Top.Awake instantiates the RabbitMQ and game-manager prefabs and hands the tables to CC_GameManager;
+// the log-in screen shows the version.
 [Collection("Engine")]
 public class BootTests
 {
@@ -16,5 +17,6 @@ public class BootTests
 		Assert.Equal(1, gm.CharacterIndex_To_ListIndex(gm.characters[1]._characterIndex));
 		Assert.Equal(-1, gm.CharacterIndex_To_ListIndex(-5));
 		Assert.Equal("local-json-key", IOHelper.key);
+		Assert.Equal(GameFixture.Find<List_Top>().m_VersionCode, GameFixture.Find<LoginMenuMain>().txt_VersionCode.text);
 	}
 }
