@@ -1256,7 +1256,12 @@ public class PlayerGameDataSingleton
 		}
 		#endregion
 		if (antiUserClaimInfo == null || antiUserClaimInfo.claims == null || antiUserClaimInfo.claims.Count < 1)
-			return;
+		{
+			// Nothing held here yet (a new start): the server's claims are taken as they are.
+			if (claimlist.Count < 1)
+				return;
+			GetAntiData_Claim(new NormalizedUserClaimInfo() { claims = claimlist });
+		}
 		antiUserClaimInfo.days = 0;
 		for (int i = 0; i < antiUserClaimInfo.claims.Count; i++)
 		{

@@ -114,8 +114,8 @@ public class RabbitMQClient:MonoBehaviour {
 
 
     /// <summary>
-    /// This reuses the stored UID and token as credentials. b_reconnect makes Connect request
-    /// ReadBaseInfo once the main connection opens.
+    /// This reuses the stored UID and token as credentials. b_reconnect makes Subscribe request
+    /// ReadBaseInfo once the new channel is made.
     /// </summary>
     public void ReConnect() {
         b_connected = false;
@@ -200,12 +200,6 @@ public class RabbitMQClient:MonoBehaviour {
                 conn.ConnectionBlocked += Conn_ConnectionBlocked;
                 conn.ConnectionShutdown += Conn_ConnectionShutdown;
                 conn.ConnectionUnblocked += Conn_ConnectionUnblocked;
-                // ReadBaseInfo is requested only after CreateConnection succeeds. If it throws,
-                // b_reconnect stays set.
-                if (b_reconnect) {
-                    RMQMessageDistributor.rabbitMQManager.ReadBaseInfo(0L, null);
-                    b_reconnect = false;
-                }
             }
             catch (Exception e) {
                 DebugMessage("try-catch error: Connect RMQ 错误", username + "\n" + e.Message);
@@ -313,6 +307,12 @@ public class RabbitMQClient:MonoBehaviour {
                 consumerTag_Chat = channel_chat.BasicConsume(privateQueueName, true, consumer_chat);
 
                 RMQMessageDistributor.rabbitMQManager.GetPing();
+                // ReadBaseInfo goes out on the new channel, once the subscription is made. If
+                // anything above throws, b_reconnect stays set.
+                if (b_reconnect) {
+                    RMQMessageDistributor.rabbitMQManager.ReadBaseInfo(0L, null);
+                    b_reconnect = false;
+                }
             }
             catch (Exception e) {
                 DebugMessage("重连未成功", e.StackTrace + "\n" + e.Message);

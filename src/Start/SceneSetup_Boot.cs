@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The boot scene (scene 0) as the scene holds it: the object "List_Top" with List_Top and the
@@ -62,6 +63,7 @@ public static class SceneSetup_Boot
 
 		// The login screens and the boot scene's other objects.
 		GameObject canvas = new GameObject("Canvas");
+		canvas.AddComponent<Canvas>();
 		Child(canvas, "LoginMenuMain").AddComponent<LoginMenuMain>();
 		new GameObject("InitialPlayerPrefs").AddComponent<InitialPlayerPrefs>();
 		Child(canvas, "UIManager_LoginMenu").AddComponent<UIManager_LoginMenu>();
@@ -73,9 +75,12 @@ public static class SceneSetup_Boot
 		account.signPanel = Hidden(canvas, "signPanel").AddComponent<UIPanel_GuestToFormal>();
 		account.signPanel.uimenumain = account;
 		Prefabs.Load("ServeMain_InnerTest", new GameObject("ServeMain_InnerTest").AddComponent<ServeMain_InnerTest>());
-		UIPanel_ForgetPassword forget = Hidden(canvas, "UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
+		// The forgotten-password window: a popup that the log-in screen's button opens (a copy each time).
+		UIPanel_ForgetPassword forget = EngineHost.CreatePrefab("UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
 		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
 		forget.manager.panel = forget;
+		Child(forget.gameObject, "button_Close").AddComponent<Button>().onClick.AddListener(forget.gameObject.AddComponent<Popup>().Close);
+		Prefabs.Opener(canvas, "Bttn_ForgetPassword", forget.gameObject);
 		new GameObject("UmengController").AddComponent<UmengController>();
 	}
 

@@ -145,6 +145,8 @@ namespace GameServer
 			string rec;
 			if (action.StartsWith("Write") && Keys.ContainsKey(rec = action.Substring(5)))
 			{
+				if (rec == "ClaimInfo")
+					CreditClaims(p, c);
 				answer(action + "Rsp", Success, Merge(p, rec, c));
 				return;
 			}
@@ -266,6 +268,22 @@ namespace GameServer
 			return items;
 		}
 
+		/// <summary>A daily sign-in claim whose status turns to 1 (signed) gives its reward: coins (rewardid 0) or diamonds
+		/// (rewardid 1) go to the base info.</summary>
+		void CreditClaims(Player p, JToken content)
+		{
+			JArray kept = Kept(p, "ClaimInfo") as JArray ?? new JArray();
+			foreach (JToken claim in content as JArray ?? new JArray(content))
+			{
+				int rewardid = (int?)claim["rewardid"] ?? -1;
+				JToken old = kept.FirstOrDefault(o => JToken.DeepEquals(o["claimid"], claim["claimid"]));
+				if ((int?)claim["rewardstatus"] != 1 || (old != null && (int?)old["rewardstatus"] == 1) || (rewardid != 0 && rewardid != 1))
+					continue;
+				string coin = rewardid == 0 ? "coin" : "diamond";
+				p.baseinfo[coin] = ((int?)p.baseinfo[coin] ?? 0) + ((int?)claim["rewardnum"] ?? 0);
+			}
+		}
+
 		/// <summary>Content {uun, psw, nickname, email, signtype}: answers {uid, token}, or null when refused.
 		/// A guest (signtype 0) is known by its device id, sent as uun.</summary>
 		JObject RegisterLogin(string action, string deviceid, JObject c)
@@ -282,8 +300,9 @@ namespace GameServer
 				return null;
 			else if (p.online && p.deviceid != deviceid)
 			{
-				// The account was in use on another device: that one is told to leave (Logout "-1").
-				JObject info = new JObject { ["uid"] = p.uid, ["deviceid"] = deviceid, ["nickname"] = (string)p.baseinfo["nickname"], ["content"] = "-1", ["subcontent"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
+				// The account was in use on another device: that one is told to leave (Logout "-1"); subcontent is the
+				// notice button's action (ActiveActionEnum name), the log-out.
+				JObject info = new JObject { ["uid"] = p.uid, ["deviceid"] = deviceid, ["nickname"] = (string)p.baseinfo["nickname"], ["content"] = "-1", ["subcontent"] = "logout" };
 				Publish(Exchange, "odd.res." + p.deviceid + "." + p.uid, Reply("Logout", Success, 0, info));
 			}
 			p.deviceid = deviceid;

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3 to 7, 9, 13 and 16 over RabbitMQ (3, 6, 7, 13 and 16 also or only over the HTTP scripts), against the game
+// Jobs 3 to 7, 9, 13, 16 and 65 over RabbitMQ (3, 6, 7, 13 and 16 also or only over the HTTP scripts), against the game
 // server stand-in (.ci/run starts it with the broker): the guest log-in registers the device's account, connects,
 // reads the player's records and enters the main menu; a signed-up account logs in again by name and password.
 [Collection("Engine")]
@@ -80,9 +80,9 @@ public class LoginTests
 		string name = SignUp("secret1");
 		GameFixture.Boot();
 		ServerSingleton.b_useRabbitMQ = false;
-		UIPanel_ForgetPassword forget = GameFixture.Find<UIManager_LoginMenu>().transform.parent.Find("UIPanel_ForgetPassword").GetComponent<UIPanel_ForgetPassword>();
-		forget.gameObject.SetActive(true);
+		Assert.Equal("", UnityEngine.EngineHost.Command("click Bttn_ForgetPassword"));
 		UnityEngine.EngineHost.Step(1);
+		UIPanel_ForgetPassword forget = GameFixture.Find<UIPanel_ForgetPassword>();
 		forget.input_Uun.text = name;
 		forget.BttnClick_SendValidationCode();
 		Assert.True(GameFixture.StepUntil(() => forget.input_ValiCode.interactable, 10f), forget.txt_Result.text);
@@ -95,7 +95,8 @@ public class LoginTests
 		forget.input_ValiCode.text = code;
 		forget.input_newPsw.text = forget.input_newPsw2.text = "secret3";
 		forget.BttnClick_ConfirmNewPsw();
-		Assert.True(GameFixture.StepUntil(() => !forget.gameObject.activeInHierarchy || PlayerSingleton.player_PSW == IOHelper.GetMd532("secret3"), 10f));
+		Assert.True(GameFixture.StepUntil(() => !forget, 10f));
+		Assert.Equal(IOHelper.GetMd532("secret3"), PlayerSingleton.player_PSW);
 
 		ServerSingleton.b_useRabbitMQ = true;
 		LogIn(name, "secret3");
@@ -115,12 +116,49 @@ public class LoginTests
 		((RabbitMQ.Client.IConnection)typeof(RabbitMQClient).GetField("conn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client)).Abort();
 		Assert.True(GameFixture.StepUntil(() => overlay.uipanel_disconnected.activeSelf, 10f));
 
-		// Reconnected, the link carries requests again: the player's record is read anew.
+		// Reconnected, the link carries requests again: the reconnect reads the player's record anew (the server's log).
+		int logged = File.ReadAllText("/tmp/gameserver.log").Length;
 		overlay.BttnClick_ReconnectRMQ();
 		Assert.True(GameFixture.StepUntil(() => client.IsConnected && !overlay.uipanel_disconnected.activeSelf, 20f));
-		PlayerSingleton.originalPlayerBaseInfo.lastlogintime = 0;
-		GameFixture.Gm.rabbitmqclientmanager.ReadBaseInfo(0L, null);
-		Assert.True(GameFixture.StepUntil(() => PlayerSingleton.originalPlayerBaseInfo.lastlogintime != 0, 10f));
+		string read = "odd.req." + PlayerSingleton.player_DeviceID + "." + PlayerSingleton.player_UID + " <- {\"action\":\"ReadBaseInfo\"";
+		Assert.True(GameFixture.StepUntil(() => File.ReadAllText("/tmp/gameserver.log").Substring(logged).Contains(read), 10f));
+	}
+
+	// Job 9: the account logs in on another device; the server tells this one, whose notice's button logs out.
+	[Fact]
+	public void LoginOnAnotherDevice_TheNoticeButtonLogsOut()
+	{
+		string name = SignUp("secret1");
+		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		GameFixture.Gm.rabbitmqclientmanager.RegisterAndLogin(name, IOHelper.GetMd532("secret1"), null, null, SignType.LocalUser, ActionEnum.Login);
+		UIMsg_NormalMessage notice = null;
+		Assert.True(GameFixture.StepUntil(() => (notice = GameFixture.Find<UIMsg_NormalMessage>()) != null, 10f));
+		Assert.Equal("退出", notice.txt_Button.text);
+		notice.BttnClick_Close();
+		Assert.True(UnityEngine.EngineHost.QuitRequested);
+	}
+
+	// Job 65 against the server: the day signed is kept there, so the next start offers no second sign-in that day, and
+	// the day's coins are in the base info that the next start reads.
+	[Fact]
+	public void SignIn_IsKeptOnTheServer_ItsCoinsArriveAtTheNextStart()
+	{
+		string name = SignUp("secret1");
+		UIPanel_SignUp panel = null;
+		Assert.True(GameFixture.StepUntil(() => (panel = GameFixture.Find<UIPanel_SignUp>()) != null, 5f));
+		AntiUserClaimDto day1 = PlayerGameDataSingleton.antiUserClaimInfo.claims[0];
+		Assert.Equal(0, (int)day1.rewardid);
+		panel.BttnClick_Sign();
+		Assert.True(GameFixture.StepUntil(() => !panel, 10f));
+
+		GameFixture.Boot();
+		PlayerGameDataSingleton.antiUserClaimInfo = null;  // a new start holds none of it
+		LogIn(name, "secret1");
+		Assert.True(EntersTheMenu());
+		UnityEngine.EngineHost.Step(5);
+		Assert.Null(GameFixture.Find<UIPanel_SignUp>());
+		Assert.Equal(1, (int)PlayerGameDataSingleton.antiUserClaimInfo.days);
+		Assert.Equal((int)day1.rewardnum, (int)CurrencySingleton.antyScurrency.coin);
 	}
 
 	// Job 16 runs over the HTTP scripts (sruid, then adfd): a signed-up player finds another by uid and asks them.
