@@ -22,7 +22,12 @@ namespace GameServer
 			new Rmq(store, Environment.GetEnvironmentVariable("RABBITMQ_HOST") ?? "127.0.0.1",
 				int.Parse(Environment.GetEnvironmentVariable("RABBITMQ_PORT") ?? "5672")).Start();
 			Console.WriteLine("game server: http://127.0.0.1:" + port + "/, RabbitMQ odd.req.#, data " + store.path);
-			Thread.Sleep(Timeout.Infinite);
+			while (true)
+			{
+				Thread.Sleep(1000);
+				lock (store)
+					store.Flush();
+			}
 		}
 	}
 }

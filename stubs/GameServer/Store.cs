@@ -1,5 +1,5 @@
-// Stand-in for the game server: what it keeps. Everything lives in memory and is written after each
-// change to <data folder>/gameserver.json, which a restart reads back.
+// Stand-in for the game server: what it keeps. Everything lives in memory and is written, at most once a
+// second after a change, to <data folder>/gameserver.json, which a restart reads back.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -103,6 +103,7 @@ namespace GameServer
 		public List<ArenaEntry> arena = new List<ArenaEntry>();
 
 		[JsonIgnore] public string path;
+		[JsonIgnore] bool changed;
 
 		public static Store Load(string folder)
 		{
@@ -113,8 +114,17 @@ namespace GameServer
 			return s;
 		}
 
+		/// <summary>Marks the store changed; Flush writes it (the whole file, too slow to write at each request).</summary>
 		public void Save()
 		{
+			changed = true;
+		}
+
+		/// <summary>Writes the store if it changed since the last write; called with the store locked.</summary>
+		public void Flush()
+		{
+			if (!changed) return;
+			changed = false;
 			File.WriteAllText(path + ".tmp", JsonConvert.SerializeObject(this, Formatting.Indented));
 			File.Move(path + ".tmp", path, true);
 		}
