@@ -104,14 +104,28 @@ public static class SceneSetup_Boot
 		canvas.rabbitmqclient = client;
 		GameObject tips = EngineHost.CreatePrefab("tips_ImportantMessage");
 		tips.AddComponent<UIMsg_ImportantMessage>().m_pop = tips.AddComponent<Popup>();
+		tips.GetComponent<UIMsg_ImportantMessage>().txt_Button = NoticeButton(tips, tips.GetComponent<UIMsg_ImportantMessage>().BttnClick_Close);
 		canvas.tips_ImportantMessage = tips;
 		tips = EngineHost.CreatePrefab("tips_NormalMessage");
 		tips.AddComponent<UIMsg_NormalMessage>().m_pop = tips.AddComponent<Popup>();
+		tips.GetComponent<UIMsg_NormalMessage>().txt_Button = NoticeButton(tips, tips.GetComponent<UIMsg_NormalMessage>().BttnClick_Close);
 		canvas.tips_NormalMessage = tips;
 
 		client.canvas_RMQ = canvas;
 		client.RMQMessageDistributor = distributor;
 		return prefab;
+	}
+
+	/// <summary>
+	/// A notice's button with its label: "确定" (OK), as the prefab holds it, until the notice's action names another.
+	/// </summary>
+	static Text NoticeButton(GameObject tips, UnityEngine.Events.UnityAction click)
+	{
+		Button button = Child(tips, "button_Close").AddComponent<Button>();
+		button.onClick.AddListener(click);
+		Text label = Child(button.gameObject, "txt_Button").AddComponent<Text>();
+		label.text = "确定";
+		return label;
 	}
 
 	static CC_GameManager GameManagerPrefab()

@@ -44,7 +44,7 @@ public class MenuMailTests
 	}
 
 	// Job 9: an important notice in the log-in's activity read holds the player on the log-in screen; an update notice's
-	// button opens its link and goes no further, a plain one's button lets the player into the menu.
+	// button opens its link and goes no further, a plain one's button (labelled OK) lets the player into the menu.
 	[Fact]
 	public void LoginNotice_HoldsTheLogInUntilRead_AnUpdateNoticeGoesNoFurther()
 	{
@@ -63,6 +63,7 @@ public class MenuMailTests
 		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[{id:4,type:7,title:'Welcome',content:'Have fun'}]"));
 		notice = GameFixture.Find<UIMsg_ImportantMessage>();
 		Assert.Equal("Welcome", notice.txt_Title.text);
+		Assert.Equal("确定", notice.txt_Button.text);
 		notice.BttnClick_Close();
 		EngineHost.Step(2);
 		Assert.Equal("ArmyChickenUI_Level_02", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
