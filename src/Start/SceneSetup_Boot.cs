@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The boot scene (scene 0) as the scene holds it: the object "List_Top" with List_Top and the
@@ -62,6 +63,7 @@ public static class SceneSetup_Boot
 
 		// The login screens and the boot scene's other objects.
 		GameObject canvas = new GameObject("Canvas");
+		canvas.AddComponent<Canvas>();
 		Child(canvas, "LoginMenuMain").AddComponent<LoginMenuMain>();
 		new GameObject("InitialPlayerPrefs").AddComponent<InitialPlayerPrefs>();
 		Child(canvas, "UIManager_LoginMenu").AddComponent<UIManager_LoginMenu>();
@@ -74,9 +76,12 @@ public static class SceneSetup_Boot
 		account.signPanel = Hidden(canvas, "signPanel").AddComponent<UIPanel_GuestToFormal>();
 		account.signPanel.uimenumain = account;
 		Prefabs.Load("ServeMain_InnerTest", new GameObject("ServeMain_InnerTest").AddComponent<ServeMain_InnerTest>());
-		UIPanel_ForgetPassword forget = Hidden(canvas, "UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
+		// The forgotten-password window: a popup that the log-in screen's button opens (a copy each time).
+		UIPanel_ForgetPassword forget = EngineHost.CreatePrefab("UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
 		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
 		forget.manager.panel = forget;
+		Child(forget.gameObject, "button_Close").AddComponent<Button>().onClick.AddListener(forget.gameObject.AddComponent<Popup>().Close);
+		Prefabs.Opener(canvas, "Bttn_ForgetPassword", forget.gameObject);
 		new GameObject("UmengController").AddComponent<UmengController>();
 		canvas.AddComponent<Canvas>();
 		// The tester's quick log-in list, which List_Top.Awake copies onto the canvas when b_openFastLogin is on.
@@ -110,14 +115,28 @@ public static class SceneSetup_Boot
 		canvas.rabbitmqclient = client;
 		GameObject tips = EngineHost.CreatePrefab("tips_ImportantMessage");
 		tips.AddComponent<UIMsg_ImportantMessage>().m_pop = tips.AddComponent<Popup>();
+		tips.GetComponent<UIMsg_ImportantMessage>().txt_Button = NoticeButton(tips, tips.GetComponent<UIMsg_ImportantMessage>().BttnClick_Close);
 		canvas.tips_ImportantMessage = tips;
 		tips = EngineHost.CreatePrefab("tips_NormalMessage");
 		tips.AddComponent<UIMsg_NormalMessage>().m_pop = tips.AddComponent<Popup>();
+		tips.GetComponent<UIMsg_NormalMessage>().txt_Button = NoticeButton(tips, tips.GetComponent<UIMsg_NormalMessage>().BttnClick_Close);
 		canvas.tips_NormalMessage = tips;
 
 		client.canvas_RMQ = canvas;
 		client.RMQMessageDistributor = distributor;
 		return prefab;
+	}
+
+	/// <summary>
+	/// A notice's button with its label: "确定" (OK), as the prefab holds it, until the notice's action names another.
+	/// </summary>
+	static Text NoticeButton(GameObject tips, UnityEngine.Events.UnityAction click)
+	{
+		Button button = Child(tips, "button_Close").AddComponent<Button>();
+		button.onClick.AddListener(click);
+		Text label = Child(button.gameObject, "txt_Button").AddComponent<Text>();
+		label.text = "确定";
+		return label;
 	}
 
 	static CC_GameManager GameManagerPrefab()
