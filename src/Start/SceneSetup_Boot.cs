@@ -80,10 +80,12 @@ public static class SceneSetup_Boot
 		UIPanel_ForgetPassword forget = EngineHost.CreatePrefab("UIPanel_ForgetPassword").AddComponent<UIPanel_ForgetPassword>();
 		forget.manager = forget.gameObject.AddComponent<Manager_ForgetPassword>();
 		forget.manager.panel = forget;
+		forget.button_sendValidcode = Child(forget.gameObject, "button_sendValidcode").AddComponent<Button>();
+		forget.button_sendValidcode.onClick.AddListener(forget.BttnClick_SendValidationCode);
+		Child(forget.gameObject, "button_Confirm").AddComponent<Button>().onClick.AddListener(forget.BttnClick_ConfirmNewPsw);
 		Child(forget.gameObject, "button_Close").AddComponent<Button>().onClick.AddListener(forget.gameObject.AddComponent<Popup>().Close);
 		Prefabs.Opener(canvas, "Bttn_ForgetPassword", forget.gameObject);
 		new GameObject("UmengController").AddComponent<UmengController>();
-		canvas.AddComponent<Canvas>();
 		// The tester's quick log-in list, which List_Top.Awake copies onto the canvas when b_openFastLogin is on.
 		UIPanel_JustForMe fastLogin = Hidden(canvas, "panel_FastLogin").AddComponent<UIPanel_JustForMe>();
 		fastLogin.uimanager = canvas.transform.Find("UIManager_LoginMenu").GetComponent<UIManager_LoginMenu>();

@@ -103,7 +103,7 @@ public class LoginTests
 		UnityEngine.EngineHost.Step(1);
 		UIPanel_ForgetPassword forget = GameFixture.Find<UIPanel_ForgetPassword>();
 		forget.input_Uun.text = name;
-		forget.BttnClick_SendValidationCode();
+		forget.button_sendValidcode.onClick.Invoke();
 		Assert.True(GameFixture.StepUntil(() => forget.input_ValiCode.interactable, 10f), forget.txt_Result.text);
 		string code = System.Text.RegularExpressions.Regex.Match(File.ReadAllText("/tmp/gameserver.log"), "validation code for " + name + " <[^>]*>: (\\d+)").Groups[1].Value;
 
@@ -113,7 +113,7 @@ public class LoginTests
 		Assert.True(GameFixture.StepUntil(() => forget.txt_Result.text == StrUtil.GetText(FileType.Common, "验证码错误"), 10f));
 		forget.input_ValiCode.text = code;
 		forget.input_newPsw.text = forget.input_newPsw2.text = "secret3";
-		forget.BttnClick_ConfirmNewPsw();
+		forget.transform.Find("button_Confirm").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		Assert.True(GameFixture.StepUntil(() => !forget, 10f));
 		Assert.Equal(IOHelper.GetMd532("secret3"), PlayerSingleton.player_PSW);
 
