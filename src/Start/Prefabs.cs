@@ -264,7 +264,6 @@ public static class Prefabs
 		PhotonView view = rig.AddComponent<PhotonView>();
 		rig.AddComponent<Rigidbody>();
 		rig.AddComponent<AudioSource>();
-		Steering(rig);
 
 		BaseRootManager root = rig.AddComponent<BaseRootManager>();
 		root.networkListener = rig.GetComponent<BaseNetworkListener>();
@@ -297,6 +296,7 @@ public static class Prefabs
 		// the hits of heroes and bosses look for; the root's Rigidbody gets its contacts.
 		GameObject body = Child(rig, "CharacterMain");
 		body.tag = "Player";
+		Steering(body);
 		root.m_CharacterMain = body.transform;
 		root.m_CollisionMain = body.AddComponent<CapsuleCollider>();
 		root.m_FacingMain = body.transform;
@@ -307,10 +307,10 @@ public static class Prefabs
 		}
 		root.effectController.m_Mesh = body.transform.GetChild(0);
 
-		GameObject turret = Child(rig, "Turret");
+		GameObject turret = Child(body, "Turret");
 		root.m_Turret = turret.transform;
 		root.turretHandler = turret.AddComponent<HeroTurretHandler>();
-		root.m_MovingTarget = Child(turret, "MovingTarget").transform;
+		root.m_MovingTarget = Child(rig, "MovingTarget").transform;
 		root.m_FiringTarget = Child(turret, "FiringTarget").transform;
 		EngineHost.LeaveEmpty(root, "m_LockingTarget");   // no target until one is chosen
 		root.effectController.HUDFollowObject = Child(rig, "HUDFollowObject");
@@ -321,6 +321,10 @@ public static class Prefabs
 		HeroWeaponLauncherGroup weaponGroup = Child<HeroWeaponLauncherGroup>(turret, "WeaponGroup");
 		weaponGroup.characterAnimHandler = Child<CharacterAnimHandler>(turret, "CharacterAnimHandler");
 		weaponGroup.gameObject.AddComponent<PhotonView>();   // in a room its id comes from the master (BaseWeaponLauncherGroup.InitialWeapon)
+		// The melee weapon the group falls back on while a gun reloads (HeroStatusController.RobotAIUpdate), off until then.
+		weaponGroup.meleeWeapon = Child<BaseWeaponLauncher>(turret, "MeleeWeapon", false);
+		weaponGroup.meleeWeapon.Missile = Bullet("MeleeBullet_" + hero._characterIndex);
+		Load("BaseWeaponLauncher", weaponGroup.meleeWeapon);
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
 		HeroSkills(root.skillController);
 		// The escape mode's three skill slots (filled by EscapeGP_AddHeroSkill).

@@ -76,8 +76,9 @@ public static class SceneSetup_Battle
 	{
 		Prefabs.BeginScene();
 		bool pve = map.StartsWith("PVE_") || map.StartsWith("BOSS_");
-		// The tug and pennon robots patrol a row a logic type (a flag): three rows; the others a row a side.
-		GamePlayManager gameplay = Build(pve ? 0 : 180, map.StartsWith("PVP_Pennon") || map.StartsWith("PVP_Escort") ? 3 : 2);
+		// The tug and pennon robots patrol a row a logic type (a flag): three rows; the others a shared row and a row a
+		// side, that a team ahead by more than 3 kills sends them to (GamePlayManager, RobotStatus_DoWhatController).
+		GamePlayManager gameplay = Build(pve ? 0 : 180, pve ? 2 : 3);
 		GameObject main = gameplay.gameObject;
 
 		if (map.StartsWith("PVP_Pennon"))

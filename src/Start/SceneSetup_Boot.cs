@@ -50,6 +50,7 @@ public static class SceneSetup_Boot
 		{
 			weapon._weaponBase.prefab = Prefabs.WeaponModel(weapon);
 			weapon._baseWeaponLauncherBase = Launcher("WeaponLauncher_" + weapon._weaponIndex, "Bullet_" + weapon._weaponIndex);
+			weapon._baseWeaponLauncherBase.WeaponIndex = weapon._weaponIndex;   // a kill's weapon (the killed-by and revenge notices)
 		}
 		foreach (BossListBase boss in listTop.List_Boss.bosses)
 		{

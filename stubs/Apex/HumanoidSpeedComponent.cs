@@ -1,5 +1,5 @@
 // Stand-in for Apex Path / Apex Steer (not served on NuGet): HumanoidSpeedComponent holds the
-// walk and run speeds.
+// walk and run speeds and the speed the unit is asked to walk at.
 using UnityEngine;
 
 namespace Apex.Steering.Components
@@ -8,10 +8,17 @@ namespace Apex.Steering.Components
 	{
 		public float walkSpeed = 3f;
 		public float runSpeed = 6f;
+		public float preferredSpeed;
 
-		// Nothing walks here, so the speed asked for is not kept.
 		public void SetPreferredSpeed(float speed)
 		{
+			preferredSpeed = speed;
+		}
+
+		/// <summary>The preferred speed, or the run speed while none was asked for.</summary>
+		public float speed
+		{
+			get { return preferredSpeed > 0f ? preferredSpeed : runSpeed; }
 		}
 	}
 }

@@ -1,9 +1,9 @@
 // Stand-in for CodeStage Anti-Cheat Toolkit 1.x (not served on NuGet): SpeedHackDetector. Each
-// second of real time it compares how far game time (Time.time) went; game time running more than
+// second of real time (Time.realtimeSinceStartup, where the frames a test steps count as passed) it
+// compares how far game time (Time.time) went; game time running more than
 // half again as fast as real time in three checks running calls the callback once, then the
 // detector stops.
 using System;
-using System.Diagnostics;
 using UnityEngine;
 
 namespace CodeStage.AntiCheat.Detectors
@@ -17,7 +17,7 @@ namespace CodeStage.AntiCheat.Detectors
 		private static SpeedHackDetector instance;
 
 		private Action onDetection;
-		private readonly Stopwatch realTime = new Stopwatch();
+		private float realTimeAtCheck;
 		private float gameTimeAtCheck;
 		private int strikes;
 
@@ -28,20 +28,20 @@ namespace CodeStage.AntiCheat.Detectors
 			instance.onDetection = callback;
 			instance.strikes = 0;
 			instance.gameTimeAtCheck = Time.time;
-			instance.realTime.Restart();
+			instance.realTimeAtCheck = Time.realtimeSinceStartup;
 		}
 
 		void Update()
 		{
 			if (onDetection == null)
 				return;
-			double real = realTime.Elapsed.TotalSeconds;
+			double real = Time.realtimeSinceStartup - realTimeAtCheck;
 			if (real < Interval)
 				return;
 			double game = Time.time - gameTimeAtCheck;
 			strikes = game > real * MaxRatio ? strikes + 1 : 0;
 			gameTimeAtCheck = Time.time;
-			realTime.Restart();
+			realTimeAtCheck = Time.realtimeSinceStartup;
 			if (strikes >= MaxStrikes)
 			{
 				Action callback = onDetection;

@@ -56,12 +56,15 @@ public class BattleControlTests
 		Assert.Same(first.background_friendKill, first.img_Background.sprite);
 		Object.DestroyImmediate(first.gameObject);
 
-		// The robot's kill of the player (by a weapon's bullet) is no first blood; the player's next kill of it is revenge.
+		// The robot's kill of the player (by a weapon's bullet) is no first blood; the player's next kill of whoever killed
+		// it last (the robots fight on meanwhile) is revenge.
 		Assert.True(BattleFixture.Until(() => robot.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
 		player.damageController.ApplyDamage_ByBullet(5000, 2, playerId, robotId, (int)PUNSingleton.takingWeaponList[0].ObIndex);
 		Assert.Null(GameFixture.Find<UIPanel_FirstBlood>());
-		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
-		robot.damageController.ApplyDamage_ByBullet(5000, 3, robotId, playerId, 0);
+		BaseRootManager killer = null;
+		Assert.True(BattleFixture.Until(() => (killer = gameplay.m_baseRoots.Find(r => r && r.playerFightStatus.playerstatus.m_PlayerName == player.playerFightStatus.playerstatus.m_LastKilledBy))
+			&& killer.characterstatus == FightingCharacterStatus.NORMAL && player.characterstatus == FightingCharacterStatus.NORMAL, 20f), BattleFixture.Errors());
+		killer.damageController.ApplyDamage_ByBullet(5000, 3, killer.playerFightStatus.playerstatus.Obm_ownerId, playerId, 0);
 		Assert.NotNull(GameFixture.Find<UIPanel_RevengeState>());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}

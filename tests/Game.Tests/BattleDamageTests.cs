@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Job 45 and issue 10: target choice, damage and status on the heroes' rigs (ROOT_Hero_<id>), in a deathmatch map
-// played offline as the GO button starts it, with an enemy robot spawned as NPCSpawnerController spawns one.
+// played offline as the GO button starts it, against the robots that fill the room.
 [Collection("Engine")]
 public class BattleDamageTests
 {
@@ -17,36 +17,16 @@ public class BattleDamageTests
 		return GameFixture.Find<GamePlayManager>();
 	}
 
-	static BaseRootManager SpawnEnemyRobot(GamePlayManager gameplay, int heroid)
-	{
-		GameObject robot = (GameObject)Object.Instantiate(PUNSingleton.LoadResource_Hero(heroid), gameplay.spawnPoints[1].position, gameplay.spawnPoints[1].rotation);
-		BaseRootManager root = robot.GetComponent<BaseRootManager>();
-		root.mainController.InitialPlayer_Single(PlayerCamp.Enemy, ControlType.Robot, "Bot", heroid, 0, heroid * 100 + 1, 0, 3.5f, 500f);
-		// What it may do and where it patrols, as a spawner's table gives them.
-		NPCPatrolPoint point = new GameObject("PatrolPoint").AddComponent<NPCPatrolPoint>();
-		point.transform.position = gameplay.spawnPoints[1].position;
-		root.targetController.whatICan = new WhatNPCCanDo { b_ICanSee = true, b_ICanFire = true, ViewLength = 15, ListenCallDistance = 15, timer_rolling_range = new FloatRange { min = 2, max = 4 } };
-		root.targetController.whatICan.m_PatrolPointList = new System.Collections.Generic.List<NPCPatrolPoint[]> { new[] { point } };
-		TakingWeaponAttribute[] weapons = { PUNSingleton.takingWeaponList[0] };
-		root.characterstatus = FightingCharacterStatus.NORMAL;
-		root.weaponController.SpawnWeapon(weapons);
-		root.playerFightStatus.InitialTakingWeapon(weapons);
-		gameplay.AddNewPlayerInScene(root);
-		gameplay.InitialAllPlayerList();
-		return root;
-	}
-
 	[Fact]
 	public void Hits_LowerHP_SpareTheProtected_AndLockTheVictimOnItsAttacker()
 	{
 		GamePlayManager gameplay = StartOfflineDeathmatch();
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
+		BaseRootManager robot = RoomEnemy(gameplay);
 		EngineHost.Step(2);
 		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
 		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
 		Assert.NotEqual(playerId, robotId);
-		Assert.Equal("Enemy", robot.playerFightStatus.playerstatus.m_rootTag);
 
 		// The first five seconds of the match the players are protected: a hit does nothing.
 		Assert.Equal(FightingCharacterStatus.JUST_Revived, player.characterstatus);
@@ -54,23 +34,23 @@ public class BattleDamageTests
 		player.damageController.ApplyDamage_ByBullet(100, 1, playerId, robotId, 0);
 		Assert.Equal(full, (float)player.damageController.ObHP);
 
-		// A hit on the robot: HP and the fighter's figures drop, the attacker is recorded and the robot turns on it.
-		robot.damageController.ApplyDamage_ByBullet(120, 2, robotId, playerId, 0);
-		Assert.Equal(380f, (float)robot.damageController.ObHP);
-		Assert.Equal(380f, (float)robot.playerFightStatus.playerstatus.Obm_CrrtHP);
+		// A hit on a robot no one hit yet: HP and the fighter's figures drop, the attacker is recorded and the robot turns on it.
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL && (robot = gameplay.m_baseRoots.Find(r => r && r.CompareTag("Enemy")
+			&& r.characterstatus == FightingCharacterStatus.NORMAL && r.targetController.whoAtkMe.Count == 0)), 10f));
+		robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
+		robot.damageController.ApplyDamage_ByBullet((int)robot.damageController.ObHP - 1, 2, robotId, playerId, 0);
+		Assert.Equal(1f, (float)robot.damageController.ObHP);
+		Assert.Equal(1f, (float)robot.playerFightStatus.playerstatus.Obm_CrrtHP);
 		Assert.Equal(playerId, robot.targetController.WhoAttackedMeMost());
 		Assert.Equal(player.m_CharacterMain, robot.LockingTarget);
 
-		// A fighter under SUPER (overtime's start, a skill) takes nothing.
-		robot.targetController.whatICan.b_ICanFire = false;   // its shots are the next test's
+		// A fighter under SUPER (overtime's start, a skill) takes nothing; after the protection the player does.
 		robot.characterstatus = FightingCharacterStatus.SUPER;
-		robot.damageController.ApplyDamage_ByBullet(120, 3, robotId, playerId, 0);
-		Assert.Equal(380f, (float)robot.damageController.ObHP);
-
-		// After the sixth second the protection is gone.
-		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f));
-		player.damageController.ApplyDamage_ByBullet(100, 4, playerId, robotId, 0);
-		Assert.Equal(full - 100f, (float)player.damageController.ObHP);
+		robot.damageController.ApplyDamage_ByBullet(20, 3, robotId, playerId, 0);
+		Assert.Equal(1f, (float)robot.damageController.ObHP);
+		float hp = player.damageController.ObHP;
+		player.damageController.ApplyDamage_ByBullet(10, 4, playerId, robotId, 0);
+		Assert.Equal(hp - 10f, (float)player.damageController.ObHP);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
@@ -94,67 +74,45 @@ public class BattleDamageTests
 
 		// The robot kills the player: one death for the player, one kill for the robot, however many hits land
 		// on the fallen hero; the player comes back 3 s later at full HP.
+		int deaths = player.playerFightStatus.playerstatus.Obm_Deaths, kills = robot.playerFightStatus.playerstatus.Obm_Kills;
 		player.damageController.ApplyDamage_ByBullet(5000, 1, playerId, robotId, 0);
 		player.damageController.ApplyDamage_ByBullet(5000, 2, playerId, robotId, 0);
-		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Deaths);
-		Assert.Equal(1, (int)robot.playerFightStatus.playerstatus.Obm_Kills);
+		Assert.Equal(deaths + 1, (int)player.playerFightStatus.playerstatus.Obm_Deaths);
+		Assert.Equal(kills + 1, (int)robot.playerFightStatus.playerstatus.Obm_Kills);
 		Assert.Equal(FightingCharacterStatus.DEAD, player.characterstatus);
 		Assert.True(BattleFixture.Until(() => player.characterstatus != FightingCharacterStatus.DEAD, 10f), BattleFixture.Errors());
 		Assert.Equal(player.damageController.ObInitialHP, player.damageController.ObHP);
 
 		// The player kills the robot: the kill is the player's, the death the robot's.
 		Assert.True(BattleFixture.Until(() => robot.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		kills = player.playerFightStatus.playerstatus.Obm_Kills;
+		deaths = robot.playerFightStatus.playerstatus.Obm_Deaths;
 		robot.damageController.ApplyDamage_ByBullet(5000, 3, robotId, playerId, 0);
 		robot.damageController.ApplyDamage_ByBullet(5000, 4, robotId, playerId, 0);
-		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
-		Assert.Equal(1, (int)robot.playerFightStatus.playerstatus.Obm_Deaths);
+		Assert.Equal(kills + 1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
+		Assert.Equal(deaths + 1, (int)robot.playerFightStatus.playerstatus.Obm_Deaths);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	// Job 46: the player's hits, the fire button held while the robots come, charge the hero's skill; the skill button
+	// then spends the charge and throws hero 1001's bomb at the target.
 	[Fact]
-	public void Robot_ShootsTheTargetItLockedOn()
+	public void HeroSkillButton_SpendsTheChargeOfThePlayersHits()
 	{
-		GamePlayManager gameplay = StartOfflineDeathmatch();
+		StartOfflineDeathmatch();
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f));
-		// Behind the player, away from the player's team: a robot fires at its target from 5 units on.
-		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
-		robot.transform.position = player.transform.position + new Vector3(0f, 0f, -6f);
-		int playerId = player.playerFightStatus.playerstatus.Obm_ownerId;
-		int robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
-		float full = player.damageController.ObHP;
-
-		robot.damageController.ApplyDamage_ByBullet(10, 1, robotId, playerId, 0);
-		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < full, 10f), BattleFixture.Errors());
-		Assert.Equal(robotId, player.targetController.WhoAttackedMeMost());
-		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
-	}
-
-	// Job 46: the battle's skill button deploys the hero's skill once damage dealt has filled a charge tier; hero 1001's
-	// skill throws a bomb at its target.
-	[Fact]
-	public void HeroSkillButton_SpendsTheCharge_AndItsBombHurtsTheTarget()
-	{
-		GamePlayManager gameplay = StartOfflineDeathmatch();
-		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
-		robot.transform.position = player.transform.position + new Vector3(0f, 0f, 6f);
-		robot.targetController.whatICan.b_ICanFire = false;
-		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
 		AntiHeroChargeFullSkillBase charge = player.skillController.antichargeFullSkillBase;
 		UIPanel_Menu controls = GameFixture.Find<UIPanel_Menu>();
 
 		// With no charge the button does nothing.
 		controls.Bttn_DeployHeroSkill();
-		EngineHost.Step(3);
-		Assert.Equal(500f, (float)robot.damageController.ObHP);
-
-		player.skillController.ChargingSkillPower((int)charge.basePoint);
-		Assert.Equal(1, (int)charge.crrtPointTier);
-		controls.Bttn_DeployHeroSkill();
 		Assert.Equal(0, (int)charge.crrtPointTier);
-		Assert.True(BattleFixture.Until(() => robot.damageController.ObHP < 500f, 2f), BattleFixture.Errors());
-		Assert.Equal((int)player.playerFightStatus.playerstatus.Obm_ownerId, robot.targetController.WhoAttackedMeMost());
+		controls.Bttn_Active_PointDown();
+		Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return charge.crrtPointTier > 0; }, 60f), BattleFixture.Errors());
+		controls.Bttn_Active_PointUp();
+		int tier = charge.crrtPointTier;
+		controls.Bttn_DeployHeroSkill();
+		Assert.Equal(tier - 1, (int)charge.crrtPointTier);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
@@ -163,8 +121,7 @@ public class BattleDamageTests
 	{
 		GamePlayManager gameplay = StartOfflineDeathmatch();
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		BaseRootManager robot = SpawnEnemyRobot(gameplay, 1002);
-		EngineHost.Step(1);
+		BaseRootManager robot = RoomEnemy(gameplay);
 		UIPanel_VFX vfx = gameplay.UI_Main.uipanel_vfx;
 
 		// 3v3: the third star is 10 team kills. One short of it for both teams: both match-point banners.

@@ -25,6 +25,7 @@ public static class BattleFixture
 		PlayerSingleton.player_UID = 5001;
 		PlayerSingleton.player_NickName = "tester";
 		PlayerSingleton.player_ShowingUserName = "tester";
+		PlayerSingleton.RefreshServeDataFromUserDto_PlayerBaseDto(new ReadUserBaseInfoDto() { uid = 5001 });
 
 		PUNSingleton.selectedGamePlay = new GamePlayBase();
 		PUNSingleton.multipleGameStatus = FightingGameStatus.NONE;

@@ -50,17 +50,28 @@ public class BattleModeTests
 		GameFixture.Log.Clear();
 	}
 
+	// Jobs 45, 47, 50 and 52: the robots walk to their targets and shoot; hits lower HP, someone dies within 60 s and the
+	// kill board counts it, first blood told; a team reaching its kills ends the match and the summary opens.
 	[Fact]
-	public void CupSingleMatch_PlaysTheDeathmatch_AndSavesTheCupResult()
+	public void CupSingleMatch_IsFoughtToItsEnd_AndSavesTheCupResult()
 	{
 		Menu();
 		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
 		GameFixture.Find<UIPanel_CupMatch>().BttnClick_SingleMatch();
 		PickAndGo();
 		Assert.StartsWith("PVP_AI_ctf", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		GamePlayManager gameplay = GameFixture.Find<GamePlayManager>();
+		UIPanel_RENBEVIA board = gameplay.UI_Main.panel_RENBEVIA;
 
-		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
-		Assert.Equal(BattleNameType.Cup_3v3, PUNSingleton.selectedGamePlay.battlenameType);
+		Assert.True(BattleFixture.Until(() => gameplay.m_baseRoots.Exists(r => r.damageController.ObHP < r.damageController.ObInitialHP), 30f), BattleFixture.Errors());
+		Assert.True(BattleFixture.Until(() => GameFixture.Find<UIPanel_FirstBlood>() != null, 60f), BattleFixture.Errors());
+		EngineHost.Step(1);
+		Assert.Equal(1, int.Parse(board.txt_friendKill.text) + int.Parse(board.txt_enemyKill.text));
+
+		BattleFixture.Sent();
+		Assert.True(BattleFixture.Until(() => GameFixture.Find<UIPanel_Summary_Presum>() != null, 240f), BattleFixture.Errors());
+		List<string> sent = BattleFixture.Sent();
+		Assert.True(int.Parse(board.txt_friendKill.text) >= 10 || int.Parse(board.txt_enemyKill.text) >= 10);
 		Assert.NotNull(PUNSingleton.crrtBattleResult);
 		Assert.Contains("UpdateBaseInfo", sent);
 		Assert.Contains("WriteCupInfo", sent);

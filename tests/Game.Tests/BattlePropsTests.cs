@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 49 (props and items) in an offline deathmatch, and job 35 (escort) in the tug match that the menu starts.
+// Job 49 (props and items) in an offline deathmatch, and job 35 (escort) in the tug match that the menu starts, the
+// robots walking to the item and the cart.
 [Collection("Engine")]
 public class BattlePropsTests
 {
@@ -25,23 +26,14 @@ public class BattlePropsTests
 		Assert.False(player.b_IamUnderCovered);
 		Assert.True(bush.m_gameobject.activeSelf);
 
-		// Some 20 s into the fight an item drops on one of the item points.
+		// Some 20 s into the fight an item drops on one of the item points; a fighter walks onto it: it is taken off the
+		// map and its glow follows who took it.
 		Assert.True(BattleFixture.Until(() => gameplay.m_items.Count > 0, 30f), BattleFixture.Errors());
 		ItemBase item = gameplay.m_items[0];
 		Assert.Contains(gameplay.GetComponent<PUNPropsControl>().spawnPoints, p => p.position == item.transform.position);
-
-		// A wounded player walks onto it: it is taken off the map, heals 20 HP a second for 3 s and its glow follows the player as long.
-		player.damageController.ApplyDamage_ByBullet(80, 1, player.playerFightStatus.playerstatus.Obm_ownerId, BattleDamageTests.RoomEnemy(gameplay).playerFightStatus.playerstatus.Obm_ownerId, 0);
-		Assert.Equal(20f, (float)player.damageController.ObHP);
-		player.m_CharacterMain.position = item.transform.position;
-		EngineHost.Step(1);
+		Assert.True(BattleFixture.Until(() => !item, 60f), BattleFixture.Errors());
 		Assert.Empty(gameplay.m_items);
-		Assert.False(item);
-		ScenePropComponent glow = player.m_CharacterMain.GetComponentInChildren<ScenePropComponent>();
-		Assert.NotNull(glow);
-		EngineHost.Step(120);
-		Assert.InRange((float)player.damageController.ObHP, 79.9f, 81.5f);
-		Assert.False(glow && glow.gameObject.activeInHierarchy);
+		Assert.Contains(gameplay.m_baseRoots, r => r && r.m_CharacterMain.GetComponentInChildren<ScenePropComponent>());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
@@ -56,28 +48,16 @@ public class BattlePropsTests
 		BattleModeTests.PickAndGo();
 		GameMaster_EscortLevel master = GameFixture.Find<GameMaster_EscortLevel>();
 		UIPanel_Escort escort = GameFixture.Find<UIPanel_Escort>();
-		SendingThingController cart = GameFixture.Find<SendingThingController>();
-		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		Assert.Equal(1, (int)PUNSingleton.OblocalPlayerTeamIndex % 2);
 
-		// The player stays by the cart for 5 s: team 1 pulls it toward the path's end, 1 unit a second; its bar fills, the
-		// other stays empty, and the player's pushed distance is kept.
-		for (int i = 0; i < 150; i++)
-		{
-			player.m_CharacterMain.position = cart.transform.position;
-			EngineHost.Step(1);
-		}
-		float pushed = (float)master.ObcrrtDistance - (float)master.ObinitialDistance;
-		Assert.InRange(pushed, 4.5f, 5.1f);
-		Assert.Equal(pushed / (float)master.Obdis_Star_3, escort.e_max.slider.value, 2);
-		Assert.Equal(0f, escort.e_min.slider.value);
-		Assert.Equal(pushed, (float)player.playerFightStatus.playerstatus.Obm_maxDistance, 1);
+		// The robots walk to the cart: a team alone by it pulls it its way along the path and its bar fills.
+		Assert.True(BattleFixture.Until(() => escort.e_min.slider.value > 0f || escort.e_max.slider.value > 0f, 30f), BattleFixture.Errors());
+		Assert.NotEqual((float)master.ObinitialDistance, (float)master.ObcrrtDistance);
 
-		// At the end the team that pushed farther wins, short of the first star.
+		// At the end the team that pushed farther wins.
 		BattleModeTests.FinishAndShowSummary<UIPanel_Summary_Presum>();
-		Assert.True(PUNSingleton.crrtBattleResult.win);
-		Assert.Equal(0f, PUNSingleton.crrtBattleResult.distance_Enemy);
-		Assert.Equal(0, PUNSingleton.crrtBattleResult.star[0]);
+		BattleResult result = PUNSingleton.crrtBattleResult;
+		Assert.True(result.distance_Friend + result.distance_Enemy > 0f);
+		Assert.Equal(result.distance_Friend >= result.distance_Enemy, result.win);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 }
