@@ -90,13 +90,18 @@ public class BattleModeTests
 		PickAndGo();
 		Assert.StartsWith("BOSS_", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-		// The boss sleeps until it is hit; then its skills (a rush with a hitbox on its body) hurt the player.
+		// The boss sleeps until it is hit (the player holds the fire button); then it comes and its skills (a rush with a
+		// hitbox on its body) hurt the player.
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
 		BaseRootManager boss = GameFixture.Find<GamePlayManager>().gamemaster_boss.baseBossManagers[0];
-		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
-		float full = player.damageController.ObHP;
-		boss.damageController.ApplyDamage_ByBullet(10, 1, boss.playerFightStatus.playerstatus.Obm_ownerId, player.playerFightStatus.playerstatus.Obm_ownerId, 0);
-		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < full, 10f), BattleFixture.Errors());
+		UIPanel_Menu controls = GameFixture.Find<UIPanel_Menu>();
+		float full = player.damageController.ObHP, bossHP = boss.damageController.ObHP;
+		EngineHost.Step(30);
+		Assert.Equal(full, (float)player.damageController.ObHP);
+		controls.Bttn_Active_PointDown();
+		Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return player.damageController.ObHP < full; }, 20f), BattleFixture.Errors());
+		controls.Bttn_Active_PointUp();
+		Assert.True(boss.damageController.ObHP < bossHP);
 
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);
@@ -127,8 +132,8 @@ public class BattleModeTests
 	}
 
 	// Job 48: the level's spawner (Data/NPCSpawnerController.json), started with the player's weapons, sends its NPC
-	// into the fight: registered with the gameplay manager on the enemy side, its death is the player's kill, and the
-	// spawner sends the next one RespawnDeltaTime (10 s) later.
+	// into the fight: registered with the gameplay manager on the enemy side, it comes to the player and shoots, its
+	// death is the player's kill, and the spawner sends the next one RespawnDeltaTime (10 s) later.
 	[Fact]
 	public void Career_SpawnerSendsItsNPCsIntoTheFight()
 	{
@@ -139,6 +144,9 @@ public class BattleModeTests
 		BaseRootManager npc = spawner.npcBaseRoots[0];
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
 		Assert.Equal("Enemy", npc.tag);
+		// It sees the player, walks up and shoots.
+		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < player.damageController.ObInitialHP, 20f), BattleFixture.Errors());
+		Assert.Equal(player.m_CharacterMain, npc.LockingTarget);
 
 		npc.damageController.ApplyDamage_ByBullet(5000, 1, npc.playerFightStatus.playerstatus.Obm_ownerId, player.playerFightStatus.playerstatus.Obm_ownerId, 0);
 		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
@@ -188,12 +196,20 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f), BattleFixture.Errors());
 		Assert.StartsWith("PVP_Escape", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-		// The player walks up to a box, opens it and takes what it holds.
+		// The player walks up to a box with the joystick, opens it and takes what it holds.
 		InteractableProp box = GameFixture.Find<InteractableProp>();
-		GamePlaySingleton.m_baseRootManager.m_CharacterMain.position = box.transform.position;
-		EngineHost.Step(2);
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		UI_PUNMain main = GameFixture.Find<UI_PUNMain>();
 		UIPanel_Escape escape = GameFixture.Find<UIPanel_Escape>();
-		Assert.True(escape.button_OpenBox.activeSelf);
+		Assert.False(escape.button_OpenBox.activeSelf);
+		main.Bttn_JoysticsOnBegin(Vector3.zero);
+		Assert.True(BattleFixture.Until(() =>
+		{
+			Vector3 way = box.transform.position - player.m_CharacterMain.position;
+			main.Bttn_JoysticsOnDrag(new Vector3(way.x, way.z, 0f) * 100f);
+			return escape.button_OpenBox.activeSelf;
+		}, 30f), BattleFixture.Errors());
+		main.Bttn_JoysticsOnEnd();
 		escape.Bttn_Click_OpenBox();
 		escape.Bttn_Click_PickUpAll();
 		Assert.True(box.m_drops.TrueForAll(d => d.ObIndex == 0));
@@ -238,6 +254,9 @@ public class BattleModeTests
 		PickAndGo();
 		Assert.StartsWith("PVP_Pennon", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+		// The robots walk to the flags: one is taken by a team that stands by it alone long enough.
+		GameMaster_PennonLevel flags = GameFixture.Find<GameMaster_PennonLevel>();
+		Assert.True(BattleFixture.Until(() => System.Array.Exists(flags.ObflagBlongFriend, f => f != 0), 90f), BattleFixture.Errors());
 
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);

@@ -49,9 +49,12 @@ public class BattlePropsTests
 		GameMaster_EscortLevel master = GameFixture.Find<GameMaster_EscortLevel>();
 		UIPanel_Escort escort = GameFixture.Find<UIPanel_Escort>();
 
-		// The robots walk to the cart: a team alone by it pulls it its way along the path and its bar fills.
+		// The robots walk to the cart: a team alone by it pulls it its way along the path, its bar fills and the tug bar
+		// moves (job 33).
+		UIPanel_Tug tug = GameFixture.Find<UIPanel_Tug>();
 		Assert.True(BattleFixture.Until(() => escort.e_min.slider.value > 0f || escort.e_max.slider.value > 0f, 30f), BattleFixture.Errors());
 		Assert.NotEqual((float)master.ObinitialDistance, (float)master.ObcrrtDistance);
+		Assert.True(tug.TugUI_Max.slider.value > 0f || tug.TugUI_Min.slider.value > 0f);
 
 		// At the end the team that pushed farther wins.
 		BattleModeTests.FinishAndShowSummary<UIPanel_Summary_Presum>();
