@@ -45,6 +45,7 @@ public class BattleModeTests
 	internal static void Menu()
 	{
 		MenuFixture.Login();
+		BattleRecordSingleton.battleRecords.Clear();   // a new player's history
 		PUNSingleton.multipleGameStatus = FightingGameStatus.NONE;
 		GamePlaySingleton.b_ConnectNetwork = false;
 		GameFixture.Log.Clear();
@@ -76,6 +77,27 @@ public class BattleModeTests
 		Assert.Contains("UpdateBaseInfo", sent);
 		Assert.Contains("WriteCupInfo", sent);
 		Assert.Contains("WriteHeroInfo", sent);
+
+		// Through the summary back to the menu: the cups and the record are kept, and the battle history lists the match.
+		int cups = PlayerSingleton.antiplayerbasedata.crrtcup;
+		Assert.True(BattleFixture.Until(() =>
+		{
+			GameFixture.Find<UIPanel_Summary_Presum>().BttnClick_Continue();
+			return GameFixture.Find<UIPanel_Summary_Multipleplayer>() != null;
+		}, 1f));
+		GameFixture.Find<UIPanel_Summary_Multipleplayer>().BttnClick_OK();
+		EngineHost.Step(2);
+		EngineHost.Command("click SceneTransition");
+		Assert.True(GameFixture.StepUntil(() => GameFixture.Find<UIPanel_Start>() != null, 5f), BattleFixture.Errors());
+		Assert.Equal(cups, (int)PlayerSingleton.antiplayerbasedata.crrtcup);
+		EngineHost.Step(2);
+		EngineHost.Command("click Bttn_PlayerProfile");
+		EngineHost.Step(2);
+		GameFixture.Find<UIPanel_PlayerProfile>().BttnClick_OpenBattleHistory();
+		EngineHost.Step(2);
+		UIItem_BattleHistoryMain row = System.Array.Find(Object.FindObjectsOfType<UIItem_BattleHistoryMain>(), r => r.dataIndex == 0);
+		Assert.Equal(PUNSingleton.crrtBattleResult.win, row.panel_Win.activeSelf);
+		Assert.StartsWith("tester  ", row.txt_Players[0].text);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
