@@ -8,7 +8,7 @@ namespace Apex.Steering.Components
 	{
 		public float walkSpeed = 3f;
 		public float runSpeed = 6f;
-		public float preferredSpeed;
+		float preferredSpeed;
 
 		public void SetPreferredSpeed(float speed)
 		{
@@ -16,7 +16,7 @@ namespace Apex.Steering.Components
 		}
 
 		/// <summary>The preferred speed, or the run speed while none was asked for.</summary>
-		public float speed
+		internal float speed
 		{
 			get { return preferredSpeed > 0f ? preferredSpeed : runSpeed; }
 		}

@@ -29,7 +29,7 @@ namespace Apex.Steering.Components
 		/// The velocity on the ground toward the current point at speed, no further than the point in
 		/// one frame; zero when every point is reached.
 		/// </summary>
-		public Vector3 Steer(float speed)
+		internal Vector3 Steer(float speed)
 		{
 			while (points.Count > 0)
 			{
