@@ -77,6 +77,24 @@ public static class BattleFixture
 		return condition();
 	}
 
+	/// <summary>
+	/// The player walks with the battle's joystick toward target until the condition holds (at most seconds of game
+	/// time), then lets the joystick go.
+	/// </summary>
+	public static bool Walk(Vector3 target, System.Func<bool> condition, float seconds = 30f)
+	{
+		UI_PUNMain main = GameFixture.Find<UI_PUNMain>();
+		main.Bttn_JoysticsOnBegin(Vector3.zero);
+		bool reached = Until(() =>
+		{
+			Vector3 way = target - GamePlaySingleton.m_baseRootManager.m_CharacterMain.position;
+			main.Bttn_JoysticsOnDrag(new Vector3(way.x, way.z, 0f) * 100f);
+			return condition();
+		}, seconds);
+		main.Bttn_JoysticsOnEnd();
+		return reached;
+	}
+
 	/// <summary>The actions of the requests sent since the last call (the RabbitMQ sender keeps each pending).</summary>
 	public static System.Collections.Generic.List<string> Sent()
 	{

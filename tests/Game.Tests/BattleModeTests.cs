@@ -220,18 +220,9 @@ public class BattleModeTests
 
 		// The player walks up to a box with the joystick, opens it and takes what it holds.
 		InteractableProp box = GameFixture.Find<InteractableProp>();
-		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
-		UI_PUNMain main = GameFixture.Find<UI_PUNMain>();
 		UIPanel_Escape escape = GameFixture.Find<UIPanel_Escape>();
 		Assert.False(escape.button_OpenBox.activeSelf);
-		main.Bttn_JoysticsOnBegin(Vector3.zero);
-		Assert.True(BattleFixture.Until(() =>
-		{
-			Vector3 way = box.transform.position - player.m_CharacterMain.position;
-			main.Bttn_JoysticsOnDrag(new Vector3(way.x, way.z, 0f) * 100f);
-			return escape.button_OpenBox.activeSelf;
-		}, 30f), BattleFixture.Errors());
-		main.Bttn_JoysticsOnEnd();
+		Assert.True(BattleFixture.Walk(box.transform.position, () => escape.button_OpenBox.activeSelf), BattleFixture.Errors());
 		escape.Bttn_Click_OpenBox();
 		escape.Bttn_Click_PickUpAll();
 		Assert.True(box.m_drops.TrueForAll(d => d.ObIndex == 0));

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 49 (props and items) in an offline deathmatch, and job 35 (escort) in the tug match that the menu starts, the
-// robots walking to the item and the cart.
+// Job 49 (props and items) in an offline deathmatch, the player walking with the joystick to the bush and the item,
+// and jobs 33 and 35 (tug bar, escort) in the tug match that the menu starts, the robots walking to the cart.
 [Collection("Engine")]
 public class BattlePropsTests
 {
@@ -16,22 +16,19 @@ public class BattlePropsTests
 
 		// Inside a bush the player is covered and the bush turns see-through for the player's team; out, it is solid again.
 		SceneProp_CaoControl bush = gameplay.m_CaoControl[0];
-		player.m_CharacterMain.position = bush.transform.position;
-		EngineHost.Step(2);
-		Assert.True(player.b_IamUnderCovered);
+		Assert.True(BattleFixture.Walk(bush.transform.position, () => player.b_IamUnderCovered), BattleFixture.Errors());
 		Assert.True(bush.g_Transparent.activeSelf);
 		Assert.False(bush.m_gameobject.activeSelf);
-		player.m_CharacterMain.position = start;
-		EngineHost.Step(2);
-		Assert.False(player.b_IamUnderCovered);
+		Assert.True(BattleFixture.Walk(start, () => !player.b_IamUnderCovered), BattleFixture.Errors());
+		EngineHost.Step(1);
 		Assert.True(bush.m_gameobject.activeSelf);
 
-		// Some 20 s into the fight an item drops on one of the item points; a fighter walks onto it: it is taken off the
-		// map and its glow follows who took it.
+		// Some 20 s into the fight an item drops on one of the item points; the player walks onto it (unless a robot is
+		// there first): it is taken off the map and its glow follows who took it.
 		Assert.True(BattleFixture.Until(() => gameplay.m_items.Count > 0, 30f), BattleFixture.Errors());
 		ItemBase item = gameplay.m_items[0];
 		Assert.Contains(gameplay.GetComponent<PUNPropsControl>().spawnPoints, p => p.position == item.transform.position);
-		Assert.True(BattleFixture.Until(() => !item, 60f), BattleFixture.Errors());
+		Assert.True(BattleFixture.Walk(item.transform.position, () => !item), BattleFixture.Errors());
 		Assert.Empty(gameplay.m_items);
 		Assert.Contains(gameplay.m_baseRoots, r => r && r.m_CharacterMain.GetComponentInChildren<ScenePropComponent>());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
