@@ -47,26 +47,59 @@ public class BattleModeTests
 	internal static void Menu()
 	{
 		MenuFixture.Login();
+		BattleRecordSingleton.battleRecords.Clear();   // a new player's history
 		PUNSingleton.multipleGameStatus = FightingGameStatus.NONE;
 		GamePlaySingleton.b_ConnectNetwork = false;
 		GameFixture.Log.Clear();
 	}
 
+	// Jobs 45, 47, 50 and 52: the robots walk to their targets and shoot; hits lower HP, someone dies within 60 s and the
+	// kill board counts it, first blood told; a team reaching its kills ends the match and the summary opens.
 	[Fact]
-	public void CupSingleMatch_PlaysTheDeathmatch_AndSavesTheCupResult()
+	public void CupSingleMatch_IsFoughtToItsEnd_AndSavesTheCupResult()
 	{
 		Menu();
 		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
 		GameFixture.Find<UIPanel_CupMatch>().BttnClick_SingleMatch();
 		PickAndGo();
 		Assert.StartsWith("PVP_AI_ctf", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		GamePlayManager gameplay = GameFixture.Find<GamePlayManager>();
+		UIPanel_RENBEVIA board = gameplay.UI_Main.panel_RENBEVIA;
 
-		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
-		Assert.Equal(BattleNameType.Cup_3v3, PUNSingleton.selectedGamePlay.battlenameType);
+		Assert.True(BattleFixture.Until(() => gameplay.m_baseRoots.Exists(r => r.damageController.ObHP < r.damageController.ObInitialHP), 30f), BattleFixture.Errors());
+		Assert.True(BattleFixture.Until(() => GameFixture.Find<UIPanel_FirstBlood>() != null, 60f), BattleFixture.Errors());
+		EngineHost.Step(1);
+		Assert.Equal(1, int.Parse(board.txt_friendKill.text) + int.Parse(board.txt_enemyKill.text));
+
+		BattleFixture.Sent();
+		Assert.True(BattleFixture.Until(() => GameFixture.Find<UIPanel_Summary_Presum>() != null, 240f), BattleFixture.Errors());
+		List<string> sent = BattleFixture.Sent();
+		Assert.True(int.Parse(board.txt_friendKill.text) >= 10 || int.Parse(board.txt_enemyKill.text) >= 10);
 		Assert.NotNull(PUNSingleton.crrtBattleResult);
 		Assert.Contains("UpdateBaseInfo", sent);
 		Assert.Contains("WriteCupInfo", sent);
 		Assert.Contains("WriteHeroInfo", sent);
+
+		// Through the summary back to the menu: the cups and the record are kept, and the battle history lists the match.
+		int cups = PlayerSingleton.antiplayerbasedata.crrtcup;
+		Assert.True(BattleFixture.Until(() =>
+		{
+			GameFixture.Find<UIPanel_Summary_Presum>().BttnClick_Continue();
+			return GameFixture.Find<UIPanel_Summary_Multipleplayer>() != null;
+		}, 1f));
+		GameFixture.Find<UIPanel_Summary_Multipleplayer>().BttnClick_OK();
+		EngineHost.Step(2);
+		EngineHost.Command("click SceneTransition");
+		Assert.True(GameFixture.StepUntil(() => GameFixture.Find<UIPanel_Start>() != null, 5f), BattleFixture.Errors());
+		Assert.Equal(cups, (int)PlayerSingleton.antiplayerbasedata.crrtcup);
+		EngineHost.Step(2);
+		EngineHost.Command("click Bttn_PlayerProfile");
+		EngineHost.Step(2);
+		GameFixture.Find<UIPanel_PlayerProfile>().BttnClick_OpenBattleHistory();
+		EngineHost.Step(2);
+		UIItem_BattleHistoryMain row = System.Array.Find(Object.FindObjectsOfType<UIItem_BattleHistoryMain>(), r => r.dataIndex == 0);
+		Assert.Equal(PUNSingleton.crrtBattleResult.win, row.panel_Win.activeSelf);
+		Assert.StartsWith("tester  ", row.txt_Players[0].text);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
@@ -81,13 +114,18 @@ public class BattleModeTests
 		PickAndGo();
 		Assert.StartsWith("BOSS_", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-		// The boss sleeps until it is hit; then its skills (a rush with a hitbox on its body) hurt the player.
+		// The boss sleeps until it is hit (the player holds the fire button); then it comes and its skills (a rush with a
+		// hitbox on its body) hurt the player.
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
 		BaseRootManager boss = GameFixture.Find<GamePlayManager>().gamemaster_boss.baseBossManagers[0];
-		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
-		float full = player.damageController.ObHP;
-		boss.damageController.ApplyDamage_ByBullet(10, 1, boss.playerFightStatus.playerstatus.Obm_ownerId, player.playerFightStatus.playerstatus.Obm_ownerId, 0);
-		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < full, 10f), BattleFixture.Errors());
+		UIPanel_Menu controls = GameFixture.Find<UIPanel_Menu>();
+		float full = player.damageController.ObHP, bossHP = boss.damageController.ObHP;
+		EngineHost.Step(30);
+		Assert.Equal(full, (float)player.damageController.ObHP);
+		controls.Bttn_Active_PointDown();
+		Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return player.damageController.ObHP < full; }, 20f), BattleFixture.Errors());
+		controls.Bttn_Active_PointUp();
+		Assert.True(boss.damageController.ObHP < bossHP);
 
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);
@@ -137,8 +175,8 @@ public class BattleModeTests
 	}
 
 	// Job 48: the level's spawner (Data/NPCSpawnerController.json), started with the player's weapons, sends its NPC
-	// into the fight: registered with the gameplay manager on the enemy side, its death is the player's kill, and the
-	// spawner sends the next one RespawnDeltaTime (10 s) later.
+	// into the fight: registered with the gameplay manager on the enemy side, it comes to the player and shoots, its
+	// death is the player's kill, and the spawner sends the next one RespawnDeltaTime (10 s) later.
 	[Fact]
 	public void Career_SpawnerSendsItsNPCsIntoTheFight()
 	{
@@ -149,6 +187,9 @@ public class BattleModeTests
 		BaseRootManager npc = spawner.npcBaseRoots[0];
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
 		Assert.Equal("Enemy", npc.tag);
+		// It sees the player, walks up and shoots.
+		Assert.True(BattleFixture.Until(() => player.damageController.ObHP < player.damageController.ObInitialHP, 20f), BattleFixture.Errors());
+		Assert.Equal(player.m_CharacterMain, npc.LockingTarget);
 
 		npc.damageController.ApplyDamage_ByBullet(5000, 1, npc.playerFightStatus.playerstatus.Obm_ownerId, player.playerFightStatus.playerstatus.Obm_ownerId, 0);
 		Assert.Equal(1, (int)player.playerFightStatus.playerstatus.Obm_Kills);
@@ -198,12 +239,11 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f), BattleFixture.Errors());
 		Assert.StartsWith("PVP_Escape", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-		// The player walks up to a box, opens it and takes what it holds.
+		// The player walks up to a box with the joystick, opens it and takes what it holds.
 		InteractableProp box = GameFixture.Find<InteractableProp>();
-		GamePlaySingleton.m_baseRootManager.m_CharacterMain.position = box.transform.position;
-		EngineHost.Step(2);
 		UIPanel_Escape escape = GameFixture.Find<UIPanel_Escape>();
-		Assert.True(escape.button_OpenBox.activeSelf);
+		Assert.False(escape.button_OpenBox.activeSelf);
+		Assert.True(BattleFixture.Walk(box.transform.position, () => escape.button_OpenBox.activeSelf), BattleFixture.Errors());
 		escape.Bttn_Click_OpenBox();
 		escape.Bttn_Click_PickUpAll();
 		Assert.True(box.m_drops.TrueForAll(d => d.ObIndex == 0));
@@ -248,6 +288,9 @@ public class BattleModeTests
 		PickAndGo();
 		Assert.StartsWith("PVP_Pennon", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal(5, AIManagerSingleton.AI.AIs.Count);
+		// The robots walk to the flags: one is taken by a team that stands by it alone long enough.
+		GameMaster_PennonLevel flags = GameFixture.Find<GameMaster_PennonLevel>();
+		Assert.True(BattleFixture.Until(() => System.Array.Exists(flags.ObflagBlongFriend, f => f != 0), 90f), BattleFixture.Errors());
 
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);
