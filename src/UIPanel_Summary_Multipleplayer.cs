@@ -35,6 +35,29 @@ public class UIPanel_Summary_Multipleplayer : MonoBehaviour
 		txt_EnemyKills.text = PUNSingleton.crrtBattleResult.allKills_Enemy.ToString();
 		ShowPlayers(friendSummaries, PUNSingleton.crrtBattleResult.friends);
 		ShowPlayers(enemySummaries, PUNSingleton.crrtBattleResult.enemy);
+
+		// A match of an arena season the player is in sends its result to the arena ranking.
+		UIPanel_Summary_JJC arena = GetComponentInChildren<UIPanel_Summary_JJC>();
+		if (arena && ArenaSeasonOpen())
+			arena.UploadJJCResult();
+	}
+
+	/// <summary>
+	/// The arena record of this match's mode is open (1), as UIPanel_Summary_JJC reads it; the
+	/// modes' own matches (the staked landlord, the daily boss) share the arena's battle names.
+	/// </summary>
+	static bool ArenaSeasonOpen()
+	{
+		ServeData_AntiJJCRankingBase season = null;
+		switch (PUNSingleton.selectedGamePlay.battlenameType)
+		{
+			case BattleNameType.Arena_1v1: season = PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking; break;
+			case BattleNameType.Arena_Landlords_1v2: season = PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking; break;
+			case BattleNameType.Arena_Team_2v2: season = PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking; break;
+			case BattleNameType.Arena_Boss_1P:
+			case BattleNameType.Arena_Boss_2P: season = PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking; break;
+		}
+		return season != null && (int)season.open == 1;
 	}
 
 	/// <summary>

@@ -282,16 +282,24 @@ public static class SceneSetup_Battle
 		ui.FinishPanel_2V2 = Prefabs.SummaryMultiplayer("FinishPanel_2V2");
 		ui.FinishPanel_3V3 = Prefabs.SummaryMultiplayer("FinishPanel_3V3");
 		ui.FinishPanel_ArenaTeam_2v2 = Prefabs.SummaryMultiplayer("FinishPanel_ArenaTeam_2v2");
-		// The arena summary's part that uploads the result to the arena ranking, with its retry.
-		UIPanel_Summary_JJC arena = Prefabs.Child<UIPanel_Summary_JJC>(ui.FinishPanel_ArenaTeam_2v2, "panel_Summary_JJC");
-		arena.summarymain = ui.FinishPanel_ArenaTeam_2v2.GetComponent<UIPanel_Summary_Multipleplayer>();
-		Prefabs.Fill(arena.gameObject);
+		// The arena summaries' part that uploads the result to the arena ranking, with its retry:
+		// the arena's 1v1, landlord 1v2 (the 3v3 panel), team 2v2 and boss matches.
+		foreach (GameObject summary in new[] { ui.FinishPanel_1V1, ui.FinishPanel_3V3, ui.FinishPanel_ArenaTeam_2v2 })
+			ArenaSummary(summary);
 		ui.FinishPanel_ArenaLandlords_1v2 = ui.FinishPanel_3V3;
 		ui.FinishPanel_Career = Prefabs.SummaryCareer();
 		ui.FinishPanel_Boss = Prefabs.SummaryBoss();
+		ArenaSummary(ui.FinishPanel_Boss);
 		ui.FinishPanel_Escape = Prefabs.SummaryEscape();
 		ui.Panel_Message = Prefabs.Message();
 		return ui;
+	}
+
+	static void ArenaSummary(GameObject summary)
+	{
+		UIPanel_Summary_JJC arena = Prefabs.Child<UIPanel_Summary_JJC>(summary, "panel_Summary_JJC");
+		arena.summarymain = summary.GetComponent<UIPanel_Summary_Multipleplayer>();
+		Prefabs.Fill(arena.gameObject);
 	}
 
 	/// <summary>

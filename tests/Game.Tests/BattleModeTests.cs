@@ -291,6 +291,32 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	// Job 27: an arena 1v1 match of a signed-up player (the arena's HTTP calls carry the account's check code): its
+	// summary sends the result to the arena ranking (uprankinfo) and the player's arena record takes the server's counts.
+	[Fact]
+	public void Arena1v1_TheSummaryUploadsTheResultToTheArenaRanking()
+	{
+		LoginTests.SignUp("secret1");
+		PUNSingleton.multipleGameStatus = FightingGameStatus.NONE;
+		GamePlaySingleton.b_ConnectNetwork = false;
+		EngineHost.Step(2);
+		Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
+		EngineHost.Step(2);
+		UIPanel_KZ_JJC hub = GameFixture.Find<UIPanel_KZ_JJC>();
+		hub.BttnClick_StartRegistJJC1v1();
+		Assert.True(GameFixture.StepUntil(() => PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking != null && !hub.panel_JJCloading.activeSelf));
+		hub.BttnClick_Start_Arena_1v1();
+		PickAndGo();
+
+		FinishAndShowSummary<UIPanel_Summary_Presum>();
+		for (int i = 0; i < 3 && GameFixture.Find<UIPanel_Summary_Presum>(); i++, EngineHost.Step(1))
+			GameFixture.Find<UIPanel_Summary_Presum>().BttnClick_Continue();
+		ServeData_AntiJJCRankingBase season = PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking;
+		Assert.True(BattleFixture.Until(() => (int)season.win + (int)season.lose == 1), BattleFixture.Errors());
+		Assert.False(GameFixture.Find<UIPanel_Summary_JJC>().panel_loadingSaveData.activeSelf);
+		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
+	}
+
 	// Job 38: the header's AI level button shows only in the cheat build and loads the AI map with the hero taken.
 	[Fact]
 	public void CheatAILevel_ShowsWithCheats_AndPlaysTheAIMap()
