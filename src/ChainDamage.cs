@@ -25,6 +25,9 @@ public class ChainDamage : DamageBase
 				{
 				 	if(_ObjectTarget[_j] != null)
 				 	{
+						 // A fighter's tag is on its rig root, which stays where it was spawned while its body walks.
+						 BaseRootManager _root = _ObjectTarget[_j].GetComponent<BaseRootManager>();
+						 if(_root && _root.m_CharacterMain) _ObjectTarget[_j] = _root.m_CharacterMain.gameObject;
 						 Vector3 _targetDir = (_ObjectTarget[_j].transform.position - transform.position).normalized;
 						 // Both vectors are unit length, so the dot product is the cosine of the
 						 // angle off forward. At 0.5, targets up to 60 degrees off forward count.

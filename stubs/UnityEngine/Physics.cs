@@ -201,7 +201,7 @@ namespace UnityEngine
 				if (tmin > tmax) { t = 0f; return false; }
 			}
 			t = tmin;
-			return true;
+			return tmin > 0f;   // nor a box it starts inside
 		}
 
 		static bool RaySphere(Vector3 o, Vector3 d, Vector3 c, float r, out float t)
@@ -209,7 +209,7 @@ namespace UnityEngine
 			Vector3 m = o - c;
 			float b = Vector3.Dot(m, d), cc = Vector3.Dot(m, m) - r * r;
 			t = 0f;
-			if (cc > 0f && b > 0f) return false;
+			if (cc <= 0f || b > 0f) return false;   // a ray starting inside a collider does not hit it (as in the engine)
 			float disc = b * b - cc;
 			if (disc < 0f) return false;
 			t = Math.Max(0f, -b - (float)Math.Sqrt(disc));

@@ -152,21 +152,31 @@ public class BattleDamageTests
 		GameFixture.Gm.StartToPlay();
 		BaseRootManager player = null;
 		Assert.True(BattleFixture.Until(() => (player = GamePlaySingleton.m_baseRootManager) && player.characterstatus == FightingCharacterStatus.NORMAL, 30f));
+		foreach (BaseRootManager robot in GameFixture.Find<GamePlayManager>().m_baseRoots)
+			if (robot != player) { robot.targetController.whatICan = new WhatNPCCanDo(); robot.movementController.DisableSteerComponent(); }   // the robots stand and hold their fire
 		UI_PUNMain main = GameFixture.Find<UI_PUNMain>();
 		UIPanel_Menu menu = GameFixture.Find<UIPanel_Menu>();
-		main.Bttn_JoysticsOnBegin(new Vector3(100f, 0f, 0f));
-		main.Bttn_JoysticsOnDrag(new Vector3(100f, 0f, 0f));
-		Assert.True(BattleFixture.Until(() => player.LockingTarget && Vector3.Distance(player.m_CharacterMain.position, player.LockingTarget.position) < 20f, 8f), BattleFixture.Errors());
+		main.Bttn_JoysticsOnBegin(Vector3.zero);
+		Assert.True(BattleFixture.Until(() =>
+		{
+			if (!player.LockingTarget) return false;
+			Vector3 way = player.LockingTarget.position - player.m_CharacterMain.position;
+			main.Bttn_JoysticsOnDrag(new Vector3(way.x, way.z, 0f) * 100f);
+			return way.magnitude < 4f;   // near enough for the chain
+		}, 10f), BattleFixture.Errors());
 		main.Bttn_JoysticsOnEnd();
 		EngineHost.Step(5);
-		Transform target = player.LockingTarget;
-		BaseDamageController enemy = target.root.GetComponent<BaseRootManager>().damageController;
+		// The robots walk, so each shot is aimed at what the player has locked on just then.
+		Transform target = null;
+		BaseDamageController enemy = null;
+		float hp = 0f;
+		System.Action aim = () => { Assert.True(BattleFixture.Until(() => player.LockingTarget, 5f)); target = player.LockingTarget; enemy = target.root.GetComponent<BaseRootManager>().damageController; hp = enemy.ObHP; };
 
-		float hp = enemy.ObHP;
 		menu.Bttn_Gun1(false);
+		aim();
 		menu.Bttn_Active_PointDown();
 		menu.Bttn_Active_PointUp();
-		TrackerBullet bubble = Object.FindObjectOfType<TrackerBullet>();
+		TrackerBullet bubble = System.Array.Find(Object.FindObjectsOfType<TrackerBullet>(), b => b.basemanager.ownerRootManager == player);   // the robots fire too
 		EngineHost.Step(2);
 		Assert.Same(target, bubble.trackerTarget);
 		Assert.True(BattleFixture.Until(() => enemy.ObHP < hp, 3f), BattleFixture.Errors());
@@ -174,16 +184,25 @@ public class BattleDamageTests
 		menu.Bttn_Gun2(false);
 		EngineHost.Step(1);
 		menu.Bttn_Active_PointDown();
+		main.Bttn_JoysticsOnBegin(Vector3.zero);
+		// Fired while walking up to the lock: the chain's rays go to the nearest enemies ahead.
+		Assert.True(BattleFixture.Until(() =>
+		{
+			aim();
+			Vector3 way = target.position - player.m_CharacterMain.position;
+			main.Bttn_JoysticsOnDrag(way.magnitude > 3f ? new Vector3(way.x, way.z, 0f) * 100f : Vector3.zero);   // not so near that the grenade next hits it at once
+			menu.Bttn_Active_Controlling(Vector3.zero);
+			return System.Array.Exists(Object.FindObjectsOfType<RayShoot>(), r => Vector3.Distance(r.AimPoint, target.position) < 1f);
+		}, 10f), BattleFixture.Errors());
+		main.Bttn_JoysticsOnEnd();
 		menu.Bttn_Active_PointUp();
-		EngineHost.Step(1);
-		Assert.Contains(Object.FindObjectsOfType<RayShoot>(), r => Vector3.Distance(r.AimPoint, target.position) < 1f);
 
-		hp = enemy.ObHP;
 		menu.Bttn_Gun3(false);
 		EngineHost.Step(1);
+		aim();
 		menu.Bttn_Active_PointDown();
 		menu.Bttn_Active_PointUp();
-		ParabolaBullet grenade = Object.FindObjectOfType<ParabolaBullet>();
+		ParabolaBullet grenade = System.Array.Find(Object.FindObjectsOfType<ParabolaBullet>(), b => b.basemanager.ownerRootManager == player);
 		Assert.True(BattleFixture.Until(() => grenade.transform.position.y > 3f, 2f));
 		Assert.True(Vector3.Distance(Object.FindObjectOfType<FX_BulletTrajectory>().transform.position, grenade.transform.position) < 0.5f);   // its trail follows it
 		Assert.True(BattleFixture.Until(() => enemy.ObHP < hp, 3f), BattleFixture.Errors());
