@@ -166,7 +166,7 @@ public class BattleDamageTests
 		}, 10f), BattleFixture.Errors());
 		main.Bttn_JoysticsOnEnd();
 		EngineHost.Step(5);
-		// The robots walk, so each shot is aimed at what the player has locked on just then.
+		// Each shot is aimed at what the player has locked on just then.
 		Transform target = null;
 		BaseDamageController enemy = null;
 		float hp = 0f;
