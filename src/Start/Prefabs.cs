@@ -327,7 +327,7 @@ public static class Prefabs
 		weaponGroup.meleeWeapon.Missile = Bullet("MeleeBullet_" + hero._characterIndex);
 		Load("BaseWeaponLauncher", weaponGroup.meleeWeapon);
 		root.skillController.skillResult = Child<SkillAttribute>(rig, "Skill");
-		HeroSkills(root.skillController);
+		HeroSkills(root.skillController, hero._characterIndex);
 		// The escape mode's three skill slots (filled by EscapeGP_AddHeroSkill).
 		root.skillController.escape_SkillResult = new SkillAttribute[3];
 		Fill(rig);
@@ -338,17 +338,27 @@ public static class Prefabs
 
 	/// <summary>
 	/// A hero's skills as its prefab holds them: the charge (Data/BaseSkillController.json), the skill
-	/// (Data/HeroSkill.json), a bomb thrown at the target, and the charge-full skill
-	/// (Data/HeroBigSkill.json).
+	/// (Data/HeroSkill.json) with what it spawns by the hero, one of each kind that SpawnExtraPrefabLocally
+	/// offers: 1002 lets a little animal out that hunts the enemies, 1003 puts up a wall at the target,
+	/// the others throw a bomb at the target; and the charge-full skill (Data/HeroBigSkill.json).
 	/// </summary>
-	static void HeroSkills(BaseSkillController skill)
+	static void HeroSkills(BaseSkillController skill, int heroId)
 	{
 		Load("BaseSkillController", skill);
 		Load("HeroSkill", skill.skillResult);
 		if (!s_SkillBomb)
 			s_SkillBomb = SkillBomb();
-		skill.skillResult._extraprefab.obj = s_SkillBomb;
-		skill.skillResult._extraprefab.obj_remote = s_SkillBomb;
+		GameObject spawned = s_SkillBomb;
+		if (heroId == 1002)
+		{
+			spawned = LittleAnimal("LittleAnimal_" + heroId);
+			skill.skillResult._extraprefab.spawn_OnSelf = true;
+			skill.skillResult._extraprefab.b_chaseTarget = true;
+		}
+		else if (heroId == 1003)
+			spawned = SkillWall("SkillWall_" + heroId);
+		skill.skillResult._extraprefab.obj = spawned;
+		skill.skillResult._extraprefab.obj_remote = spawned;
 		skill.skillResult_ChargeFull = Child<SkillAttribute>(skill.gameObject, "BigSkill");
 		Load("HeroBigSkill", skill.skillResult_ChargeFull);
 	}
@@ -363,6 +373,49 @@ public static class Prefabs
 		bomb.AddComponent<BulletBaseManager>();
 		SkillHit(bomb, "SkillBomb", 1.5f);
 		return bomb;
+	}
+
+	/// <summary>
+	/// A little animal of a hero's skill: LittleAnimalTargetHandler (Data/LittleAnimal.json) walks it (Apex) at
+	/// the nearest enemy, its Damage (the same file) hits what it runs into, and enemy bullets wear it down.
+	/// </summary>
+	static GameObject LittleAnimal(string name)
+	{
+		GameObject animal = EngineHost.CreatePrefab(name);
+		animal.AddComponent<PhotonView>();
+		Steering(animal);
+		animal.AddComponent<BulletBaseManager>();
+		SkillHit(animal, "LittleAnimal", 0.5f);
+		LittleAnimalTargetHandler handler = animal.AddComponent<LittleAnimalTargetHandler>();
+		handler.collider = animal.AddComponent<CapsuleCollider>();
+		handler.collider.isTrigger = true;
+		handler.photontransformview = animal.AddComponent<PhotonTransformView>();
+		Load("LittleAnimal", handler);
+		EngineHost.LeaveEmpty(handler, "m_Target");   // none until it picks one
+		return animal;
+	}
+
+	/// <summary>
+	/// The wall of a hero's skill: a prop of the scene (ExtraPrefabBaseHandler, Data/SkillWall.json) with a
+	/// collider, that the enemies' bullets break.
+	/// </summary>
+	static GameObject SkillWall(string name)
+	{
+		GameObject wall = EngineHost.CreatePrefab(name);
+		GameObject body = Child(wall, "Wall");
+		body.AddComponent<CapsuleCollider>();
+		Load("SkillWall", body.AddComponent<ExtraPrefabBaseHandler>());
+		Fill(wall);
+		return wall;
+	}
+
+	/// <summary>
+	/// The blast of a broken oil drum: a skill bullet (Damage, Data/SkillBomb.json) of no one's, that hurts whoever
+	/// stands by.
+	/// </summary>
+	public static GameObject DrumBlast()
+	{
+		return ScenePrefab<BulletBaseManager>("DrumBlast", p => SkillHit(p.gameObject, "SkillBomb", 3f));
 	}
 
 	/// <summary>

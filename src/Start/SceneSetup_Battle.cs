@@ -149,6 +149,19 @@ public static class SceneSetup_Battle
 			// The bushes (GamePlayManager finds them), one a side, off the middle where the items drop.
 			for (int i = 0; i < 2; i++)
 				Prefabs.Child<SceneProp_CaoControl>(main, "Cao_" + i).transform.position = new Vector3(i * 16f - 8f, 0f, 12f);
+			// The oil drums (DamageManager), one a side, under the PUNMachanismControl that sends a drum's end online:
+			// bullets wear a drum down, and it bursts into a blast that hurts whoever stands by.
+			GameObject drums = Prefabs.Child(main, "QiYouTong");
+			drums.AddComponent<PhotonView>().viewID = 3;
+			drums.AddComponent<PUNMachanismControl>();
+			for (int i = 0; i < 2; i++)
+			{
+				DamageManager drum = Prefabs.Child<DamageManager>(drums, "QiYouTong_" + i);
+				drum.objIndex = i;
+				drum.gameObject.AddComponent<CapsuleCollider>();
+				drum.ExtraPrefab = Prefabs.DrumBlast();
+				drum.transform.position = new Vector3(i * 24f - 12f, 0f, 0f);
+			}
 		}
 
 		foreach (GameObject root in new GameObject[] { main, GameObject.Find("Canvas"), GameObject.Find("CameraHandler_Main") })

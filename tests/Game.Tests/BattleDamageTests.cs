@@ -116,6 +116,51 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	// Job 46: what a hero's skill spawns, by the hero: 1002 lets out a little animal that hunts an enemy, 1003 puts
+	// up a wall (a scene prop of the caster's) that bullets break.
+	[Fact]
+	public void HeroSkill_SpawnsTheHerosLittleAnimalOrWall()
+	{
+		foreach (int heroId in new[] { 1002, 1003 })
+		{
+			BattleFixture.NewPlayer();
+			BattleFixture.PickHeroAndWeapons();
+			PUNSingleton.ObtakingHero = heroId;
+			PUNSingleton.selectedGamePlay = new GamePlayBase { battlenameType = BattleNameType.Cup_3v3, gameplayType = GamePlayType.RENBEVIA, multiPlayerType = MultiplePlayerType._3V3 };
+			PUNSingleton.maxPlayer = 6;
+			GameFixture.Gm.StartToPlay();
+			Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f));
+			BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+			UIPanel_Menu controls = GameFixture.Find<UIPanel_Menu>();
+			controls.Bttn_Active_PointDown();
+			Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return player.skillController.antichargeFullSkillBase.crrtPointTier > 0; }, 60f), BattleFixture.Errors());
+			controls.Bttn_Active_PointUp();
+			controls.Bttn_DeployHeroSkill();
+			EngineHost.Step(5);
+			if (heroId == 1002)
+			{
+				LittleAnimalTargetHandler animal = Object.FindObjectOfType<LittleAnimalTargetHandler>();
+				Assert.True(animal, BattleFixture.Errors());
+				Assert.Equal(player, animal.basemanager.ownerRootManager);
+				Assert.Contains(animal, player.objectsOnBodyController.m_littleAnimals);
+				Assert.True(animal.m_Target && animal.m_Target.root.CompareTag("Enemy"), "" + animal.m_Target);
+			}
+			else
+			{
+				ExtraPrefabBaseHandler wall = Assert.Single(player.objectsOnBodyController.m_sceneProps);
+				Assert.Equal(player.gameObject, wall.owner);
+				// The caster's own side's bullets pass; the enemy's break it.
+				BaseRootManager robot = RoomEnemy(GameFixture.Find<GamePlayManager>());
+				wall.ApplyDamage(wall.HP + 1, player);
+				Assert.True(wall.gameObject.activeInHierarchy);
+				wall.ApplyDamage(wall.HP + 1, robot);
+				EngineHost.Step(1);
+				Assert.False(wall && wall.gameObject.activeInHierarchy);
+			}
+			Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+		}
+	}
+
 	[Fact]
 	public void Deathmatch_EndsWhenATeamHasTheThirdStarsKills()
 	{

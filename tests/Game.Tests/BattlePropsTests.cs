@@ -34,6 +34,28 @@ public class BattlePropsTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	// Job 49: an oil drum of the deathmatch map takes the player's hits; when they wear it down it bursts into a blast
+	// credited to the player.
+	[Fact]
+	public void Deathmatch_AnOilDrumWornDownBurstsIntoTheShootersBlast()
+	{
+		BattleDamageTests.StartOfflineDeathmatch();
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		DamageManager drum = Object.FindObjectOfType<DamageManager>();
+		int hp = drum.HP;
+		drum.ApplyDamage(hp - 1, player);
+		EngineHost.Step(2);
+		Assert.True(drum && !drum.b_dead);
+		drum.ApplyDamage(1, player);
+		EngineHost.Step(2);
+		Assert.False(drum);
+		BulletBaseManager blast = System.Array.Find(Object.FindObjectsOfType<BulletBaseManager>(), b => b.name.StartsWith("DrumBlast"));
+		Assert.True(blast, BattleFixture.Errors());
+		Assert.Equal(player.gameObject, blast.Owner);
+		Assert.Equal(BulletDamageType.Machine, blast.damageType);
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
 	[Fact]
 	public void Escort_PushingTheCartFillsTheTeamsBar_AndTheFartherPushWins()
 	{
