@@ -1486,6 +1486,16 @@ public static class Prefabs
 			p.m_pop = p.GetComponent<Popup>();
 			// The arena test page: each arena's state and opening hours, set by hand.
 			Child<Panel_ArenaTest>(p.gameObject, "Panel_ArenaTest");
+			// The random test page: an egg's fragments shared among the cards picked (its rows and weights from
+			// Data/Test_ForRandom.json, as the first egg's card pack), and a Photon test room whose master moves
+			// the target (a scene view) with the keys and instantiates the prefab as a room object.
+			Test_ForRandom random = Child<Test_ForRandom>(p.gameObject, "Test_ForRandom");
+			Load("Test_ForRandom", random);
+			random.target = Child(random.gameObject, "target").transform;
+			random.target.gameObject.AddComponent<PhotonView>().viewID = 906;
+			random.prefab = EngineHost.CreatePrefab("Test_ForRandom_Object");
+			random.prefab.AddComponent<PhotonView>();
+			EngineHost.RegisterPrefab("Test_ForRandom_Object", random.prefab);
 		});
 	}
 

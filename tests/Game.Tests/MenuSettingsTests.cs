@@ -158,4 +158,42 @@ public class MenuSettingsTests
 		PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking = null;
 		GameTimeSingleton.RefreshArenaTime();
 	}
+
+	// Job 73: the cheat window's random test page shares each draw (5 to 10 fragments) 2:1 between two of its six cards
+	// and tallies the runs; its test room makes the prefab a room object that the keys move.
+	[Fact]
+	public void Cheat_RandomTestPageSharesTheDrawsAndMovesTheRoomObject()
+	{
+		MenuFixture.Login();
+		Assert.Equal("", EngineHost.Command("click Bttn_Cheat"));
+		EngineHost.Step(1);
+		Test_ForRandom page = GameFixture.Find<Test_ForRandom>();
+		Assert.Equal("", EngineHost.Command("call Test_ForRandom.BttnClick_Random_N"));
+		string[] last = page.txt_crrtResult.text.Trim().Split('\n');
+		Assert.Equal(2, last.Length);
+		int first = int.Parse(last[0].Split(' ')[^1]), second = int.Parse(last[1].Split(' ')[^1]);
+		Assert.InRange(first + second, 5, 10);
+		Assert.Equal((int)(2f * (first + second) / 3f), first);
+		int drops = 0, shares = 0;
+		foreach (RandomTestBase row in page.random)
+		{
+			drops += row.dropNum;
+			shares += row.resultNum;
+		}
+		Assert.InRange(drops, 500, 1000);
+		Assert.Equal(200, shares);
+		Assert.EndsWith("总计： 100      " + drops, page.txt_Summay.text);
+
+		Assert.Equal("", EngineHost.Command("call Test_ForRandom.BttnClick_CreateRoom"));
+		Assert.True(GameFixture.StepUntil(() => PhotonNetwork.inRoom));
+		EngineHost.Step(1);
+		Assert.Equal("Test_ForRandom_Object(Clone)", page.target.name);
+		float x = page.target.position.x;
+		Assert.Equal("", EngineHost.Command("key D"));
+		EngineHost.Step(1);
+		Assert.True(page.target.position.x > x);
+		page.BttnClick_LeaveRoom();
+		Assert.True(GameFixture.StepUntil(() => PhotonNetwork.connectionState == ConnectionState.Disconnected && !PhotonNetwork.inRoom));
+		Object.Destroy(page.target.gameObject);
+	}
 }
