@@ -1502,10 +1502,30 @@ public static class Prefabs
 		page.panelMain.txt_Rewards = Children<Text>(page.gameObject, "txt_Rewards", 3);
 		RankingJJCSlotController list = Child<RankingJJCSlotController>(page.gameObject, "m_SlotController");
 		list.scroller = Scroller(list.gameObject);
-		RankingJJCSlotCellView cell = Template<RankingJJCSlotCellView>(list.gameObject, "cellViewPrefab");
-		cell.img_Background = Children<Image>(cell.gameObject, "img_Background", 5);
-		list.cellViewPrefab = cell;
+		list.cellViewPrefab = RankingJJCCell(list.gameObject);
 		page.panelMain.m_SlotController = list;
+	}
+
+	/// <summary>
+	/// A row of an arena ranking list, with one background per tier band.
+	/// </summary>
+	static RankingJJCSlotCellView RankingJJCCell(GameObject list)
+	{
+		RankingJJCSlotCellView cell = Template<RankingJJCSlotCellView>(list, "cellViewPrefab");
+		cell.img_Background = Children<Image>(cell.gameObject, "img_Background", 5);
+		return cell;
+	}
+
+	/// <summary>
+	/// The 1v2 arena's page: the shared parts, and the 1v2 arena's own list (RankingJJC1v2SlotController), which
+	/// shows the 1v2 ranking held when the page opens.
+	/// </summary>
+	static void RankingJJC1v2(UIPanel_Ranking_JJC1v2 page)
+	{
+		RankingJJC(page);
+		RankingJJC1v2SlotController list = Child<RankingJJC1v2SlotController>(page.gameObject, "m_SlotController_1v2");
+		list.scroller = Scroller(list.gameObject);
+		list.cellViewPrefab = RankingJJCCell(list.gameObject);
 	}
 
 	/// <summary>
@@ -1539,7 +1559,7 @@ public static class Prefabs
 			p.panel_play = Play();
 			p.shared_UnlockAnim = FlyingIcon();
 			p.ArenaUI_1v1 = ArenaUI(p.gameObject, "ArenaUI_1v1", JJCRanklist<UIPanel_Ranking_JJC1v1>("panel_Ranklist_1v1"));
-			p.ArenaUI_1v2 = ArenaUI(p.gameObject, "ArenaUI_1v2", JJCRanklist<UIPanel_Ranking_JJC1v2>("panel_Ranklist_1v2"));
+			p.ArenaUI_1v2 = ArenaUI(p.gameObject, "ArenaUI_1v2", Window<UIPanel_Ranking_JJC1v2>("panel_Ranklist_1v2", RankingJJC1v2));
 			p.ArenaUI_2v2 = ArenaUI(p.gameObject, "ArenaUI_2v2", JJCRanklist<UIPanel_Ranking_JJC2v2>("panel_Ranklist_2v2"));
 			p.ArenaUI_Boss = ArenaUI(p.gameObject, "ArenaUI_Boss", JJCRanklist<UIPanel_Ranking_JJCBoss>("panel_Ranklist_Boss"));
 			// The arena tiers' badges, one a tier of Data/List_JJCReward.json.

@@ -7,7 +7,7 @@ using Xunit;
 // Job 24: the friend ranking, from the friends' base info the server sent (ReadFriendListWithBaseInfo).
 // Job 25: the cup arena's daily sort list, opened from the cup match window (UserSortStart, ReadUserSort, WriteUserArenaInfo).
 // Job 26: an arena (JJC) ranking page, opened from the arena window: its list from the server (getrankinfo on
-// url_jjcRankList) and its season reward.
+// url_jjcRankList) and its season reward; the 1v2 page's own list.
 // Job 28: the cup season: a new week's season, and last season's reward taken in the cup match window.
 [Collection("Engine")]
 public class MenuRankingTests
@@ -166,6 +166,32 @@ public class MenuRankingTests
 		Assert.Null(PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking);
 		Assert.Equal(0, (int)PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking.tierId);
 		Assert.Equal(1, (int)PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking.got);
+		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
+	}
+
+	// The 1v2 arena's page also holds the 1v2 arena's own list (RankingJJC1v2SlotController): once the player has
+	// signed up for the season and the tier's ranking is read, the page lists it, the player's row marked.
+	[Fact]
+	public void Arena1v2Ranking_OwnListShowsTheTiersRanking()
+	{
+		string name = LoginTests.SignUp("secret1");
+		EngineHost.Step(2);
+		Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
+		EngineHost.Step(2);
+		UIPanel_KZ_JJC hub = GameFixture.Find<UIPanel_KZ_JJC>();
+		hub.BttnClick_StartRegistJJC1v2();
+		Assert.True(GameFixture.StepUntil(() => PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking != null && !hub.panel_JJCloading.activeSelf));
+		// The sign-up puts the player alone in the list; the server's ranking of the tier replaces it.
+		AntiJJCRankingBase signedUp = RankingSingleton.antiRanking_JJC1v2;
+		Assert.True(GameFixture.StepUntil(() => RankingSingleton.antiRanking_JJC1v2 != signedUp));
+
+		hub.BttnClick_OpenRanking1v2();
+		EngineHost.Step(2);
+		RankingJJCSlotCellView[] rows = GameFixture.Find<RankingJJC1v2SlotController>().GetComponentsInChildren<RankingJJCSlotCellView>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
+		Assert.Equal(RankingSingleton.antiRanking_JJC1v2.list.Select(p => string.IsNullOrEmpty(p.uun) ? p.uid.ToString() : p.uun), rows.Select(r => r.txt_PlayerName.text));
+		RankingJJCSlotCellView mine = rows.Single(r => r.txt_PlayerName.text == name);
+		Assert.True(mine.background_IsMe.activeSelf);
+		Assert.Equal((System.Array.IndexOf(rows, mine) + 1).ToString(), mine.txt_RankId.text);
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 	}
 
