@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// profile, heroes, weapons, ranking, activities, settings, arena and cheat windows with a
 /// PopupOpener), the theme switch and the guide hand (PlayerGuideManager); beside it the scene's
 /// managers (ServerMessageManager, ServerManager_FriendsInfo, Manager_Purchase3rdSDK,
-/// Manager_PurchaseValidation, Manager_Ranking) and "BackgroundMusic". The managers that live
+/// Manager_PurchaseValidation, Manager_Ranking), "BackgroundMusic" and the chick (AvatarSys2). The managers that live
 /// through every scene (TipsCenterManager, Outlook_Manager, ChestDropManager,
 /// ObjectPoolController) come with the boot scene's prefabs.
 /// </summary>
@@ -26,6 +26,8 @@ public static class SceneSetup_MainMenu
 		GameObject music = new GameObject("BackgroundMusic");
 		music.AddComponent<AudioSource>();
 		music.AddComponent<BackgroundMusic>();
+		// The chick's dressed model: its Start merges the chick's outlook parts (Chick_Odd) onto a skeleton (Chick_Odd_Bip).
+		new GameObject("AvatarSys2").AddComponent<AvatarSys2>();
 
 		GameObject canvas = new GameObject("Canvas");
 		canvas.AddComponent<RectTransform>();

@@ -193,4 +193,25 @@ public class MenuCollectionTests
 		Assert.True(Object.FindObjectsOfType<UIItem_WeaponList>().Single(i => i.ID == 41001).select.activeSelf);
 		Assert.False(Object.FindObjectsOfType<UIItem_WeaponList>().Single(i => i.ID == 11001).select.activeSelf);
 	}
+
+	// N7: the menu's chick (AvatarSys2) wears outlook 1, merged from its parts onto its skeleton; key 3 dresses it in
+	// outlook 2, key 2 changes nothing, key 1 dresses it in outlook 1 again.
+	[Fact]
+	public void Chick_KeysChangeItsOutlook()
+	{
+		MenuFixture.Login();
+		SkinnedMeshRenderer chick = GameObject.Find("Chick_Odd_Bip(Clone)").GetComponent<SkinnedMeshRenderer>();
+		// The part's material as the chick wears it (a renderer's own copy: "outlook_1 (Instance)").
+		System.Func<string> wears = () => chick.materials.Single().name.Split(' ')[0];
+		Assert.Equal("outlook_1", wears());
+		Assert.All(chick.bones, bone => Assert.Equal(chick.transform, bone.root));
+
+		foreach ((string key, string outlook) in new[] { ("3", "outlook_2"), ("2", "outlook_2"), ("1", "outlook_1") })
+		{
+			Assert.Equal("", EngineHost.Command("key " + key));
+			EngineHost.Step(1);
+			Assert.Equal(outlook, wears());
+		}
+		Assert.All(chick.bones, bone => Assert.Equal(chick.transform, bone.root));
+	}
 }
