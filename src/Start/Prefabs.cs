@@ -729,6 +729,65 @@ public static class Prefabs
 		});
 	}
 
+	/// <summary>
+	/// The older social window over Photon Chat, whose client the HTTP backend's log-in connects: the friend tab (the
+	/// friend list with its refresh, a friend's chat) and the world tab, each chat a list of the chat log.
+	/// </summary>
+	public static GameObject Socialize()
+	{
+		return Window<UIPanel_Socialize>("panel_Socialize", p =>
+		{
+			UIPanel_Socialized_Friend friend = Child<UIPanel_Socialized_Friend>(p.gameObject, "panel_friend");
+			friend.panel_FriendList = Child(friend.gameObject, "panel_FriendList");
+			FriendListSlotController list = Child<FriendListSlotController>(friend.panel_FriendList);
+			list.scroller = Scroller(list.gameObject);
+			list.cellViewPrefab = Template<FriendListSlotCellView>(list.gameObject, "cellViewPrefab");
+			list.panelfriendmain = friend;
+			list.playerBaseDataInfo = PlayerBaseDataInfo();
+			friend.m_FriendSlotCtrl = list;
+			friend.button_RefreshFriendData = Child<Button>(friend.panel_FriendList, "button_RefreshFriendData");
+			friend.button_RefreshFriendData.onClick.AddListener(friend.Bttn_RefreshFriendData);
+			friend.txt_CountDownForRefreshing = Grouped<Text>(friend.panel_FriendList, "txt_CountDownForRefreshing");
+			friend.panel_FriendChat = Child(friend.gameObject, "panel_FriendChat", false);
+			friend.m_ChatSlotCtrl = ChatSlots(friend.panel_FriendChat, false);
+			Child<Button>(friend.panel_FriendChat, "button_Close").onClick.AddListener(friend.Bttn_CloseChatPanel);
+			p.panel_friend = friend;
+
+			UIPanel_Socialized_World world = Child<UIPanel_Socialized_World>(p.gameObject, "panel_world");
+			world.m_ChatSlotCtrl = ChatSlots(world.gameObject, true);
+			p.panel_world = world;
+
+			Child<Button>(p.gameObject, "button_Friend").onClick.AddListener(p.BttnClick_SwitchFriend);
+			Child<Button>(p.gameObject, "button_World").onClick.AddListener(p.BttnClick_SwitchWorld);
+			p.button_Reload = Child<Button>(p.gameObject, "button_Reload").gameObject;
+			p.button_Reload.GetComponent<Button>().onClick.AddListener(p.BttnClick_Reconnect);
+			Button close = Child<Button>(p.gameObject, "button_Close");
+			close.onClick.AddListener(p.BttnClick_CloseSocialPanel);
+			close.onClick.AddListener(p.GetComponent<Popup>().Close);
+		});
+	}
+
+	/// <summary>
+	/// A chat list of the older social window with its input and send buttons (the free one, and the paid one that
+	/// shows when the free count is on the window): the world's sends on the world channel.
+	/// </summary>
+	static ChatSlotController ChatSlots(GameObject parent, bool world)
+	{
+		ChatSlotController chat = Child<ChatSlotController>(parent, "m_ChatSlotCtrl");
+		chat.b_worldChating = world;
+		chat.scroller = Scroller(chat.gameObject);
+		chat.chatCellView = Template<ChatSlotCellView>(chat.gameObject, "chatCellView");
+		chat.inputfield = Child<InputField>(chat.gameObject, "inputfield");
+		UnityEngine.Events.UnityAction send = world ? (UnityEngine.Events.UnityAction)chat.Bttn_SendWorldMessage : chat.Bttn_SendFriendMessage;
+		Button button = Child<Button>(chat.gameObject, "button_send");
+		button.onClick.AddListener(send);
+		chat.button_send = button.gameObject;
+		button = Child<Button>(chat.gameObject, "button_forceSend");
+		button.onClick.AddListener(send);
+		chat.button_forceSend = button.gameObject;
+		return chat;
+	}
+
 	public static GameObject Email()
 	{
 		return Window<UIPanel_Email>("panel_emailPanel", p =>

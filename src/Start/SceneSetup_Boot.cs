@@ -153,6 +153,9 @@ public static class SceneSetup_Boot
 		gamemanager.conditionPrefabs = new ConditionPrefabBase[0];
 		gamemanager.chatmanager = Child(prefab, "ChatManager").AddComponent<ChatManager>();
 		Prefabs.Load("ChatManager", gamemanager.chatmanager);
+		// What Photon Chat delivers to the chat manager goes on to the chat log and the social window through the
+		// distributer beside it, found in every scene (FindObjectOfType).
+		gamemanager.chatmanager.gameObject.AddComponent<ChatMessageDistributer>();
 		// The managers the menus and battles reach through their instance, kept with the game
 		// manager through every scene.
 		Child(prefab, "ChestDropManager").AddComponent<ChestDropManager>();

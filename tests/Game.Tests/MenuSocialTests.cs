@@ -157,6 +157,47 @@ public class MenuSocialTests
 		Assert.Null(SocialSingleton.latestWorldChatMessage);
 	}
 
+	// Job 20 over Photon Chat, in the older social window (the HTTP backend's log-in connects its chat client): a sent
+	// world message comes back on the world channel into the world tab's list as the player's own, and while the
+	// friend tab is up it lights the world tab's tip instead; an empty input sends nothing.
+	[Fact]
+	public void WorldChat_OldSocialWindowOverPhotonChat()
+	{
+		GameFixture.Boot();
+		PUNSingleton.customRoomName = null;   // a fresh start: no friend room, so a world message goes to the world channel
+		ServerSingleton.b_useRabbitMQ = false;
+		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		PlayerSingleton.player_UID = 0;
+		GameFixture.Find<ServeMain_InnerTest>().Guest_LoginOrSign();
+		Assert.True(LoginTests.EntersTheMenu());
+		EngineHost.Step(3);
+		Assert.Equal("", EngineHost.Command("click Bttn_Socialize"));
+		EngineHost.Step(2);
+		UIPanel_Socialize social = GameFixture.Find<UIPanel_Socialize>();
+		Assert.Equal("", EngineHost.Command("click button_World"));
+		EngineHost.Step(2);
+		ChatSlotController world = social.panel_world.m_ChatSlotCtrl;
+		int shown = world.scroller.GetComponentsInChildren<ChatSlotCellView>().Length;
+
+		Assert.Equal("", EngineHost.Command("click button_forceSend"));
+		EngineHost.Step(2);
+		Assert.Equal(shown, world.scroller.GetComponentsInChildren<ChatSlotCellView>().Length);
+		world.inputfield.text = "hello all";
+		Assert.Equal("", EngineHost.Command("click button_forceSend"));
+		Assert.Equal("", world.inputfield.text);
+		Assert.Equal("", EngineHost.Command("click button_Friend"));
+		EngineHost.Step(2);
+		Assert.True(social.TipsWorldchat.activeSelf);
+		Assert.Equal("", EngineHost.Command("click button_World"));
+		EngineHost.Step(2);
+		Assert.False(social.TipsWorldchat.activeSelf);
+		Assert.Equal(shown + 1, world.scroller.GetComponentsInChildren<ChatSlotCellView>().Length);
+		ChatSlotCellView mine = world.scroller.GetComponentsInChildren<ChatSlotCellView>().Single(c => c.dataIndex == shown);
+		Assert.True(mine.panel_chat_Mine.activeSelf);
+		Assert.Equal("hello all", mine.message_M.text);
+		ServerSingleton.b_useRabbitMQ = true;
+	}
+
 	// Job 18: a friend's details open from the friend ranking; deleting the friend (after the confirm step) drops them
 	// from the friends and saves the friend list.
 	[Fact]
