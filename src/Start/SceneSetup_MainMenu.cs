@@ -88,8 +88,10 @@ public static class SceneSetup_MainMenu
 		Button social = Prefabs.Opener(canvas, "UIButton_Socialize", Prefabs.Communication());
 		social.onClick.AddListener(social.gameObject.AddComponent<UIButton_Socialize>().BttnClick);
 		Prefabs.Opener(canvas, "UIButton_DailyMission", Prefabs.GrowGuide()).gameObject.AddComponent<UIButton_DailyMission>();
-		// The older social window over Photon Chat (friend and world tabs), whose client the HTTP backend's log-in connects.
-		Prefabs.Opener(canvas, "Bttn_Socialize", Prefabs.Socialize());
+		// The older social window over Photon Chat (friend and world tabs), in the HTTP backend's build: its log-in
+		// connects the chat client (ServeMain_InnerTest), the RabbitMQ log-in does not.
+		if (!ServerSingleton.b_useRabbitMQ)
+			Prefabs.Opener(canvas, "Bttn_Socialize", Prefabs.Socialize());
 		// The "I want" guides (List_GameText's rows, which the game manager holds) lead to this scene's windows: the
 		// shop at their page, or the heroes to get stronger.
 		foreach (BaseGuide iwant in ((CC_GameManager)Object.FindObjectOfType(typeof(CC_GameManager))).guides)
