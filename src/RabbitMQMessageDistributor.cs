@@ -158,6 +158,8 @@ public class RabbitMQMessageDistributor : MonoBehaviour
             // handshake below.
             List<ReadUserBaseInfoDto> friendlistwebbaseinfo = PublicFunctions.DeserializeObject<List<ReadUserBaseInfoDto>>(message.content);
             SocialSingleton.RefreshServerDataFromUserDto_FriendBaseinfoList(friendlistwebbaseinfo);
+            UIPanel_Communication communication = (UIPanel_Communication)FindObjectOfType(typeof(UIPanel_Communication));
+            if (communication) communication.ForceRefreshFriendList(false);
             //发送握手信息
             if (friendlistwebbaseinfo != null)
             {

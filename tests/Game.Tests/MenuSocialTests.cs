@@ -48,6 +48,22 @@ public class MenuSocialTests
 		Assert.Equal(Color.red, rows[1].img_FriendOnline.color);
 	}
 
+	// Job 15, as after a log-in: the friends' base info, read when the window opens, shows them at once, offline.
+	[Fact]
+	public void FriendList_BaseInfoReadOnOpeningShowsRows()
+	{
+		SocialSingleton._friendList.Clear();
+		MenuFixture.Login(loadMenu: false);
+		MenuFixture.Reply("ReadFriendListInfoRsp", 0, JObject.Parse("{frienduidlist:['7001']}"));
+		MenuFixture.LoadMenu();
+		Assert.Equal("", EngineHost.Command("click UIButton_Socialize"));
+		EngineHost.Step(2);
+		MenuFixture.Answer(MenuFixture.Pending("ReadFriendListWithBaseInfo"), JArray.Parse("[{uid:7001,nickname:'ann',deviceid:'dev7001',aid:100101}]"));
+		FriendListSlotCellView row = Assert.Single(Rows());
+		Assert.Equal("ann", row.fiendName.text);
+		Assert.Equal(Color.red, row.img_FriendOnline.color);
+	}
+
 	// Job 19: a sent message is kept with sensitive words masked and shown as the player's own; a friend's message
 	// marks that friend's row while another chat is open, and shows in the friend's chat.
 	[Fact]
