@@ -1343,6 +1343,7 @@ public static class Prefabs
 		// One prize a reel row (ChouDanSlotController.Reload), so one image a cell.
 		machine._slotControllers = SlotController(machine.gameObject, 1);
 		machine._scroller = machine._slotControllers.scroller;
+		machine._scroller.loop = true;
 		machine.audioClips = new AudioClip[0];
 		// The machine plays its own sounds: the menu's music fades while it is open.
 		machine.gameObject.AddComponent<MuteBackgroundMusic>();

@@ -6,8 +6,9 @@
 // decays; with snapping on, the motion ends by centring the cell under the middle of the view and
 // calling scrollerSnapped. A new layout (ReloadData) is a change of the ScrollRect's value too: on the
 // next Update a snapping scroller no faster than its snap threshold snaps then, as the ScrollRect's
-// onValueChanged makes it do. As the position moves, cellViewVisibilityChanged is raised for each cell that comes
-// into or leaves the view. A looping scroller (loop) wraps its position round the list instead of stopping at an edge.
+// onValueChanged makes it do. As the position moves, a cell that leaves the view is recycled and one that comes into
+// it is asked of the delegate again (so it shows its data as it is then), each raising cellViewVisibilityChanged.
+// A looping scroller (loop) wraps its position round the list instead of stopping at an edge.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -147,20 +148,7 @@ namespace EnhancedUI.EnhancedScroller
 			}
 			Container.sizeDelta = new Vector2(Container.sizeDelta.x, _totalSize);
 			for (int i = 0; i < count; i++)
-			{
-				EnhancedScrollerCellView cellView = _delegate.GetCellView(this, i, i);
-				cellView.cellIndex = i;
-				cellView.dataIndex = i;
-				cellView.active = true;
-				cellView.transform.SetParent(Container, false);
-				cellView.transform.localPosition = new Vector3(0f, -_offsets[i], 0f);
-				RectTransform rt = cellView.transform as RectTransform;
-				if (rt != null)
-					rt.sizeDelta = new Vector2(rt.sizeDelta.x, _sizes[i]);
-				_activeCellViews.Add(cellView);
-				if (cellViewVisibilityChanged != null)
-					cellViewVisibilityChanged(cellView);
-			}
+				_activeCellViews.Add(AddCellView(i));
 			ScrollPosition = Mathf.Clamp(ScrollPosition, 0f, MaxScrollPosition);
 			for (int i = 0; i < count; i++)
 				_visible.Add(InView(i));
@@ -188,9 +176,26 @@ namespace EnhancedUI.EnhancedScroller
 				if (shown == _visible[i])
 					continue;
 				_visible[i] = shown;
-				if (cellViewVisibilityChanged != null)
-					cellViewVisibilityChanged(_activeCellViews[i]);
+				RecycleCell(_activeCellViews[i]);
+				_activeCellViews[i] = shown ? AddCellView(i) : null;
 			}
+		}
+
+		// Asks the delegate for the view of cell i, with its data as it is now, and places it.
+		private EnhancedScrollerCellView AddCellView(int i)
+		{
+			EnhancedScrollerCellView cellView = _delegate.GetCellView(this, i, i);
+			cellView.cellIndex = i;
+			cellView.dataIndex = i;
+			cellView.active = true;
+			cellView.transform.SetParent(Container, false);
+			cellView.transform.localPosition = new Vector3(0f, -_offsets[i], 0f);
+			RectTransform rt = cellView.transform as RectTransform;
+			if (rt != null)
+				rt.sizeDelta = new Vector2(rt.sizeDelta.x, _sizes[i]);
+			if (cellViewVisibilityChanged != null)
+				cellViewVisibilityChanged(cellView);
+			return cellView;
 		}
 
 		public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)

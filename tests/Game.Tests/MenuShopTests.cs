@@ -302,26 +302,34 @@ public class MenuShopTests
 		Assert.True(currency.item_TeamIntro.activeSelf);
 	}
 
-	// Job 62: the slot machine: each reel row shows its own prize; with 200 coins a turn starts, the lever pulls itself
-	// a second later and the row the reel stops on is paid.
+	// Job 62: the slot machine: with 200 coins a turn starts, the lever pulls itself a second later and the reel spins
+	// round its rows (it loops), slows, redraws the prizes of the rows ahead (each row asked of the controller again as it
+	// comes into view), stops on one row, and the prize that row shows is paid.
 	[Fact]
 	public void SlotMachine_PaysTheRowItStopsOn()
 	{
 		OpenShop(200, 0).BttnClick_OpenChouDan();
 		EngineHost.Step(2);
 		UIPanel_ChouDanNew machine = GameFixture.Find<UIPanel_ChouDanNew>();
+		EnhancedUI.EnhancedScroller.EnhancedScroller reel = machine._slotControllers.scroller;
 		machine.BttnClick_OpenCostCoin();
 		Assert.True(machine.panel_Running.activeSelf);
 		EngineHost.Step(45);
+		// Half a second after the pull the reel still spins.
+		Assert.True(machine.panel_Running.activeSelf);
+		Assert.True(reel.LinearVelocity < -1000f);
 		// The machine plays its own sounds: the menu's music has faded out.
 		Assert.Equal(0f, GameObject.Find("BackgroundMusic").GetComponent<AudioSource>().volume);
+		EngineHost.Step(120);
 
-		ChouDanSlotCellView[] rows = machine._slotControllers.GetComponentsInChildren<ChouDanSlotCellView>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
-		Assert.Equal(machine.slotMaxNum, rows.Length);
-		Assert.Equal(machine.m_slotList.Select(l => l.sprite), rows.Select(r => r.slotImage.Single().sprite));
 		Assert.False(machine.panel_Running.activeSelf);
+		Assert.Equal(0f, reel.LinearVelocity);
+		// It stopped with one row in the middle of the view, the only row in view, showing the prize paid.
+		ChouDanSlotCellView row = machine._slotControllers.GetComponentsInChildren<ChouDanSlotCellView>().Single(r => r.active);
+		Assert.Equal(row.dataIndex * 150 + 75 - 50, reel.GetComponent<UnityEngine.UI.ScrollRect>().content.localPosition.y);
 		TigerMachineLoot prize = machine.m_slot;
-		Assert.Contains(prize, machine.m_slotList);
+		Assert.Same(machine.m_slotList[row.dataIndex], prize);
+		Assert.Same(prize.sprite, row.slotImage.Single().sprite);
 		if (prize.rewardType == RewardType.金币)
 			Assert.Equal(200 + prize.GetNum, (int)CurrencySingleton.antyScurrency.coin);
 		else if (prize.rewardType == RewardType.钻石)
