@@ -122,6 +122,9 @@ public class DataTests
 		Assert.True(PlayerGuideSingleton.b_PlayerClick_UnlockGameplay_1v2);
 		Assert.NotNull(RankingSingleton.antiRanking_JJC1v1);
 		Assert.Equal(7, BattleRecordSingleton.battleRecords[0].deltaCupNum);
+		// The hand-made record has no game mode, which no match leaves: take it out of the saved data and the list.
+		BattleRecordSingleton.DeleteBattleRecord();
+		BattleRecordSingleton.battleRecords = new List<BattleRecordBase>();
 		PlayerGuideSingleton.tipsHelpPanel = 0;
 		PlayerGuideSingleton.b_PlayerClick_UnlockGameplay_1v2 = false;
 		RankingSingleton.antiRanking_JJC1v1 = null;
@@ -392,6 +395,8 @@ public class DataTests
 		{
 			AudioListener.pause = false;
 			SystemSingleton.b_Cheating = false;
+			// The anti-cheat deletes the saved records only; the hand-made one (no game mode) leaves the list too.
+			BattleRecordSingleton.battleRecords = new List<BattleRecordBase>();
 		}
 	}
 }
