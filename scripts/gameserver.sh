@@ -4,6 +4,9 @@
 # Usage: scripts/gameserver.sh [port]   (default $GAMESERVER_PORT or 8088). The encoding key is List_Top's JsonKey
 # from src/Data/List_Top.json unless GAMESERVER_KEY is set.
 set -eu
+# The servers outlive this script: they get no descriptor beyond the standard three (a caller's lock held on
+# one would stay held while they run).
+for fd in $(ls /proc/$$/fd); do [ "$fd" -gt 2 ] && [ "$fd" -lt 255 ] && eval "exec $fd>&-"; done 2>/dev/null || true
 cd "$(dirname "$0")/.."
 ./scripts/broker.sh
 dotnet build stubs/GameServer/GameServer.csproj -nologo -v q -o stubs/GameServer/bin/out >/dev/null
