@@ -5,7 +5,7 @@ using Beebyte.Obfuscator;
 /// "Buy this skin?" The price is the diamond cost of the skin's rarity. Confirming spends the
 /// diamonds with this tip as the listener; once paid, the skin is unlocked and written
 /// (WriteSkinInfo), as a skin unlocked from fragments is, and the panel that opened the tip (the
-/// hero list or the room's hero picker) is refreshed.
+/// hero list, the room's hero picker or the shop's hero skin page) is refreshed.
 /// </summary>
 public class UITips_ConfirmPurchaseSkin : CurrencyChangeBase
 {
@@ -87,6 +87,9 @@ public class UITips_ConfirmPurchaseSkin : CurrencyChangeBase
 		{
 			m_selectHero.ShowHeroModel(m_outlookId / 100);
 		}
+		UIPanel_HeroSkinShop skinShop = (UIPanel_HeroSkinShop)FindObjectOfType(typeof(UIPanel_HeroSkinShop));
+		if (skinShop)
+			skinShop.RefreshHeroOutlook();
 		GetComponent<Popup>().Close();
 	}
 

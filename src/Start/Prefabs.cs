@@ -1200,7 +1200,7 @@ public static class Prefabs
 
 	public static GameObject ShowSummaryCard(GameObject parent, out UIPanel_ShowSummaryCard summary)
 	{
-		summary = Child<UIPanel_ShowSummaryCard>(parent, "panel_Summary", false);
+		summary = Child<UIPanel_ShowSummaryCard>(parent, "panel_Summary");
 		summary.cardShow = Template<UIPanel_ShowSummaryACard>(summary.gameObject, "cardShow");
 		return summary.gameObject;
 	}

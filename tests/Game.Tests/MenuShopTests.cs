@@ -143,6 +143,40 @@ public class MenuShopTests
 			Assert.Null(gain);
 	}
 
+	// Job 61: once an egg's cards have each been shown, the draw's summary shows them all.
+	[Fact]
+	public void Egg_SummaryShowsAfterTheCards()
+	{
+		MenuFixture.Login();
+		UIPanel_SignUp signIn = GameFixture.Find<UIPanel_SignUp>();
+		UIMethods.OpenPopUp(signIn.panel_OpenEgg, signIn.transform.parent, false).GetComponent<UIPanel_ChestDrop>().ChestSpawnerID = 100;
+		EngineHost.Step(1);
+		UIPanel_ChestDrop egg = GameFixture.Find<UIPanel_ChestDrop>();
+		int cards = egg.getCards.Count;
+		EngineHost.Step(30 * (cards + 3));
+
+		Assert.True(egg.panel_Summary.background.activeInHierarchy);
+		Assert.Equal(cards, egg.panel_Summary.GetComponentsInChildren<UIPanel_ShowSummaryACard>().Length);
+	}
+
+	// Job 60: a skin bought in the hero skin shop shows as owned there (no lock, no price) once paid.
+	[Fact]
+	public void HeroSkinShop_BoughtSkinShowsOwned()
+	{
+		OpenShop(0, 100).BttnClick_OpenHeroSkinShop(1001);
+		EngineHost.Step(1);
+		UIPanel_HeroSkinShop shop = GameFixture.Find<UIPanel_HeroSkinShop>();
+		shop.ChangeHeroOutlook(Object.FindObjectsOfType<UIItem_HeroSkinShop_HeroSkin>().Single(k => k.skinId == 100102));
+		shop.BttnClick_PurchaseOutlook();
+		GameFixture.Find<UITips_ConfirmPurchaseSkin>().BttnClick_Confirm();
+		MenuFixture.Answer(MenuFixture.Pending("WriteUserPurchaseInternalInfo"));
+		EngineHost.Step(1);
+
+		Assert.Equal(40, (int)CurrencySingleton.antyScurrency.diamond);
+		Assert.False(shop.panel_LockedOutlook.activeSelf);
+		Assert.False(Object.FindObjectsOfType<UIItem_HeroSkinShop_HeroSkin>().Single(k => k.skinId == 100102).panel_purchase.activeSelf);
+	}
+
 	// Job 56, real money: buying diamonds writes an order (price in cents) for the server; when the server has taken
 	// it, the payment SDK is asked to pay, and as nothing is paid the player sees the validation failure and gets no
 	// diamonds.
