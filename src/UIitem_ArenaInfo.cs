@@ -20,7 +20,7 @@ public class UIitem_ArenaInfo : EnhancedScrollerCellView
 		// m_rank counts from 0.
 		int rank = (int)sortdata.m_rank + 1;
 		txt_Rank.text = rank.ToString();
-		txt_Name.text = sortdata.value.nickname;
+		txt_Name.text = string.IsNullOrEmpty(sortdata.value.nickname) ? sortdata.uid.ToString() : sortdata.value.nickname;
 		txt_Wins.text = sortdata.value.wintimes.ToString();
 		int listIndex = gamemanager.CharacterIndex_To_ListIndex(sortdata.value.avatarid / 100);
 		int outlookIndex = gamemanager.OutlookIndex_To_ListIndex(sortdata.value.avatarid / 100, sortdata.value.avatarid);

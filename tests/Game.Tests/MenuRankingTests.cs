@@ -120,6 +120,25 @@ public class MenuRankingTests
 		Assert.True(cup.panel_ArenaInProgress.activeSelf);
 	}
 
+	// A guest in the arena's group (no nickname) is named by its uid, as in the other rankings.
+	[Fact]
+	public void CupArena_AGuestIsListedByItsUid()
+	{
+		MenuFixture.Login();
+		int yesterday = GameTimeSingleton.DateOfYear(GameTimeSingleton.yesterday());
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		EngineHost.Step(1);
+		foreach (RMQMessageDtoReq read in RabbitMQSingleton.rmqMessageRequestList.Where(r => r.action == "ReadUserArenaInfo" && (int)MenuFixture.Content(r)["sortdate"] == yesterday).ToList())
+			MenuFixture.Answer(read, Arena(yesterday, 3, 1, 3));
+		GameFixture.Find<UIPanel_CupMatch>().BttnClick_OpenUserSort();
+		JArray members = new JArray(new[] { ("tester", MenuFixture.Uid), ((string)null, 7002L) }.Select(m => new JObject {
+			["sortdata"] = JObject.FromObject(new UserSortValueDto() { rewardsstatus = 3, arenatier = 1, wintimes = m.Item2 == 7002L ? 4 : 3 }),
+			["baseinfo"] = new JObject { ["uid"] = m.Item2, ["nickname"] = m.Item1, ["aid"] = 100101 } }));
+		MenuFixture.Answer(MenuFixture.Pending("ReadUserSort"), new JObject { ["sortdate"] = yesterday, ["groupid"] = 3, ["sequenceid"] = 1, ["members"] = members });
+		UIitem_ArenaInfo[] rows = GameFixture.Find<UIPanel_ArenaSortList_Cup>().GetComponentsInChildren<UIitem_ArenaInfo>().Where(r => r.active).OrderBy(r => r.dataIndex).ToArray();
+		Assert.Equal(new[] { "7002", "tester" }, rows.Select(r => r.txt_Name.text));
+	}
+
 	/// <summary>The server's clock just past a stamp (Unix seconds), as the server's next reply would set it.</summary>
 	static void ServerClockPasses(int stamp)
 	{
