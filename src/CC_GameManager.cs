@@ -506,7 +506,7 @@ public class CC_GameManager : MonoBehaviour {
 			PhotonNetwork.CreateRoom(null, new RoomOptions() { MaxPlayers = (byte)PUNSingleton.maxPlayer }, null);
 			// What a room's seat and ready set on the player (PhotonManager_Lobby, PhotonManager_PlayerPosition).
 			PhotonNetwork.player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable {
-				{ "pn", PlayerSingleton.player_NickName }, { "pid", PlayerSingleton.player_UID }, { "id", 0 },
+				{ "pn", PlayerSingleton.player_ShowingUserName }, { "pid", PlayerSingleton.player_UID }, { "id", 0 },
 				{ "hi", (int)PUNSingleton.ObtakingHero }, { "hl", (int)PUNSingleton.takingHeroAttribute.ObHeroLevel }, { "ho", (int)PUNSingleton.ObtakingHeroOutlookId } });
 			GamePlaySingleton.b_ConnectNetwork = true;
 			if (type == GamePlayType.LANDLORD)

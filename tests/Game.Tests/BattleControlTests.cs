@@ -68,4 +68,22 @@ public class BattleControlTests
 		Assert.NotNull(GameFixture.Find<UIPanel_RevengeState>());
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
+
+	// Job 50: a guest (no nickname) fights under the name the game shows for it, its uid, as the single-player and
+	// training maps name it: the kill feed names it when it falls, not with a blank.
+	[Fact]
+	public void KillFeed_NamesAGuestByItsUid()
+	{
+		BattleFixture.NewPlayer();
+		PlayerSingleton.player_NickName = null;
+		PlayerSingleton.player_ShowingUserName = PlayerSingleton.GetPlayerShowingName();
+		GamePlayManager gameplay = BattleDamageTests.StartOfflineDeathmatch(newPlayer: false);
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		BaseRootManager robot = BattleDamageTests.RoomEnemy(gameplay);
+		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL, 10f), BattleFixture.Errors());
+		Assert.Equal("5001", player.playerFightStatus.playerstatus.m_PlayerName);
+		player.damageController.ApplyDamage_ByBullet(5000, 1, player.playerFightStatus.playerstatus.Obm_ownerId, robot.playerFightStatus.playerstatus.Obm_ownerId, 0);
+		Assert.Contains(GameFixture.Find<UIPanel_BattleKillStatus>().GetComponentsInChildren<UIItem_BattleKillStatus>(), i => i.txt_DeathName.text == "5001");
+		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
 }

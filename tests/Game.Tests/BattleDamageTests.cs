@@ -6,9 +6,9 @@ using Xunit;
 [Collection("Engine")]
 public class BattleDamageTests
 {
-	internal static GamePlayManager StartOfflineDeathmatch()
+	internal static GamePlayManager StartOfflineDeathmatch(bool newPlayer = true)
 	{
-		BattleFixture.NewPlayer();
+		if (newPlayer) BattleFixture.NewPlayer();
 		BattleFixture.PickHeroAndWeapons();
 		PUNSingleton.selectedGamePlay = new GamePlayBase { battlenameType = BattleNameType.Cup_3v3, gameplayType = GamePlayType.RENBEVIA, multiPlayerType = MultiplePlayerType._3V3 };
 		PUNSingleton.maxPlayer = 6;
