@@ -974,6 +974,8 @@ public static class Prefabs
 			hero.outlookItem = Template<UIScrollItem_SelectWeapon>(hero.gameObject, "outlookItem").gameObject;
 			Named<Image>(hero.outlookItem, "icon");
 			hero.panel_ConfirmPurchaseSkin = ConfirmPurchaseSkin();
+			hero.g_Rent = Child(hero.gameObject, "g_Rent");
+			hero.txt_RentCost = Child<Text>(hero.g_Rent, "txt_RentCost");   // the rent's cost shows with the rent, not beside Next
 			p.panel_SelectHero = hero;
 
 			UIPanel_GO_SelectWeapon weapon = Child<UIPanel_GO_SelectWeapon>(p.gameObject, "panel_SelectWeapon", false);
@@ -993,6 +995,8 @@ public static class Prefabs
 			Named<Image>(item.gameObject, "Background");
 			Named<Text>(item.gameObject, "WeaponName");
 			weapon.itemCopy = item.gameObject;
+			weapon.g_Rent = Child(weapon.gameObject, "g_Rent");
+			weapon.txt_RentCost = Child<Text>(weapon.g_Rent, "txt_RentCost");
 			p.panel_SelectWeapon = weapon;
 		});
 	}

@@ -33,6 +33,27 @@ public class BattleModeTests
 		Assert.Equal(3, PUNSingleton.takingWeaponList.Count);
 	}
 
+	// Job 42: a rented hero's cost shows with the rent; choosing an owned hero after it shows Next, not the old cost.
+	[Fact]
+	public void PickPanel_OwnedHeroAfterARentedOne_HidesTheRentCost()
+	{
+		Menu();
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		GameFixture.Find<UIPanel_CupMatch>().BttnClick_SingleMatch();
+		EngineHost.Step(2);
+		UIPanel_GO_SelectHero pick = GameFixture.Find<UIPanel_GO>().panel_SelectHero;
+		UIScrollItem_SelectWeapon[] heroes = pick.GetComponentsInChildren<UIScrollItem_SelectWeapon>();
+		UIScrollItem_SelectWeapon rented = System.Array.Find(heroes, i => i.ID == 1002), owned = System.Array.Find(heroes, i => i.ID == 1001);
+		rented.m_toggle.isOn = true;
+		pick.BttnClick_SelectHero(rented);
+		Assert.True(pick.txt_RentCost.gameObject.activeInHierarchy);
+		rented.m_toggle.isOn = false;
+		owned.m_toggle.isOn = true;
+		pick.BttnClick_SelectHero(owned);
+		Assert.False(pick.txt_RentCost.gameObject.activeInHierarchy);
+		Assert.True(pick.g_Next.activeSelf);
+	}
+
 	/// <summary>The cheat finish, then the summary's panel; returns the writes the summary sent.</summary>
 	internal static List<string> FinishAndShowSummary<TPanel>() where TPanel : Object
 	{
