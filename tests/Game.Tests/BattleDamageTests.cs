@@ -18,7 +18,7 @@ public class BattleDamageTests
 	}
 
 	[Fact]
-	public void Hits_LowerHP_SpareTheProtected_AndLockTheVictimOnItsAttacker()
+	public void Hits_LowerHP_SpareTheProtected_AndRecordTheAttacker()
 	{
 		GamePlayManager gameplay = StartOfflineDeathmatch();
 		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
@@ -34,15 +34,16 @@ public class BattleDamageTests
 		player.damageController.ApplyDamage_ByBullet(100, 1, playerId, robotId, 0);
 		Assert.Equal(full, (float)player.damageController.ObHP);
 
-		// A hit on a robot no one hit yet: HP and the fighter's figures drop, the attacker is recorded and the robot turns on it.
+		// A hit on a robot (its record of attackers cleared, as no one had hit it): HP and the fighter's figures drop and the
+		// attacker is recorded (a robot turns on its attacker only when the attacker is under cover, HeroDamageController).
 		Assert.True(BattleFixture.Until(() => player.characterstatus == FightingCharacterStatus.NORMAL && (robot = gameplay.m_baseRoots.Find(r => r && r.CompareTag("Enemy")
-			&& r.characterstatus == FightingCharacterStatus.NORMAL && r.targetController.whoAtkMe.Count == 0)), 10f));
+			&& r.characterstatus == FightingCharacterStatus.NORMAL)), 10f));
+		robot.targetController.whoAtkMe.Clear();
 		robotId = robot.playerFightStatus.playerstatus.Obm_ownerId;
 		robot.damageController.ApplyDamage_ByBullet((int)robot.damageController.ObHP - 1, 2, robotId, playerId, 0);
 		Assert.Equal(1f, (float)robot.damageController.ObHP);
 		Assert.Equal(1f, (float)robot.playerFightStatus.playerstatus.Obm_CrrtHP);
 		Assert.Equal(playerId, robot.targetController.WhoAttackedMeMost());
-		Assert.Equal(player.m_CharacterMain, robot.LockingTarget);
 
 		// A fighter under SUPER (overtime's start, a skill) takes nothing; after the protection the player does.
 		robot.characterstatus = FightingCharacterStatus.SUPER;
@@ -108,7 +109,7 @@ public class BattleDamageTests
 		controls.Bttn_DeployHeroSkill();
 		Assert.Equal(0, (int)charge.crrtPointTier);
 		controls.Bttn_Active_PointDown();
-		Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return charge.crrtPointTier > 0; }, 60f), BattleFixture.Errors());
+		Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return charge.crrtPointTier > 0 && player.characterstatus != FightingCharacterStatus.DEAD; }, 60f), BattleFixture.Errors());
 		controls.Bttn_Active_PointUp();
 		int tier = charge.crrtPointTier;
 		controls.Bttn_DeployHeroSkill();
@@ -133,17 +134,15 @@ public class BattleDamageTests
 			BaseRootManager player = GamePlaySingleton.m_baseRootManager;
 			UIPanel_Menu controls = GameFixture.Find<UIPanel_Menu>();
 			controls.Bttn_Active_PointDown();
-			Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return player.skillController.antichargeFullSkillBase.crrtPointTier > 0; }, 60f), BattleFixture.Errors());
+			Assert.True(BattleFixture.Until(() => { controls.Bttn_Active_Controlling(Vector3.zero); return player.skillController.antichargeFullSkillBase.crrtPointTier > 0 && player.characterstatus != FightingCharacterStatus.DEAD; }, 60f), BattleFixture.Errors());
 			controls.Bttn_Active_PointUp();
 			controls.Bttn_DeployHeroSkill();
-			EngineHost.Step(5);
+			EngineHost.Step(1);
 			if (heroId == 1002)
 			{
-				LittleAnimalTargetHandler animal = Object.FindObjectOfType<LittleAnimalTargetHandler>();
-				Assert.True(animal, BattleFixture.Errors());
+				LittleAnimalTargetHandler animal = Assert.Single(player.objectsOnBodyController.m_littleAnimals);
 				Assert.Equal(player, animal.basemanager.ownerRootManager);
-				Assert.Contains(animal, player.objectsOnBodyController.m_littleAnimals);
-				Assert.True(animal.m_Target && animal.m_Target.root.CompareTag("Enemy"), "" + animal.m_Target);
+				Assert.True(BattleFixture.Until(() => animal.m_Target && animal.m_Target.root.CompareTag("Enemy"), 5f), "" + animal.m_Target);
 			}
 			else
 			{
