@@ -49,6 +49,7 @@ public class LoginTests
 	{
 		GameFixture.Boot();
 		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
+		PlayerSingleton.player_UID = 0;   // a new device holds no player: a late reply to an earlier test's player is not its own
 		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
 		Assert.True(EntersTheMenu());
 	}
