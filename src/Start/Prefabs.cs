@@ -1308,9 +1308,19 @@ public static class Prefabs
 	static GameObject EggCamp(GameObject shop)
 	{
 		UIPanel_ShopChouDan camp = Child<UIPanel_ShopChouDan>(shop, "panel_EggCamp", false);
+		camp.panel_Buttons = Child(camp.gameObject, "panel_Buttons");
+		// Each machine's draw from its common pool and from its diamond pool.
+		Child(camp.panel_Buttons, "Bttn_DropOne").AddComponent<Button>().onClick.AddListener(camp.BttnClick_DropOne);
+		Child(camp.panel_Buttons, "Bttn_DropOne_Diamond").AddComponent<Button>().onClick.AddListener(camp.BttnClick_DropOne_Diamond);
+		Child(camp.panel_Buttons, "Bttn_DropSix").AddComponent<Button>().onClick.AddListener(camp.BttnClick_DropSix);
+		Child(camp.panel_Buttons, "Bttn_DropSix_Diamond").AddComponent<Button>().onClick.AddListener(camp.BttnClick_DropSix_Diamond);
 		foreach (int groupNum in new int[] { 1, 6 })
 		{
 			UIPanel_Shop_ChouDan_1 machine = Child<UIPanel_Shop_ChouDan_1>(camp.gameObject, "machine_" + groupNum);
+			if (groupNum == 1)
+				camp.machine_1 = machine;
+			else
+				camp.machine_6 = machine;
 			Load("UIPanel_Shop_ChouDan_1", machine);
 			machine.m_GroupNum = groupNum;
 			MachineLoot(machine.allslots);

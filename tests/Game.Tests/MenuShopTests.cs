@@ -372,14 +372,16 @@ public class MenuShopTests
 			Assert.Equal(prize.RewardID, (int)MenuFixture.Content(MenuFixture.Pending(prize.rewardType == RewardType.英雄碎片 ? "WriteHeroInfo" : "WriteWeaponInfo"))[0][prize.rewardType == RewardType.英雄碎片 ? "heroid" : "weaponid"]);
 	}
 
-	// Job 61: the one-egg machine spins its reel, snaps on a row once it slows, and the row's egg opens the chest popup.
+	// Job 61: the page's one-egg button spins its machine's reel, hiding the buttons; it snaps on a row once it slows,
+	// the row's egg opens the chest popup, and the buttons come back.
 	[Fact]
 	public void EggMachine_StopsOnARow_AndOpensItsChest()
 	{
 		OpenShop(0, 0).BttnClick_OpenEggCamp();
 		EngineHost.Step(2);
 		UIPanel_Shop_ChouDan_1 machine = Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == 1);
-		machine.StartToDrop(GameFixture.Gm, false);
+		GameObject.Find("Bttn_DropOne").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.False(machine.panel_chouDanMain.panel_Buttons.activeSelf);
 		EngineHost.Step(60);
 		Assert.Equal(UIPanel_Shop_ChouDan_1.GameStateEnum.Rolling, machine._gameState);
 		EngineHost.Step(240);
@@ -388,5 +390,23 @@ public class MenuShopTests
 		Assert.Contains(machine.m_slotGrp, machine.m_slotGrpList);
 		Assert.Equal(machine.m_slotGrp[0].RewardID, GameFixture.Find<UIPanel_ChestDrop>().ChestSpawnerID);
 		Assert.True(machine.panel_chouDanMain.panel_Buttons.activeSelf);
+	}
+
+	// The six-egg machine's diamond draw rolls from the diamond pool, holds at least one egg of 300 or more, and opens
+	// the egg-group popup with its six eggs.
+	[Fact]
+	public void EggMachine_SixEggDiamondDraw_OpensTheGroupWithARareEgg()
+	{
+		OpenShop(0, 0).BttnClick_OpenEggCamp();
+		EngineHost.Step(2);
+		UIPanel_Shop_ChouDan_1 machine = Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == 6);
+		GameObject.Find("Bttn_DropSix_Diamond").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineHost.Step(300);
+
+		Assert.Equal(UIPanel_Shop_ChouDan_1.GameStateEnum.GameOver, machine._gameState);
+		Assert.Equal(6, machine.m_slotGrp.Length);
+		Assert.All(machine.m_slotGrp, egg => Assert.Contains(machine.allslots_diamond, d => d.RewardID == egg.RewardID));
+		Assert.Contains(machine.m_slotGrp, egg => egg.RewardID >= 300);
+		Assert.Equal(machine.m_slotGrp.Select(egg => "Egg" + egg.RewardID), GameFixture.Find<UIPanel_EggGroup>().txt_EggIcon.Select(t => t.text));
 	}
 }
