@@ -40,6 +40,10 @@ public class UIPanel_Summary_Multipleplayer : MonoBehaviour
 		UIPanel_Summary_JJC arena = GetComponentInChildren<UIPanel_Summary_JJC>();
 		if (arena && ArenaSeasonOpen())
 			arena.UploadJJCResult();
+
+		// The boss summary's boss card reads the managers found above.
+		if (this is UIPanel_Summary_Boss)
+			((UIPanel_Summary_Boss)this).RefreshBossUI();
 	}
 
 	/// <summary>

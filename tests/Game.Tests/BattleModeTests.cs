@@ -151,6 +151,13 @@ public class BattleModeTests
 		List<string> sent = FinishAndShowSummary<UIPanel_Summary_Presum>();
 		Assert.Contains("UpdateBaseInfo", sent);
 		Assert.Contains("WriteGamePlayInfo", sent);
+		// Past the first summary, the boss summary's card shows the boss's tier and its starting HP.
+		UIPanel_Summary_Presum presum = GameFixture.Find<UIPanel_Summary_Presum>();
+		Assert.True(BattleFixture.Until(() => { if (presum) presum.BttnClick_Continue(); return GameFixture.Find<UIPanel_Summary_Boss>() != null; }, 10f));
+		EngineHost.Step(2);
+		UIPanel_Summary_Boss summary = GameFixture.Find<UIPanel_Summary_Boss>();
+		Assert.Equal(GameFixture.Gm.dailyChallenge_Boss[boss.m_BossTier].BossTierName, summary.bossUI.t_BossName.text);
+		Assert.Equal(((float)boss.playerFightStatus.playerstatus.Obm_InitialHP).ToString(), summary.bossUI.t_BossIniHP.text);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
