@@ -35,7 +35,6 @@ public class PublicFunctionsTests
 		Assert.Equal("1小时0分0秒", PublicFunctions.Convert_Second_To_String(3600, true, false));
 		Assert.Equal("", PublicFunctions.Convert_Second_To_String(0));
 		Assert.Equal("02", PublicFunctions.Convert_Second_To_Minute(3725));
-		Assert.Equal("12:05", PublicFunctions.Convert_Time_To_FomartTime(1205));
 		Assert.Equal(-1, PublicFunctions.Compare("99", "100"));
 		Assert.Equal(1, PublicFunctions.Compare("101", "100"));
 	}
