@@ -128,7 +128,8 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 		m_signType = signtype;
 		PlayerSingleton.m_SignType = signtype;
 
-		panel_Loading.SetActive(true);
+		// Only the broker's log-in answers here (the HTTP log-in of the tester's list shows its own result).
+		panel_Loading.SetActive(ServerSingleton.b_useRabbitMQ);
 		gamemanager.rabbitmqclientmanager.iRegisterLogin = this;
 		gamemanager.rabbitmqclientmanager.RegisterAndLogin(uun, psw, nickname, email, signtype, action);
 	}

@@ -38,6 +38,29 @@ public class LoginTests
 		Assert.Equal("guest", PlayerSingleton.player_NickName);
 	}
 
+	// Over HTTP, a tester entry that the server doesn't know shows the failure and leaves no loading panel up.
+	[Fact]
+	public void FastLogin_OverHttp_AnUnknownEntryFailsWithoutHangingOnLoading()
+	{
+		GameFixture.Boot();
+		ServerSingleton.b_useRabbitMQ = false;
+		try
+		{
+			List_Top top = GameFixture.Find<List_Top>();
+			top.b_openFastLogin = true;
+			typeof(List_Top).GetMethod("Awake", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(top, null);
+			EngineHost.Step(1);
+			Assert.Equal("", EngineHost.Command("call UIPanel_JustForMe.BttnClick_Login Canvas/panel_FastLogin(Clone)/item_1"));
+			UIMenu_Account_Main account = GameFixture.Find<UIMenu_Account_Main>();
+			Assert.True(GameFixture.StepUntil(() => account.txt_Warning.text.Contains(StrUtil.GetText(FileType.Common, "登录失败")), 10f), account.txt_Warning.text);
+			Assert.False(GameFixture.Find<UIManager_LoginMenu>().panel_Loading.activeSelf);
+		}
+		finally
+		{
+			ServerSingleton.b_useRabbitMQ = true;
+		}
+	}
+
 	/// <summary>Runs frames until the main menu scene is loaded, at most seconds.</summary>
 	internal static bool EntersTheMenu(float seconds = 30f)
 	{
