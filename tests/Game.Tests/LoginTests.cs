@@ -44,6 +44,7 @@ public class LoginTests
 	{
 		GameFixture.Boot();
 		ServerSingleton.b_useRabbitMQ = false;
+		string nickname = PlayerSingleton.player_NickName, psw = PlayerSingleton.player_PSW;
 		try
 		{
 			List_Top top = GameFixture.Find<List_Top>();
@@ -58,6 +59,8 @@ public class LoginTests
 		finally
 		{
 			ServerSingleton.b_useRabbitMQ = true;
+			PlayerSingleton.player_NickName = nickname;   // the entry's name and password stay with this test
+			PlayerSingleton.player_PSW = psw;
 		}
 	}
 
