@@ -372,15 +372,21 @@ public class MenuShopTests
 			Assert.Equal(prize.RewardID, (int)MenuFixture.Content(MenuFixture.Pending(prize.rewardType == RewardType.英雄碎片 ? "WriteHeroInfo" : "WriteWeaponInfo"))[0][prize.rewardType == RewardType.英雄碎片 ? "heroid" : "weaponid"]);
 	}
 
+	/// <summary>Opens the egg camp and clicks a draw button; returns the machine of groupNum eggs.</summary>
+	static UIPanel_Shop_ChouDan_1 DrawInTheEggCamp(int groupNum, string button)
+	{
+		OpenShop(0, 0).BttnClick_OpenEggCamp();
+		EngineHost.Step(2);
+		GameObject.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		return Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == groupNum);
+	}
+
 	// Job 61: the page's one-egg button spins its machine's reel, hiding the buttons; it snaps on a row once it slows,
 	// the row's egg opens the chest popup, and the buttons come back.
 	[Fact]
 	public void EggMachine_StopsOnARow_AndOpensItsChest()
 	{
-		OpenShop(0, 0).BttnClick_OpenEggCamp();
-		EngineHost.Step(2);
-		UIPanel_Shop_ChouDan_1 machine = Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == 1);
-		GameObject.Find("Bttn_DropOne").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		UIPanel_Shop_ChouDan_1 machine = DrawInTheEggCamp(1, "Bttn_DropOne");
 		Assert.False(machine.panel_chouDanMain.panel_Buttons.activeSelf);
 		EngineHost.Step(60);
 		Assert.Equal(UIPanel_Shop_ChouDan_1.GameStateEnum.Rolling, machine._gameState);
@@ -397,10 +403,7 @@ public class MenuShopTests
 	[Fact]
 	public void EggMachine_SixEggDiamondDraw_OpensTheGroupWithARareEgg()
 	{
-		OpenShop(0, 0).BttnClick_OpenEggCamp();
-		EngineHost.Step(2);
-		UIPanel_Shop_ChouDan_1 machine = Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == 6);
-		GameObject.Find("Bttn_DropSix_Diamond").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		UIPanel_Shop_ChouDan_1 machine = DrawInTheEggCamp(6, "Bttn_DropSix_Diamond");
 		EngineHost.Step(300);
 
 		Assert.Equal(UIPanel_Shop_ChouDan_1.GameStateEnum.GameOver, machine._gameState);
