@@ -144,6 +144,13 @@ public class PlayerGuideSingleton
 
 	public static void CheckArenaAvailableStatus()
 	{
+        // Each arena is open between today's start and end times (GameTimeSingleton).
+        GameTimeSingleton.RefreshArenaTime();
+        DateTime now = GameTimeSingleton.now();
+        b_TimeOpened_Arena1v1 = now >= GameTimeSingleton.Arena1v1_startTime && now < GameTimeSingleton.Arena1v1_endTime;
+        b_TimeOpened_Arena1v2 = now >= GameTimeSingleton.Arena1v2_startTime && now < GameTimeSingleton.Arena1v2_endTime;
+        b_TimeOpened_Arena2v2 = now >= GameTimeSingleton.Arena2v2_startTime && now < GameTimeSingleton.Arena2v2_endTime;
+        b_TimeOpened_ArenaBoss = now >= GameTimeSingleton.ArenaBoss_startTime && now < GameTimeSingleton.ArenaBoss_endTime;
     }
 
     public static void CheckDiamondPromotionTime()

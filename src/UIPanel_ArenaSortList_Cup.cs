@@ -226,9 +226,9 @@ public class UIPanel_ArenaSortList_Cup : MonoBehaviour, IEnhancedScrollerDelegat
                 {
                     if (gamemanager.JJcRewards.JJCRewards[i].JJCType == JJCType.JJCCup)
                     {
-                        txt_Reward_Dwn.text = gamemanager.JJcRewards.JJCRewards[i].arenaTier[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].reward_Coin[0].ToString();
+                        txt_Reward_Dwn.text = gamemanager.JJcRewards.JJCRewards[i].arenaTier[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].reward_Coin[2].ToString();
                         txt_Reward_Mid.text = gamemanager.JJcRewards.JJCRewards[i].arenaTier[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].reward_Coin[1].ToString();
-                        txt_Reward_Up.text = gamemanager.JJcRewards.JJCRewards[i].arenaTier[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].reward_Coin[2].ToString();
+                        txt_Reward_Up.text = gamemanager.JJcRewards.JJCRewards[i].arenaTier[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].reward_Coin[0].ToString();
 
                         img_CrrtArenaTier.sprite = gamemanager.JJCTier.JJCTiers[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].tierIcon;
                         txt_CrrtArenaTier.text = gamemanager.JJCTier.JJCTiers[(int)PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier].formalName;

@@ -117,6 +117,7 @@ public class MenuRankingTests
 		MenuFixture.Answer(start);
 		Assert.True(list.panel_Status_Progressing.activeSelf);
 		Assert.Equal("300", list.txt_Reward_Mid.text);
+		Assert.Equal("600", list.txt_Reward_Up.text);   // the top band moves up a tier and takes the first reward
 		Assert.True(cup.panel_ArenaInProgress.activeSelf);
 	}
 
@@ -146,7 +147,7 @@ public class MenuRankingTests
 	}
 
 	// The boss arena's ranking page (ranked by boss damage): a player signed up for the season (signup) finds it
-	// waiting for its result once the arena's hours are over (no hours are open: CheckArenaAvailableStatus is empty);
+	// waiting for its result once the arena's hours are over;
 	// past the refresh stamp and the 30 s wait the list is read again and shows the tier's players with the player's
 	// rank, and the result pops up: a new player, last of its tier, falls in the bottom band and taking the reward
 	// moves it down a tier and closes the season.
@@ -156,6 +157,7 @@ public class MenuRankingTests
 		// The arena's HTTP calls carry the account's check code, so the player is an account of the server.
 		string name = LoginTests.SignUp("secret1");
 		EngineHost.Step(2);
+		PlayerGuideSingleton.b_TimeOpened_ArenaBoss = false;   // past the arena's hours
 		Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
 		EngineHost.Step(2);
 		UIPanel_KZ_JJC hub = GameFixture.Find<UIPanel_KZ_JJC>();
@@ -212,6 +214,39 @@ public class MenuRankingTests
 		Assert.True(mine.background_IsMe.activeSelf);
 		Assert.Equal((System.Array.IndexOf(rows, mine) + 1).ToString(), mine.txt_RankId.text);
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
+	}
+
+	// Job 27: in the 1v1 arena's hours a player with no season record is asked to sign up; outside them the hub says it
+	// is not open.
+	[Fact]
+	public void ArenaHub_InItsHoursAsksToSignUp_OutsideSaysNotOpen()
+	{
+		int start = GameTimeSingleton.sharedStartTime, close = GameTimeSingleton.fakeTime_CloseTime_1v1;
+		try
+		{
+			foreach (bool open in new[] { true, false })
+			{
+				GameTimeSingleton.sharedStartTime = 0;
+				GameTimeSingleton.fakeTime_CloseTime_1v1 = open ? 24 : 0;
+				MenuFixture.Login();
+				PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking = null;
+				Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
+				EngineHost.Step(2);
+				UIPanel_KZ_JJC hub = GameFixture.Find<UIPanel_KZ_JJC>();
+				Assert.Equal(!open, hub.ArenaUI_1v1.tips_timeNotOpen.activeSelf);
+				if (open)
+				{
+					hub.BttnClick_Start_Arena_1v1();
+					Assert.True(hub.ArenaUI_1v1.panel_confirmRegister.activeSelf);
+				}
+			}
+		}
+		finally
+		{
+			GameTimeSingleton.sharedStartTime = start;
+			GameTimeSingleton.fakeTime_CloseTime_1v1 = close;
+			GameTimeSingleton.RefreshArenaTime();
+		}
 	}
 
 	// Job 27: the arena hub's tier badges name each tier of the table and dim those above the best tier reached in an
