@@ -57,7 +57,7 @@ public class UIItem_HeroOutlook : MonoBehaviour
             this.heroskinarraylistindex = this.panelMain.gamemanager.OutlookIndex_To_ArrayListIndex(this.m_outlook.ID);
             if (i_skinpropslistindex != -1)
             {
-                this.fragmentCostToUnlock = this.panelMain.gamemanager.outlooklists[this.panelMain.gamemanager.OutlookRarity_To_ListIndex(this.panelMain.gamemanager.characters[i_characterlistindex]._characterOutlook[i_skinpropslistindex].outlookRarity)].unlockCost.fragmentCost;
+                this.fragmentCostToUnlock = this.panelMain.gamemanager.outlooklists[this.panelMain.gamemanager.OutlookRarity_To_ListIndex(this.m_outlook.outlookRarity)].unlockCost.fragmentCost;
                 this.txt_Name.text = StrUtil.GetText(FileType.HeroIntro, this.m_outlook.FormalName);
                 this.img_Icon.sprite = this.m_outlook.Avatar;
                 this.txt_Rarity.text = this.m_outlook.outlookRarity.ToString();

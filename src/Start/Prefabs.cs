@@ -708,10 +708,17 @@ public static class Prefabs
 			p.panel_BaseProfile = profile.gameObject;
 			UIPanel_GuestToFormal guest = Child<UIPanel_GuestToFormal>(profile.gameObject, "panel_GuestToFormal", false);
 			guest.uiplayerprofile = profile;
+			guest.buttonSignUp = Child<Button>(guest.gameObject, "buttonSignUp");
+			guest.buttonSignUp.onClick.AddListener(guest.Bttn_Sign);
 			profile.panel_GuestToFormal = guest.gameObject;
 			UIPanel_PlayerSafeInfo safe = Child<UIPanel_PlayerSafeInfo>(profile.gameObject, "panel_PlayerSafeInfo", false);
 			safe.gameObject.AddComponent<Manager_PlayerSafeInfo>().panel = safe;
 			safe.tips_NotEnoughDiamond = NotEnoughDiamond();
+			// The new name is checked when its field is left; the confirm button takes it.
+			safe.input_newUun = Child<InputField>(safe.gameObject, "input_newUun");
+			safe.input_newUun.onEndEdit.AddPersistentListener(safe, "Bttn_OnInputFieldEndEdit");
+			safe.button_ConfirmChangeUun = Child<Button>(safe.gameObject, "button_ConfirmChangeUun");
+			safe.button_ConfirmChangeUun.onClick.AddListener(safe.BttnClick_ConfirmChangeUun);
 			profile.panel_PlayerSafeInfo = safe.gameObject;
 			profile.panel_PlayerCurrentLevel = PlayerLevelUp();
 			Opener(profile.gameObject, "button_Avatar", PlayerAvatar());
@@ -731,7 +738,10 @@ public static class Prefabs
 	{
 		return Window<UIPanel_PlayerAvatar>("panel_PlayerAvatar", p =>
 		{
-			p.panel_AvatarItemCopy = Template<UIPanel_PlayerAvatarItem>(p.gameObject, "panel_AvatarItemCopy").gameObject;
+			UIPanel_PlayerAvatarItem item = Template<UIPanel_PlayerAvatarItem>(p.gameObject, "panel_AvatarItemCopy");
+			item.m_toggle = Child<Toggle>(item.gameObject, "m_toggle");
+			item.m_toggle.onValueChanged.AddPersistentListener(item, "BttnClick_Select");
+			p.panel_AvatarItemCopy = item.gameObject;
 		});
 	}
 
@@ -909,7 +919,14 @@ public static class Prefabs
 			position.panel_Play = Play();
 			position.uiitems = Children<UIItem_CreateRoom_Unit>(seats, "uiitem", 6);
 			for (int i = 0; i < position.uiitems.Length; i++)
-				position.uiitems[i].itemIndex = i;
+			{
+				UIItem_CreateRoom_Unit seat = position.uiitems[i];
+				seat.itemIndex = i;
+				// The seat's own button opens the pick on the player's seat; its switch button moves the player there.
+				seat.gameObject.AddComponent<Button>().onClick.AddListener(seat.BttnClick_SelectHero);
+				seat.switchPosButton = Child(seat.gameObject, "switchPosButton");
+				seat.switchPosButton.AddComponent<Button>().onClick.AddPersistentListener(position, "BttnClick_SwitchPosition", seat);
+			}
 			battle.mod_PlayerPosition = position;
 
 			GameObject mode = Child(room, "mod_BattleType");
@@ -1065,6 +1082,10 @@ public static class Prefabs
 			p.txt_BossName = Children<Text>(p.gameObject, "txt_BossName", 6);
 			p.txt_BossHP = Children<Text>(p.gameObject, "txt_BossHP", 6);
 			p.txt_Reward = Children<Text>(p.gameObject, "txt_Reward", 6);
+			p.button_SingleBoss = Child<Button>(p.gameObject, "button_SingleBoss");
+			p.button_SingleBoss.onClick.AddListener(p.BttnClick_SingleBoss);
+			p.button_TeamBoss = Child<Button>(p.gameObject, "button_TeamBoss");
+			p.button_TeamBoss.onClick.AddListener(p.BttnClick_TeamBoss);
 		});
 	}
 
@@ -1199,6 +1220,9 @@ public static class Prefabs
 		{
 			p.panel_confirmCost = ConfirmCost();
 			p.uianim = FlyingIcon();
+			Button close = Child<Button>(p.gameObject, "button_Close");
+			close.onClick.AddListener(p.BttnClick_Close);
+			close.onClick.AddListener(p.GetComponent<Popup>().Close);
 		});
 	}
 
@@ -1429,6 +1453,7 @@ public static class Prefabs
 		Child(page.heroitemcopy.gameObject, "locked", false);
 		Named<Image>(page.heroitemcopy.gameObject, "IconColor");
 		page.skinitemcopy = Template<UIItem_HeroSkinShop_HeroSkin>(page.gameObject, "skinitemcopy");
+		page.skinitemcopy.gameObject.AddComponent<Button>().onClick.AddListener(page.skinitemcopy.BttnClick_SelectSkin);
 		page.panel_ConfirmPurchaseOutlook = ConfirmPurchaseSkin();
 		return page;
 	}
@@ -1536,6 +1561,8 @@ public static class Prefabs
 			RankingSlotCellView cell = Template<RankingSlotCellView>(friends.gameObject, "cellViewPrefab");
 			cell.playerBaseDataInfo = PlayerBaseDataInfo();
 			friends.cellViewPrefab = cell;
+			friends.button_Refresh = Child<Button>(friends.gameObject, "button_Refresh");
+			friends.button_Refresh.onClick.AddListener(friends.BttnClick_Refresh);
 			p.panel_friendRanking = friends.gameObject;
 		});
 	}

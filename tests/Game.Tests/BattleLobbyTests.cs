@@ -209,7 +209,8 @@ public class BattleLobbyTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// The player changes seat: the chosen seat shows them, the seat they left is empty and offered again.
+	// The player changes seat (the seat's switch button): the chosen seat shows them, the seat they left is empty and
+	// offered again.
 	[Fact]
 	public void Room_SeatChange_MovesThePlayerToTheChosenSeat()
 	{
@@ -217,9 +218,14 @@ public class BattleLobbyTests
 		UIMod_PlayerPosition seats = GameFixture.Find<UIMod_PlayerPosition>();
 		string name = seats.uiitems[0].txt_PlayerName.text;
 		Assert.NotEqual("", name);
-		seats.BttnClick_SwitchPosition(seats.uiitems[3]);
+		seats.uiitems[3].switchPosButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		Assert.Equal(name, seats.uiitems[3].txt_PlayerName.text);
 		Assert.Equal("", seats.uiitems[0].txt_PlayerName.text);
 		Assert.True(seats.uiitems[0].switchPosButton.activeSelf);
+		// The player's new seat opens the hero and weapon pick.
+		Assert.Null(GameFixture.Find<UIPanel_GO>());
+		seats.uiitems[3].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		EngineHost.Step(1);
+		Assert.NotNull(GameFixture.Find<UIPanel_GO>());
 	}
 }

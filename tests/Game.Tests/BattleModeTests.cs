@@ -131,7 +131,7 @@ public class BattleModeTests
 		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_OtherMatch();
 		GameFixture.Find<UIPanel_OtherMatch>().BttnClick_OpenBoss();
 		EngineHost.Step(1);
-		GameFixture.Find<UIPanel_BossMatch>().BttnClick_SingleBoss();
+		Assert.Equal("", EngineHost.Command("click button_SingleBoss"));
 		PickAndGo();
 		Assert.StartsWith("BOSS_", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 

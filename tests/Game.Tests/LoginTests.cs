@@ -44,7 +44,6 @@ public class LoginTests
 	{
 		GameFixture.Boot();
 		ServerSingleton.b_useRabbitMQ = false;
-		string nickname = PlayerSingleton.player_NickName, psw = PlayerSingleton.player_PSW;
 		try
 		{
 			List_Top top = GameFixture.Find<List_Top>();
@@ -59,8 +58,6 @@ public class LoginTests
 		finally
 		{
 			ServerSingleton.b_useRabbitMQ = true;
-			PlayerSingleton.player_NickName = nickname;   // the entry's name and password stay with this test
-			PlayerSingleton.player_PSW = psw;
 		}
 	}
 
@@ -76,6 +73,7 @@ public class LoginTests
 		GameFixture.Boot();
 		PlayerSingleton.player_DeviceID = System.Guid.NewGuid().ToString("N");
 		PlayerSingleton.player_UID = 0;   // a new device holds no player: a late reply to an earlier test's player is not its own
+		PlayerSingleton.player_NickName = PlayerSingleton.player_PSW = "";   // nor an account's name and password
 		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
 		Assert.True(EntersTheMenu());
 	}
@@ -184,10 +182,10 @@ public class LoginTests
 		Assert.True(UnityEngine.EngineHost.QuitRequested);
 	}
 
-	// Job 65 against the server: the day signed is kept there, so the next start offers no second sign-in that day, and
-	// the day's coins are in the base info that the next start reads.
+	// Job 65 against the server: the day's coins show at once (the base info is read back), the day signed is kept
+	// there, so the next start offers no second sign-in that day, and the coins are in the base info that it reads.
 	[Fact]
-	public void SignIn_IsKeptOnTheServer_ItsCoinsArriveAtTheNextStart()
+	public void SignIn_IsKeptOnTheServer_WithItsCoins()
 	{
 		string name = SignUp("secret1");
 		UIPanel_SignUp panel = null;
@@ -196,6 +194,7 @@ public class LoginTests
 		Assert.Equal(0, (int)day1.rewardid);
 		panel.BttnClick_Sign();
 		Assert.True(GameFixture.StepUntil(() => !panel, 10f));
+		Assert.True(GameFixture.StepUntil(() => (int)CurrencySingleton.antyScurrency.coin == (int)day1.rewardnum, 10f));
 
 		GameFixture.Boot();
 		PlayerGameDataSingleton.antiUserClaimInfo = null;  // a new start holds none of it

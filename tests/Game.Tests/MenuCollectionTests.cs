@@ -43,6 +43,9 @@ public class MenuCollectionTests
 	{
 		UIPanel_AllCharacterList heroes = OpenHeroes(500, "[{heroid:1001,unlckd:true,clvl:0,cfgm:10,colkidx:100101}]");
 		Assert.Equal("1", ItemLevel(heroes, 1001));
+		// A locked skin's tile counts the fragments of its own rarity (not of the skin worn).
+		OutlookBase r1 = GameFixture.Gm.characters[0]._characterOutlook.Single(o => o.ID == 100102);
+		Assert.Equal("0/" + GameFixture.Gm.outlooklists[GameFixture.Gm.OutlookRarity_To_ListIndex(r1.outlookRarity)].unlockCost.fragmentCost, GameObject.Find("Button_Outlook_100102").GetComponent<UIItem_HeroOutlook>().txt_CrrtFragmentState.text);
 		heroes.Bttn_HeroLevelUp();
 		Assert.Equal("100", GameFixture.Find<UITips_ConfirmCost>().txt_Cost.text);
 

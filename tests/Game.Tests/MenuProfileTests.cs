@@ -91,7 +91,7 @@ public class MenuProfileTests
 		UIPanel_PlayerSafeInfo safe = OpenNicknameChange(300, 2);
 		Assert.Equal("100", safe.txt_diamondcostuun.text);
 		Assert.True(safe.button_ConfirmChangeUun.interactable);
-		safe.BttnClick_ConfirmChangeUun();
+		safe.button_ConfirmChangeUun.onClick.Invoke();
 
 		RMQMessageDtoReq spend = MenuFixture.Pending("WriteUserPurchaseInternalInfo");
 		JObject order = (JObject)((JArray)MenuFixture.Content(spend))[0];
