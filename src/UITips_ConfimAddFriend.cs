@@ -3,8 +3,9 @@ using UnityEngine.UI;
 using Beebyte.Obfuscator;
 
 /// <summary>
-/// "Add this player as a friend?" Confirming sends the friend request for the uid straight away
-/// (HTTP "adfd", sent only when RabbitMQ is not in use, as in ServerConnectManager).
+/// "Add this player as a friend?" Confirming sends the friend request for the uid straight away:
+/// over RabbitMQ to the player's own queue (its device id from the player's world chat message),
+/// else over HTTP ("adfd", as in ServerConnectManager).
 /// </summary>
 public class UITips_ConfimAddFriend : ServerConnectManager, ServerConnectInterface_AddFriend
 {
@@ -30,6 +31,20 @@ public class UITips_ConfimAddFriend : ServerConnectManager, ServerConnectInterfa
 		if (SocialSingleton._friendUidList != null && SocialSingleton._friendUidList.Contains(m_uid.ToString()))
 		{
 			TipsCenterManager.instance.ShowTips("你们本就是好友");
+			return;
+		}
+		if (ServerSingleton.b_useRabbitMQ)
+		{
+			UserInteractionDto sender = SocialSingleton.worldChatMessageList == null ? null : SocialSingleton.worldChatMessageList.FindLast(m => m.uid == m_uid);
+			if (sender != null)
+			{
+				((CC_GameManager)FindObjectOfType(typeof(CC_GameManager))).rabbitmqclientmanager.FriendInteractions_Add(sender.deviceid + "." + m_uid);
+				OnSendAskRequest("1");
+			}
+			else
+			{
+				OnAskRequestFriendFailed();
+			}
 			return;
 		}
 		this.FriendInteractions_Add(m_uid.ToString());

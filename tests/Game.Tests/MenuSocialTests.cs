@@ -1,5 +1,6 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using RabbitMQ.Client;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -141,6 +142,32 @@ public class MenuSocialTests
 		UIPanel_Communication window = GameFixture.Find<UIPanel_Communication>();
 		window.transform.Find("toggle_GroupList").GetComponent<Toggle>().isOn = true;
 		Assert.Equal("功能暂未开放", TipsCenterManager.instance.txt_Tips.text);
+	}
+
+	// Job 16 over RabbitMQ: a signed-up player asks the sender of a world message to be friends; the request goes to that
+	// player's own queue (its device and uid) as a FriendInvitation "0", which their client pops up.
+	[Fact]
+	public void AddFriend_FromAWorldMessage_SendsTheRequestToTheirQueue()
+	{
+		LoginTests.SignUp("secret1");
+		using (IConnection conn = new ConnectionFactory() { HostName = "127.0.0.1", UserName = "guest", Password = "guest" }.CreateConnection())
+		using (IModel channel = conn.CreateModel())
+		{
+			string queue = channel.QueueDeclare().QueueName;
+			channel.QueueBind(queue, "amq.topic", "odd.res.dev7005.7005");
+			MenuFixture.Reply("WorldChat", 0, FromPeer(7005, "eve", "hello"));
+			Assert.Equal("", EngineHost.Command("click UIButton_WorldChat"));
+			EngineHost.Step(2);
+			Object.FindObjectsOfType<WorldChatSlotCellView>().Single().BttnClick_OpenInteractionPanel();
+			EngineHost.Step(1);
+			GameFixture.Find<UITips_ConfimAddFriend>().BttnClick_Confirm();
+			BasicGetResult got = null;
+			Assert.True(GameFixture.StepUntil(() => (got = channel.BasicGet(queue, true)) != null, 5f));
+			JObject request = JObject.Parse(System.Text.Encoding.UTF8.GetString(got.Body));
+			Assert.Equal("FriendInvitation", (string)request["action"]);
+			Assert.Equal("0", (string)request["content"]["content"]);
+			Assert.Equal(PlayerSingleton.player_UID, (long)request["content"]["uid"]);
+		}
 	}
 
 	// Job 20: a world message shows on the menu's chat button and in the world chat list; an empty or over-long
