@@ -176,6 +176,14 @@ public class PlayerGuideSingleton
         if (b_GamePlayOpen_Landlord)         { GamePlaySingleton.recommandGameplayType = GamePlayType.LANDLORD; }
         if (b_GamePlayOpen_Pennon)           { GamePlaySingleton.recommandGameplayType = GamePlayType.PENNON; }
         if (b_GamePlayOpen_Tug)              { GamePlaySingleton.recommandGameplayType = GamePlayType.TUG; }
+
+        // An arena unlocks at its battlefield's player level, as shown (the level counts from 0
+        // and shows from 1). A career win may have unlocked the boss arena already.
+        int shownLevel = (int)PlayerSingleton.antiplayerbasedata.plevel + 1;
+        b_GameplayUnlocked_Arena1v1 = shownLevel >= gamemanager.battlefieldBase.Battle_Arena_1v1.unlockPlayerLevel;
+        b_GameplayUnlocked_Arena1v2 = shownLevel >= gamemanager.battlefieldBase.Battle_Arena_Landlords1v2.unlockPlayerLevel;
+        b_GameplayUnlocked_Arena2v2 = shownLevel >= gamemanager.battlefieldBase.Battle_Arena_Team2v2.unlockPlayerLevel;
+        b_GameplayUnlocked_ArenaBoss = b_GameplayUnlocked_ArenaBoss || shownLevel >= gamemanager.battlefieldBase.Battle_Arena_SingleBoss.unlockPlayerLevel;
     }
 
     static bool CheckDayOfWeek(int open)

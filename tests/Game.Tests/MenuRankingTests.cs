@@ -217,7 +217,7 @@ public class MenuRankingTests
 	}
 
 	// Job 27: in the 1v1 arena's hours a player with no season record is asked to sign up; outside them the hub says it
-	// is not open.
+	// is not open. The arena is locked below its player level (2, shown as the header shows it).
 	[Fact]
 	public void ArenaHub_InItsHoursAsksToSignUp_OutsideSaysNotOpen()
 	{
@@ -228,12 +228,13 @@ public class MenuRankingTests
 			{
 				GameTimeSingleton.sharedStartTime = 0;
 				GameTimeSingleton.fakeTime_CloseTime_1v1 = open ? 24 : 0;
-				MenuFixture.Login();
+				MenuFixture.Login(new ReadUserBaseInfoDto() { plvl = open ? 1 : 0 });
 				PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking = null;
 				Assert.Equal("", EngineHost.Command("click Bttn_Arena"));
 				EngineHost.Step(2);
 				UIPanel_KZ_JJC hub = GameFixture.Find<UIPanel_KZ_JJC>();
 				Assert.Equal(!open, hub.ArenaUI_1v1.tips_timeNotOpen.activeSelf);
+				Assert.Equal(!open, hub.ArenaUI_1v1.panel_locked.activeSelf);
 				if (open)
 				{
 					hub.BttnClick_Start_Arena_1v1();
