@@ -788,6 +788,9 @@ public static class Prefabs
 			WorldChatSlotCellView cell = Template<WorldChatSlotCellView>(p.gameObject, "chatCellView");
 			cell.panel_Lobby = Lobby();
 			cell.uitips_ConfirmAddFriend = ConfirmAddFriend();
+			// The mode of a battle invitation shows inside the invitation.
+			cell.panel_InviteBattle = Child(cell.gameObject, "panel_InviteBattle", false);
+			cell.txt_GamePlayType = Child<Text>(cell.panel_InviteBattle, "txt_GamePlayType");
 			p.chatCellView = cell;
 		});
 	}
