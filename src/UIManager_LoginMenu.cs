@@ -46,6 +46,8 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 	[SkipRename]
 	public void BttnClick_Login()
 	{
+		if (panel_Loading.activeSelf)
+			return;
 		string uun = input_Uun.text.Trim();
 		string psw = input_Psw.text.Trim();
 
@@ -64,6 +66,8 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 
 		PlayerSingleton.player_UUN = uun;
 		PlayerSingleton.player_PSW = IOHelper.GetMd532(psw);
+		// Over HTTP the scene's ServeMain_InnerTest logs in (it sends nothing with RabbitMQ on), as the tester's list does.
+		((ServeMain_InnerTest)FindObjectOfType(typeof(ServeMain_InnerTest))).Player_Login(uun, PlayerSingleton.player_PSW);
 		RegisterAndLogin(uun, PlayerSingleton.player_PSW, null, null, SignType.LocalUser, ActionEnum.Login);
 	}
 
@@ -75,6 +79,9 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 	[SkipRename]
 	public void BttnClick_GuestLogin()
 	{
+		// The loading panel covers the screen while a log-in is awaited.
+		if (panel_Loading.activeSelf)
+			return;
 		PlayerSingleton.player_NickName = null;
 		PlayerSingleton.player_PSW = null;
 		RegisterAndLogin(PlayerSingleton.player_DeviceID, IOHelper.GetMd532(string.Empty), null, null, SignType.Tourist, ActionEnum.Login);
@@ -83,6 +90,8 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 	[SkipRename]
 	public void BttnClick_SignUp()
 	{
+		if (panel_Loading.activeSelf)
+			return;
 		string uun = input_SignUun.text.Trim();
 		string psw = input_SignPsw.text.Trim();
 		string cfmpsw = input_SignCfmPsw.text.Trim();
@@ -110,6 +119,7 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 		PlayerSingleton.player_NickName = uun;
 		PlayerSingleton.player_PSW = IOHelper.GetMd532(psw);
 		PlayerSingleton.player_Email = email;
+		((ServeMain_InnerTest)FindObjectOfType(typeof(ServeMain_InnerTest))).Player_SignUp(uun, PlayerSingleton.player_PSW, email);
 		RegisterAndLogin(uun, PlayerSingleton.player_PSW, uun, email, SignType.LocalUser, ActionEnum.Register);
 	}
 

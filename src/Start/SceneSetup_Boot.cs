@@ -85,6 +85,8 @@ public static class SceneSetup_Boot
 		forget.button_sendValidcode.onClick.AddListener(forget.BttnClick_SendValidationCode);
 		Child(forget.gameObject, "button_Confirm").AddComponent<Button>().onClick.AddListener(forget.BttnClick_ConfirmNewPsw);
 		Child(forget.gameObject, "button_Close").AddComponent<Button>().onClick.AddListener(forget.gameObject.AddComponent<Popup>().Close);
+		forget.panel_ResetPswSuccess = Notice("panel_ResetPswSuccess");
+		forget.panel_YouAreFobited = Notice("panel_YouAreFobited");
 		Prefabs.Opener(canvas, "Bttn_ForgetPassword", forget.gameObject);
 		new GameObject("UmengController").AddComponent<UmengController>();
 		// The tester's quick log-in list, which List_Top.Awake copies onto the canvas when b_openFastLogin is on.
@@ -140,6 +142,16 @@ public static class SceneSetup_Boot
 		Text label = Child(button.gameObject, "txt_Button").AddComponent<Text>();
 		label.text = "确定";
 		return label;
+	}
+
+	/// <summary>
+	/// A notice popup that its button closes.
+	/// </summary>
+	static GameObject Notice(string name)
+	{
+		GameObject prefab = EngineHost.CreatePrefab(name);
+		NoticeButton(prefab, prefab.AddComponent<Popup>().Close);
+		return prefab;
 	}
 
 	static CC_GameManager GameManagerPrefab()

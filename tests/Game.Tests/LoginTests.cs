@@ -14,7 +14,9 @@ public class LoginTests
 	{
 		GameFixture.Boot();
 		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();
+		GameFixture.Find<UIManager_LoginMenu>().BttnClick_GuestLogin();   // a second click while loading does nothing
 		Assert.True(EntersTheMenu());
+		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 		Assert.NotEqual(0, PlayerSingleton.player_UID);
 		Assert.False(string.IsNullOrEmpty(PlayerSingleton.player_Token));
 		Assert.NotNull(CurrencySingleton.antyScurrency);
@@ -141,10 +143,44 @@ public class LoginTests
 		forget.transform.Find("button_Confirm").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		Assert.True(GameFixture.StepUntil(() => !forget, 10f));
 		Assert.Equal(IOHelper.GetMd532("secret3"), PlayerSingleton.player_PSW);
+		Assert.Equal("", UnityEngine.EngineHost.Command("click Canvas/panel_ResetPswSuccess(Clone)/button_Close"));
+		UnityEngine.EngineHost.Step(1);
+		Assert.Null(GameObject.Find("panel_ResetPswSuccess(Clone)"));
 
 		ServerSingleton.b_useRabbitMQ = true;
 		LogIn(name, "secret3");
 		Assert.True(EntersTheMenu());
+	}
+
+	// Jobs 4 and 5 over the HTTP scripts (sun, lgun): the log-in screen signs an account up, and a later start logs in
+	// with it; a wrong password is refused.
+	[Fact]
+	public void AccountSignUpAndLogIn_OverHttp()
+	{
+		GameFixture.Boot();
+		ServerSingleton.b_useRabbitMQ = false;
+		try
+		{
+			string name = "h" + System.Guid.NewGuid().ToString("N").Substring(0, 7);
+			UIManager_LoginMenu login = GameFixture.Find<UIManager_LoginMenu>();
+			login.input_SignUun.text = name;
+			login.input_SignPsw.text = login.input_SignCfmPsw.text = "secret1";
+			login.input_SignEmail.text = name + "@example.com";
+			login.BttnClick_SignUp();
+			Assert.True(EntersTheMenu());
+
+			GameFixture.Boot();
+			ServerSingleton.b_useRabbitMQ = false;
+			LogIn(name, "secret2");
+			UIMenu_Account_Main account = GameFixture.Find<UIMenu_Account_Main>();
+			Assert.True(GameFixture.StepUntil(() => account.txt_Warning.text.Contains(StrUtil.GetText(FileType.Common, "登录失败")), 10f), account.txt_Warning.text);
+			LogIn(name, "secret1");
+			Assert.True(EntersTheMenu());
+		}
+		finally
+		{
+			ServerSingleton.b_useRabbitMQ = true;
+		}
 	}
 
 	// Job 9: the link to the broker drops (the connection closes under the client); the overlay shows it, and its
