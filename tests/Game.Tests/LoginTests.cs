@@ -273,9 +273,8 @@ public class LoginTests
 		long uid = PlayerSingleton.player_UID;
 		ServerSingleton.b_useRabbitMQ = false;
 		UnityEngine.EngineHost.Command("click Bttn_PlayerProfile");
-		UnityEngine.EngineHost.Step(2);
-		UIPanel_PlayerBaseProfile profile = GameFixture.Find<UIPanel_PlayerBaseProfile>();
-		Assert.True(profile.button_GuestToFormal.activeSelf);
+		UIPanel_PlayerBaseProfile profile = null;
+		Assert.True(GameFixture.StepUntil(() => (profile = GameFixture.Find<UIPanel_PlayerBaseProfile>()) && profile.button_GuestToFormal.activeSelf, 5f));
 		profile.BttnClick_GuestToFormal();
 		UnityEngine.EngineHost.Step(1);
 		UIPanel_GuestToFormal formal = profile.panel_GuestToFormal.GetComponent<UIPanel_GuestToFormal>();
