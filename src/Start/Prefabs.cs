@@ -871,7 +871,26 @@ public static class Prefabs
 		return Window<UIPanel_PrivateMessage>("panel_privateMessage", p => p.m_pop = p.GetComponent<Popup>());
 	}
 
-	public static GameObject FriendMessage() { return Tip<UIPop_FriendMessage>("UIPop_AskAddFriend"); }
+	/// <summary>
+	/// A friend request or its answer; each button answers and closes the popup.
+	/// </summary>
+	public static GameObject FriendMessage()
+	{
+		return Window<UIPop_FriendMessage>("UIPop_AskAddFriend", p =>
+		{
+			p.panel_addfriend_ask = Child(p.gameObject, "panel_addfriend_ask", false);
+			p.panel_addfriend_info = Child(p.gameObject, "panel_addfriend_info", false);
+			Button agree = Child<Button>(p.panel_addfriend_ask, "button_Agree");
+			agree.onClick.AddListener(p.BttnClick_Agree);
+			agree.onClick.AddListener(p.GetComponent<Popup>().Close);
+			Button reject = Child<Button>(p.panel_addfriend_ask, "button_Reject");
+			reject.onClick.AddListener(p.BttnClick_Reject);
+			reject.onClick.AddListener(p.GetComponent<Popup>().Close);
+			Button ok = Child<Button>(p.panel_addfriend_info, "button_OK");
+			ok.onClick.AddListener(p.BttnClick_OK);
+			ok.onClick.AddListener(p.GetComponent<Popup>().Close);
+		});
+	}
 
 	public static GameObject JoinBattleMessage()
 	{

@@ -106,7 +106,9 @@ public class MenuSocialTests
 		Assert.True(ask.panel_addfriend_ask.activeSelf);
 		Assert.Equal("cid", ask.txt_hisUun.text);
 
-		ask.BttnClick_Agree();
+		Assert.Equal("", EngineHost.Command("click button_Agree"));
+		EngineHost.Step(2);
+		Assert.Null(GameFixture.Find<UIPop_FriendMessage>());
 		Assert.Equal(new[] { "7003" }, MenuFixture.Content(MenuFixture.Pending("WriteFriendListInfo"))["frienduidlist"].Select(u => (string)u));
 		RMQMessageDtoReq read = MenuFixture.Pending("ReadBaseInfo");
 		Assert.Equal(7003, (long)MenuFixture.Content(read)["uid"]);
