@@ -14,6 +14,7 @@ public static class GameFixture
 	public static void Boot(int frames = 3)
 	{
 		Photon_Disconnect();
+		CloseBrokerLinks();
 		EngineHost.Reset();
 		EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "gametest_" + System.Guid.NewGuid().ToString("N"));
 		Log.Clear();
@@ -21,6 +22,22 @@ public static class GameFixture
 		GameStart.RegisterScenes();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(0);
 		EngineHost.Step(frames);
+	}
+
+	/// <summary>
+	/// A new start of the program has no earlier start's broker links: they close, and what their threads received
+	/// (ServerSingleton.rmpThreadList, which the next client reads) goes with them.
+	/// </summary>
+	static void CloseBrokerLinks()
+	{
+		foreach (RabbitMQClient client in Object.FindObjectsOfType<RabbitMQClient>())
+			foreach (string field in new[] { "conn", "conn_chat" })
+			{
+				RabbitMQ.Client.IConnection link = (RabbitMQ.Client.IConnection)typeof(RabbitMQClient).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
+				if (link != null && link.IsOpen)
+					link.Abort();
+			}
+		ServerSingleton.rmpThreadList = null;
 	}
 
 	public static void LoadScene(string name, int frames = 3)
