@@ -35,7 +35,7 @@ public static class GameFixture
 			{
 				RabbitMQ.Client.IConnection link = (RabbitMQ.Client.IConnection)typeof(RabbitMQClient).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
 				if (link != null && link.IsOpen)
-					link.Abort();
+					link.Close(2000);
 			}
 		ServerSingleton.rmpThreadList = null;
 	}
