@@ -29,10 +29,13 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 	ActionEnum m_action;
 	SignType m_signType;
 	bool b_SceneLoading;
+	// The HTTP backend's log-in (it sends nothing with RabbitMQ on).
+	ServeMain_InnerTest servemain;
 
 	void Start()
 	{
 		gamemanager = (CC_GameManager)FindObjectOfType(typeof(CC_GameManager));
+		servemain = (ServeMain_InnerTest)FindObjectOfType(typeof(ServeMain_InnerTest));
 		PlayerSingleton.GetPlayerNameInfo();
 		panel_Loading.SetActive(false);
 		txt_Result.text = string.Empty;
@@ -66,8 +69,8 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 
 		PlayerSingleton.player_UUN = uun;
 		PlayerSingleton.player_PSW = IOHelper.GetMd532(psw);
-		// Over HTTP the scene's ServeMain_InnerTest logs in (it sends nothing with RabbitMQ on), as the tester's list does.
-		((ServeMain_InnerTest)FindObjectOfType(typeof(ServeMain_InnerTest))).Player_Login(uun, PlayerSingleton.player_PSW);
+		// Over HTTP the scene's ServeMain_InnerTest logs in, as the tester's list does.
+		servemain.Player_Login(uun, PlayerSingleton.player_PSW);
 		RegisterAndLogin(uun, PlayerSingleton.player_PSW, null, null, SignType.LocalUser, ActionEnum.Login);
 	}
 
@@ -119,7 +122,7 @@ public class UIManager_LoginMenu : MonoBehaviour, IRegisterLogin, IReadActivityI
 		PlayerSingleton.player_NickName = uun;
 		PlayerSingleton.player_PSW = IOHelper.GetMd532(psw);
 		PlayerSingleton.player_Email = email;
-		((ServeMain_InnerTest)FindObjectOfType(typeof(ServeMain_InnerTest))).Player_SignUp(uun, PlayerSingleton.player_PSW, email);
+		servemain.Player_SignUp(uun, PlayerSingleton.player_PSW, email);
 		RegisterAndLogin(uun, PlayerSingleton.player_PSW, uun, email, SignType.LocalUser, ActionEnum.Register);
 	}
 

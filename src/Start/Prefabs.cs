@@ -119,6 +119,16 @@ public static class Prefabs
 	}
 
 	/// <summary>
+	/// A button of a popup that does its window's action and then closes the popup.
+	/// </summary>
+	public static void ClosingButton(GameObject parent, string name, UnityEngine.Events.UnityAction click, Popup popup)
+	{
+		Button button = Child<Button>(parent, name);
+		button.onClick.AddListener(click);
+		button.onClick.AddListener(popup.Close);
+	}
+
+	/// <summary>
 	/// A scroll list: the scroller on an object of its own.
 	/// </summary>
 	public static EnhancedScroller Scroller(GameObject parent, string name = "scroller")
@@ -827,9 +837,7 @@ public static class Prefabs
 			Child<Button>(p.gameObject, "button_World").onClick.AddListener(p.BttnClick_SwitchWorld);
 			p.button_Reload = Child<Button>(p.gameObject, "button_Reload").gameObject;
 			p.button_Reload.GetComponent<Button>().onClick.AddListener(p.BttnClick_Reconnect);
-			Button close = Child<Button>(p.gameObject, "button_Close");
-			close.onClick.AddListener(p.BttnClick_CloseSocialPanel);
-			close.onClick.AddListener(p.GetComponent<Popup>().Close);
+			ClosingButton(p.gameObject, "button_Close", p.BttnClick_CloseSocialPanel, p.GetComponent<Popup>());
 		});
 	}
 
@@ -880,15 +888,9 @@ public static class Prefabs
 		{
 			p.panel_addfriend_ask = Child(p.gameObject, "panel_addfriend_ask", false);
 			p.panel_addfriend_info = Child(p.gameObject, "panel_addfriend_info", false);
-			Button agree = Child<Button>(p.panel_addfriend_ask, "button_Agree");
-			agree.onClick.AddListener(p.BttnClick_Agree);
-			agree.onClick.AddListener(p.GetComponent<Popup>().Close);
-			Button reject = Child<Button>(p.panel_addfriend_ask, "button_Reject");
-			reject.onClick.AddListener(p.BttnClick_Reject);
-			reject.onClick.AddListener(p.GetComponent<Popup>().Close);
-			Button ok = Child<Button>(p.panel_addfriend_info, "button_OK");
-			ok.onClick.AddListener(p.BttnClick_OK);
-			ok.onClick.AddListener(p.GetComponent<Popup>().Close);
+			ClosingButton(p.panel_addfriend_ask, "button_Agree", p.BttnClick_Agree, p.GetComponent<Popup>());
+			ClosingButton(p.panel_addfriend_ask, "button_Reject", p.BttnClick_Reject, p.GetComponent<Popup>());
+			ClosingButton(p.panel_addfriend_info, "button_OK", p.BttnClick_OK, p.GetComponent<Popup>());
 		});
 	}
 
@@ -1242,9 +1244,7 @@ public static class Prefabs
 		{
 			p.panel_confirmCost = ConfirmCost();
 			p.uianim = FlyingIcon();
-			Button close = Child<Button>(p.gameObject, "button_Close");
-			close.onClick.AddListener(p.BttnClick_Close);
-			close.onClick.AddListener(p.GetComponent<Popup>().Close);
+			ClosingButton(p.gameObject, "button_Close", p.BttnClick_Close, p.GetComponent<Popup>());
 		});
 	}
 
