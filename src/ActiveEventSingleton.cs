@@ -155,11 +155,10 @@ public class ActiveEventSingleton
                         bool hasSome = false;
                         for (int k = 0; k < SystemEmailList.Count; k++)
                         {
-                            // Matching uses the eventid of the first sub-event only. An event with
-                            // an empty oddActivityEvents list reaches this index with no element
-                            // there and throws. An existing entry with the same eventid is
-                            // replaced instead of duplicated.
-                            if (SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEmail.activities[0].activeEvents[0].eventid)
+                            // Matching uses the eventid of the first sub-event only. Entries or
+                            // events with no sub-events are never matched. An existing entry with
+                            // the same eventid is replaced instead of duplicated.
+                            if (SystemEmailList[k].activities[0].activeEvents.Count > 0 && tpActEmail.activities[0].activeEvents.Count > 0 && SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEmail.activities[0].activeEvents[0].eventid)
                             {
                                 hasSome = true;
                                 SystemEmailList[k] = tpActEmail;
@@ -197,7 +196,7 @@ public class ActiveEventSingleton
                             bool hasSome = false;
                             for (int k = 0; k < SystemEmailList.Count; k++)
                             {
-                                if (SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEvent.activities[0].activeEvents[0].eventid)
+                                if (SystemEmailList[k].activities[0].activeEvents.Count > 0 && tpActEvent.activities[0].activeEvents.Count > 0 && SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEvent.activities[0].activeEvents[0].eventid)
                                 {
                                     hasSome = true;
                                     SystemEmailList[k] = tpActEvent;
@@ -241,8 +240,7 @@ public class ActiveEventSingleton
     /// <summary>
     /// Merges a single pushed event into the existing lists, using the same filters as the full
     /// refresh. It returns true only when a new EMail entry or a new promotion group was added. In
-    /// that case it returns before RefreshDiscountList runs, so the discount list is not updated on
-    /// that path.
+    /// that case it still rebuilds the discount list before returning.
     /// </summary>
     public static bool RefreshServeDataFromDto_ActiveEvent_Add(ActiveEventDto newactiveevent)
     {
@@ -368,7 +366,7 @@ public class ActiveEventSingleton
                         t = false;
                         for (int k = 0; k < SystemEmailList.Count; k++)
                         {
-                            if (SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEmail.activities[0].activeEvents[0].eventid)
+                            if (SystemEmailList[k].activities[0].activeEvents.Count > 0 && tpActEmail.activities[0].activeEvents.Count > 0 && SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEmail.activities[0].activeEvents[0].eventid)
                             {
                                 t = true;
                                 SystemEmailList[k] = tpActEmail;
@@ -386,9 +384,8 @@ public class ActiveEventSingleton
                         for (int e = 0; e < activePromotionList.Count; e++)
                         {
                             // Within each group of the same type, an activity with the same id is
-                            // replaced, otherwise the event is appended. b_add is set only on a
-                            // replacement. That means an appended event can still cause a separate
-                            // new group to be created below.
+                            // replaced, otherwise the event is appended. b_add is set on either
+                            // path, so no separate new group is created below.
                             if ((int)newactiveevent.type == (int)activePromotionList[e].sharedType)
                             {
                                 bool b = false;
@@ -403,7 +400,10 @@ public class ActiveEventSingleton
                                     }
                                 }
                                 if (!b)
+                                {
                                      activePromotionList[e].activities.Add(newPromotiionActiveEvent);
+                                     b_add = true;
+                                }
                             }
                         }
                     }
@@ -419,10 +419,10 @@ public class ActiveEventSingleton
                             bool hasSome = false;
                             for (int k = 0; k < SystemEmailList.Count; k++)
                             {
-                                // Unlike the full refresh, this path guards each level before
-                                // reading the first sub-event's eventid. Entries with empty
-                                // activities are skipped instead of throwing.
-                                if(SystemEmailList[k].activities!= null && SystemEmailList[k].activities.Count > 0 && SystemEmailList[k].activities[0].activeEvents != null && SystemEmailList[k].activities[0].activeEvents.Count > 0 && SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEvent.activities[0].activeEvents[0].eventid)
+                                // Each level is guarded before reading the first sub-event's
+                                // eventid. Entries or events with no sub-events are skipped
+                                // instead of throwing.
+                                if(SystemEmailList[k].activities!= null && SystemEmailList[k].activities.Count > 0 && SystemEmailList[k].activities[0].activeEvents != null && SystemEmailList[k].activities[0].activeEvents.Count > 0 && tpActEvent.activities[0].activeEvents.Count > 0 && SystemEmailList[k].activities[0].activeEvents[0].eventid == tpActEvent.activities[0].activeEvents[0].eventid)
                                 {
                                     hasSome = true;
                                     SystemEmailList[k] = tpActEvent;
@@ -431,6 +431,7 @@ public class ActiveEventSingleton
                             if (!hasSome)
                             {
                                 SystemEmailList.Add(tpActEvent);
+                                RefreshDiscountList();
                                 return true;
                             }     
                         }
@@ -439,6 +440,7 @@ public class ActiveEventSingleton
                             if (!activePromotionList.Contains(tpActEvent))
                             {
                                 activePromotionList.Add(tpActEvent);
+                                RefreshDiscountList();
                                 return true;
                             }
                         }
