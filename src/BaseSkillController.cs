@@ -877,7 +877,7 @@ public class BaseSkillController : BaseController
         {
             // A skill with the same index and size stacks its count onto the slot that already
             // holds it.
-            if (PUNSingleton.esp_TakingHeroSkillList[j].ObIndex == hsindex && PUNSingleton.esp_TakingHeroSkillList[j].Ob_Big == big)
+            if (hsindex != 0 && PUNSingleton.esp_TakingHeroSkillList[j].ObIndex == hsindex && PUNSingleton.esp_TakingHeroSkillList[j].Ob_Big == big)
             {
                 PUNSingleton.esp_TakingHeroSkillList[j].ObNum += hsnum;
                 i = j;
