@@ -378,7 +378,9 @@ public class BaseWeaponLauncherGroup : BaseController {
 
 	public void ChangeForceLocally (float newforce, bool abs) {
 		for (int i = 0; i < WeaponLists.Length; i++) {
-			WeaponLists[i].ChangeForce(newforce, abs);
+			if (WeaponLists[i] != null) {
+				WeaponLists[i].ChangeForce(newforce, abs);
+			}
 		}
 	}
 
@@ -395,7 +397,9 @@ public class BaseWeaponLauncherGroup : BaseController {
 
 	public void ChangeAmmoLocally (float newammo, bool abs) {
 		for (int i = 0; i < WeaponLists.Length; i++) {
-			WeaponLists[i].ChangeAmmo(newammo, abs);
+			if (WeaponLists[i] != null) {
+				WeaponLists[i].ChangeAmmo(newammo, abs);
+			}
 		}
 	}
 
@@ -413,7 +417,9 @@ public class BaseWeaponLauncherGroup : BaseController {
 
 	public void ChangeDamageLocally (float newdamage, bool abs) {
 		for (int i = 0; i < WeaponLists.Length; i++) {
-			WeaponLists[i].ChangeDamage(newdamage, abs);
+			if (WeaponLists[i] != null) {
+				WeaponLists[i].ChangeDamage(newdamage, abs);
+			}
 		}
 	}
 
@@ -430,7 +436,9 @@ public class BaseWeaponLauncherGroup : BaseController {
 
 	public void ChangeReloadTimeLocally (float newtime, bool abs) {
 		for (int i = 0; i < WeaponLists.Length; i++) {
-			WeaponLists[i].ChangeReloadTime(newtime, abs);
+			if (WeaponLists[i] != null) {
+				WeaponLists[i].ChangeReloadTime(newtime, abs);
+			}
 		}
 	}
 
