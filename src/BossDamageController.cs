@@ -186,7 +186,7 @@ public class BossDamageController : BaseDamageController
         }
         #endregion
 
-        if (baseRootManager && baseRootManager.skillController)
+        if (baseRootManager && baseRootManager.pessiveskillDetector)
         {
             baseRootManager.pessiveskillDetector.CheckPessiveSkill_Damage();
         }
