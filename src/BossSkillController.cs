@@ -45,7 +45,7 @@ public class BossSkillController : BaseSkillController
 				foreach (BossSkillHandlerBase skill in skills) {
 					// The first entry whose [minDistance, maxDistance] range holds the distance
 					// wins; array order decides ties. If none match, nothing is chosen and
-					// b_selectSkillGrp stays true until a group is added.
+					// b_selectSkillGrp is cleared so a later call can select again.
 					if (skill.attackGroup != null && skill.attackGroup.Length > 0 && distance >= skill.minDistance && distance <= skill.maxDistance) {
 						crrtSelectedSkill.randomIndex = Random.Range (0, skill.attackGroup.Length);
 						// count counts every entry looked at, including skipped ones, so
@@ -62,6 +62,9 @@ public class BossSkillController : BaseSkillController
 						break;
 					}
 					count++;
+				}
+				if (count == skills.Length) {
+					b_selectSkillGrp = false;
 				}
 			}
 		}
@@ -348,6 +351,9 @@ public class BossSkillController : BaseSkillController
 			// group can be selected.
 			crrtSkillGrp.Remove (crrtSkill);
 			crrtSkillGrp.RemoveAll (item => item == null);
+			if (crrtSkillGrp.Count == 0) {
+				crrtSkill = null;
+			}
 		}
 		crrtSkillStatus = null;
 	}
