@@ -21,9 +21,9 @@ public class BossMovementController : BaseMovementController
             // Vertical speed is positive for the first half of the jump and negative for the
             // second, giving a symmetric arc. With jumpInAirTime 2: +0.5 at 0.5 s, -0.5 at 1.5 s.
             float verticalSpeed = jumpInAirTime / 2 - jumptimer;
-            // The vertical part is scaled by tempJumpDelta, not Time.deltaTime. The forward part
-            // moves along the facing set by LookAt just above.
-            baseRootManager.m_CharacterMain.Translate(new Vector3(0, verticalSpeed * tempJumpDelta, jumpSpeedHorizontal * Time.deltaTime));
+            // Both parts are scaled by Time.deltaTime, the vertical one also by tempJumpDelta. The
+            // forward part moves along the facing set by LookAt just above.
+            baseRootManager.m_CharacterMain.Translate(new Vector3(0, verticalSpeed * tempJumpDelta * Time.deltaTime, jumpSpeedHorizontal * Time.deltaTime));
         }
         else
         {

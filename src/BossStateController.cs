@@ -130,13 +130,13 @@ public class BossStateController : MonoBehaviour
 
 			jumptimer+=Time.deltaTime;
 		
-			// Vertical step per frame: positive until jumptimer reaches half of jumpInAirTime,
+			// Vertical speed per second: positive until jumptimer reaches half of jumpInAirTime,
 			// then negative, so the boss rises then falls. With jumpInAirTime 2 and tempJumpDelta
 			// 3 it is 3 at the start, 0 at 1 s and -3 at 2 s.
 			var delta=(jumpInAirTime*0.5f-jumptimer)*tempJumpDelta;
 		
 			// Local space: z is forward, which the LookAt above points at the jump target.
-			rootbossmanager.m_Character.Translate(new Vector3(0,delta,jumpSpeedHorizontal*Time.deltaTime));
+			rootbossmanager.m_Character.Translate(new Vector3(0,delta*Time.deltaTime,jumpSpeedHorizontal*Time.deltaTime));
 		}
 		
 		else
