@@ -73,7 +73,7 @@ public class Canvas_RMQ : MonoBehaviour {
 				// Re-arms another 2-second deadline.
 				SetTimer_MustSave();
 			}
-			else if ( times_mustSave > 2 )
+			else if ( times_mustSave >= 2 )
 			{
 				//不重試
 				uipanel_SavingDataCompleteFailed.SetActive( true );
@@ -97,7 +97,7 @@ public class Canvas_RMQ : MonoBehaviour {
 
 	void SetTimer_MustSave(){
 		times_mustSave++;
-		// Each arm counts an attempt, and the count is only reset to 0 in Start.
+		// Each arm counts an attempt; the count is reset to 0 in Start and when an update starts.
 		timer_mustSave = Time.time + 2;
 	}
 
@@ -216,6 +216,7 @@ public class Canvas_RMQ : MonoBehaviour {
 			if ( saving == true )
 			{
 				// Starting an update arms a required-save deadline; ending it clears all panels.
+				times_mustSave = 0;
 				SetTimer_MustSave();
 			}else{
 				CloseAllPanel();
