@@ -202,6 +202,7 @@ public class CharacterDamageController : MonoBehaviour {
             rootplayermanager.characterskillhandler.CheckPessiveSkill_Damage();
         }
 
+        bool wasAlive = ObHP > 0;
         if (ObHP > 0) {
             ObHP -= damage;
             if (rootbossmanager)
@@ -255,7 +256,7 @@ public class CharacterDamageController : MonoBehaviour {
 
         CheckWhoAttackMe(bulletownerId, damage);
 
-        if (ObHP <= 0) {
+        if (wasAlive && ObHP <= 0) {
             TransmitGetKilled_FromAllKindOfApplyDamage(bulletownerId, damagetype);
         } 
 
@@ -331,6 +332,7 @@ public class CharacterDamageController : MonoBehaviour {
         // The networked path is used only with a live connection and at least one other player.
         // Otherwise damage is resolved locally as offline play.
         if (GamePlaySingleton.b_ConnectNetwork && PhotonNetwork.playerList.Length > 1) {
+            bool wasAlive = ObHP > 0;
             if (ObHP > 0) {
                 // Invulnerable states block only the HP loss and its transmission. The hit sound,
                 // AI retargeting and attacker record below still run.
@@ -393,11 +395,12 @@ public class CharacterDamageController : MonoBehaviour {
 
             CheckWhoAttackMe(ownerid, damage);
 
-            if (ObHP <= 0) {
+            if (wasAlive && ObHP <= 0) {
                 actor.Iamdying = true;
                 TransmitGetKilled_FromAllKindOfApplyDamage(ownerid, damagetype);
             }
         } else {
+            bool wasAlive = ObHP > 0;
             if (ObHP > 0 && actor.characterstatus != FightingCharacterStatus.SUPER && actor.characterstatus != FightingCharacterStatus.JUST_Revived) {
                 if (HitSound.Length > 0) {
                     AudioSource.PlayClipAtPoint(HitSound[UnityEngine.Random.Range(0, HitSound.Length)], transform.position);
@@ -452,7 +455,7 @@ public class CharacterDamageController : MonoBehaviour {
 
             CheckWhoAttackMe(ownerid, damage);
 
-            if (ObHP <= 0) {
+            if (wasAlive && ObHP <= 0) {
                 actor.Iamdying = true;
                 TransmitGetKilled_FromAllKindOfApplyDamage(ownerid, damagetype);
             }
