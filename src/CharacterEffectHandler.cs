@@ -286,7 +286,10 @@ public class CharacterEffectHandler : MonoBehaviour
 			}
             // This last call decides the aim helper's visibility, replacing the
             // SetActive(inMinfiredistance) made just above in the same call.
-            VFX_AnimingHelp.SetActive(canfire);
+            if (VFX_AnimingHelp)
+            {
+                VFX_AnimingHelp.SetActive(canfire);
+            }
         } else {
             if (VFX_NotManualAttaking)
             {
@@ -523,6 +526,7 @@ public class CharacterEffectHandler : MonoBehaviour
 			if(vfx_onsuper)
 			{
 				Destroy(vfx_onsuper);
+				vfx_onsuper = null;
 			}
 			if(!vfx_onsuper && rootactor)
 			{
