@@ -279,7 +279,7 @@ public class BaseSkillResultController : BaseController {
 			baseRootManager.transmitController.TransmitCharacterStatusChange((int)status, timer_SuperStatusChange);
 		} else {
 			if (time != 0)
-				timer_SuperStatusChange = Time.time + time;
+				timer_SuperStatusChange = GamePlaySingleton.b_ConnectNetwork ? (float)PhotonNetwork.time + time : Time.time + time;
 		}
 	}
 
@@ -375,7 +375,7 @@ public class BaseSkillResultController : BaseController {
 				timer_InvisiableStatusChange = (float)PhotonNetwork.time + time;
 		} else {
 			if (time != 0)
-				timer_InvisiableStatusChange = Time.time + time;
+				timer_InvisiableStatusChange = GamePlaySingleton.b_ConnectNetwork ? (float)PhotonNetwork.time + time : Time.time + time;
 		}
     }
 

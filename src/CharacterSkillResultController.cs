@@ -352,8 +352,8 @@ public class CharacterSkillResultController : MonoBehaviour {
     public void DeployResult_onCharacterStatus(float time, FightingCharacterStatus status) {
         rootplayermanager.characterstatus = status;
         rootplayermanager.charactereffecthandler.ShowHideSupperVFX(true);
-        // Only the local main player or an AI broadcasts. Other copies set the timer on the local
-        // clock.
+        // Only the local main player or an AI broadcasts. Other copies set the timer without
+        // broadcasting.
         if (GamePlaySingleton.b_ConnectNetwork && (GamePlaySingleton.mainplayerroot.transform == this.transform.root || rootplayermanager.b_IamAI)) {
             // A time of 0 leaves any existing timer untouched, so the state lasts until that
             // timer, if any, expires.
@@ -361,7 +361,7 @@ public class CharacterSkillResultController : MonoBehaviour {
             rootplayermanager.TransmitCharacterStatusChange((int)status, timer_SuperStatusChange);
         }
         else {
-            if (time != 0) { timer_SuperStatusChange = Time.time + time; }
+            if (time != 0) { timer_SuperStatusChange = GamePlaySingleton.b_ConnectNetwork ? (float)PhotonNetwork.time + time : Time.time + time; }
         }
     }
 
@@ -450,7 +450,7 @@ public class CharacterSkillResultController : MonoBehaviour {
             // nonzero, so a 0 duration never expires by itself.
             if (time != 0) { timer_InvisiableStatusChange = (float)PhotonNetwork.time + time; }
         } else {
-            if (time != 0) { timer_InvisiableStatusChange = Time.time + time; }
+            if (time != 0) { timer_InvisiableStatusChange = GamePlaySingleton.b_ConnectNetwork ? (float)PhotonNetwork.time + time : Time.time + time; }
         }
     }
 
