@@ -8,6 +8,7 @@ using AmplifyMotion;
 /// </summary>
 public class CharacterWeaponHandler : MonoBehaviour {
 	public WeaponController weaponcontroller;
+    private int[] slotObIndex;
 
     void Start()
     {
@@ -34,6 +35,7 @@ public class CharacterWeaponHandler : MonoBehaviour {
         if (weaponcontroller.WeaponLists == null || weaponcontroller.WeaponLists.Length == 0) { 
             weaponcontroller.WeaponLists = new WeaponLauncher[3];
         }
+        System.Array.Resize(ref slotObIndex, weaponcontroller.WeaponLists.Length);
 
         for (int i = 0; i < weapons.Length; i++)
         {
@@ -54,8 +56,13 @@ public class CharacterWeaponHandler : MonoBehaviour {
                 WeaponLauncher weaponlauncher = null;
 
                 if (j != -1 && gamemanager.weapons[j]._baseWeaponDesignerList[weapons[i].ObLevel] != null) {
-                    // A launcher already in the slot is reused as is, so its stats are not
-                    // reloaded for a new ObLevel.
+                    if (weaponcontroller.WeaponLists[i] != null && slotObIndex[i] != 0 && slotObIndex[i] != weapons[i].ObIndex)
+                    {
+                        Destroy(weaponcontroller.WeaponLists[i].gameObject);
+                        weaponcontroller.WeaponLists[i] = null;
+                    }
+                    // A launcher already in the slot for the same weapon is reused as is, so its
+                    // stats are not reloaded for a new ObLevel.
                     if (weaponcontroller.WeaponLists[i] == null)
                     {
                         BaseWeaponLauncher baseweaponlauncher = Instantiate(gamemanager.weapons[j]._baseWeaponLauncherBase, weaponcontroller.transform.position, weaponcontroller.transform.rotation);
@@ -78,6 +85,7 @@ public class CharacterWeaponHandler : MonoBehaviour {
                     }
                 }
                 weaponcontroller.WeaponLists[i] = weaponlauncher;
+                slotObIndex[i] = weaponlauncher != null ? weapons[i].ObIndex : 0;
             }
             
         }
