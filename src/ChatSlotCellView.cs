@@ -83,6 +83,9 @@ public class ChatSlotCellView : EnhancedScrollerCellView
 
             textY = Mathf.Abs (textRectTransform_O.rect.height);
             IamMe = false;
+            if (button_addFriend) {
+                button_addFriend.SetActive (true);
+            }
             if (SocialSingleton._friendList != null) {
                 for (int i = 0; i < SocialSingleton._friendList.Count; i++) {
                     // The add-friend button is hidden when the shown name matches a friend's UID
