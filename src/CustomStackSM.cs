@@ -18,7 +18,7 @@ public class CustomStackSM : BaseStackStateMachineComponent {
 		}
 		// Vector2.Lerp clamps t, so once focusDamping*deltaTime reaches 1 the frame snaps straight
 		// to its target.
-		float t = focusDamping * Time.deltaTime;
+		float t = focusDamping * Time.unscaledDeltaTime;
 		focus.pivot = Vector2.Lerp(focus.pivot, focusTarget.pivot, t);
 		focus.anchorMin = Vector2.Lerp(focus.anchorMin, focusTarget.anchorMin, t);
 		focus.anchorMax = Vector2.Lerp(focus.anchorMax, focusTarget.anchorMax, t);
