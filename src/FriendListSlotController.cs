@@ -78,7 +78,7 @@ public class FriendListSlotController : MonoBehaviour, IEnhancedScrollerDelegate
 	/// </summary>
 	public void RefreshedSingleData(int index)
 	{
-		if(cells != null && cells.Count > index)
+		if(cells != null && cells.Count > index && cells [index] != null)
 		{	
 			cells [index].SetData (m_FriendDataBaseList [index], gamemanager, null);
 		}
@@ -145,8 +145,13 @@ public class FriendListSlotController : MonoBehaviour, IEnhancedScrollerDelegate
 		cellView.transform.localPosition=Vector3.zero;
 		
 		cellView.SetData(m_FriendDataBaseList[cellIndex], gamemanager,null);
-		// Each created cell is added to cells, which RefreshedSingleData then reads by position.
-		cells.Add (cellView);
+		// Each cell is stored in cells at its data index, which RefreshedSingleData then reads by position.
+		for (int i = 0; i < cells.Count; i++)
+			if (cells [i] == cellView)
+				cells [i] = null;
+		while (cells.Count <= dataIndex)
+			cells.Add (null);
+		cells [dataIndex] = cellView;
 		return cellView;
 	}
 	
