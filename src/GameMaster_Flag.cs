@@ -66,12 +66,13 @@ public class GameMaster_PennonLevel : GameMaster_FlagBase {
 
     //刷新阵营验证
     public void RefreshFlagBelong(int index, int result) {
+        bool changed = ObflagBlongFriend[index - 1] != result;
         //刷新玩家
         if (gameplaymanager.m_actors != null) {
             for (int i = 0; i < gameplaymanager.m_actors.Count; i++) {
                 // index is 1-based: flag 1 uses slot 0, so index must be 1 to 3 here. result uses
                 // the 0/1/2 codes of ObflagBlongFriend.
-                if (ObflagBlongFriend[index - 1] != result) {
+                if (changed) {
 
                     ObflagBlongFriend[index - 1] = result;
 
@@ -83,6 +84,8 @@ public class GameMaster_PennonLevel : GameMaster_FlagBase {
                             outs[j] = ObflagBlongFriend[j];
                         }
                         gameplaymanager.m_actors[i].TransmitSyncPennonFlagBelong(outs);
+                        // One send sets the shared table and reaches every client.
+                        return;
                     }
                 }
             }
@@ -91,7 +94,7 @@ public class GameMaster_PennonLevel : GameMaster_FlagBase {
         if (gameplaymanager.m_baseRoots != null) {
             for (int i = 0; i < gameplaymanager.m_baseRoots.Count; i++) {
 
-                if (ObflagBlongFriend[index - 1] != result) {
+                if (changed) {
 
                     ObflagBlongFriend[index - 1] = result;
 
@@ -101,6 +104,7 @@ public class GameMaster_PennonLevel : GameMaster_FlagBase {
                             outs[j] = ObflagBlongFriend[j];
                         }
                         gameplaymanager.m_baseRoots[i].transmitController.TransmitSyncPennonFlagBelong(outs);
+                        return;
                     }
                 }
             }
