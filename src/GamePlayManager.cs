@@ -1110,7 +1110,7 @@ public class GamePlayManager : MonoBehaviour
 			}
 
 		}
-		else if (PUNSingleton.selectedGamePlay.battlenameType == BattleNameType.Escape_ChickenDinner)
+		if (PUNSingleton.selectedGamePlay.battlenameType == BattleNameType.Escape_ChickenDinner)
 		{
 			int curNum = 0;
 			for (int i=0;i<allPlayerStatusList.Length;i++) {
@@ -1204,7 +1204,7 @@ public class GamePlayManager : MonoBehaviour
 		// random patrol group. Random.Range with ints excludes its upper bound.
 		if (PhotonNetwork.playerList.Length == 1)
 		{
-			for (int i = 0; i < allPlayerList.Length; i++)
+			for (int i = 0; i < m_actors.Count; i++)
 			{
 				if (m_actors[i].b_IamAI)
 				{
