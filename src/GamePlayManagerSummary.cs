@@ -698,6 +698,7 @@ public class GamePlayManagerSummary : MonoBehaviour
             }
             else
             {
+                PUNSingleton.crrtBattleResult.star[0] = 1;
                 int index = 0;
                 if (PUNSingleton.crrtSelectCareerLevelIndex / 300 == 1)
                 {
