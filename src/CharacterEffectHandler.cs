@@ -643,7 +643,7 @@ public class CharacterEffectHandler : MonoBehaviour
                         {
                             if (mesh[m].transform.parent.tag == "Bullet")
                             {
-                                return;
+                                continue;
                             }
                             mesh[m].enabled = true;
                         }
@@ -714,7 +714,7 @@ public class CharacterEffectHandler : MonoBehaviour
                         {
                             if (mesh[m].transform.parent.tag == "Bullet")
                             {
-                                return;
+                                continue;
                             }
                             mesh[m].enabled = false;
                         }

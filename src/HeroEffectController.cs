@@ -410,6 +410,7 @@ public class HeroEffectController : BaseEffectController
             if (vfx_onhealing)
             {
                 ObjectPoolSingleton.DespawnObject(PoolType._VFX, vfx_onhealing);
+                vfx_onhealing = null;
             }
         }
     }
@@ -555,7 +556,7 @@ public class HeroEffectController : BaseEffectController
                     {
                         for (int i = 0; i < mesh.Length; i++)
                         {
-                            if (mesh[i].transform.parent.tag == "Bullet") { return; }
+                            if (mesh[i].transform.parent.tag == "Bullet") { continue; }
 
                             mesh[i].enabled = true;
                         }
@@ -627,7 +628,7 @@ public class HeroEffectController : BaseEffectController
                     {
                         for (int i = 0; i < mesh.Length; i++)
                         {
-                            if (mesh[i].transform.parent.tag == "Bullet") { return; }
+                            if (mesh[i].transform.parent.tag == "Bullet") { continue; }
 
                             mesh[i].enabled = false;
                         }
