@@ -88,7 +88,7 @@ public class HeroStatusController : BaseStatusController
 
 		// Input is ignored once the local player is dead or the match has finished.
 		if((GamePlaySingleton.m_baseRootManager && GamePlaySingleton.m_baseRootManager.b_IamReallyDead) ||
-			GamePlaySingleton.m_baseRootManager.characterstatus == FightingCharacterStatus.DEAD ||
+			(GamePlaySingleton.m_baseRootManager && GamePlaySingleton.m_baseRootManager.characterstatus == FightingCharacterStatus.DEAD) ||
 			PUNSingleton.multipleGameStatus == FightingGameStatus.Finished)
 		{
 			baseRootManager.movementController.StopSteerable();
@@ -419,7 +419,7 @@ public class HeroStatusController : BaseStatusController
 									// when it is not exploring, not heading back to the spring,
 									// and either cannot attack while moving or is forced into a
 									// chase attack.
-									if(!RobotCanDo.b_BackToSpring && distanceAndTarget < 14f)
+									if((!RobotCanDo || !RobotCanDo.b_BackToSpring) && distanceAndTarget < 14f)
 									{
 										baseRootManager.movementController.StopSteerable();
 									}
