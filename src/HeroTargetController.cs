@@ -113,9 +113,9 @@ public class HeroTargetController : BaseTargetController
 				
 				// When one side runs out, the search jumps to the far side. If that also falls
 				// outside the range, the loop ends and no spring is set.
-				if (crrt_protectFlagID < 1) {
+				if (needToTakeLength > 2 * (start_protectFlagID - 1)) {
 					crrt_protectFlagID = needToTakeLength + 1; 
-				} else if (crrt_protectFlagID > this.gamemastercareerlevel.ObflagBlongFriend.Length) {
+				} else if (needToTakeLength > 2 * (this.gamemastercareerlevel.ObflagBlongFriend.Length - start_protectFlagID)) {
 					crrt_protectFlagID = this.gamemastercareerlevel.ObflagBlongFriend.Length - needToTakeLength;
 				}
 			}
