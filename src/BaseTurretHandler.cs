@@ -14,7 +14,7 @@ public class BaseTurretHandler : BaseController {
 
 	void Start () {
 		if (follow) {
-			Vector3 worldoffset = follow.transform.localPosition + follow.transform.TransformDirection(offset);
+			Vector3 worldoffset = follow.transform.TransformDirection(offset);
 			transform.position = follow.transform.position + worldoffset;
 		} else {
 			offset = transform.localRotation.eulerAngles;

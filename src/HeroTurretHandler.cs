@@ -10,7 +10,7 @@ public class HeroTurretHandler: BaseTurretHandler
 	{
 		if (baseRootManager) {
 			if (follow) {
-				Vector3 worldOffset = follow.transform.localPosition + follow.transform.TransformDirection(offset);
+				Vector3 worldOffset = follow.transform.TransformDirection(offset);
 				this.transform.position = follow.transform.position + worldOffset;
 			}
 

@@ -18,10 +18,10 @@ public class TurretHandler : MonoBehaviour {
 		baserootmanager = transform.root.GetComponent<BaseRootManager>();
 		if (follow)             //如果设置有 自动跟踪棒和位置偏移，反之；角度偏移会代替transform。rotation来在Update中赋值
 		{
-			// Follow's localPosition plus the offset rotated into follow's space, added to
-			// follow's world position. With follow at world (10,1,5), local (0,1,0) and offset
-			// (0,0.5,0) unrotated, the turret sits at (10,2.5,5).
-			Vector3 worldoffset = follow.transform.localPosition + follow.transform.TransformDirection(offset);
+			// The offset rotated into follow's space, added to follow's world position. With
+			// follow at world (10,1,5) and offset (0,0.5,0) unrotated, the turret sits at
+			// (10,1.5,5).
+			Vector3 worldoffset = follow.transform.TransformDirection(offset);
 			transform.position = follow.transform.position + worldoffset;
 		}
 		else
@@ -40,7 +40,7 @@ public class TurretHandler : MonoBehaviour {
 	if(actor) {
 				if (follow)             //如果设置有 自动跟踪棒和位置偏移，反之；角度偏移会代替transform。rotation来在Update中赋值
 				{
-					Vector3 worldoffset = follow.transform.localPosition + follow.transform.TransformDirection(offset);
+					Vector3 worldoffset = follow.transform.TransformDirection(offset);
 					transform.position = follow.transform.position + worldoffset;
 				}
 
@@ -168,7 +168,7 @@ public class TurretHandler : MonoBehaviour {
 			if(baserootmanager) {
 				if (follow)             //如果设置有 自动跟踪棒和位置偏移，反之；角度偏移会代替transform。rotation来在Update中赋值
 				{
-					Vector3 worldoffset = follow.transform.localPosition + follow.transform.TransformDirection(offset);
+					Vector3 worldoffset = follow.transform.TransformDirection(offset);
 					transform.position = follow.transform.position + worldoffset;
 				}
 				
