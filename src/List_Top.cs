@@ -116,7 +116,7 @@ public class List_Top : MonoBehaviour {
 			}
             // This needs b_DebugLog as well, because GetComponent returns null when Debug_Outlog
             // was never added and the assignment would then throw.
-            if(b_DebugOnScreen){
+            if(b_DebugOnScreen && b_DebugLog){
                 (go_gamemanager as CC_GameManager).gameObject.GetComponent<Debug_Outlog>().b_DebugOnScreen = true;
             }
 			
