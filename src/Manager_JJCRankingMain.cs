@@ -12,6 +12,8 @@ public class Manager_JJCRankingMain : MonoBehaviour
 
     private WWW wwwUpload;
 
+    private Coroutine uploadRoutine;
+
     public void OnPanelRegister(UIPanel_Ranking_JJC p)
     {
         this.panel = p;
@@ -146,19 +148,19 @@ public class Manager_JJCRankingMain : MonoBehaviour
                 string result = IOHelper.deCodeContent_E(www.text);
                 if (type == (int)RankingSingleton.RankType.JJC_1v2)
                 {
-                    PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.num = int.Parse(result);
+                    if (PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking != null) PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.num = int.Parse(result);
                 }
                 else if (type == (int)RankingSingleton.RankType.JJC_2v2)
                 {
-                    PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.num = int.Parse(result);
+                    if (PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking != null) PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.num = int.Parse(result);
                 }
                 else if (type == (int)RankingSingleton.RankType.JJC_BOSS)
                 {
-                    PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.num = int.Parse(result);
+                    if (PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking != null) PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.num = int.Parse(result);
                 }
                 else if (type == (int)RankingSingleton.RankType.JJC_1v1)
                 {
-                    PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.num = int.Parse(result);
+                    if (PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking != null) PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.num = int.Parse(result);
                 }
                 OnUseATicket();
             }
@@ -168,7 +170,7 @@ public class Manager_JJCRankingMain : MonoBehaviour
     public void Serve_ReuploadMyResult(int type, int win, int lose, int tie, int kill, int death, int suicide, int tierid = 1)
     {
 
-        StopCoroutine("UploadMyResult");
+        if (uploadRoutine != null) StopCoroutine(uploadRoutine);
         wwwUpload.Dispose();
         Serve_UploadMyResult(type, win, lose, tie, kill, death, suicide, tierid);
     }
@@ -195,7 +197,7 @@ public class Manager_JJCRankingMain : MonoBehaviour
             tierid = PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking == null ? 0 : (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.tierId;
             playnum = PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking == null ? 0 : (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.win+(int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.lose;
         }
-        StartCoroutine(this.UploadMyResult(type, tierid, win, lose, tie, kill, death, suicide,playnum));
+        uploadRoutine = StartCoroutine(this.UploadMyResult(type, tierid, win, lose, tie, kill, death, suicide,playnum));
     }
     IEnumerator UploadMyResult(int type, int tierid, int win, int lose, int tie, int kill, int death, int suicide,int playnum)
     {

@@ -18,6 +18,8 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName, null, null); }
 
+		public void StopCoroutine(Coroutine routine) { if (routine != null) EngineHost.StopCoroutines(this, null, null, routine); }
+
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
 
 		public static void print(object message) { Debug.Log(message); }
