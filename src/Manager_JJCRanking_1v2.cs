@@ -67,13 +67,13 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 	//register this match
 	public override void OnRegistThisMatch (string m_tier, int m_maxtier, int maxticket, int type)
 	{
-		//initialize local data
-		RankingSingleton.antiRanking_JJC1v2 = new AntiJJCRankingBase();
-		// The list is reset on each registration. The player is added only when type is 1.
-		RankingSingleton.antiRanking_JJC1v2.list = new List<AntiRankingPlayerBase>();
-
 		if(type == 1)
 		{
+			//initialize local data
+			RankingSingleton.antiRanking_JJC1v2 = new AntiJJCRankingBase();
+			// The list is reset on each one-versus-two registration, and the player is added to it.
+			RankingSingleton.antiRanking_JJC1v2.list = new List<AntiRankingPlayerBase>();
+
 			PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking = new ServeData_AntiJJCRankingBase(){
 				rkid = 1,//my ranking info
 				tierId = int.Parse(m_tier),
@@ -90,9 +90,9 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 			});
 		}
 
-		// This reads tierId from the player data. For types other than 1, that data must come from
-		// an earlier registration.
-		Serve_GetRankingList(type,PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.tierId);
+		// This reads tierId from the player data, which exists only for the one-versus-two type.
+		if(type == 1)
+			Serve_GetRankingList(type,PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.tierId);
 
 		base.OnRegistThisMatch (m_tier, m_maxtier, maxticket, type);
 	}
