@@ -67,13 +67,13 @@ public class Manager_JJCRanking_2v2 : Manager_JJCRankingMain
 	//register this match
 	public override void OnRegistThisMatch (string m_tier, int m_maxtier, int maxticket, int type)
 	{
-		//initialize local data
-		RankingSingleton.antiRanking_JJC2v2 = new AntiJJCRankingBase();
-		// The list is rebuilt on every registration, so earlier entries are discarded.
-		RankingSingleton.antiRanking_JJC2v2.list = new List<AntiRankingPlayerBase>();
-
 		if(type == 2)
 		{
+			//initialize local data
+			RankingSingleton.antiRanking_JJC2v2 = new AntiJJCRankingBase();
+			// The list is rebuilt on every registration, so earlier entries are discarded.
+			RankingSingleton.antiRanking_JJC2v2.list = new List<AntiRankingPlayerBase>();
+
 			PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking = new ServeData_AntiJJCRankingBase(){
 				rkid = 1,//my ranking info
 				tierId = int.Parse(m_tier),
@@ -82,16 +82,17 @@ public class Manager_JJCRanking_2v2 : Manager_JJCRankingMain
 				maxtier = m_maxtier,
 				mtkt = maxticket
 			};
+
+			//add yourself into list
+			RankingSingleton.antiRanking_JJC2v2.list.Add(new AntiRankingPlayerBase(){
+				rankid = 1,aid = PlayerSingleton.pPlayerBase.avatarid,uid = PlayerSingleton.player_UID,
+				uun = PlayerSingleton.player_NickName
+			});
 		}
 
-		//add yourself into list
-		RankingSingleton.antiRanking_JJC2v2.list.Add(new AntiRankingPlayerBase(){
-			rankid = 1,aid = PlayerSingleton.pPlayerBase.avatarid,uid = PlayerSingleton.player_UID,
-			uun = PlayerSingleton.player_NickName
-		});
-
 		// For types other than 2, this needs two-versus-two data from an earlier registration.
-		Serve_GetRankingList(type,PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.tierId);
+		if(PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking != null)
+			Serve_GetRankingList(type,PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.tierId);
 		base.OnRegistThisMatch (m_tier, m_maxtier, maxticket, type);
 	}
 	
