@@ -105,8 +105,9 @@ public class Manager_JJCRanking_Boss : Manager_JJCRankingMain
 		}	
 			
         // For a type other than J_Boss this reads ranking data left from an earlier registration,
-        // which may be null.
-        Serve_GetRankingList(type, PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.tierId);
+        // and is skipped when there is none.
+        if(PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking != null)
+            Serve_GetRankingList(type, PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.tierId);
 		
 		base.OnRegistThisMatch(m_tier, m_maxtier, maxticket, type);
 	}
