@@ -11,6 +11,7 @@ public class MonsterTargetHandler : MonoBehaviour {
     /// </summary>
     void Start () {
 
+        rootplayermanager = transform.root.GetComponent<ROOTPlayerManager>();
         for (int i = 0; i < rootplayermanager.gameplaymanager.npcPatrolPointMain.m_PatrolPointList.Count; i++) { 
         patrolPointList.AddRange(rootplayermanager.gameplaymanager.npcPatrolPointMain.m_PatrolPointList[i]);
         }
