@@ -454,12 +454,12 @@ public class NPCCanDoHandler : MonoBehaviour {
             if (b_meetSkillCond)
             {
                 bool b_lastSkill = false;
+                float skillDelay = rootplayermanager.npctargethandler.whatICan.timer_deployskill;
 
                 if (rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill == null || rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill.Length == 0)
                 {
-                    // The drawn value is stored and becomes the base for the next draw, so 4 may
-                    // give 6.5 and then 6.5 to 13.
-                    rootplayermanager.npctargethandler.whatICan.timer_deployskill = UnityEngine.Random.Range(rootplayermanager.npctargethandler.whatICan.timer_deployskill, rootplayermanager.npctargethandler.whatICan.timer_deployskill * 2);
+                    // Each draw is taken from the configured value, so 4 gives 4 to 8 every time.
+                    skillDelay = UnityEngine.Random.Range(rootplayermanager.npctargethandler.whatICan.timer_deployskill, rootplayermanager.npctargethandler.whatICan.timer_deployskill * 2);
                 }
                 else { 
                     // Flags whether the previous pick was the last entry. It is passed to the
@@ -468,9 +468,10 @@ public class NPCCanDoHandler : MonoBehaviour {
                     rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum = UnityEngine.Random.Range(0, rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill.Length);
                     rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum = rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum % rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill.Length;
                     rootplayermanager.npctargethandler.whatICan.timer_deployskill = rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill[rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum];
+                    skillDelay = rootplayermanager.npctargethandler.whatICan.timer_deployskill;
                 }
 
-                timer_DeploySkill = Time.time + rootplayermanager.npctargethandler.whatICan.timer_deployskill;
+                timer_DeploySkill = Time.time + skillDelay;
                 rootplayermanager.npcstatusctl.b_switcherDeploySkill = false;
 
                 //if his connecting to network and he is an AI, let xmaster to spawn monsters of main player, otherwise(LOGON by his phone), spawn locally.

@@ -503,13 +503,13 @@ public class RobotStatus_DoWhatController : BaseController {
 				
 				//ランダム使用かどうかの判啥
 				bool forceUseRandomSkillFirst=false;
+				float skillDelay=baseRootManager.targetController.whatICan.timer_deployskill;
 				
 				//スキルランダム使用の場合
 				if(baseRootManager.targetController.whatICan.skillCond.timer_deploySkill==null || baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length == 0 ){
 					
-					// The next interval is drawn between t and 2t and stored back, so the next
-					// draw starts from it: 10 may become 14, then 14 to 28.
-					baseRootManager.targetController.whatICan.timer_deployskill=UnityEngine.Random.Range(baseRootManager.targetController.whatICan.timer_deployskill,(baseRootManager.targetController.whatICan.timer_deployskill*2));
+					// Each draw is taken from the configured value, so 10 gives 10 to 20 every time.
+					skillDelay=UnityEngine.Random.Range(baseRootManager.targetController.whatICan.timer_deployskill,(baseRootManager.targetController.whatICan.timer_deployskill*2));
 					
 				}else{//スキルプロセス順に発動の場合
 					
@@ -520,9 +520,10 @@ public class RobotStatus_DoWhatController : BaseController {
 					baseRootManager.targetController.whatICan.crrt_deployskillnum= UnityEngine.Random.Range(0,baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length) % baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length;//順番発射番号
 					
 					baseRootManager.targetController.whatICan.timer_deployskill=baseRootManager.targetController.whatICan.skillCond.timer_deploySkill[baseRootManager.targetController.whatICan.crrt_deployskillnum];//次のスキル発動判啥時間
+					skillDelay=baseRootManager.targetController.whatICan.timer_deployskill;
 				}
 				// Later waits are not scaled by five, unlike the first.
-				timer_DeploySkill = Time.time + baseRootManager.targetController.whatICan.timer_deployskill;
+				timer_DeploySkill = Time.time + skillDelay;
 				
 				
 				// Networked AI goes through the pre-check; everything else deploys locally.
