@@ -244,7 +244,10 @@ public class NPCSpawnerController : MonoBehaviour
 		{
 			spawner.spawn.forceNpcCrrtNum ++;
 			
-			ForceSpawn();
+			if(spawner.spawn.forceNpcMaxNum > spawner.spawn.forceNpcCrrtNum)
+			{
+				ForceSpawn();
+			}
 		}
 
         InitialNPCAttributes(spawnnpc);
