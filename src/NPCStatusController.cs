@@ -165,7 +165,8 @@ public class NPCStatusController: BaseStateController {
 			steerforpath.MoveTo(rootplayermanager.m_MovingTarget.position, false);
 		}
 			
-		if(rootplayermanager.b_inFiring){
+		if(rootplayermanager.weaponhandler.weaponcontroller == null){ }
+		else if(rootplayermanager.b_inFiring){
 			// In effect, it fires when b_ICanFireInCao is set, when forced to show up, or when not
 			// under cover.
 			if(rootplayermanager.npctargethandler.whatICan.b_ICanFireInCao || rootplayermanager.b_forceShowUp || (!rootplayermanager.npctargethandler.whatICan.b_ICanFireInCao && !rootplayermanager.b_IamUnderCovered)){
