@@ -127,11 +127,11 @@ public class NPCTargetHandler : MonoBehaviour {
 			if(whatICan.b_RandomPatrol)
 			{
 				int nextpatrol =0;
-				// This keeps drawing until the index differs from crrtPatrolIndex, so the row
-				// needs at least one node with a different index.
+				// This keeps drawing until the index differs from crrtPatrolIndex, unless the row
+				// holds a single node, which is then taken as it is.
 				do{
 					nextpatrol=whatICan.m_PatrolPointList[posindex][UnityEngine.Random.Range(0,whatICan.m_PatrolPointList[posindex].Length)].index;
-				}while(nextpatrol == crrtPatrolIndex);
+				}while(nextpatrol == crrtPatrolIndex && whatICan.m_PatrolPointList[posindex].Length > 1);
 				crrtPatrolIndex =nextpatrol;
 								
 			}
