@@ -47,8 +47,8 @@ public class NetworkPlayer : NetworkActor {
 					pid = (int)PhotonNetwork.playerList[i].customProperties["pid"];
 				if (pid == this.photonView.viewID) {
 					int myid = 0;
-					if (PhotonNetwork.player.customProperties["id"] != null)
-						myid = (int)PhotonNetwork.player.customProperties["id"];
+					if (PhotonNetwork.playerList[i].customProperties["id"] != null)
+						myid = (int)PhotonNetwork.playerList[i].customProperties["id"];
 
 					int heroid = 0;
 					if (PhotonNetwork.playerList[i].customProperties["hi"] != null)
