@@ -142,7 +142,7 @@ public class PUNGamePlayManager : Photon.PunBehaviour {
                         newmasterid = PhotonNetwork.playerList[newclientid].ID;
                     }
                 }
-                photonView.RPC("GetNewMasterClient", PhotonTargets.All, (int)PUNSingleton.OblocalPlayerTeamIndex);
+                photonView.RPC("GetNewMasterClient", PhotonTargets.All, newmasterid);
             }
         }
     }
