@@ -42,6 +42,7 @@ public class ParabolaBullet : MoveBase
         gravity = Vector3.zero;
 		// Gravity time starts at passedTime, so the arc can begin part-way through.
 		deltatime = passedTime;
+		timer = 0;
 
 		gravity.y = g * deltatime;
 
