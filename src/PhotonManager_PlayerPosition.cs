@@ -87,10 +87,12 @@ public class PhotonManager_PlayerPosition : Photon.PunBehaviour
     }
     public override void OnPhotonPlayerDisconnected(PhotonPlayer disconnetedPlayer)
     {
-        // Casts "id" without a null check, so a leaver who was never given a seat makes this
-        // throw.
-        int leftPosindex = (int)disconnetedPlayer.customProperties["id"];
-        panel.RefreshUIItemOnPlayerLeaveRoom(leftPosindex, PhotonNetwork.isMasterClient);
+        // A leaver who was never given a seat has no "id", so there is no seat to clear.
+        if (disconnetedPlayer.customProperties["id"] != null)
+        {
+            int leftPosindex = (int)disconnetedPlayer.customProperties["id"];
+            panel.RefreshUIItemOnPlayerLeaveRoom(leftPosindex, PhotonNetwork.isMasterClient);
+        }
         if (friendpanel)
         {
             friendpanel.OnPlayerJoinOrLeaveRoom();
