@@ -46,7 +46,7 @@ public class PlayerSingleton
     }
     public static string GetShortName(string name)
     {
-        return name.Length > 16 ? "***" + name.Substring(0, name.Length - 13) : name;
+        return name.Length > 16 ? "***" + name.Substring(name.Length - 13) : name;
     }
 
 
