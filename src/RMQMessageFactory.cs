@@ -24,7 +24,14 @@ using System.Collections.Generic;
         public string userName { get; set; }
         public string passWord { get; set; }
         public int Port { get; set; }
-        public string message { get; set; }
+        private readonly object messageLock = new object();
+        private string pendingMessage;
+        private int messageVersion;
+        public string message
+        {
+            get { lock (messageLock) { return pendingMessage; } }
+            set { lock (messageLock) { pendingMessage = value; messageVersion++; } }
+        }
         public string routingKey { get; set; }
         public string queue { get; set; }
         public bool useSSl { get; set; }
@@ -57,7 +64,7 @@ using System.Collections.Generic;
         void MessageFactoryStart()
         {
             factory = new ConnectionFactory();
-            factory.Ssl.ServerName = Dns.GetHostName();
+            factory.Ssl.ServerName = hostName;
             factory.Ssl.Enabled = useSSl;
             factory.Ssl.CertificateValidationCallback = CertificationValidationCallBack;
 
@@ -87,26 +94,41 @@ using System.Collections.Generic;
                 isContinue = true;
                 while (isContinue)
                 {
+                    string toSend;
+                    int version;
+                    lock (messageLock) { toSend = pendingMessage; version = messageVersion; }
                     try
                     {
-                        if (!string.IsNullOrEmpty(message))
+                        if (!string.IsNullOrEmpty(toSend))
                         {
-                            SendMessage(message, exChange, routingKey, props);
+                            SendMessage(toSend, exChange, routingKey, props);
                             // Clearing the message after a send makes each value go out once; null
                             // or empty means nothing to send.
-                            message = string.Empty;
+                            ClearMessage(version);
                             header = null;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
-
+                        Debug.LogException(e);
+                        ClearMessage(version);
                     }
                 }
 
             }
 
         }
+        private void ClearMessage(int version)
+        {
+            lock (messageLock)
+            {
+                if (messageVersion == version)
+                {
+                    pendingMessage = string.Empty;
+                }
+            }
+        }
+
         private bool CertificationValidationCallBack(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors error)
         {
             // A certificate is accepted only when the TLS check reports no policy errors.

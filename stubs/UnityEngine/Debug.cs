@@ -6,6 +6,7 @@ namespace UnityEngine
 		public static void Log(object message) { EngineHost.WriteLog(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { EngineHost.WriteLog("Warning: " + (message == null ? "Null" : message.ToString())); }
 		public static void LogError(object message) { EngineHost.WriteLog("Error: " + (message == null ? "Null" : message.ToString())); }
+		public static void LogException(System.Exception exception) { EngineHost.WriteLog("Exception: " + exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 }
