@@ -154,12 +154,14 @@ public class RabbitMQClient:MonoBehaviour {
             string routingkey_request= CompleteFullName(ROUTINGKEY_Req_Prefix);
             // Both helper consumers feed BasicModelProcess, so their messages join the same
             // per-frame queue as the channel consumers.
+            if (mc != null) { mc.Close(); }
             mc = new RMQMessageConsumer(HostName, Port, username, psw, EXCHANGE_Shared, "topic", routingkey_response, privateQueueName, useSSL, false, true);
             mc.deliverCallBack += BasicModelProcess;
             mc.Start();
 
             //Fanout 
             string PublicQueueName = "public." + privateQueueName;
+            if (mc_fanout != null) { mc_fanout.Close(); }
             mc_fanout = new RMQMessageConsumer(HostName, Port, username, psw, EXCHANGE_Fanout, "topic", routingkey_response, PublicQueueName, useSSL, true, true);
             mc_fanout.deliverCallBack += BasicModelProcess;
             mc_fanout.Start();
@@ -207,6 +209,7 @@ public class RabbitMQClient:MonoBehaviour {
                 IsConnectingAndSubscribing = false;
             }
             try {
+                if (conn_chat != null) { conn_chat.Abort(); }
                 conn_chat = factory_chat.CreateConnection();
                 conn_chat.ConnectionBlocked += Conn_ConnectionBlocked;
                 conn_chat.ConnectionShutdown += Conn_ConnectionShutdown;
@@ -265,11 +268,10 @@ public class RabbitMQClient:MonoBehaviour {
 
         if (!IsSubscribed) {
 
-            channel = conn.CreateModel();
-            channel_chat = conn_chat.CreateModel();
-
             string privateQueueName = CompleteFullName(QUEUES_Private_Prefix);
             try {
+                channel = conn.CreateModel();
+                channel_chat = conn_chat.CreateModel();
                 // durable false means the queue does not survive a broker restart. autoDelete
                 // means the broker removes it once its last consumer is gone.
                 channel.QueueDeclare(queue: privateQueueName,
@@ -445,6 +447,7 @@ public class RabbitMQClient:MonoBehaviour {
         String receivedMessage_Json=string.Empty;
 
         //-----------------  Get json from thread  ------------------
+        lock (this) {
         if (ServerSingleton.rmpThreadList != null && ServerSingleton.rmpThreadList.Count > 0) {
             // At most one entry is taken per frame, so a backlog of three messages takes three
             // Update calls. The break right after Remove is required, because changing a List
@@ -465,6 +468,7 @@ public class RabbitMQClient:MonoBehaviour {
                     break;
                 }
             }
+        }
         }
 
         // Nothing was dequeued this frame, so the saving indicator and the handlers are left
@@ -775,8 +779,10 @@ public class RabbitMQClient:MonoBehaviour {
 
 
         //用线程收消息
-        if (ServerSingleton.rmpThreadList == null) { ServerSingleton.rmpThreadList = new List<RMQReceiveMessage>(); }
-        ServerSingleton.rmpThreadList.Add(rmqthread);
+        lock (this) {
+            if (ServerSingleton.rmpThreadList == null) { ServerSingleton.rmpThreadList = new List<RMQReceiveMessage>(); }
+            ServerSingleton.rmpThreadList.Add(rmqthread);
+        }
 
         return;
     }
