@@ -48,10 +48,12 @@ public class RankingJJCSlotController : MonoBehaviour, IEnhancedScrollerDelegate
         else if (type == JJCType.JJCBoss)
             antiRanking_JJC = RankingSingleton.antiRanking_JJCBoss;
 
-        // A null list for the chosen type stops the reload, so the cells already built stay on
-        // screen.
+        // A null list for the chosen type still reloads the scroller, so it shows no cells.
         if (antiRanking_JJC == null)
+        {
+            scroller.ReloadData();
             return;
+        }
         scroller.ReloadData();
     }
     public int GetNumberOfCells(EnhancedScroller scroller)
