@@ -34,7 +34,7 @@ public class RayShoot : DamageBase
 
 		else
 		{
-			AimPoint = transform.forward*Range;
+			AimPoint = transform.position + transform.forward*Range;
 			//这种方式产生爆炸效果在空白区域也可以产生 因为命中的点就是目标方向的最后距离
 			if(Explosion != null)
 			{
