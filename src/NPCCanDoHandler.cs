@@ -465,7 +465,7 @@ public class NPCCanDoHandler : MonoBehaviour {
                     // Flags whether the previous pick was the last entry. It is passed to the
                     // skill handler as -2 instead of -1.
                     b_lastSkill = (rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum == rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill.Length - 1) ? true : false;
-                    rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum = UnityEngine.Random.Range(0, rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill.Length);
+                    rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum = rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum + 1;
                     rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum = rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum % rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill.Length;
                     rootplayermanager.npctargethandler.whatICan.timer_deployskill = rootplayermanager.npctargethandler.whatICan.skillCond.timer_deploySkill[rootplayermanager.npctargethandler.whatICan.crrt_deployskillnum];
                     skillDelay = rootplayermanager.npctargethandler.whatICan.timer_deployskill;

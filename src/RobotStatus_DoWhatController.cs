@@ -168,7 +168,7 @@ public class RobotStatus_DoWhatController : BaseController {
 				int tmpIndex=0;
 				do{
 					tmpIndex=baseRootManager.targetController.whatICan.m_PatrolPointList[team][UnityEngine.Random.Range(0,baseRootManager.targetController.whatICan.m_PatrolPointList[team].Length)].index;
-				}while(tmpIndex == baseRootManager.targetController.crrtPatrolIndex);
+				}while(tmpIndex == baseRootManager.targetController.crrtPatrolIndex && baseRootManager.targetController.whatICan.m_PatrolPointList[team].Length > 1);
 				
 				baseRootManager.targetController.crrtPatrolIndex=tmpIndex;
 			}else{
@@ -516,8 +516,8 @@ public class RobotStatus_DoWhatController : BaseController {
 					// Computed before the index is replaced, so it reflects whether the previous
 					// entry was the last one; that choice becomes -2 instead of -1.
 					forceUseRandomSkillFirst=baseRootManager.targetController.whatICan.crrt_deployskillnum == baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length-1;
-					// Picks a random entry rather than the next in order.
-					baseRootManager.targetController.whatICan.crrt_deployskillnum= UnityEngine.Random.Range(0,baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length) % baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length;//順番発射番号
+					// Picks the next entry in order, wrapping to 0 after the last.
+					baseRootManager.targetController.whatICan.crrt_deployskillnum= (baseRootManager.targetController.whatICan.crrt_deployskillnum+1) % baseRootManager.targetController.whatICan.skillCond.timer_deploySkill.Length;//順番発射番号
 					
 					baseRootManager.targetController.whatICan.timer_deployskill=baseRootManager.targetController.whatICan.skillCond.timer_deploySkill[baseRootManager.targetController.whatICan.crrt_deployskillnum];//次のスキル発動判啥時間
 					skillDelay=baseRootManager.targetController.whatICan.timer_deployskill;
