@@ -91,7 +91,7 @@ public class RobotStatus_DoWhatController_Pennon : RobotStatus_DoWhatController 
 				int tmpIndex=0;
 				do{
 					tmpIndex=baseRootManager.targetController.whatICan.m_PatrolPointList[team][UnityEngine.Random.Range(0,baseRootManager.targetController.whatICan.m_PatrolPointList[team].Length)].index;
-				}while(tmpIndex == baseRootManager.targetController.crrtPatrolIndex);
+				}while(tmpIndex == baseRootManager.targetController.crrtPatrolIndex && baseRootManager.targetController.whatICan.m_PatrolPointList[team].Length > 1);
 				
 				baseRootManager.targetController.crrtPatrolIndex=tmpIndex;
 			}else{
