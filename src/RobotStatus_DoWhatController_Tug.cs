@@ -20,9 +20,9 @@ public class RobotStatus_DoWhatController_Tug : RobotStatus_DoWhatController {
 				int tIndex = 0;
 				do{
 					// Random mode redraws until the drawn index differs from the current one, so
-					// the same node is never chosen twice in a row.
+					// the same node is never chosen twice in a row when the row holds more than one.
 					tIndex = baseRootManager.targetController.whatICan.m_PatrolPointList[rlType][Random.Range(0,baseRootManager.targetController.whatICan.m_PatrolPointList[rlType].Length)].index;
-				}while(tIndex == baseRootManager.targetController.crrtPatrolIndex);
+				}while(tIndex == baseRootManager.targetController.crrtPatrolIndex && baseRootManager.targetController.whatICan.m_PatrolPointList[rlType].Length > 1);
 
 				baseRootManager.targetController.crrtPatrolIndex = tIndex;
 			}else{
