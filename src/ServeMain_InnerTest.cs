@@ -560,9 +560,9 @@ public class ServeMain_InnerTest : ServerConnectManager
 
             // An extra starting with "T2v2" forces 2v2 open and passes the trimmed remainder as
             // its close time. No version check is made then.
-            if (SystemMessageSingleton.publicImportantMsg.msgContent.extra.StartsWith("T2v2"))
+            if (!string.IsNullOrEmpty(SystemMessageSingleton.publicImportantMsg.msgContent.extra) && SystemMessageSingleton.publicImportantMsg.msgContent.extra.StartsWith("T2v2"))
             {
-                GameTimeSingleton.Force2v2_CloseTime = SystemMessageSingleton.publicImportantMsg.msgContent.extra.TrimStart("T2v2".ToCharArray());
+                GameTimeSingleton.Force2v2_CloseTime = SystemMessageSingleton.publicImportantMsg.msgContent.extra.Substring("T2v2".Length);
                 GameTimeSingleton.b_ForceOpen_2v2 = true;
             }
             else if (SystemMessageSingleton.publicImportantMsg.b_ForbitContine)
@@ -656,6 +656,7 @@ public class ServeMain_InnerTest : ServerConnectManager
         if (string.IsNullOrEmpty(result_publicMsg) || result_publicMsg == "[]")
         {
             uimenumain.ShowPublicMessage_Email();
+            return;
         }
         MessageNewBase[] msgArray = PublicFunctions.DeserializeObject<MessageNewBase[]>(result_publicMsg);
 
@@ -695,9 +696,9 @@ public class ServeMain_InnerTest : ServerConnectManager
                     {
                         bool b_show_msg = true;
 
-                        if (msgArray[x].extra.StartsWith("T2v2"))
+                        if (!string.IsNullOrEmpty(msgArray[x].extra) && msgArray[x].extra.StartsWith("T2v2"))
                         {
-                            GameTimeSingleton.Force2v2_CloseTime = msgArray[x].extra.TrimStart("T2v2".ToCharArray());
+                            GameTimeSingleton.Force2v2_CloseTime = msgArray[x].extra.Substring("T2v2".Length);
                             GameTimeSingleton.b_ForceOpen_2v2 = true;
                         }
                         else if (msgArray[x].forbit_c == "1")
