@@ -82,6 +82,7 @@ public class ServerConnectManager : MonoBehaviour
     public WWW currencyWWW;
     [HideInInspector]
     public string result_CostPrommision_Diamond;
+    private Coroutine currencyRoutine;
 
     #region Player Login / GuestLogin / SignUp/(login out)
     public void Player_Login(string uid, string psw)
@@ -459,7 +460,10 @@ public class ServerConnectManager : MonoBehaviour
         yield return www;
         if (www.error != null) {
             print(www.error);
-            yield return null;
+            // "0" marks a failed fetch for the listener.
+            result_SingleFriendData = "0";
+            serverlistener_frienddata.OnGetSingleFriendData();
+            yield break;
         }
         result_SingleFriendData = www.text;
         serverlistener_frienddata.OnGetSingleFriendData();
@@ -490,7 +494,9 @@ public class ServerConnectManager : MonoBehaviour
         yield return www;
         if (www.error != null) {
             print(www.error);
-            yield return null;
+            result_AllFriendData = null;
+            serverlistener_frienddata.OnGetAllFriendData();
+            yield break;
         }
         result_AllFriendData = www.text;
         serverlistener_frienddata.OnGetAllFriendData();
@@ -1265,6 +1271,7 @@ public class ServerConnectManager : MonoBehaviour
         if (web.isError)
         {
             Debug.LogError(web.errorCode + " : " + web.error);
+            serverlistener_getplayerdata.OnGetPlayerDataFailed();
             yield break;
         }
         serverlistener_getplayerdata.OnGetPlayerData();
@@ -1320,14 +1327,16 @@ public class ServerConnectManager : MonoBehaviour
         {
             return;
         }
-        // StopCoroutine by name only stops coroutines started by name, and this one is started
-        // with StartCoroutine(IEnumerator), so the earlier request may keep running and both can
-        // report to the currency listener.
-        StopCoroutine("ValidationCurrency");
+        // The earlier request is stopped through its stored handle so only the new one reports to
+        // the currency listener.
+        if (currencyRoutine != null)
+        {
+            StopCoroutine(currencyRoutine);
+        }
         // Throws if no currency request has been made yet, because currencyWWW is only assigned
         // inside ValidationCurrency.
         currencyWWW.Dispose();
-        StartCoroutine(ValidationCurrency(deltadiamon, deltacoin, deltaegg, sync));
+        currencyRoutine = StartCoroutine(ValidationCurrency(deltadiamon, deltacoin, deltaegg, sync));
     }
     public void SendValidationCurrency(int deltadiamon = 0, int deltacoin = 0, int deltaegg = 0, bool sync = false)
     {
@@ -1335,7 +1344,7 @@ public class ServerConnectManager : MonoBehaviour
         {
             return;
         }
-        StartCoroutine(ValidationCurrency(deltadiamon, deltacoin, deltaegg,sync));
+        currencyRoutine = StartCoroutine(ValidationCurrency(deltadiamon, deltacoin, deltaegg,sync));
     }
     IEnumerator ValidationCurrency(int deltadiamon, int deltacoin, int deltaegg, bool sync) {
         // Guest accounts have no password, so the device ID stands in as the second key input; the
