@@ -28,7 +28,7 @@ public class ServerMessageManager : MonoBehaviour {
 
 	/// <summary>
 	/// Takes only the head of the queue and removes it once handled; the next message waits for an
-	/// answer handler.
+	/// answer handler, except after a "delt" message, which moves straight on.
 	/// </summary>
 	public void ReadNextMessage(){
 		if (SocialSingleton.friendRequestMessageList!=null && SocialSingleton.friendRequestMessageList.Count>0){
@@ -48,8 +48,7 @@ public class ServerMessageManager : MonoBehaviour {
 				
 				UIPanel_Communication communication=(UIPanel_Communication)FindObjectOfType(typeof(UIPanel_Communication));
 				if (communication){
-					// The list is refreshed here because the "delt" path opens no popup and calls
-					// nothing to continue.
+					// The list is refreshed here because the "delt" path opens no popup.
 					communication.ForceRefreshFriendList(true);
 				}
 			}
@@ -62,6 +61,9 @@ public class ServerMessageManager : MonoBehaviour {
 				tipsObj.GetComponent<UIPop_JoinBattleMsg>().Initial(requestbase,true,this);
 			}
 			SocialSingleton.friendRequestMessageList.Remove(requestbase);
+			if (requestbase.requeststatus=="delt"){
+				ReadNextMessage();
+			}
 		}
 	}
 		
