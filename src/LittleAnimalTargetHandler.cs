@@ -42,6 +42,10 @@ public class LittleAnimalTargetHandler : MonoBehaviour
 		if(GamePlaySingleton.b_ConnectNetwork && PhotonNetwork.playerList.Length>1)
 		{
 			basemanager.photonview = PhotonView.Get(this);
+			if(photontransformview)
+			{
+				photontransformview.enabled = true;
+			}
 		}
 		else
 		{

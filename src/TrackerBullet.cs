@@ -22,6 +22,7 @@ public class TrackerBullet : MoveBase
         if (GamePlaySingleton.b_ConnectNetwork && PhotonNetwork.playerList.Length > 1)
         {
             basemanager.photonview = PhotonView.Get(this);
+            photontransformview.enabled = true;
         }
         else 
 		{
