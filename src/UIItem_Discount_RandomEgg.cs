@@ -120,6 +120,10 @@ public class UIItem_Discount_RandomEgg : UIItem_Discount_Base
                 if (i_characterIndex != -1)
                 {
                     int i_outlookIndex = panelmain.gamemanager.OutlookIndex_To_ListIndex(product.productLoots[i_listIndex].productid / 100, product.productLoots[i_listIndex].productid);
+                    if (i_outlookIndex == -1)
+                    {
+                        continue;
+                    }
                     Text txt = this.txt_Num;
                     txt.text = string.Concat(new object[]
                     {
