@@ -10,11 +10,14 @@ public class UIItem_Discount_Weapon : UIItem_Discount_Base
     public override void Initial(ServeData_AntiDiscountProduct product, UIPanel_Shop_Discount panelmain)
     {
         int i_weaponIndex = panelmain.gamemanager.WeaponIndex_To_ListIndex((int)product.productID);
-        this.txt_Name.text = StrUtil.GetText(FileType.WeaponIntro, panelmain.gamemanager.weapons[i_weaponIndex]._weaponBase.FormalName);
-        this.img_Icon.sprite = panelmain.gamemanager.weapons[i_weaponIndex]._weaponBase.Icon;
-        CardStatus cardstatus = panelmain.gamemanager.GetCardStatus((int)product.productID);
-        this.slider_Status.value = cardstatus.sliderStatus;
-        this.txt_Status.text = cardstatus.textStatus;
+        if (i_weaponIndex >= 0)
+        {
+            this.txt_Name.text = StrUtil.GetText(FileType.WeaponIntro, panelmain.gamemanager.weapons[i_weaponIndex]._weaponBase.FormalName);
+            this.img_Icon.sprite = panelmain.gamemanager.weapons[i_weaponIndex]._weaponBase.Icon;
+            CardStatus cardstatus = panelmain.gamemanager.GetCardStatus((int)product.productID);
+            this.slider_Status.value = cardstatus.sliderStatus;
+            this.txt_Status.text = cardstatus.textStatus;
+        }
         this.txt_Num.text = "x" + product.productNum;
         base.Initial(product, panelmain);
     }
