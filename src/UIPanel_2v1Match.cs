@@ -95,7 +95,7 @@ public class UIPanel_2v1Match : MonoBehaviour
 		PUNSingleton.selectedGamePlay.gameplayType = GamePlayType.LANDLORD;
 		PUNSingleton.selectedGamePlay.multiPlayerType = MultiplePlayerType._1vX;
 		
-		BttnClick_Close();
+		BttnClick_Start();
 	}
 
 	//【界面按钮】关闭
