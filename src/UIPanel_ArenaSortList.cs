@@ -101,14 +101,14 @@ public class UIPanel_ArenaSortList : MonoBehaviour, IEnhancedScrollerDelegate, I
 
     void Update()
     {
-        if (timer_ReadUserSortInfo != 0 && Time.time >= timer_ReadUserSortInfo) {
+        if (timer_ReadUserSortInfo != 0 && Time.time < timer_ReadUserSortInfo) {
 
-            int cdt = (int)(Time.time - timer_ReadUserSortInfo);
+            int cdt = (int)(timer_ReadUserSortInfo - Time.time);
             txt_CountDown.text = cdt.ToString();
 
         }
 
-        if (timer_ReadUserSortInfo >= Time.time)
+        if (timer_ReadUserSortInfo != 0 && timer_ReadUserSortInfo <= Time.time)
         {
             timer_ReadUserSortInfo = Time.time + 600;
         }
@@ -118,7 +118,7 @@ public class UIPanel_ArenaSortList : MonoBehaviour, IEnhancedScrollerDelegate, I
     {
         panel_Started.SetActive(m_sortData.value.rewardsstatus != (int)ArenaRewardsStatus.notRegister);
 
-        panel_Rule.SetActive(m_sortData.value.rewardsstatus == (int)ArenaRewardsStatus.notRegister || m_lastSortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye);
+        panel_Rule.SetActive(m_sortData.value.rewardsstatus == (int)ArenaRewardsStatus.notRegister || (m_lastSortData != null && m_lastSortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye));
 
         
         
@@ -126,7 +126,7 @@ public class UIPanel_ArenaSortList : MonoBehaviour, IEnhancedScrollerDelegate, I
         panel_Status_Progressing.SetActive(m_sortData.value.rewardsstatus == (int)ArenaRewardsStatus.inbattle);
         panel_Status_Finished.SetActive(m_sortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye);
 
-        panel_Status_CanGetReward.SetActive(m_lastSortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye);
+        panel_Status_CanGetReward.SetActive(m_lastSortData != null && m_lastSortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye);
 
         LoadLargeData();
     }
@@ -139,7 +139,7 @@ public class UIPanel_ArenaSortList : MonoBehaviour, IEnhancedScrollerDelegate, I
         panel_Status_Progressing.SetActive(m_sortData.value.rewardsstatus == (int)ArenaRewardsStatus.inbattle);
         panel_Status_Finished.SetActive(m_sortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye);
 
-        if (m_lastSortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye)
+        if (m_lastSortData != null && m_lastSortData.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye)
         {
             txt_CrrtRankResult.text = string.Empty;
         }
