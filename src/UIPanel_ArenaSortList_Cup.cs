@@ -303,7 +303,11 @@ public class UIPanel_ArenaSortList_Cup : MonoBehaviour, IEnhancedScrollerDelegat
             return;
         }
 
-        PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier = PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.arenatier;
+        if (PlayerGameDataSingleton.lastplayergamedata_arena_cup != null
+            && PlayerGameDataSingleton.lastplayergamedata_arena_cup.value != null)
+        {
+            PlayerGameDataSingleton.playergamedata_arena_cup.value.arenatier = PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.arenatier;
+        }
 
         PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus = (int)ArenaRewardsStatus.inbattle;
         gamemanager.rabbitmqclientmanager.iStartUserSort = this;
