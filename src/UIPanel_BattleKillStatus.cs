@@ -67,10 +67,13 @@ public class UIPanel_BattleKillStatus : MonoBehaviour
                     }
                     else
                     {
-                        // Unlike the victim branch, a -1 from this lookup is not handled, so an
-                        // unknown killer hero would index characters at -1.
+                        // As in the victim branch, a -1 from this lookup falls back to the boss
+                        // avatar for an unknown killer hero.
                         int listindex = gameplaymanager.gamemanager.CharacterIndex_To_ListIndex((int)gameplaymanager.allPlayerStatusList[i].Obm_heroId);//ministate
-                        killerAvatar = gameplaymanager.gamemanager.characters[listindex]._characterBase.Avatar;
+                        if (listindex == -1)
+                            killerAvatar = gameplaymanager.gamemanager.bosses[0]._bossBase.Avatar;
+                        else
+                            killerAvatar = gameplaymanager.gamemanager.characters[listindex]._characterBase.Avatar;
 
                         // Team is the parity of the position id. If the local player root is
                         // absent, the base root manager supplies the local position. For example,
