@@ -370,18 +370,23 @@ public class UIPanel_ChouDanNew : CurrencyChangeBase
         if (m_slot.rewardType == RewardType.英雄碎片)
         {
             int arrayindex = gamemanager.CharacterIndex_To_ArrayListIndex(m_slot.RewardID);
+            if (arrayindex != -1)
+            {
+                var crrtreward = PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex];
+                crrtreward.cfgm += m_slot.GetNum;
 
-            var crrtreward = PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex];
-            crrtreward.cfgm += m_slot.GetNum;
-
-            //向服务器发送数据
-            gamemanager.rabbitmqclientmanager.WriteHeroInfo(m_slot.RewardID, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].unlckd, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].clvl, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].cfgm, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].cOlkIdx, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].usdN);
+                //向服务器发送数据
+                gamemanager.rabbitmqclientmanager.WriteHeroInfo(m_slot.RewardID, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].unlckd, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].clvl, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].cfgm, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].cOlkIdx, PlayerGameDataSingleton.antiplayergamedata_hero[arrayindex].usdN);
+            }
 
             //动画飞行
             if (effect)
             {
                 int listindex = gamemanager.CharacterIndex_To_ListIndex(m_slot.RewardID);
-                effect.GetComponent<UITweenAnimControl>().Initial(_scroller.transform, animTo_Hero, gamemanager.characters[listindex]._characterBase.Icon, m_slot.GetNum);
+                if (listindex != -1)
+                {
+                    effect.GetComponent<UITweenAnimControl>().Initial(_scroller.transform, animTo_Hero, gamemanager.characters[listindex]._characterBase.Icon, m_slot.GetNum);
+                }
             }
         }
         else if (m_slot.rewardType == RewardType.武器碎片)
@@ -391,13 +396,16 @@ public class UIPanel_ChouDanNew : CurrencyChangeBase
             {
                 var crrtreward = PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex];
                 crrtreward.cfgm += m_slot.GetNum;
+                gamemanager.rabbitmqclientmanager.WriteWeaponInfo(m_slot.RewardID, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].unlckd, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].clvl, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].cfgm, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].cOlkIdx, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].usdN);
             }
-            gamemanager.rabbitmqclientmanager.WriteWeaponInfo(m_slot.RewardID, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].unlckd, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].clvl, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].cfgm, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].cOlkIdx, PlayerGameDataSingleton.antiplayergamedata_weapon[arrayindex].usdN);
             //动画飞行
             if (effect)
             {
                 int listindex = gamemanager.WeaponIndex_To_ListIndex(m_slot.RewardID);
-                effect.GetComponent<UITweenAnimControl>().Initial(_scroller.transform, animTo_Wp, gamemanager.weapons[listindex]._weaponBase.Icon, m_slot.GetNum);
+                if (listindex != -1)
+                {
+                    effect.GetComponent<UITweenAnimControl>().Initial(_scroller.transform, animTo_Wp, gamemanager.weapons[listindex]._weaponBase.Icon, m_slot.GetNum);
+                }
             }
         }
         else if (m_slot.rewardType == RewardType.金币)
