@@ -47,9 +47,9 @@ public class UIPanel_Communication_FriendList
                             "\\\\hello\\\\");
             }
         }
-        // Reads base info again only when more uids are known than friends loaded; if _friendList
-        // is null while _friendUidList is not, Count throws.
-        if ((SocialSingleton._friendUidList != null) && (SocialSingleton._friendUidList.Count > SocialSingleton._friendList.Count))
+        // Reads base info again only when more uids are known than friends loaded; a null
+        // _friendList counts as no friends loaded.
+        if ((SocialSingleton._friendUidList != null) && (SocialSingleton._friendUidList.Count > (SocialSingleton._friendList == null ? 0 : SocialSingleton._friendList.Count)))
         {
             gamemanager.rabbitmqclientmanager.ReadFriendListWithBaseInfo();
         }
@@ -78,7 +78,7 @@ public class UIPanel_Communication_FriendList
 
         // Each friend can match several cells, because cells only grows between reloads, so every
         // matching cell is flagged.
-        for (int i = 0; i < cells.Count; i++)
+        for (int i = 0; cells != null && i < cells.Count; i++)
         {
             if (cells[i].m_frienddata.friendBaseData.uid == dto.uid)
             {
