@@ -122,7 +122,7 @@ public class UIPanel_CupChange : MonoBehaviour
             {
                 panel_Stars.SetActive(false);
                 txt_CrrtCupTie.text = StrUtil.GetText(FileType.Common, gamemanager.cupTies[gamemanager.cupTies.Length - 1].CupTieName.ToString());
-                img_CupIcon_B.sprite = gamemanager.cupTies[PlayerSingleton.antiplayerbasedata.crrtcuptie].CupIcon;
+                img_CupIcon_B.sprite = gamemanager.cupTies[gamemanager.cupTies.Length - 1].CupIcon;
             }
             //判断是否杯赛升级
             else if (PlayerSingleton.antiplayerbasedata.crrtstar > gamemanager.cupTies[PlayerSingleton.antiplayerbasedata.crrtcuptie].Upgrade_StarNum)
