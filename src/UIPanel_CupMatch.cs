@@ -240,10 +240,13 @@ public class UIPanel_CupMatch : MonoBehaviour, IUpdateBaseInfo, IReadUserArenaIn
                 gamemanager.rabbitmqclientmanager.iWriteUserArenaInfo = this;
                 gamemanager.rabbitmqclientmanager.WriteUserArenaInfo(UserSortTypeEnum.Cup, PlayerGameDataSingleton.lastplayergamedata_arena_cup);
 
-                // Replaces only value, not the whole object. lastplayergamedata_arena_cup refers
-                // to the same object, so its value is swapped as well once this line runs. The
-                // write call above receives the object before the swap.
-                PlayerGameDataSingleton.playergamedata_arena_cup.value = new ServeData_AntiUserSortValueDto();
+                // Starts a new record object for today, so lastplayergamedata_arena_cup keeps the
+                // closed record that the write call above received.
+                PlayerGameDataSingleton.playergamedata_arena_cup = new ServeData_AntiUserSortDtoRet()
+                {
+                    sortdate = GameTimeSingleton.DateOfYear(GameTimeSingleton.today()),
+                    value = new ServeData_AntiUserSortValueDto()
+                };
             }
         }
 
