@@ -27,7 +27,7 @@ public class UIPanel_EggGroup : MonoBehaviour {
     {
         this.gamemanager = gamemanager;
 		m_eggid = new int[eggid.Length];
-        for (int a = 0; a < img_EggIcon.Length; a++)
+        for (int a = 0; a < img_EggIcon.Length && a < eggid.Length; a++)
         {
             m_eggid[a] = eggid[a];
             int crrtindex = gamemanager.ChestID_To_EggListIndex(eggid[a]);
