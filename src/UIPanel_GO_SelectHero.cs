@@ -41,6 +41,7 @@ public class UIPanel_GO_SelectHero : MonoBehaviour
 		// Later calls only swap the parent panel and don't build the hero list again.
 		if (!initialized)
 		{
+			initialized = true;
 			Inz();
 		}
 	}
@@ -205,13 +206,16 @@ public class UIPanel_GO_SelectHero : MonoBehaviour
 			return;
 		}
 		if (!PlayerGameDataSingleton.antiplayergamedata_hero[tmpCrrtArrayListIndex].unlckd &&
-			(int)PlayerGameDataSingleton.antiUserClaimInfo.freeId!=crrtHeroID)
+			(PlayerGameDataSingleton.antiUserClaimInfo == null || (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId!=crrtHeroID))
 		{
 			// Rent cost is charged only when the hero is locked and is not the free-claim hero.
-			// Otherwise the value left by BttnClick_SelectHero applies, which is 0 for owned or
-			// free heroes.
+			// Otherwise no rent is charged.
 			PUNSingleton.sumRentCost_Hero =
 				panelmain.gamemanager.characters[tmpCrrtListIndex]._characterRentCost;
+		}
+		else
+		{
+			PUNSingleton.sumRentCost_Hero = 0;
 		}
 		// This check runs again here because coins may have changed since selection. The cost text
 		// turns red to match the warning.
@@ -262,7 +266,7 @@ public class UIPanel_GO_SelectHero : MonoBehaviour
 		heroFullbodyIcon.sprite = panelmain.gamemanager.characters[panelmain.gamemanager.CharacterIndex_To_ListIndex((int) PUNSingleton.ObtakingHero)]._characterBase.FullBodyIcon;
 		if (heroColor)
 		{
-			int tmpArrayListIndex = panelmain.gamemanager.CharacterIndex_To_ArrayListIndex(heroid);
+			int tmpArrayListIndex = panelmain.gamemanager.CharacterIndex_To_ArrayListIndex((int) PUNSingleton.ObtakingHero);
 			heroColor.color = GamePlaySingleton.color_level[(int)PlayerGameDataSingleton.antiplayergamedata_hero[tmpArrayListIndex].clvl];
 		}
 
@@ -288,7 +292,7 @@ public class UIPanel_GO_SelectHero : MonoBehaviour
 		heroFullbodyIcon.sprite = panelmain.gamemanager.characters[panelmain.gamemanager.CharacterIndex_To_ListIndex((int) PUNSingleton.ObtakingHero)]._characterBase.FullBodyIcon;
 		if (heroColor)
 		{
-			int tmpArrayListIndex = panelmain.gamemanager.CharacterIndex_To_ArrayListIndex(heroid);
+			int tmpArrayListIndex = panelmain.gamemanager.CharacterIndex_To_ArrayListIndex((int) PUNSingleton.ObtakingHero);
 			heroColor.color = GamePlaySingleton.color_level[(int)PlayerGameDataSingleton.antiplayergamedata_hero[tmpArrayListIndex].clvl];
 		}
 
@@ -540,7 +544,7 @@ public class UIPanel_GO_SelectHero : MonoBehaviour
 			// The free-claim hero counts as owned here, so no rent is charged and the rent panel
 			// is hidden.
 			if (PlayerGameDataSingleton.antiplayergamedata_hero[tmpCrrtArrayListIndex].unlckd || 
-			    (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId == crrtHeroID)
+			    (PlayerGameDataSingleton.antiUserClaimInfo != null && (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId == crrtHeroID))
 			{
 				TipsSelectHero.SetActive(false);
 				g_Next.SetActive(true);

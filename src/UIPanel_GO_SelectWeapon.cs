@@ -109,7 +109,7 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 			
 			// The free weapon's list index is compared with p. This relies on the scroll items
 			// being created in the same order as gamemanager.weapons.
-			int freeListIndex = panelmain.gamemanager.WeaponIndex_To_ListIndex( (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId );
+			int freeListIndex = PlayerGameDataSingleton.antiUserClaimInfo == null ? -1 : panelmain.gamemanager.WeaponIndex_To_ListIndex( (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId );
 
 			if(item.free)
 				item.free.SetActive( PlayerGameDataSingleton.antiUserClaimInfo != null && (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId == item.ID && !PlayerGameDataSingleton.antiplayergamedata_weapon[arrayListIndex].unlckd );
@@ -129,7 +129,7 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 				if(!PlayerGameDataSingleton.antiplayergamedata_weapon[arrayListIndex].unlckd){
 					// A saved pick that is neither unlocked nor the free weapon is cleared to 0,
 					// so it is not carried into this screen unpaid.
-					if((int)PlayerGameDataSingleton.antiUserClaimInfo.freeId != (int)PUNSingleton.takingWeaponList[r].ObIndex)
+					if(PlayerGameDataSingleton.antiUserClaimInfo == null || (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId != (int)PUNSingleton.takingWeaponList[r].ObIndex)
 						PUNSingleton.takingWeaponList[r].ObIndex = (ObscuredInt)0;
 				}
 				
@@ -347,7 +347,7 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 									// Only weapons that are locked and not the free one add their
 									// rent cost to the total.
 									if (!PlayerGameDataSingleton.antiplayergamedata_weapon[arrayListIndex].unlckd
-									    && (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId != weaponItemList[w2].ID)
+									    && (PlayerGameDataSingleton.antiUserClaimInfo == null || (int)PlayerGameDataSingleton.antiUserClaimInfo.freeId != weaponItemList[w2].ID))
 										PUNSingleton.sumRentCost_Weapon += panelmain.gamemanager.weapons[ listIndex ]._weaponRentCost;
 								}
 							}
@@ -429,7 +429,7 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 
 		if(listIndex != -1){
 			if(PlayerGameDataSingleton.antiplayergamedata_weapon[arrayListIndex].unlckd
-			   || PlayerGameDataSingleton.antiUserClaimInfo.freeId == weapon.ID)
+			   || (PlayerGameDataSingleton.antiUserClaimInfo != null && PlayerGameDataSingleton.antiUserClaimInfo.freeId == weapon.ID))
 				_continue = true;
 		}
 

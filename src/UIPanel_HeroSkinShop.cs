@@ -204,7 +204,7 @@ public class UIPanel_HeroSkinShop : MonoBehaviour
                 hero.block.SetActive(MenuTips.ShowHeroTip(m_crrtHeroID, gamemanager));                
             }
             // The locked panel is hidden for a hero that is unlocked or matches freeId.
-            panel_HeroLocked.SetActive((!PlayerGameDataSingleton.antiplayergamedata_hero[inHeroIndex].unlckd) && (PlayerGameDataSingleton.antiUserClaimInfo.freeId != m_crrtHeroID));
+            panel_HeroLocked.SetActive((!PlayerGameDataSingleton.antiplayergamedata_hero[inHeroIndex].unlckd) && (PlayerGameDataSingleton.antiUserClaimInfo == null || PlayerGameDataSingleton.antiUserClaimInfo.freeId != m_crrtHeroID));
 
             BttnClick_HeroUnlockedInfo();
             if(txt_UnlockHeroName)
@@ -258,7 +258,7 @@ public class UIPanel_HeroSkinShop : MonoBehaviour
 
         // For the hero matching freeId, the notice shows for every skin except the default one,
         // whose ID ends in 01.
-        if ((PlayerGameDataSingleton.antiUserClaimInfo.freeId == m_crrtHeroID))
+        if ((PlayerGameDataSingleton.antiUserClaimInfo != null && PlayerGameDataSingleton.antiUserClaimInfo.freeId == m_crrtHeroID))
         {
             tweener_PleaseUnlockHeroFirst.gameObject.SetActive(!(m_crrtHeroOutlookID % 100 == 1));
         }
