@@ -63,7 +63,7 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 		
 		// Item creation and slot recovery live in Inz. Refresh runs on every call to rebuild
 		// highlights, previews and cost.
-		if (!initialized) Inz();
+		if (!initialized) { Inz(); initialized = true; }
 		Refresh();
 	}
 	
@@ -256,11 +256,11 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 
 
 
-			// Maps that marker onto the slot pointer. 0 to 2 are used as is, 4 means every slot is
-			// filled (so -1, nothing to place), and 3 falls back to slot 0.
+			// Maps that marker onto the slot pointer. 0 to 2 are used as is, 4 means every listed slot is
+			// filled (so the end of a shorter list, or -1 when all three are used), and 3 falls back to slot 0.
 			crrtSelectingSlotIndex = 0;
 			if(tempShortestLen_marksIndex < 3)		crrtSelectingSlotIndex = tempShortestLen_marksIndex;
-			else if(tempShortestLen_marksIndex == 4)		crrtSelectingSlotIndex = -1;
+			else if(tempShortestLen_marksIndex == 4)		crrtSelectingSlotIndex = (PUNSingleton.takingWeaponList != null && PUNSingleton.takingWeaponList.Count < 3) ? PUNSingleton.takingWeaponList.Count : -1;
 			
 			contentSize = content.GetComponent<RectTransform>().sizeDelta;
 			// Widens the scroll content to one cell per item, keeping the original height. For
@@ -448,6 +448,12 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 		}
 	
 		
+		// An already-selected weapon is not placed in a second slot.
+		if(weapon.selected) return;
+
+		if (panelmain.gamemanager.weapons[ panelmain.gamemanager.WeaponIndex_To_ListIndex(weapon.ID) ]._Forbit_InCareer 
+		    && (PUNSingleton.selectedGamePlay.gameplayType == GamePlayType.CAREER)) return;
+
 		// Appends a new entry when the pointer is at the end of the list, so the indexed write
 		// below stays in range. For example, with Count 1 and pointer 1, the list grows to 2.
 		if(crrtSelectingSlotIndex >= PUNSingleton.takingWeaponList.Count){
@@ -456,12 +462,6 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 			takingWeapon.ObLevel = PlayerGameDataSingleton.antiplayergamedata_weapon[arrayListIndex].clvl;
 			PUNSingleton.takingWeaponList.Add(takingWeapon);
 		}
-		
-		// An already-selected weapon is not placed in a second slot.
-		if(weapon.selected) return;
-
-		if (panelmain.gamemanager.weapons[ panelmain.gamemanager.WeaponIndex_To_ListIndex(weapon.ID) ]._Forbit_InCareer 
-		    && (PUNSingleton.selectedGamePlay.gameplayType == GamePlayType.CAREER)) return;
 
 		
 		
@@ -500,6 +500,17 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 		// Resets the pointer, and the list items are deselected before Refresh recreates the empty
 		// list.
 		crrtSelectingSlotIndex = 0;
+
+		for(int w = 0; w < 3; w ++){
+			weaponColor[w].color = Color.grey;
+			weaponColorBackground[w].color = Color.grey;
+			weaponLevel[w].text = string.Empty;
+			weaponName[w].text = string.Empty;
+			weaponIcon[w].sprite = null;
+			weaponIcon[w].gameObject.SetActive( false );
+			if(weaponModel[w])
+				Destroy( weaponModel[w] );
+		}
 
 		foreach(UIScrollItem_SelectWeapon weapon in weaponItemList){
 
