@@ -45,15 +45,27 @@ public class UIPanel_HeroSkinShop : MonoBehaviour
         }
     }
     /// <summary>
-    /// Sets the hero to select before building; once built, only the stored ID changes and the
-    /// strip is not rebuilt or reselected.
+    /// Sets the hero to select before building; once built, the strip is not rebuilt and the
+    /// matching hero item is reselected instead.
     /// </summary>
     public void ForceOpen(int heroid)
     {
-        m_crrtHeroID = heroid;
         if (!initials)
         {
+            m_crrtHeroID = heroid;
             Inz();
+        }
+        else
+        {
+            for (int i = 0; i < heroitems.Count; i++)
+            {
+                if (heroitems[i] != null && heroitems[i].ID == heroid)
+                {
+                    heroitems[i].m_toggle.isOn = true;
+                    BttnClick_SelectHero(heroitems[i]);
+                    break;
+                }
+            }
         }
     }
 
@@ -276,7 +288,7 @@ public class UIPanel_HeroSkinShop : MonoBehaviour
         {
             // lkd 0 marks a skin the player does not own, which shows the locked overlay with its
             // diamond price.
-            panel_LockedOutlook.SetActive(PlayerGameDataSingleton.antiplayergamedata_heroskin[OutlookArrayListIndex].lkd == 0);
+            panel_LockedOutlook.SetActive(OutlookArrayListIndex == -1 || PlayerGameDataSingleton.antiplayergamedata_heroskin[OutlookArrayListIndex].lkd == 0);
             OutlookBase crrt = gamemanager.characters[HeroIndex]._characterOutlook[OutlookListIndex];
             // The price comes from the rarity tier of the skin, not from the skin itself.
             txt_CostUnlockOutlook.text = gamemanager.outlooklists[gamemanager.OutlookRarity_To_ListIndex(crrt.outlookRarity)].unlockCost.diamondCost.ToString();
