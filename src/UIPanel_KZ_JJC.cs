@@ -308,7 +308,7 @@ public class UIPanel_KZ_JJC : UIPanel_Ranking_JJC
             return;
         }
 
-        if ((int)PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.mtkt)
+        if (PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking != null && (int)PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.mtkt)
         {
             tips_NoTicketAnyMore.SetActive(true);
             return;
@@ -340,7 +340,7 @@ public class UIPanel_KZ_JJC : UIPanel_Ranking_JJC
             return;
         }
 
-        if ((int)PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.mtkt)
+        if (PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking != null && (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.mtkt)
         {
             tips_NoTicketAnyMore.SetActive(true);
             return;
@@ -370,7 +370,7 @@ public class UIPanel_KZ_JJC : UIPanel_Ranking_JJC
             return;
         }
 
-        if ((int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.mtkt)
+        if (PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking != null && (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.mtkt)
         {
             tips_NoTicketAnyMore.SetActive(true);
             return;
@@ -406,7 +406,7 @@ public class UIPanel_KZ_JJC : UIPanel_Ranking_JJC
                 return;
             }
 
-            if ((int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.mtkt)
+            if (PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking != null && (int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.mtkt)
             {
                 tips_NoTicketAnyMore.SetActive(true);
                 return;
@@ -429,7 +429,7 @@ public class UIPanel_KZ_JJC : UIPanel_Ranking_JJC
                 return;
             }
 
-            if ((int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.mtkt)
+            if (PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking != null && (int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.num >= (int)PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.mtkt)
             {
                 tips_NoTicketAnyMore.SetActive(true);
                 return;
