@@ -210,7 +210,9 @@ public class UIPanel_MainMenuTips : MonoBehaviour
             else if (gamemanager.signUp[i].dropType == DropType.HERO_OUTLOOK) // 皮肤
             {
                 tmpnum = gamemanager.signUp[i].num;
-                if (lastheroid != 0)
+                if (lastheroid != 0
+                && gamemanager.characters[gamemanager.CharacterIndex_To_ListIndex(lastheroid)]._characterOutlook != null
+                && gamemanager.characters[gamemanager.CharacterIndex_To_ListIndex(lastheroid)]._characterOutlook.Length > 1)
                 {
                     int herolistindex = gamemanager.CharacterIndex_To_ListIndex(lastheroid);
                     // Range starts at 1 to skip outlook 0, so the hero needs at least two
