@@ -87,7 +87,7 @@ public class UIPanel_Menu : MonoBehaviour {
 		if (!gamemanager)
 			gamemanager = (CC_GameManager)FindObjectOfType (typeof(CC_GameManager));
 
-		if (!weaponLauncherGroup || weaponLauncherGroup.WeaponLists.Length==0) {
+		if (!weaponcontroller && (!weaponLauncherGroup || weaponLauncherGroup.WeaponLists.Length==0)) {
 			// This only holds back Refresh by one Update, because Update calls Inz whenever the
 			// flag is false. The icon setup below is skipped until InitialWeaponIcons is called
 			// again.
@@ -153,7 +153,7 @@ public class UIPanel_Menu : MonoBehaviour {
 			return;
 
 		// While the flag is false, this frame only sets it again and does nothing else. So when
-		// InitialWeaponIcons clears it for a missing launcher group, the refresh pauses for just
+		// InitialWeaponIcons clears it when neither weapon source exists, the refresh pauses for just
 		// one Update.
 		if (!initialized) {
 			Inz ();
