@@ -37,7 +37,7 @@ public class RankingSlotCellView : EnhancedScrollerCellView
         txt_RankNum.text = (index + 1).ToString();
         txt_PlayerUun.text = string.IsNullOrEmpty(database.nickname)? database.uid.ToString():database.nickname;
         txt_PlayerUid.text = database.uid.ToString();
-        txt_PlayerLevel.text = database.plevel.ToString();
+        txt_PlayerLevel.text = (database.plevel + 1).ToString();
         txt_PlayerCup.text = database.crrtcup.ToString();
         // The level itself is used as the index into playerPerLevel, so that table needs an entry
         // for every level a player can reach.

@@ -106,7 +106,7 @@ public class UIPanel_PlayerBaseDataInfo : ServerConnectManager, ServerConnectInt
 
         txt_playerCrrtCup.text = m_data.crrtcup + "";
         txt_playerVIPLevel.text = m_data.viplevel + "";
-        txt_playerLevel.text = m_data.plevel + "";
+        txt_playerLevel.text = (m_data.plevel + 1) + "";
         // plevel is used directly as an array index, so it has to lie within playerPerLevel.
         img_PlayerLevel.sprite = gamemanager.expGet.playerPerLevel[m_data.plevel].levelIcon;
         txt_Win.text = m_data.maxwin + "";
