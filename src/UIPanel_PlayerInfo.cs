@@ -91,7 +91,7 @@ public class UIPanel_PlayerInfo : MonoBehaviour
 
             repeattimer_exp = Mathf.Clamp(repeattimer_exp, 0, 6);
 
-            StartCoroutine("YieldSpawnAnimExp", false);
+            StartCoroutine("YieldSpawnAnimExp", repeattimer_exp == 1);
         }
         else if (deltaexp > 0 && repeattimer_exp > 1)
         {
