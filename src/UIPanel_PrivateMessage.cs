@@ -11,7 +11,7 @@ public class UIPanel_PrivateMessage : MonoBehaviour
 	public Button button_close;
 
 	/// <summary>
-	/// Stays null when Initial returns early, and BttnClick_Close reads m_event.action.
+	/// Stays null when Initial returns early; BttnClick_Close then only closes the popup.
 	/// </summary>
 	private ServeData_ActiveEvent m_event;
 	private UIButton_Email m_panelmain;
@@ -70,7 +70,11 @@ public class UIPanel_PrivateMessage : MonoBehaviour
 	[Beebyte.Obfuscator.SkipRenameAttribute]
 	public void BttnClick_Close()
 	{
-		if (m_event.action == ActiveActionEnum.logout)
+		if (m_event == null)
+		{
+			m_pop.Close();
+		}
+		else if (m_event.action == ActiveActionEnum.logout)
 		{
 			Application.Quit();
 		}
