@@ -27,14 +27,14 @@ public class UIPanel_RENBEVIA_3V3 : MonoBehaviour {
     void Update () {
         if (gameplaymanager)
         {
-            // Refills only while empty, so the list is built once; if no "Enemy" tags exist yet,
-            // it retries next frame.
-            if(enemys == null || enemys.Count == 0)
+            // Rebuilt every frame so enemies that spawn or leave later are reflected.
+            if(enemys != null)
             {
+                enemys.Clear();
                 //적을 설정
                 foreach (MulitplePlayerFightingStatus playerStatus in gameplaymanager.allPlayerList)
                 {
-                    if (playerStatus.transform.CompareTag("Enemy"))
+                    if (playerStatus && playerStatus.transform.CompareTag("Enemy"))
                     {
                         enemys.Add(playerStatus);
                     }
@@ -44,9 +44,8 @@ public class UIPanel_RENBEVIA_3V3 : MonoBehaviour {
 
         if (enemys != null && enemys.Count > 0)
         {
-            // Loops over the three UI slots and indexes enemys by slot, so it assumes at least
-            // three tagged enemies.
-            for (var i = 0; i < enemyStatus.Length; i++)
+            // Loops over the UI slots and indexes enemys by slot, up to the number of tagged enemies.
+            for (var i = 0; i < enemyStatus.Length && i < enemys.Count; i++)
             {
                 //캐릭터 이미지 설정
                 enemyStatus[i].img_Avatar.sprite = gamemanager.characters[gamemanager.CharacterIndex_To_ListIndex(enemys[i].playerstatus.Obm_heroId)]._characterBase.Avatar;
