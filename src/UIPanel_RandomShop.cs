@@ -215,10 +215,11 @@ public class UIPanel_RandomShop : CurrencyChangeBase, IWriteShopInfo
 
                 int randomtemp_product = 0;
                 // Rerolls until the ID is not already offered. herosinshop spans heroes, weapons
-                // and outlooks, so no ID appears twice in one list.
+                // and outlooks, so no ID appears twice in one list while unoffered IDs remain.
                 do
                     randomtemp_product = UnityEngine.Random.Range(0, herosinshopTotally.Count);
-                while (herosinshop != null && herosinshop.Count > 0 && herosinshop.Contains(herosinshopTotally[randomtemp_product]));
+                while (herosinshop != null && herosinshop.Count > 0 && herosinshop.Contains(herosinshopTotally[randomtemp_product])
+                       && herosinshopTotally.Exists(id => !herosinshop.Contains(id)));
 
                 herosinshop.Add(herosinshopTotally[randomtemp_product]);
 
@@ -248,7 +249,8 @@ public class UIPanel_RandomShop : CurrencyChangeBase, IWriteShopInfo
                 int randomtemp_product = 0;
                 do
                     randomtemp_product = UnityEngine.Random.Range(0, randomTemp_weaponsinshopTotally.Count);
-                while (herosinshop != null && herosinshop.Count > 0 && herosinshop.Contains(randomTemp_weaponsinshopTotally[randomtemp_product]));
+                while (herosinshop != null && herosinshop.Count > 0 && herosinshop.Contains(randomTemp_weaponsinshopTotally[randomtemp_product])
+                       && randomTemp_weaponsinshopTotally.Exists(id => !herosinshop.Contains(id)));
 
                 herosinshop.Add(randomTemp_weaponsinshopTotally[randomtemp_product]);
 
@@ -304,7 +306,8 @@ public class UIPanel_RandomShop : CurrencyChangeBase, IWriteShopInfo
                 int trueDropOutlook = 0;
                 do
                     trueDropOutlook = UnityEngine.Random.Range(0, canbedrop.Count);
-                while (herosinshop != null && herosinshop.Count > 0 && herosinshop.Contains(canbedrop[trueDropOutlook]));
+                while (herosinshop != null && herosinshop.Count > 0 && herosinshop.Contains(canbedrop[trueDropOutlook])
+                       && canbedrop.Exists(id => !herosinshop.Contains(id)));
 
                 herosinshop.Add(canbedrop[trueDropOutlook]);
 
@@ -369,7 +372,7 @@ public class UIPanel_RandomShop : CurrencyChangeBase, IWriteShopInfo
             // product index reached.
             CurrencySingleton.antiRandomProducts.randomProduct[i].slotid = (int)i + (int)1;
             if (CurrencySingleton.antiRandomProducts.randomProduct[i].productType == DropType.HERO_OUTLOOK)
-                return;
+                continue;
             items[i].Initial(i, gamemanager);
         }
     }
