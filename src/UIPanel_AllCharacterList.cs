@@ -1084,7 +1084,7 @@ public class UIPanel_AllCharacterList : CurrencyChangeBase, IUpdateBaseInfo, IWr
 
                     newHeroModel.transform.parent = Model_HeroSpin.target;
                     newHeroModel.transform.localScale = Vector3.one;
-                    newHeroModel.transform.localPosition = Vector3.one;
+                    newHeroModel.transform.localPosition = Vector3.zero;
 
                     // Used for spin the hero model.
                     Model_HeroSpin.crrtHeroModel = newHeroModel.transform;

@@ -87,7 +87,7 @@ public class UIPanel_Start : MonoBehaviour {
                 GameObject _tmp = Instantiate<GameObject>(gamemanager.characters[crrtIndex]._characterBase.prefab, Model_HeroSpin.target.position, Model_HeroSpin.target.rotation);
                 _tmp.transform.parent = Model_HeroSpin.target;
                 _tmp.transform.localScale = Vector3.one;
-                _tmp.transform.localPosition = Vector3.one;
+                _tmp.transform.localPosition = Vector3.zero;
                 Model_HeroSpin.crrtHeroModel = _tmp.transform;
 
                 crrtSkinId = PlayerGameDataSingleton.antiplayergamedata_hero[crrtDataIndex].cOlkIdx;
