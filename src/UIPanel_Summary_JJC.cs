@@ -114,6 +114,7 @@ public class UIPanel_Summary_JJC : UIPanel_Ranking_JJC {
     }
 
     public override void UploadResultSuccess() {
+        timer = 0;
         this.panel_loadingSaveData.SetActive(false);
         base.UploadResultSuccess();
     }
