@@ -12,11 +12,22 @@ public class UIPanel_SystemSetting_Language : MonoBehaviour
 
     void Start()
     {
-        // Self-host and region are read first. The China region is then always selected on open,
-        // which sets b_SelfHost to true whatever was loaded.
+        // Self-host and region are read first. The marker matching the loaded values is then
+        // selected on open.
         SystemSingleton.GetSelfHost();
         SystemSingleton.GetRegion();
-        BttnClick_Region_China();
+        if (SystemSingleton.b_SelfHost)
+        {
+            BttnClick_Region_China();
+        }
+        else if (SystemSingleton.m_Region == CloudRegionCode.asia)
+        {
+            BttnClick_Region_Asia();
+        }
+        else if (SystemSingleton.m_Region == CloudRegionCode.us)
+        {
+            BttnClick_Region_US();
+        }
 
         // For a language other than these three, no language marker is shown and nothing is
         // changed.

@@ -16,15 +16,15 @@ public class MenuSettingsTests
 		return GameFixture.Find<T>();
 	}
 
-	// Job 71: language and region change in memory at once (opening always picks China, the self-hosted server),
-	// and are saved only when the window closes.
+	// Job 71: language and region change in memory at once (opening marks the loaded region: here not the
+	// self-hosted server), and are saved only when the window closes.
 	[Fact]
 	public void Settings_LanguageAndRegion_AreSavedOnClose()
 	{
 		UIPanel_SystemSetting_Language panel = OpenSettings<UIPanel_SystemSetting_Language>();
-		Assert.True(SystemSingleton.b_SelfHost);
+		Assert.False(SystemSingleton.b_SelfHost);
 		Assert.True(panel.selected_CHN.activeSelf);
-		Assert.True(panel.selected_China.activeSelf);
+		Assert.False(panel.selected_China.activeSelf);
 
 		panel.BttnClick_Language_English();
 		panel.BttnClick_Region_US();
