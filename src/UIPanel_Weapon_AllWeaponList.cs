@@ -111,8 +111,8 @@ public class UIPanel_Weapon_AllWeaponList : MonoBehaviour {
         crrtWpIndex += 1;
         // The index wraps from the last item back to 0.
         crrtWpIndex = crrtWpIndex % uiitemlist.Count;
-        // The scroll position repeats every 7 items. Index 8 gives 8 % 7 = 1, so 1/6 ≈ 0.17.
-        m_scrollbar.value = (crrtWpIndex % 7) / 6.0f;
+        // The scroll position follows the same mapping as PreviousWeapon across the whole list.
+        m_scrollbar.value = 1 - crrtWpIndex / (uiitemlist.Count - 1.0f);
         crrtWpID = uiitemlist[crrtWpIndex].ID;
         SelectAWeapon(crrtWpID);
     }
