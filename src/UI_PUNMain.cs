@@ -762,7 +762,7 @@ public class UI_PUNMain : MonoBehaviour {
         float [] samples = new float[bytes.Length];
         System.Buffer.BlockCopy(bytes, 0, samples, 0, samples.Length);
 
-        AudioClip clip = new AudioClip();
+        AudioClip clip = AudioClip.Create("clip", samples.Length / audiocliptest.channels, audiocliptest.channels, audiocliptest.frequency, false);
         clip.SetData(samples, 0);
         AudioSource.PlayClipAtPoint(clip, Vector3.zero);
         

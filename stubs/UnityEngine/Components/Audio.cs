@@ -45,8 +45,19 @@ namespace UnityEngine
 	{
 		private float[] m_Data = new float[0];
 		private int m_Channels = 1;
+		private int m_Frequency = 44100;
 
 		public AudioClip() {}
+
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			AudioClip clip = new AudioClip();
+			clip.name = name;
+			clip.m_Channels = channels;
+			clip.m_Frequency = frequency;
+			clip.m_Data = new float[lengthSamples * channels];
+			return clip;
+		}
 
 		public int samples
 		{
@@ -56,6 +67,11 @@ namespace UnityEngine
 		public int channels
 		{
 			get { return m_Channels; }
+		}
+
+		public int frequency
+		{
+			get { return m_Frequency; }
 		}
 
 		// Copies the clip's samples from offsetSamples on into data, as far as either goes.
