@@ -67,8 +67,11 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 	int updatebaseinfo_deltadiamond;
 	int updatebaseinfo_deltacoin;
 	int writeheroinfo_listindex;
+	List<int> writeheroinfo_listindices = new List<int>();
 	int writeweaponinfo_listindex;
+	List<int> writeweaponinfo_listindices = new List<int>();
 	int writeskininfo_listindex;
+	List<int> writeskininfo_listindices = new List<int>();
 
 	void Start()
 	{
@@ -163,6 +166,8 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 				antinfo.cfgm = (int)PlayerGameDataSingleton.antiplayergamedata_hero[listindex2].cfgm + getCards[i].m_dropNum;
 
 				writeheroinfo_listindex = listindex2;
+				if (!writeheroinfo_listindices.Contains(listindex2))
+					writeheroinfo_listindices.Add(listindex2);
 				gamemanager.rabbitmqclientmanager.iWriteHeroInfo = this;
 				gamemanager.rabbitmqclientmanager.WriteHeroInfo(
 					(int)getCards[i]._uniqueIndex, 
@@ -185,6 +190,8 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 				antinfo.cfgm = (int)PlayerGameDataSingleton.antiplayergamedata_weapon[listindex2].cfgm + getCards[i].m_dropNum;
 
 				writeweaponinfo_listindex = listindex2;
+				if (!writeweaponinfo_listindices.Contains(listindex2))
+					writeweaponinfo_listindices.Add(listindex2);
 				gamemanager.rabbitmqclientmanager.iWriteWeaponInfo = this;
 				gamemanager.rabbitmqclientmanager.WriteWeaponInfo(
 					(int)getCards[i]._uniqueIndex,
@@ -201,6 +208,8 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 				if (listindex2 == -1)
 					continue;
 				writeskininfo_listindex = listindex2;
+				if (!writeskininfo_listindices.Contains(listindex2))
+					writeskininfo_listindices.Add(listindex2);
 
 				AntiCurrentOutlookInfo antinfo = PlayerGameDataSingleton.antiplayergamedata_heroskin[listindex2];
 				antinfo.cfgm = (int)PlayerGameDataSingleton.antiplayergamedata_heroskin[listindex2].cfgm + getCards[i].m_dropNum;
@@ -255,13 +264,16 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 		if (!this)
 			return false;
 
-		gamemanager.rabbitmqclientmanager.WriteHeroInfo(
-			(int)PlayerGameDataSingleton.antiplayergamedata_hero[writeheroinfo_listindex].id,
-			(bool)PlayerGameDataSingleton.antiplayergamedata_hero[writeheroinfo_listindex].unlckd,
-			(int)PlayerGameDataSingleton.antiplayergamedata_hero[writeheroinfo_listindex].clvl,
-			(int)PlayerGameDataSingleton.antiplayergamedata_hero[writeheroinfo_listindex].cfgm,
-			(int)PlayerGameDataSingleton.antiplayergamedata_hero[writeheroinfo_listindex].cOlkIdx,
-			(int)PlayerGameDataSingleton.antiplayergamedata_hero[writeheroinfo_listindex].usdN);
+		foreach (int heroindex in writeheroinfo_listindices)
+		{
+			gamemanager.rabbitmqclientmanager.WriteHeroInfo(
+				(int)PlayerGameDataSingleton.antiplayergamedata_hero[heroindex].id,
+				(bool)PlayerGameDataSingleton.antiplayergamedata_hero[heroindex].unlckd,
+				(int)PlayerGameDataSingleton.antiplayergamedata_hero[heroindex].clvl,
+				(int)PlayerGameDataSingleton.antiplayergamedata_hero[heroindex].cfgm,
+				(int)PlayerGameDataSingleton.antiplayergamedata_hero[heroindex].cOlkIdx,
+				(int)PlayerGameDataSingleton.antiplayergamedata_hero[heroindex].usdN);
+		}
 
 		return true;
 	}
@@ -288,13 +300,16 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 		if (!this)
 			return false;
 
-		gamemanager.rabbitmqclientmanager.WriteWeaponInfo(
-			(int)PlayerGameDataSingleton.antiplayergamedata_weapon[writeweaponinfo_listindex].id,
-			(bool)PlayerGameDataSingleton.antiplayergamedata_weapon[writeweaponinfo_listindex].unlckd,
-			(int)PlayerGameDataSingleton.antiplayergamedata_weapon[writeweaponinfo_listindex].clvl,
-			(int)PlayerGameDataSingleton.antiplayergamedata_weapon[writeweaponinfo_listindex].cfgm,
-			(int)PlayerGameDataSingleton.antiplayergamedata_weapon[writeweaponinfo_listindex].cOlkIdx,
-			(int)PlayerGameDataSingleton.antiplayergamedata_weapon[writeweaponinfo_listindex].usdN);
+		foreach (int weaponindex in writeweaponinfo_listindices)
+		{
+			gamemanager.rabbitmqclientmanager.WriteWeaponInfo(
+				(int)PlayerGameDataSingleton.antiplayergamedata_weapon[weaponindex].id,
+				(bool)PlayerGameDataSingleton.antiplayergamedata_weapon[weaponindex].unlckd,
+				(int)PlayerGameDataSingleton.antiplayergamedata_weapon[weaponindex].clvl,
+				(int)PlayerGameDataSingleton.antiplayergamedata_weapon[weaponindex].cfgm,
+				(int)PlayerGameDataSingleton.antiplayergamedata_weapon[weaponindex].cOlkIdx,
+				(int)PlayerGameDataSingleton.antiplayergamedata_weapon[weaponindex].usdN);
+		}
 
 		return true;
 	}
@@ -321,12 +336,15 @@ public class UIPanel_ChestDrop : MonoBehaviour, IUpdateBaseInfo, IWriteHeroInfo,
 		if (!this)
 			return false;
 
-		gamemanager.rabbitmqclientmanager.WriteSkinInfo(
-					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[writeskininfo_listindex].ID,
-					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[writeskininfo_listindex].lkd,
-					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[writeskininfo_listindex].clvl,
-					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[writeskininfo_listindex].cbtln,
-					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[writeskininfo_listindex].cfgm);
+		foreach (int skinindex in writeskininfo_listindices)
+		{
+			gamemanager.rabbitmqclientmanager.WriteSkinInfo(
+					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[skinindex].ID,
+					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[skinindex].lkd,
+					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[skinindex].clvl,
+					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[skinindex].cbtln,
+					(int)PlayerGameDataSingleton.antiplayergamedata_heroskin[skinindex].cfgm);
+		}
 
 		return true;
 	}
