@@ -33,15 +33,20 @@ public class BattleModeTests
 		Assert.Equal(3, PUNSingleton.takingWeaponList.Count);
 	}
 
+	static UIPanel_GO OpenCupPick()
+	{
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		GameFixture.Find<UIPanel_CupMatch>().BttnClick_SingleMatch();
+		EngineHost.Step(2);
+		return GameFixture.Find<UIPanel_GO>();
+	}
+
 	// Job 42: a rented hero's cost shows with the rent; choosing an owned hero after it shows Next, not the old cost.
 	[Fact]
 	public void PickPanel_OwnedHeroAfterARentedOne_HidesTheRentCost()
 	{
 		Menu();
-		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
-		GameFixture.Find<UIPanel_CupMatch>().BttnClick_SingleMatch();
-		EngineHost.Step(2);
-		UIPanel_GO_SelectHero pick = GameFixture.Find<UIPanel_GO>().panel_SelectHero;
+		UIPanel_GO_SelectHero pick = OpenCupPick().panel_SelectHero;
 		UIScrollItem_SelectWeapon[] heroes = pick.GetComponentsInChildren<UIScrollItem_SelectWeapon>();
 		UIScrollItem_SelectWeapon rented = System.Array.Find(heroes, i => i.ID == 1002), owned = System.Array.Find(heroes, i => i.ID == 1001);
 		rented.m_toggle.isOn = true;
@@ -52,6 +57,25 @@ public class BattleModeTests
 		pick.BttnClick_SelectHero(owned);
 		Assert.False(pick.txt_RentCost.gameObject.activeInHierarchy);
 		Assert.True(pick.g_Next.activeSelf);
+	}
+
+	// Job 42: a weapon picked again stays in its one slot.
+	[Fact]
+	public void PickPanel_AWeaponPickedTwice_TakesOneSlot()
+	{
+		Menu();
+		PUNSingleton.takingWeaponList = new List<TakingWeaponAttribute>();
+		UIPanel_GO go = OpenCupPick();
+		UIScrollItem_SelectWeapon hero = System.Array.Find(go.panel_SelectHero.GetComponentsInChildren<UIScrollItem_SelectWeapon>(), i => i.ID == 1001);
+		hero.m_toggle.isOn = true;
+		go.panel_SelectHero.BttnClick_SelectHero(hero);
+		go.panel_SelectHero.BttnClick_NextToSelectWeapon();
+		UIScrollItem_SelectWeapon weapon = go.panel_SelectWeapon.GetComponentsInChildren<UIScrollItem_SelectWeapon>()
+			.First(w => PlayerGameDataSingleton.antiplayergamedata_weapon.Exists(d => (int)d.id == w.ID && d.unlckd));
+		weapon.m_toggle.isOn = true;
+		go.panel_SelectWeapon.BttnClick_SelectWeapon(weapon);
+		go.panel_SelectWeapon.BttnClick_SelectWeapon(weapon);
+		Assert.Equal(weapon.ID, (int)Assert.Single(PUNSingleton.takingWeaponList).ObIndex);
 	}
 
 	/// <summary>The cheat finish, then the summary's panel; returns the writes the summary sent.</summary>
@@ -183,6 +207,19 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
+	// A kill-all level won with no deaths takes its first star and is saved as won.
+	[Fact]
+	public void Career_KillAllLevel_WonWithNoDeaths_IsSavedAsWon()
+	{
+		StartCareerLevel();
+		GameFixture.Find<GameMaster_CareerLevel>().levelType = CareerLevelType.全杀;
+
+		List<string> sent = FinishAndShowSummary<UIPanel_CareerReward>();
+		Assert.Equal(1, PUNSingleton.crrtBattleResult.star[0]);
+		Assert.True(PUNSingleton.crrtBattleResult.win);
+		Assert.Contains("WriteCareerInfo", sent);
+	}
+
 	// Job 37: with chapter 100 cleared (the server's career records), chapter 100's window opens chapter 200's, whose
 	// first level is played.
 	[Fact]
@@ -253,8 +290,7 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	[Fact]
-	public void Escape_LootsABox_FinishesAndGoesBackThroughLoadingBack()
+	static void StartEscape()
 	{
 		Menu();
 		// Escape has no pick panel: it takes the hero picked for the last match.
@@ -265,6 +301,12 @@ public class BattleModeTests
 		EngineHost.Step(1);
 		GameFixture.Find<UIPanel_EscapeMatch>().BttnClick_SingleMatch();
 		Assert.True(BattleFixture.Until(() => PUNSingleton.multipleGameStatus == FightingGameStatus.Fighting, 20f), BattleFixture.Errors());
+	}
+
+	[Fact]
+	public void Escape_LootsABox_FinishesAndGoesBackThroughLoadingBack()
+	{
+		StartEscape();
 		Assert.StartsWith("PVP_Escape", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
 		// The player walks up to a box with the joystick, opens it and takes what it holds.
@@ -284,6 +326,21 @@ public class BattleModeTests
 		EngineHost.Step(2);
 		Assert.Equal("Loading_Back", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
+	}
+
+	// The player's death in an escape match leaves no survivor, and the match ends.
+	[Fact]
+	public void Escape_ThePlayersDeath_LeavesNoSurvivor()
+	{
+		StartEscape();
+		Assert.Equal("1", GameFixture.Find<UIPanel_Escape>().txt_CrrtPlayers.text);
+
+		BaseRootManager player = GamePlaySingleton.m_baseRootManager;
+		int id = player.playerFightStatus.playerstatus.Obm_ownerId;
+		player.damageController.ApplyDamage_ByBullet(5000, 1, id, id, 0);
+		EngineHost.Step(2);
+		Assert.Equal(0, PUNSingleton.esp_SurvivorNum);
+		Assert.Equal(FightingGameStatus.Finished, PUNSingleton.multipleGameStatus);
 	}
 
 	[Fact]
@@ -385,6 +442,9 @@ public class BattleModeTests
 		ServeData_AntiJJCRankingBase season = PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking;
 		Assert.True(BattleFixture.Until(() => (int)season.win + (int)season.lose == 1), BattleFixture.Errors());
 		Assert.False(GameFixture.Find<UIPanel_Summary_JJC>().panel_loadingSaveData.activeSelf);
+		// The upload's time-out has passed: the upload succeeded, so no failure shows.
+		EngineHost.Step(12, 1f);
+		Assert.False(GameFixture.Find<UIPanel_Summary_JJC>().panel_uploadFailed.activeSelf);
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 	}
 

@@ -59,6 +59,27 @@ public class MenuRankingTests
 		Assert.True(window.panel_worldRanking.activeSelf);
 	}
 
+	// Today's record with its five battles played is closed: written as finished, and its reward is offered.
+	[Fact]
+	public void CupArena_TodaysFiveBattlesAreClosedAndOfferTheirReward()
+	{
+		MenuFixture.Login();
+		int today = GameTimeSingleton.DateOfYear(GameTimeSingleton.today()), yesterday = GameTimeSingleton.DateOfYear(GameTimeSingleton.yesterday());
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		EngineHost.Step(1);
+		JObject played = Arena(today, 2, 1, 4);
+		played["value"]["battletimes"] = 5;
+		foreach (RMQMessageDtoReq read in RabbitMQSingleton.rmqMessageRequestList.Where(r => r.action == "ReadUserArenaInfo").ToList())
+			MenuFixture.Answer(read, (int)MenuFixture.Content(read)["sortdate"] == yesterday ? Arena(yesterday, 0, 1, 0) : played);
+
+		RMQMessageDtoReq write = MenuFixture.Pending("WriteUserArenaInfo");
+		Assert.Equal(today, (int)MenuFixture.Content(write)["sortdate"]);
+		Assert.Equal((int)ArenaRewardsStatus.byeBye, (int)MenuFixture.Content(write)["value"]["rewardsstatus"]);
+		MenuFixture.Answer(write);
+		Assert.Equal(4, (int)PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.wintimes);
+		Assert.True(GameFixture.Find<UIPanel_CupMatch>().panel_ArenaGetReward.activeSelf);
+	}
+
 	static JObject Arena(int date, int status, int tier, int wins)
 	{
 		return new JObject { ["uid"] = MenuFixture.Uid, ["sortdate"] = date, ["sorttype"] = 1, ["groupid"] = 3, ["sequenceid"] = 1,

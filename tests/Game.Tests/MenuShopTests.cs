@@ -307,6 +307,29 @@ public class MenuShopTests
 		Assert.False(tab.tips_NoProduct.activeSelf);
 	}
 
+	// A roll message with no goals, and a discount whose reward no list holds, leave the other cards of the tab.
+	[Fact]
+	public void Discounts_AnEmptyRollMessageAndAnUnknownReward_LeaveTheOtherCards()
+	{
+		MenuFixture.Login(loadMenu: false);
+		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[
+			{id:5,type:8,title:'R0',oddActivityEvents:[]},
+			{id:6,type:8,title:'R1',oddActivityEvents:[{id:61,activityid:6,minvalue:0,maxvalue:0,status:0}]},
+			{id:1,type:9,title:'Sale',oddActivityEvents:[
+				{id:13,activityid:1,conditionid:17,minvalue:70,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:39999,rewardnum:1}]},
+				{id:11,activityid:1,conditionid:17,minvalue:50,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:1002,rewardnum:10}]}]}]"));
+		MenuFixture.LoadMenu();
+		EngineHost.Command("click UIButton_Shop");
+		EngineHost.Step(1);
+		GameFixture.Find<UIPanel_ShopMain>().BttnClick_OpenDiscount();
+		EngineHost.Step(1);
+
+		Assert.Equal(2, ActiveEventSingleton.rollMessageList.Count);
+		Assert.Equal("70", Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Weapon>()).txt_Cost.text);
+		Assert.Equal("Hero1002", Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Hero>()).txt_Name.text);
+		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
+	}
+
 	// Job 57: the first-charge promotion shows what it gives (hero and weapon cards, skin, diamonds, slot machine
 	// turns) and leads to the diamond shop; the currency shop shows the new-year offer until it is bought.
 	[Fact]
