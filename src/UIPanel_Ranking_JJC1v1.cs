@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using StringUtil = Beebyte.Obfuscator.SkipRenameAttribute;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -253,7 +252,7 @@ public class UIPanel_Ranking_JJC1v1 : UIPanel_Ranking_JJC
             }
         }
     }
-    [StringUtil]
+    [Beebyte.Obfuscator.SkipRename]
     public void BttnClick_GetReward()
     {
         if (PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking == null)
@@ -302,7 +301,7 @@ public class UIPanel_Ranking_JJC1v1 : UIPanel_Ranking_JJC
     }
 
 
-    [StringUtil]
+    [Beebyte.Obfuscator.SkipRename]
     public void BttnClick_Close()
     {
         // Unregisters so the manager stops calling back into this panel after it closes.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using StringUtil = Beebyte.Obfuscator.SkipRenameAttribute;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -239,7 +238,7 @@ public class UIPanel_Ranking_JJC1v2 : UIPanel_Ranking_JJC
     }
 
 
-    [StringUtil]
+    [Beebyte.Obfuscator.SkipRename]
     public void BttnClick_GetReward()
     {
         if (PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking == null)
@@ -286,7 +285,7 @@ public class UIPanel_Ranking_JJC1v2 : UIPanel_Ranking_JJC
     }
 
 
-    [StringUtil]
+    [Beebyte.Obfuscator.SkipRename]
     public void BttnClick_Close()
     {
         // Stops manager callbacks into this panel once it closes.
