@@ -19,7 +19,6 @@ namespace MAD.IAPSystem { }
 namespace ApexGame { }
 namespace ApexLiveFootball { }
 namespace TelreviaChatSocket { }
-namespace StageCode { }
 namespace Lanrovan.Resource { }
 namespace Lanrovan.Caching { }
 namespace Assets.Scripts.Common.WebRequest { }

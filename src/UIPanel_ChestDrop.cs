@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic; // for List
 
-using StageCode;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using Newtonsoft.Json;
