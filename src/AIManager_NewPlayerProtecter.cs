@@ -33,7 +33,7 @@ public class AIManager_NewPlayerProtecter : MonoBehaviour {
 	}
 
 	bool CheckComplete () {
-		if (GamePlaySingleton.b_CheckRENBEVIAComplete (gameplaymanager.allPlayerStatusList) != 100) {
+		if (GamePlaySingleton.CheckRENBEVIAState (gameplaymanager.allPlayerStatusList) != 100) {
 			return false;
 		}
 		gameplaymanager.CheckBattleComplete (false);

@@ -38,7 +38,7 @@ public class GamePlaySingleton
 	/// is over), else 11 when both teams are one kill short of it, 1 when only the friends are, -1
 	/// when only the enemies are, 0 otherwise. Modes without kill stars always give 0.
 	/// </summary>
-	public static int b_CheckRENBEVIAComplete(MultiplePlayerStatusBase[] allPlayerStatus)
+	public static int CheckRENBEVIAState(MultiplePlayerStatusBase[] allPlayerStatus)
 	{
 		PUNSingleton.HowToWin howtowin = CurrentHowToWin();
 		if (howtowin == null)

@@ -771,7 +771,7 @@ public class HeroStatusController : BaseStatusController
 		baseRootManager.effectController.Check_ContinueKills(baseRootManager.playerFightStatus.playerstatus.Obm_ContinueKills);
 		
 		//COMPLETE OR NOT
-		int statis = GamePlaySingleton.b_CheckRENBEVIAComplete(baseRootManager.gameplaymanager.allPlayerStatusList);
+		int statis = GamePlaySingleton.CheckRENBEVIAState(baseRootManager.gameplaymanager.allPlayerStatusList);
 		if(statis == 100)
 		{
 			baseRootManager.gameplaymanager.CheckBattleComplete(false);

@@ -191,9 +191,9 @@ public class NPCTargetHandler : MonoBehaviour {
 			//	   			10              false        5             17			false false     17 
 			//	   			11              false        6             20			false	 false   20
 			//	   			12              false        7             23			false false     23 
-			int blak_C_Fril4 = whatICan.protectFlagID;
+			int protectFlagId = whatICan.protectFlagID;
 			int findtruenum =0;
-			int countIndex =blak_C_Fril4;
+			int countIndex =protectFlagId;
 			// An ID of 0 or above the array length skips the loop and falls through to a null
 			// flag.
 			while(countIndex<=gamemastercareerlevel.ObflagBlongFriend.Length
@@ -202,24 +202,24 @@ public class NPCTargetHandler : MonoBehaviour {
 					
 					findtruenum++;
 					
-					if(blak_C_Fril4==1)
+					if(protectFlagId==1)
 					{
-						countIndex = blak_C_Fril4+findtruenum;
+						countIndex = protectFlagId+findtruenum;
 					}
-					else if(blak_C_Fril4 ==gamemastercareerlevel.ObflagBlongFriend.Length)
+					else if(protectFlagId ==gamemastercareerlevel.ObflagBlongFriend.Length)
 					{
-						countIndex = blak_C_Fril4 - findtruenum;
+						countIndex = protectFlagId - findtruenum;
 					}
 					else {
 						//从索引为1的就是偶数0，2,4,6,8
 						//从索引为23的就是奇数1，3,5,7,9,11
 						if(findtruenum%2==1)//因为偶数索引为假的索引数量会比奇数索引为假的数量多1
 						{
-							countIndex = blak_C_Fril4 -(findtruenum+1)/2;//这样设计相对于的索引2为0当Friend=1时，也就是找到真的
+							countIndex = protectFlagId -(findtruenum+1)/2;//这样设计相对于的索引2为0当Friend=1时，也就是找到真的
 						}
 						else if(findtruenum%2==0)
 						{
-							countIndex = blak_C_Fril4 +findtruenum/2;
+							countIndex = protectFlagId +findtruenum/2;
 						}
 						// Running past either end jumps to the far side: below 1 becomes
 						// findtruenum+1, and above the length becomes length-findtruenum.

@@ -81,11 +81,11 @@ public class PhotonManager_Lobby : Photon.PunBehaviour
             {
                 // Random match only finds rooms whose "rm" lobby property equals this string,
                 // which CreateRoom publishes in the same ToString form.
-                ExitGames.Client.Photon.Hashtable expectedCustomRoomometers = new ExitGames.Client.Photon.Hashtable()
+                ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties = new ExitGames.Client.Photon.Hashtable()
                 { 
                     { "rm", PUNSingleton.GrpBttle_randomMatch.ToString() }
                 };
-                PhotonNetwork.JoinRandomRoom(expectedCustomRoomometers, (byte)PUNSingleton.maxPlayer);
+                PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, (byte)PUNSingleton.maxPlayer);
                 return;
             }
             else
@@ -129,11 +129,11 @@ public class PhotonManager_Lobby : Photon.PunBehaviour
         {
             if (PUNSingleton.GrpBttle_randomMatch)
             {
-                ExitGames.Client.Photon.Hashtable expectedCustomRoomometers = new ExitGames.Client.Photon.Hashtable()
+                ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties = new ExitGames.Client.Photon.Hashtable()
                 { 
                     { "rm", PUNSingleton.GrpBttle_randomMatch.ToString() }
                 };
-                PhotonNetwork.JoinRandomRoom(expectedCustomRoomometers, (byte)PUNSingleton.maxPlayer);
+                PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, (byte)PUNSingleton.maxPlayer);
             }
             else
             {

@@ -796,7 +796,7 @@ public class ROOTPlayerManager : Actor
 		//always update this
 		charactereffecthandler.Check_ContinueKills((int)playerFightStatus.playerstatus.Obm_ContinueKills);
 		
-		int checkRENBEVIANum = GamePlaySingleton.b_CheckRENBEVIAComplete(gameplaymanager.allPlayerStatusList);
+		int checkRENBEVIANum = GamePlaySingleton.CheckRENBEVIAState(gameplaymanager.allPlayerStatusList);
 		// Return codes as handled here: 100 runs the battle-complete check; 11 shows both
 		// match-point banners; 1 only the friend banner; -1 only the enemy banner; any other value
 		// shows neither.

@@ -239,9 +239,9 @@ public class RabbitMQClient:MonoBehaviour {
             String messageString = e.message;
             RMQReceiveMessage rmqthread = new RMQReceiveMessage(messageString);
 
-            if (ServerSingleton.rmpThreadList == null) { ServerSingleton.rmpThreadList = new List<RMQReceiveMessage>(); }
+            if (ServerSingleton.rmqThreadList == null) { ServerSingleton.rmqThreadList = new List<RMQReceiveMessage>(); }
 
-            ServerSingleton.rmpThreadList.Add(rmqthread);
+            ServerSingleton.rmqThreadList.Add(rmqthread);
 
 
         }
@@ -448,23 +448,23 @@ public class RabbitMQClient:MonoBehaviour {
 
         //-----------------  Get json from thread  ------------------
         lock (this) {
-        if (ServerSingleton.rmpThreadList != null && ServerSingleton.rmpThreadList.Count > 0) {
+        if (ServerSingleton.rmqThreadList != null && ServerSingleton.rmqThreadList.Count > 0) {
             // At most one entry is taken per frame, so a backlog of three messages takes three
             // Update calls. The break right after Remove is required, because changing a List
             // while a foreach walks it throws on the next step. A null or empty entry is dropped
             // and still uses up that frame's turn.
-            foreach (RMQReceiveMessage rmq in ServerSingleton.rmpThreadList) {
+            foreach (RMQReceiveMessage rmq in ServerSingleton.rmqThreadList) {
 
                 if (rmq != null && !String.IsNullOrEmpty(rmq.Message)) {
                     receivedMessage_Json = rmq.Message;
                     // The text is cleared before removal so the entry cannot be handled again if
                     // it is still referenced elsewhere.
                     rmq.Message = null;
-                    ServerSingleton.rmpThreadList.Remove(rmq);
+                    ServerSingleton.rmqThreadList.Remove(rmq);
                     break;
                 }
                 else {
-                    ServerSingleton.rmpThreadList.Remove(rmq);
+                    ServerSingleton.rmqThreadList.Remove(rmq);
                     break;
                 }
             }
@@ -780,8 +780,8 @@ public class RabbitMQClient:MonoBehaviour {
 
         //用线程收消息
         lock (this) {
-            if (ServerSingleton.rmpThreadList == null) { ServerSingleton.rmpThreadList = new List<RMQReceiveMessage>(); }
-            ServerSingleton.rmpThreadList.Add(rmqthread);
+            if (ServerSingleton.rmqThreadList == null) { ServerSingleton.rmqThreadList = new List<RMQReceiveMessage>(); }
+            ServerSingleton.rmqThreadList.Add(rmqthread);
         }
 
         return;

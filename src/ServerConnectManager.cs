@@ -170,13 +170,13 @@ public class ServerConnectManager : MonoBehaviour
     IEnumerator toGuestLogOrSign()
     {
         WWWForm form = new WWWForm();
-        string GDid = IOHelper.EncryptSendContent(PlayerSingleton.player_DeviceID);
+        string deviceid = IOHelper.EncryptSendContent(PlayerSingleton.player_DeviceID);
         string platform = IOHelper.EncryptSendContent(PlayerSingleton.player_Platform.ToString());
         string version = IOHelper.EncryptSendContent(ServerSingleton.m_version);
         string region = IOHelper.EncryptSendContent(PreciseLocale.GetRegion());
         // The device ID is the only identity sent, which lets the server either find the guest
         // account or create one.
-        string content = GDid + "|" + platform + "|" + version + "|" + region;
+        string content = deviceid + "|" + platform + "|" + version + "|" + region;
         form.AddField("gid", content);
 
         WWW www = new WWW(ServerSingleton.url_account, form);

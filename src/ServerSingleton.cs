@@ -44,7 +44,7 @@ public class ServerSingleton
 
     public static string url_sendValidationCodeToEmail;
 
-    public static List<RMQReceiveMessage> rmpThreadList;
+    public static List<RMQReceiveMessage> rmqThreadList;
 }
 
 public class RMQReceiveMessage

@@ -26,7 +26,7 @@ public static class GameFixture
 
 	/// <summary>
 	/// A new start of the program has no earlier start's broker links: they close, and what their threads received
-	/// (ServerSingleton.rmpThreadList, which the next client reads) goes with them.
+	/// (ServerSingleton.rmqThreadList, which the next client reads) goes with them.
 	/// </summary>
 	static void CloseBrokerLinks()
 	{
@@ -37,7 +37,7 @@ public static class GameFixture
 				if (link != null && link.IsOpen)
 					link.Close(2000);
 			}
-		ServerSingleton.rmpThreadList = null;
+		ServerSingleton.rmqThreadList = null;
 	}
 
 	public static void LoadScene(string name, int frames = 3)
