@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using CodeStage.AntiCheat.ObscuredTypes;
-using UI_OverKill = UIPanel_RENBEVIA;
 
 /// <summary>
 /// Runs one match. The shared state lives in PUNSingleton.multipleGameStatus; gameStatus is only a
@@ -1077,11 +1076,11 @@ public class GamePlayManager : MonoBehaviour
 				}
 			}
 		}
-		if (((UI_OverKill)UI_Main.panel_RENBEVIA).gameObject.activeSelf)
-			((UI_OverKill)UI_Main.panel_RENBEVIA).ShowStar (sumKills);
+		if (UI_Main.panel_RENBEVIA.gameObject.activeSelf)
+			UI_Main.panel_RENBEVIA.ShowStar (sumKills);
 
-		if (((UI_OverKill)UI_Main.panel_RENBEVIA).gameObject.activeSelf)
-			((UI_OverKill)UI_Main.panel_RENBEVIA).ShowScore (sumKills, sumDeaths);
+		if (UI_Main.panel_RENBEVIA.gameObject.activeSelf)
+			UI_Main.panel_RENBEVIA.ShowScore (sumKills, sumDeaths);
 
 		if (PUNSingleton.selectedGamePlay.battlenameType != BattleNameType.Cup_AI)
 		{

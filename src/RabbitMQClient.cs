@@ -735,32 +735,25 @@ public class RabbitMQClient:MonoBehaviour {
     public void MustSaveData_Failed() {
         bool b_found = false;
         if (RMQMessageDistributor.rabbitMQManager.iUpdateBaseInfo != null) {
-            bool b1 = RMQMessageDistributor.rabbitMQManager.iUpdateBaseInfo.OnUpdateBaseInfo_Failed();
-            b_found = b_found ? b_found : b1;
+            b_found = RMQMessageDistributor.rabbitMQManager.iUpdateBaseInfo.OnUpdateBaseInfo_Failed();
         }
         else if (RMQMessageDistributor.rabbitMQManager.iWriteActivityEventInfo != null) {
-            bool b2 = RMQMessageDistributor.rabbitMQManager.iWriteActivityEventInfo.OnWriteActivityEventInfo_Failed();
-            b_found = b_found ? b_found : b2;
+            b_found = RMQMessageDistributor.rabbitMQManager.iWriteActivityEventInfo.OnWriteActivityEventInfo_Failed();
         }
         else if (RMQMessageDistributor.rabbitMQManager.iWriteClaimInfo != null) {
-            bool b3 = RMQMessageDistributor.rabbitMQManager.iWriteClaimInfo.OnWriteClaimInfo_Failed();
-            b_found = b_found ? b_found : b3;
+            b_found = RMQMessageDistributor.rabbitMQManager.iWriteClaimInfo.OnWriteClaimInfo_Failed();
         }
         else if (RMQMessageDistributor.rabbitMQManager.iWriteHeroInfo != null) {
-            bool b4 = RMQMessageDistributor.rabbitMQManager.iWriteHeroInfo.OnWriteHeroInfo_Failed();
-            b_found = b_found ? b_found : b4;
+            b_found = RMQMessageDistributor.rabbitMQManager.iWriteHeroInfo.OnWriteHeroInfo_Failed();
         }
         else if (RMQMessageDistributor.rabbitMQManager.iWriteShopInfo != null) {
-            bool b5 = RMQMessageDistributor.rabbitMQManager.iWriteShopInfo.OnWriteShopInfo_Failed();
-            b_found = b_found ? b_found : b5;
+            b_found = RMQMessageDistributor.rabbitMQManager.iWriteShopInfo.OnWriteShopInfo_Failed();
         }
         else if (RMQMessageDistributor.rabbitMQManager.iWriteSkinInfo != null) {
-            bool b6 = RMQMessageDistributor.rabbitMQManager.iWriteSkinInfo.OnWriteSkinInfo_Failed();
-            b_found = b_found ? b_found : b6;
+            b_found = RMQMessageDistributor.rabbitMQManager.iWriteSkinInfo.OnWriteSkinInfo_Failed();
         }
         else if (RMQMessageDistributor.rabbitMQManager.iWriteWeaponInfo != null) {
-            bool b7 = RMQMessageDistributor.rabbitMQManager.iWriteWeaponInfo.OnWriteWeaponInfo_Failed();
-            b_found = b_found ? b_found : b7;
+            b_found = RMQMessageDistributor.rabbitMQManager.iWriteWeaponInfo.OnWriteWeaponInfo_Failed();
         }
 
         if (!b_found) {
