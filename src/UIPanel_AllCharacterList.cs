@@ -1269,7 +1269,7 @@ public class UIPanel_AllCharacterList : CurrencyChangeBase, IUpdateBaseInfo, IWr
                 // The default skin ID is the hero ID × 100 + 1 (hero 7 → 701). It is marked owned
                 // and written separately from the hero record.
                 PlayerGameDataSingleton.antiplayergamedata_heroskin[skinlistIndex].lkd =
-                    (int)1;
+                    1;
                 gamemanager.rabbitmqclientmanager.WriteSkinInfo(
                     (int)PlayerGameDataSingleton.antiplayergamedata_heroskin[skinlistIndex].ID,
 

@@ -21,10 +21,10 @@ public class UIPanel_PlayerLevelUp : MonoBehaviour
         // Levels are stored 0-based and shown 1-based, so an old level of 4 displays as "5". Each
         // text and image is optional and skipped when unassigned.
         if (txt_PlayerOldLevel)
-            txt_PlayerOldLevel.text = (oldlevel + (int)1).ToString();
+            txt_PlayerOldLevel.text = (oldlevel + 1).ToString();
 
         if (txt_PlayerCrrtLevel)
-            txt_PlayerCrrtLevel.text = ((int)PlayerSingleton.antiplayerbasedata.plevel + (int)1).ToString();
+            txt_PlayerCrrtLevel.text = ((int)PlayerSingleton.antiplayerbasedata.plevel + 1).ToString();
 
         // playerPerLevel is indexed by the 0-based plevel, so it needs an entry for every
         // reachable level.

@@ -330,7 +330,7 @@ public class UIPanel_RandomShop : CurrencyChangeBase, IWriteShopInfo
             }
 
             // Slot IDs are 1-based.
-            randomTemp_randomProduct.slotid = (int)i + (int)1;
+            randomTemp_randomProduct.slotid = i + 1;
 
             CurrencySingleton.antiRandomProducts.randomProduct.Add(randomTemp_randomProduct);
         }
@@ -370,7 +370,7 @@ public class UIPanel_RandomShop : CurrencyChangeBase, IWriteShopInfo
         {
             // Slot IDs are renumbered 1-based to match list order. items[i] must exist for every
             // product index reached.
-            CurrencySingleton.antiRandomProducts.randomProduct[i].slotid = (int)i + (int)1;
+            CurrencySingleton.antiRandomProducts.randomProduct[i].slotid = i + 1;
             if (CurrencySingleton.antiRandomProducts.randomProduct[i].productType == DropType.HERO_OUTLOOK)
                 continue;
             items[i].Initial(i, gamemanager);
