@@ -72,15 +72,15 @@ public class Manager_JJCRanking_1v1 : Manager_JJCRankingMain
 		{
 			if(Input.GetKeyDown(KeyCode.J))
 			{
-				Serve_RegistThisMatch(4, 1);
+				Serve_RegistThisMatch((int)RankingSingleton.RankType.JJC_1v1, 1);
 			}
 			if(Input.GetKeyDown(KeyCode.L))
 			{
-				Serve_UseATicket(4, 1);
+				Serve_UseATicket((int)RankingSingleton.RankType.JJC_1v1, 1);
 			}
 			if(Input.GetKeyDown(KeyCode.I))
 			{
-				Serve_UploadMyResult(4, 1, 0, 0, 4, 3, 0, 1);
+				Serve_UploadMyResult((int)RankingSingleton.RankType.JJC_1v1, 1, 0, 0, 4, 3, 0, 1);
 			}
 			if(Input.GetKeyDown(KeyCode.K))
 			{
@@ -98,7 +98,7 @@ public class Manager_JJCRanking_1v1 : Manager_JJCRankingMain
 		// dropped.
 		RankingSingleton.antiRanking_JJC1v1.list = new List<AntiRankingPlayerBase>();
 
-		if(type == 4)
+		if(type == (int)RankingSingleton.RankType.JJC_1v1)
 		{
 			PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking = new ServeData_AntiJJCRankingBase(){
 				rkid = 1,//my ranking info
@@ -144,7 +144,7 @@ public class Manager_JJCRanking_1v1 : Manager_JJCRankingMain
 	//when upload my result
 	public override void OnUploadMyResult (string result, int type)
 	{
-		if(type == 4)
+		if(type == (int)RankingSingleton.RankType.JJC_1v1)
 		{
 			ServeData_JJCRankingBase jjcbase = PublicFunctions.DeserializeObject<ServeData_JJCRankingBase>(result);
 			PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.win = jjcbase.win;
@@ -212,7 +212,7 @@ public class Manager_JJCRanking_1v1 : Manager_JJCRankingMain
 		if(getlistTimes>0)
 		{
 			getlistTimes--;
-			Serve_GetRankingList(4,1);
+			Serve_GetRankingList((int)RankingSingleton.RankType.JJC_1v1,1);
 		}
 		else if(getlistTimes==0)
 		{
@@ -224,7 +224,7 @@ public class Manager_JJCRanking_1v1 : Manager_JJCRankingMain
 	//when getting ranking list
 	public override void OnGetRankingList (string result, int type)
 	{
-		if(type == 4)
+		if(type == (int)RankingSingleton.RankType.JJC_1v1)
 		{
 			//刷新成功
 			try {

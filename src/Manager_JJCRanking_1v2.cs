@@ -67,7 +67,7 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 	//register this match
 	public override void OnRegistThisMatch (string m_tier, int m_maxtier, int maxticket, int type)
 	{
-		if(type == 1)
+		if(type == (int)RankingSingleton.RankType.JJC_1v2)
 		{
 			//initialize local data
 			RankingSingleton.antiRanking_JJC1v2 = new AntiJJCRankingBase();
@@ -91,7 +91,7 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 		}
 
 		// This reads tierId from the player data, which exists only for the one-versus-two type.
-		if(type == 1)
+		if(type == (int)RankingSingleton.RankType.JJC_1v2)
 			Serve_GetRankingList(type,PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.tierId);
 
 		base.OnRegistThisMatch (m_tier, m_maxtier, maxticket, type);
@@ -118,7 +118,7 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 	//when upload my result
 	public override void OnUploadMyResult (string result, int type)
 	{
-		if(type == 1)
+		if(type == (int)RankingSingleton.RankType.JJC_1v2)
 		{
 			ServeData_JJCRankingBase jjcbase = PublicFunctions.DeserializeObject<ServeData_JJCRankingBase>(result);
 			PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.win = jjcbase.win;
@@ -181,7 +181,7 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 		if(getlistTimes>0)
 		{
 			getlistTimes--;
-			Serve_GetRankingList(1,1);
+			Serve_GetRankingList((int)RankingSingleton.RankType.JJC_1v2,1);
 		}
 		else if(getlistTimes==0)
 		{
@@ -193,7 +193,7 @@ public class Manager_JJCRanking_1v2 : Manager_JJCRankingMain
 	//when getting ranking list
 	public override void OnGetRankingList (string result, int type)
 	{
-		if(type == 1)
+		if(type == (int)RankingSingleton.RankType.JJC_1v2)
 		{
 			//刷新成功
 			getlistTimes = 0;

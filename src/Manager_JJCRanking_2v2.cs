@@ -67,7 +67,7 @@ public class Manager_JJCRanking_2v2 : Manager_JJCRankingMain
 	//register this match
 	public override void OnRegistThisMatch (string m_tier, int m_maxtier, int maxticket, int type)
 	{
-		if(type == 2)
+		if(type == (int)RankingSingleton.RankType.JJC_2v2)
 		{
 			//initialize local data
 			RankingSingleton.antiRanking_JJC2v2 = new AntiJJCRankingBase();
@@ -117,7 +117,7 @@ public class Manager_JJCRanking_2v2 : Manager_JJCRankingMain
 	//when upload my result
 	public override void OnUploadMyResult (string result, int type)
 	{
-		if(type == 2)
+		if(type == (int)RankingSingleton.RankType.JJC_2v2)
 		{
 			ServeData_JJCRankingBase jjcbase = PublicFunctions.DeserializeObject<ServeData_JJCRankingBase>(result);
 			PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.win = jjcbase.win;
@@ -179,7 +179,7 @@ public class Manager_JJCRanking_2v2 : Manager_JJCRankingMain
 		if(getlistTimes>0)
 		{
 			getlistTimes--;
-			Serve_GetRankingList(2,1);
+			Serve_GetRankingList((int)RankingSingleton.RankType.JJC_2v2,1);
 		}
 		else if(getlistTimes==0)
 		{
@@ -191,7 +191,7 @@ public class Manager_JJCRanking_2v2 : Manager_JJCRankingMain
 	//when getting ranking list
 	public override void OnGetRankingList (string result, int type)
 	{
-		if(type == 2)
+		if(type == (int)RankingSingleton.RankType.JJC_2v2)
 		{
 			//刷新成功
 			try {
