@@ -191,7 +191,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
 
         // A nonzero return code fails the pending base-info request, and the content is not read
         // at all.
-        if (message.returncode != 0)//代表是非自己的ID，该消息的格式出错，退回
+        if (message.returncode != (int)ReturnCode.Success)//代表是非自己的ID，该消息的格式出错，退回
         {
             if (rabbitMQManager.iReadPlayerBaseInfo != null)
                 rabbitMQManager.iReadPlayerBaseInfo.OnReadPlayerBaseInfoFailed();
@@ -298,7 +298,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
     /// <param name="message"></param>
     public void OnUserSortStart(RMQMessageDtoRet message)
     {
-        if(message.returncode==0)
+        if(message.returncode==(int)ReturnCode.Success)
         {
             if(message.content!=null)
             {
@@ -333,7 +333,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
     {
         // Only a nonzero return code reports failure. A zero code with null content calls no
         // callback.
-        if (message.returncode == 0)
+        if (message.returncode == (int)ReturnCode.Success)
         {
             if (message.content!=null)
             {
@@ -357,7 +357,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
 
     public void OnReadUserArenaInfo(RMQMessageDtoRet message)
     {
-        if(message.returncode==0)
+        if(message.returncode==(int)ReturnCode.Success)
         {
             if(message.content!=null)
             {
@@ -659,7 +659,7 @@ public class RabbitMQMessageDistributor : MonoBehaviour
 
     public void OnWriteUserArenaInfo(RMQMessageDtoRet message)
     {
-        if (message.returncode == 0)
+        if (message.returncode == (int)ReturnCode.Success)
         {
             if (message.content!=null)
             {
