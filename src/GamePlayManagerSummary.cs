@@ -73,7 +73,7 @@ public class GamePlayManagerSummary : MonoBehaviour
                 if (PlayerGameDataSingleton.playergamedata_arena_cup != null &&
                     PlayerGameDataSingleton.playergamedata_arena_cup.value != null &&
                     PlayerGameDataSingleton.playergamedata_arena_cup.value.battletimes <= 5 &&
-                    PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == 2)
+                    PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.inbattle)
                 {
                     PlayerGameDataSingleton.playergamedata_arena_cup.value.killherotimes += PUNSingleton.crrtBattleResult.friends[0].Obm_Kills;
                     PlayerGameDataSingleton.playergamedata_arena_cup.value.assistanttimes += PUNSingleton.crrtBattleResult.friends[0].Obm_helps;
@@ -84,7 +84,7 @@ public class GamePlayManagerSummary : MonoBehaviour
                     // matches.
                     if (GameTimeSingleton.DateOfYear(GameTimeSingleton.today()) != (int)PlayerGameDataSingleton.playergamedata_arena_cup.sortdate)
                     {
-                        PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus = 3;
+                        PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus = (int)ArenaRewardsStatus.byeBye;
                     }
                     gamemanager.rabbitmqclientmanager.UserSortStart(UserSortTypeEnum.Cup, PlayerGameDataSingleton.playergamedata_arena_cup);
                 }

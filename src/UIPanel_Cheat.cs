@@ -796,7 +796,7 @@ public class UIPanel_Cheat : MonoBehaviour
                 killherotimes = 11,
                 assistanttimes = 3,
                 diedtimes = 4,
-                rewardsstatus = 2,
+                rewardsstatus = (int)ArenaRewardsStatus.inbattle,
             },
         };
         gamemanager.rabbitmqclientmanager.WriteUserArenaInfo(UserSortTypeEnum.Cup, _result);

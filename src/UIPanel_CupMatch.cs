@@ -190,7 +190,7 @@ public class UIPanel_CupMatch : MonoBehaviour, IUpdateBaseInfo, IReadUserArenaIn
         {
             // Status 2 or 3 on yesterday's record means a reward may be waiting, so the claim
             // panel takes priority over the not-started panel.
-            if (PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.rewardsstatus == 2 || PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.rewardsstatus == 3)
+            if (PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.inbattle || PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye)
             {
                 panel_ArenaGetReward.SetActive(true);
             }
@@ -198,7 +198,7 @@ public class UIPanel_CupMatch : MonoBehaviour, IUpdateBaseInfo, IReadUserArenaIn
             {
                 // The not-started panel shows when there is no record for today or today's status
                 // is 0 or 1.
-                panel_ArenaNotStart.SetActive(PlayerGameDataSingleton.playergamedata_arena_cup == null || (PlayerGameDataSingleton.playergamedata_arena_cup != null && (PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == 0 || PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == 1)));
+                panel_ArenaNotStart.SetActive(PlayerGameDataSingleton.playergamedata_arena_cup == null || (PlayerGameDataSingleton.playergamedata_arena_cup != null && (PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.notRegister || PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.register)));
             }
         }
 
@@ -223,16 +223,16 @@ public class UIPanel_CupMatch : MonoBehaviour, IUpdateBaseInfo, IReadUserArenaIn
 
             // Five battles a day. Example: 3 battles played leaves 2 tickets.
             txt_leftTicket.text = (5 - PlayerGameDataSingleton.playergamedata_arena_cup.value.battletimes).ToString();
-            panel_ArenaInProgress.SetActive(PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == 2);
-            panel_ArenaFinished.SetActive(PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == 3);
+            panel_ArenaInProgress.SetActive(PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.inbattle);
+            panel_ArenaFinished.SetActive(PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus == (int)ArenaRewardsStatus.byeBye);
 
             // A record from a past day, or one that has used all five battles without being marked
             // finished, is closed. It is set to status 3 with a 600 second countdown, moved into
             // the "last" slot and sent to the server.
             if (PlayerGameDataSingleton.playergamedata_arena_cup.sortdate != GameTimeSingleton.DateOfYear(GameTimeSingleton.today()) ||
-                (PlayerGameDataSingleton.playergamedata_arena_cup.value.battletimes >= 5 && PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus != 3))
+                (PlayerGameDataSingleton.playergamedata_arena_cup.value.battletimes >= 5 && PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus != (int)ArenaRewardsStatus.byeBye))
             {
-                PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus = 3;
+                PlayerGameDataSingleton.playergamedata_arena_cup.value.rewardsstatus = (int)ArenaRewardsStatus.byeBye;
                 PlayerGameDataSingleton.playergamedata_arena_cup.value.countdowntimer = GameTimeSingleton.GetTimeStamp() + 600;
 
                 PlayerGameDataSingleton.lastplayergamedata_arena_cup = PlayerGameDataSingleton.playergamedata_arena_cup;
