@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 44 and 50: the battle's controls, through the battle canvas's own buttons (UIPanel_Menu, UI_PUNMain), and its
+// The battle's controls, through the battle canvas's own buttons (UIPanel_Menu, UI_PUNMain), and its
 // kill notices (UI_PUNMainMessage), in an offline deathmatch as GO starts it.
 [Collection("Engine")]
 public class BattleControlTests
@@ -69,7 +69,7 @@ public class BattleControlTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 50: a guest (no nickname) fights under the name the game shows for it, its uid, as the single-player and
+	// A guest (no nickname) fights under the name the game shows for it, its uid, as the single-player and
 	// training maps name it: the kill feed names it when it falls, not with a blank.
 	[Fact]
 	public void KillFeed_NamesAGuestByItsUid()

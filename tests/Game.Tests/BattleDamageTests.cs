@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 45 and issue 10: target choice, damage and status on the heroes' rigs (ROOT_Hero_<id>), in a deathmatch map
+// Target choice, damage and status on the heroes' rigs (ROOT_Hero_<id>), in a deathmatch map
 // played offline as the GO button starts it, against the robots that fill the room.
 [Collection("Engine")]
 public class BattleDamageTests
@@ -95,7 +95,7 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 46: the player's hits, the fire button held while the robots come, charge the hero's skill; the skill button
+	// The player's hits, the fire button held while the robots come, charge the hero's skill; the skill button
 	// then spends the charge and throws hero 1001's bomb at the target.
 	[Fact]
 	public void HeroSkillButton_SpendsTheChargeOfThePlayersHits()
@@ -117,7 +117,7 @@ public class BattleDamageTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 46: what a hero's skill spawns, by the hero: 1002 lets out a little animal that hunts an enemy, 1003 puts
+	// What a hero's skill spawns, by the hero: 1002 lets out a little animal that hunts an enemy, 1003 puts
 	// up a wall (a scene prop of the caster's) that bullets break.
 	[Fact]
 	public void HeroSkill_SpawnsTheHerosLittleAnimalOrWall()
@@ -182,7 +182,7 @@ public class BattleDamageTests
 		Assert.Equal(FightingGameStatus.Finished, PUNSingleton.multipleGameStatus);
 	}
 
-	// Issue 20: each weapon's launcher fires its own kind, from the fire button once the player has walked up to the
+	// Each weapon's launcher fires its own kind, from the fire button once the player has walked up to the
 	// enemies and locked one: 31001 a bubble homing in on the target, 11001 a chain of rays at the enemies ahead, 41001 a
 	// grenade arcing onto the target and bursting there.
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 39: the lobby. A mode button sets PUNSingleton's mode and calls UIPanel_Lobby.Initial_Main; PhotonManager_Lobby
+// The lobby. A mode button sets PUNSingleton's mode and calls UIPanel_Lobby.Initial_Main; PhotonManager_Lobby
 // connects, then creates, joins by name or matches a room, and OnJoinedRoom takes the room's mode and opens the room panel.
 [Collection("Engine")]
 public class BattleLobbyTests
@@ -135,7 +135,7 @@ public class BattleLobbyTests
 		Assert.True(!GameFixture.Log.Exists(m => m.Contains("Exception")), string.Join("\n", GameFixture.Log));
 	}
 
-	// Jobs 35 and 73: the room's cheat switch forces escort on the room; without cheats it does nothing.
+	// The room's cheat switch forces escort on the room; without cheats it does nothing.
 	[Fact]
 	public void LobbyCheat_ForceEscort_ChangesTheRoomOnlyWithCheats()
 	{
@@ -151,7 +151,7 @@ public class BattleLobbyTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 41: the lobby's watch window lists the rooms open to spectators ("tv", set by a battle in watch mode);
+	// The lobby's watch window lists the rooms open to spectators ("tv", set by a battle in watch mode);
 	// a row loads its room's map in watch mode.
 	[Fact]
 	public void WatchWindow_ListsTheWatchableRooms_AndARowWatchesOne()
@@ -172,7 +172,7 @@ public class BattleLobbyTests
 		PUNSingleton.b_WatchBattleMode = false;
 	}
 
-	// Job 36: a friend room set to deathmatch plays a 3v3 map, whose panel shows the three enemies' lives.
+	// A friend room set to deathmatch plays a 3v3 map, whose panel shows the three enemies' lives.
 	[Fact]
 	public void FriendRoom_Deathmatch_ShowsTheEnemiesLives()
 	{
@@ -192,7 +192,7 @@ public class BattleLobbyTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 39 past the room: a team room that never fills starts when its time (120 s a seat) runs out; the master
+	// The lobby past the room: a team room that never fills starts when its time (120 s a seat) runs out; the master
 	// fills the empty seats with robots, every player (a master who picked nothing gets a hero and weapons) loads the
 	// map, and the match is fought over the network.
 	[Fact]

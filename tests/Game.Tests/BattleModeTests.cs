@@ -4,8 +4,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 28-52, one flow a mode: from the main menu the mode's button and the pick panel's GO (job 42) load the map, the
-// match starts (job 43), the cheat finish ends it (job 51) and the summary shows its panel and sends its writes (job 52).
+// One flow a mode: from the main menu the mode's button and the pick panel's GO load the map, the match starts, the
+// cheat finish ends it and the summary shows its panel and sends its writes.
 [Collection("Engine")]
 public class BattleModeTests
 {
@@ -41,7 +41,7 @@ public class BattleModeTests
 		return GameFixture.Find<UIPanel_GO>();
 	}
 
-	// Job 42: a rented hero's cost shows with the rent; choosing an owned hero after it shows Next, not the old cost.
+	// A rented hero's cost shows with the rent; choosing an owned hero after it shows Next, not the old cost.
 	[Fact]
 	public void PickPanel_OwnedHeroAfterARentedOne_HidesTheRentCost()
 	{
@@ -59,7 +59,7 @@ public class BattleModeTests
 		Assert.True(pick.g_Next.activeSelf);
 	}
 
-	// Job 42: a weapon picked again stays in its one slot.
+	// A weapon picked again stays in its one slot.
 	[Fact]
 	public void PickPanel_AWeaponPickedTwice_TakesOneSlot()
 	{
@@ -98,7 +98,7 @@ public class BattleModeTests
 		GameFixture.Log.Clear();
 	}
 
-	// Jobs 45, 47, 50 and 52: the robots walk to their targets and shoot; hits lower HP, someone dies within 60 s and the
+	// The robots walk to their targets and shoot; hits lower HP, someone dies within 60 s and the
 	// kill board counts it, first blood told; a team reaching its kills ends the match and the summary opens.
 	[Fact]
 	public void CupSingleMatch_IsFoughtToItsEnd_AndSavesTheCupResult()
@@ -220,7 +220,7 @@ public class BattleModeTests
 		Assert.Contains("WriteCareerInfo", sent);
 	}
 
-	// Job 37: with chapter 100 cleared (the server's career records), chapter 100's window opens chapter 200's, whose
+	// With chapter 100 cleared (the server's career records), chapter 100's window opens chapter 200's, whose
 	// first level is played.
 	[Fact]
 	public void Career_Chapter200_OpensFromChapter100_AndPlaysItsLevel()
@@ -239,7 +239,7 @@ public class BattleModeTests
 		Assert.Equal("PVE_Career_201", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
-	// Job 48: the level's spawner (Data/NPCSpawnerController.json), started with the player's weapons, sends its NPC
+	// The level's spawner (Data/NPCSpawnerController.json), started with the player's weapons, sends its NPC
 	// into the fight: registered with the gameplay manager on the enemy side, it comes to the player and shoots, its
 	// death is the player's kill, and the spawner sends the next one RespawnDeltaTime (10 s) later.
 	[Fact]
@@ -419,7 +419,7 @@ public class BattleModeTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 27: an arena 1v1 match of a signed-up player (the arena's HTTP calls carry the account's check code): its
+	// An arena 1v1 match of a signed-up player (the arena's HTTP calls carry the account's check code): its
 	// summary sends the result to the arena ranking (uprankinfo) and the player's arena record takes the server's counts.
 	[Fact]
 	public void Arena1v1_TheSummaryUploadsTheResultToTheArenaRanking()
@@ -448,7 +448,7 @@ public class BattleModeTests
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 	}
 
-	// Job 38: the header's AI level button shows only in the cheat build and loads the AI map with the hero taken.
+	// The header's AI level button shows only in the cheat build and loads the AI map with the hero taken.
 	[Fact]
 	public void CheatAILevel_ShowsWithCheats_AndPlaysTheAIMap()
 	{

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 49 (props and items) in an offline deathmatch, the player walking with the joystick to the bush and the item,
-// and jobs 33 and 35 (tug bar, escort) in the tug match that the menu starts, the robots walking to the cart.
+// Props and items in an offline deathmatch, the player walking with the joystick to the bush and the item,
+// and the tug bar and escort in the tug match that the menu starts, the robots walking to the cart.
 [Collection("Engine")]
 public class BattlePropsTests
 {
@@ -34,7 +34,7 @@ public class BattlePropsTests
 		Assert.True(BattleFixture.Errors() == "", BattleFixture.Errors());
 	}
 
-	// Job 49: an oil drum of the deathmatch map takes the player's hits; when they wear it down it bursts into a blast
+	// An oil drum of the deathmatch map takes the player's hits; when they wear it down it bursts into a blast
 	// credited to the player.
 	[Fact]
 	public void Deathmatch_AnOilDrumWornDownBurstsIntoTheShootersBlast()
@@ -69,7 +69,7 @@ public class BattlePropsTests
 		UIPanel_Escort escort = GameFixture.Find<UIPanel_Escort>();
 
 		// The robots walk to the cart: a team alone by it pulls it its way along the path, its bar fills and the tug bar
-		// moves (job 33).
+		// moves.
 		UIPanel_Tug tug = GameFixture.Find<UIPanel_Tug>();
 		Assert.True(BattleFixture.Until(() => escort.e_min.slider.value > 0f || escort.e_max.slider.value > 0f, 30f), BattleFixture.Errors());
 		Assert.NotEqual((float)master.ObinitialDistance, (float)master.ObcrrtDistance);

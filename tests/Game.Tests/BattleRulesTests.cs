@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the match-making jobs rest on: the AI fill of empty seats (job 47) and the JJC arena rankings (jobs 26, 27).
+// The rules the match-making jobs rest on: the AI fill of empty seats and the JJC arena rankings.
 [Collection("Engine")]
 public class BattleRulesTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 1: boot. List_Top.Awake instantiates the RabbitMQ and game-manager prefabs and hands the tables to CC_GameManager;
+// Boot. List_Top.Awake instantiates the RabbitMQ and game-manager prefabs and hands the tables to CC_GameManager;
 // the log-in screen shows the version.
 [Collection("Engine")]
 public class BootTests

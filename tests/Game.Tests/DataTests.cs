@@ -6,9 +6,9 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// The data rules the jobs rest on: saved prefs (N2), the records' conversions between the server DTOs and the
-// anti-cheat copies (N1), the game clock, currency changes, daily missions (66), achievements (67), the sign-in
-// claims (65) and the chest draw (61).
+// The data rules the jobs rest on: saved prefs, the records' conversions between the server DTOs and the
+// anti-cheat copies, the game clock, currency changes, daily missions, achievements, the sign-in
+// claims and the chest draw.
 [Collection("Engine")]
 public class DataTests
 {
@@ -91,7 +91,7 @@ public class DataTests
 		Assert.Equal("old-plain", PlayerSingleton.player_Token);
 	}
 
-	// N2: the controls, help tip, mode clicks, arena ranking and battle record saved in one run are read back by the
+	// The controls, help tip, mode clicks, arena ranking and battle record saved in one run are read back by the
 	// next start (List_Top.Awake).
 	[Fact]
 	public void SavedPrefs_SettingsAndRecordsAreReadBackAtTheNextStart()
@@ -364,7 +364,7 @@ public class DataTests
 		Assert.InRange(withPossible, 160, 240);
 	}
 
-	// Job 74: an altered Obscured value is caught by the anti-cheat manager on the game manager.
+	// An altered Obscured value is caught by the anti-cheat manager on the game manager.
 	[Fact]
 	public void AntiCheat_AnAlteredValueDeletesTheRecordsReportsAndQuits()
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3 to 7, 9, 13, 16 and 65 over RabbitMQ (3, 6, 7, 13 and 16 also or only over the HTTP scripts), against the game
+// The log-in and account jobs over RabbitMQ (some also or only over the HTTP scripts), against the game
 // server stand-in (.ci/run starts it with the broker): the guest log-in registers the device's account, connects,
 // reads the player's records and enters the main menu; a signed-up account logs in again by name and password.
 [Collection("Engine")]
@@ -22,7 +22,7 @@ public class LoginTests
 		Assert.NotNull(CurrencySingleton.antyScurrency);
 	}
 
-	// Job 5: with the tester's switch on, the boot copies the quick log-in list onto the canvas; an entry with no
+	// With the tester's switch on, the boot copies the quick log-in list onto the canvas; an entry with no
 	// password logs in as a guest under the entry's name.
 	[Fact]
 	public void FastLogin_GuestEntry_EntersTheMenuUnderItsName()
@@ -118,7 +118,7 @@ public class LoginTests
 		Assert.Equal(uid, PlayerSingleton.player_UID);
 	}
 
-	// Job 6 runs over the HTTP scripts (with RabbitMQ on, ServerConnectManager sends nothing); the stand-in server
+	// The forgotten password runs over the HTTP scripts (with RabbitMQ on, ServerConnectManager sends nothing); the stand-in server
 	// writes the mailed code to its log (/tmp/gameserver.log, scripts/gameserver.sh).
 	[Fact]
 	public void ForgotPassword_TheMailedCodeSetsANewPassword()
@@ -152,7 +152,7 @@ public class LoginTests
 		Assert.True(EntersTheMenu());
 	}
 
-	// Jobs 4 and 5 over the HTTP scripts (sun, lgun): the log-in screen signs an account up, and a later start logs in
+	// Over the HTTP scripts (sun, lgun): the log-in screen signs an account up, and a later start logs in
 	// with it; a wrong password is refused.
 	[Fact]
 	public void AccountSignUpAndLogIn_OverHttp()
@@ -183,7 +183,7 @@ public class LoginTests
 		}
 	}
 
-	// Job 9: the link to the broker drops (the connection closes under the client); the overlay shows it, and its
+	// The link to the broker drops (the connection closes under the client); the overlay shows it, and its
 	// reconnect button opens the link again with the account's uid and token.
 	[Fact]
 	public void LostLink_ShowsTheDisconnectedPanel_ReconnectRestoresIt()
@@ -204,7 +204,7 @@ public class LoginTests
 		Assert.True(GameFixture.StepUntil(() => File.ReadAllText("/tmp/gameserver.log").Substring(logged).Contains(read), 10f));
 	}
 
-	// Job 9: the account logs in on another device; the server tells this one, whose notice's button logs out.
+	// The account logs in on another device; the server tells this one, whose notice's button logs out.
 	[Fact]
 	public void LoginOnAnotherDevice_TheNoticeButtonLogsOut()
 	{
@@ -218,7 +218,7 @@ public class LoginTests
 		Assert.True(UnityEngine.EngineHost.QuitRequested);
 	}
 
-	// Job 65 against the server: the day's coins show at once (the base info is read back), the day signed is kept
+	// The sign-in against the server: the day's coins show at once (the base info is read back), the day signed is kept
 	// there, so the next start offers no second sign-in that day, and the coins are in the base info that it reads.
 	[Fact]
 	public void SignIn_IsKeptOnTheServer_WithItsCoins()
@@ -242,7 +242,7 @@ public class LoginTests
 		Assert.Equal((int)day1.rewardnum, (int)CurrencySingleton.antyScurrency.coin);
 	}
 
-	// Job 16 runs over the HTTP scripts (sruid, then adfd): a signed-up player finds another by uid and asks them.
+	// Adding a friend runs over the HTTP scripts (sruid, then adfd): a signed-up player finds another by uid and asks them.
 	[Fact]
 	public void AddFriend_SearchesTheUidOverHttp_ThenSendsTheRequest()
 	{
@@ -264,7 +264,7 @@ public class LoginTests
 		ServerSingleton.b_useRabbitMQ = true;
 	}
 
-	// Job 13 runs over the HTTP scripts (ckun, gtf): a guest takes a free name and a password from the profile and then
+	// A guest's sign-up runs over the HTTP scripts (ckun, gtf): a guest takes a free name and a password from the profile and then
 	// logs in with them as the same player.
 	[Fact]
 	public void GuestToFormal_TakesAFreeName_ThenLogsInByIt()
@@ -296,7 +296,7 @@ public class LoginTests
 		Assert.Equal(uid, PlayerSingleton.player_UID);
 	}
 
-	// Jobs 3 and 7 over the HTTP scripts (the other backend, with RabbitMQ off): a new device's guest log-in makes its
+	// Over the HTTP scripts (the other backend, with RabbitMQ off): a new device's guest log-in makes its
 	// account (gid), the player's data is made, and the player enters the menu.
 	[Fact]
 	public void HttpGuestLogin_MakesTheAccountAndItsData_ThenEntersTheMenu()

@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 69: the activities window, from the server's activity list (ReadActivityInfo).
+// The activities window, from the server's activity list (ReadActivityInfo).
 [Collection("Engine")]
 public class MenuActivityTests
 {

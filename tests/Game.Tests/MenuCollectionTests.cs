@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Collection jobs of the main menu: heroes (53) and weapons (54), leveled up with coins and cards. The coin spend
+// Collection jobs of the main menu: heroes and weapons, leveled up with coins and cards. The coin spend
 // goes through the confirm tip (a CurrencyChangeBase) to RabbitMQClientManager.WritePurchaseInfo_Currency; the reply
 // is crafted as the server answers a spend it accepts.
 [Collection("Engine")]
@@ -36,7 +36,7 @@ public class MenuCollectionTests
 		return order;
 	}
 
-	// Job 53: a hero with enough cards and coins levels up: the confirmed coin spend is paid, the cards are used, the
+	// A hero with enough cards and coins levels up: the confirmed coin spend is paid, the cards are used, the
 	// hero is written, and the server's answer gives the level-up experience and shows the new level.
 	[Fact]
 	public void Heroes_LevelUpPaysCoinsAndCards()
@@ -68,7 +68,7 @@ public class MenuCollectionTests
 		Assert.Null(GameFixture.Find<UITips_ConfirmCost>());
 	}
 
-	// Job 53: unlocking a locked hero takes its unlock price, gives its default skin (written too) and its unlock
+	// Unlocking a locked hero takes its unlock price, gives its default skin (written too) and its unlock
 	// level.
 	[Fact]
 	public void Heroes_UnlockGivesTheDefaultSkin()
@@ -90,7 +90,7 @@ public class MenuCollectionTests
 		Assert.True((bool)MenuFixture.Content(MenuFixture.Pending("WriteHeroInfo"))[0]["unlckd"]);
 	}
 
-	// Job 53: too few cards asks nothing; too few coins shows the not-enough-coins tip; a spend the server refuses
+	// Too few cards asks nothing; too few coins shows the not-enough-coins tip; a spend the server refuses
 	// ([null]) shows it too and leaves the hero and the coins as they were.
 	[Fact]
 	public void Heroes_LevelUpRefusals()
@@ -117,7 +117,7 @@ public class MenuCollectionTests
 		Assert.Null(MenuFixture.Pending("WriteHeroInfo"));
 	}
 
-	// Job 53: a locked skin is only previewed, with its rarity's diamond price; buying it spends the diamonds,
+	// A locked skin is only previewed, with its rarity's diamond price; buying it spends the diamonds,
 	// unlocks and writes the skin, and the hero then wears it (written as the hero's skin).
 	[Fact]
 	public void Heroes_BuyAndWearASkin()
@@ -156,7 +156,7 @@ public class MenuCollectionTests
 		return GameFixture.Find<UIPanel_Weapon_Main>();
 	}
 
-	// Job 54: the weapon screen opens on weapon 11001; upgrading it pays the confirmed coins, uses the cards, writes
+	// The weapon screen opens on weapon 11001; upgrading it pays the confirmed coins, uses the cards, writes
 	// the weapon, and the server's answer gives the experience and shows level 2 in the details and the list.
 	[Fact]
 	public void Weapons_UpgradePaysCoinsAndCards()
@@ -180,7 +180,7 @@ public class MenuCollectionTests
 		Assert.Equal("2", Object.FindObjectsOfType<UIItem_WeaponList>().Single(i => i.ID == 11001).txt_Level.text);
 	}
 
-	// Job 54: the distance tabs show only the weapons good at that distance; Next steps through all of them.
+	// The distance tabs show only the weapons good at that distance; Next steps through all of them.
 	[Fact]
 	public void Weapons_DistanceTabsAndNext()
 	{
@@ -197,7 +197,7 @@ public class MenuCollectionTests
 		Assert.False(Object.FindObjectsOfType<UIItem_WeaponList>().Single(i => i.ID == 11001).select.activeSelf);
 	}
 
-	// N7: the menu's chick (AvatarSys2) wears outlook 1, merged from its parts onto its skeleton; key 3 dresses it in
+	// The menu's chick (AvatarSys2) wears outlook 1, merged from its parts onto its skeleton; key 3 dresses it in
 	// outlook 2, key 2 changes nothing, key 1 dresses it in outlook 1 again.
 	[Fact]
 	public void Chick_KeysChangeItsOutlook()

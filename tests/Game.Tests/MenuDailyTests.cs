@@ -3,11 +3,11 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Daily jobs of the main menu: sign-in (65), daily missions (66), achievements (67), the "I want" guide (68).
+// Daily jobs of the main menu: sign-in, daily missions, achievements, the "I want" guide.
 [Collection("Engine")]
 public class MenuDailyTests
 {
-	// Job 65: a new player's menu builds the seven-day list, saves it and opens the sign-in window, which cannot be
+	// A new player's menu builds the seven-day list, saves it and opens the sign-in window, which cannot be
 	// closed before signing; signing day 1 writes that claim, and the server's answer marks the day and shows the reward.
 	[Fact]
 	public void SignIn_NewPlayerSignsDayOne()
@@ -42,7 +42,7 @@ public class MenuDailyTests
 		Assert.Null(GameFixture.Find<UIPanel_SignUp>());
 	}
 
-	// Job 67: the achievement list puts reached-but-unclaimed first, then the lowest unfinished one of each other
+	// The achievement list puts reached-but-unclaimed first, then the lowest unfinished one of each other
 	// title (15 titles in the table), claimed last; claiming one writes status 2 and clears the window's badge.
 	[Fact]
 	public void Achievements_ListOrderAndClaim()
@@ -74,7 +74,7 @@ public class MenuDailyTests
 		Assert.False(guide.tips_NewAchievement.activeSelf);
 	}
 
-	// Job 68: the "I want" page of the daily window lists the guides of the chosen kind, each leading to its window.
+	// The "I want" page of the daily window lists the guides of the chosen kind, each leading to its window.
 	[Fact]
 	public void IWant_ListsTheGuidesOfOneKind()
 	{
@@ -96,7 +96,7 @@ public class MenuDailyTests
 		Assert.True(GameFixture.Find<UIPanel_ShopMain>().panel_CurrencyShop.activeSelf);
 	}
 
-	// Job 66: the server's mission progress is kept; play that completes a mission marks it reached, badges the
+	// The server's mission progress is kept; play that completes a mission marks it reached, badges the
 	// menu's button and writes the missions; missions from an earlier day start over and are written again.
 	[Fact]
 	public void DailyMissions_ProgressAndNewDay()

@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 70: mail and system messages, from the server's activity list (ReadActivityInfo); and the notices of job 9 that
+// Mail and system messages, from the server's activity list (ReadActivityInfo); and the notices that
 // this list brings at log-in.
 [Collection("Engine")]
 public class MenuMailTests
@@ -43,7 +43,7 @@ public class MenuMailTests
 		Assert.False(GameFixture.Find<UIButton_Email>().tips.activeSelf);
 	}
 
-	// Job 9: an important notice in the log-in's activity read holds the player on the log-in screen; an update notice's
+	// An important notice in the log-in's activity read holds the player on the log-in screen; an update notice's
 	// button opens its link and goes no further, a plain one's button (labelled OK) lets the player into the menu.
 	[Fact]
 	public void LoginNotice_HoldsTheLogInUntilRead_AnUpdateNoticeGoesNoFurther()

@@ -3,8 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Profile jobs: the profile window and the menu header (10), nickname (11), avatar (12), battle history (14); the play
-// hub's badge of the recommended mode (29).
+// Profile jobs: the profile window and the menu header, nickname, avatar, battle history; the play
+// hub's badge of the recommended mode.
 [Collection("Engine")]
 public class MenuProfileTests
 {
@@ -34,7 +34,7 @@ public class MenuProfileTests
 		Assert.False(p.button_GuestToFormal.activeSelf);
 	}
 
-	// Job 29: at the menu's open the play hub badges the mode recommended today (tug, open every day in the settings).
+	// At the menu's open the play hub badges the mode recommended today (tug, open every day in the settings).
 	[Fact]
 	public void PlayHub_BadgesTheRecommendedModeAtOpen()
 	{
@@ -83,7 +83,7 @@ public class MenuProfileTests
 		return safe;
 	}
 
-	// Job 11: a rename costs 50 diamonds per earlier rename; confirming sends the diamond spend, the server's answer
+	// A rename costs 50 diamonds per earlier rename; confirming sends the diamond spend, the server's answer
 	// lowers the balance and sends the new nickname, whose answer shows it.
 	[Fact]
 	public void ChangeNickname_SpendsDiamondsThenRenames()
@@ -117,7 +117,7 @@ public class MenuProfileTests
 		Assert.Equal("200", GameFixture.Find<UIPanel_CurrencySt>().txt_Diamond.text);
 	}
 
-	// Job 11: with too few diamonds nothing is asked of the server; when the server refuses the spend ([null]) the
+	// With too few diamonds nothing is asked of the server; when the server refuses the spend ([null]) the
 	// player is told and no rename is sent.
 	[Fact]
 	public void ChangeNickname_RefusedSpendsDoNotRename()
@@ -140,7 +140,7 @@ public class MenuProfileTests
 		Assert.Null(MenuFixture.Pending("UpdateBaseInfo"));
 	}
 
-	// Job 12: the avatar window lists every skin, marks the one in use, refuses a locked one, and confirming an
+	// The avatar window lists every skin, marks the one in use, refuses a locked one, and confirming an
 	// owned one makes it the avatar and sends it.
 	[Fact]
 	public void ChangeAvatar_PicksAnOwnedSkin()
@@ -170,7 +170,7 @@ public class MenuProfileTests
 		Assert.Same(GameFixture.Gm.characters[1]._characterOutlook[0].Avatar, GameFixture.Find<UIPanel_PlayerBaseProfile>().img_PlayerAvatar.sprite);
 	}
 
-	// Job 14: the battle history page lists the records the battles left, newest first, with the outcome, the cups
+	// The battle history page lists the records the battles left, newest first, with the outcome, the cups
 	// won or lost and each player's kills/deaths/helps.
 	[Fact]
 	public void BattleHistory_NewestFirst()

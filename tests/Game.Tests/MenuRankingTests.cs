@@ -3,12 +3,12 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 23: the world ranking, the server's ranking file (url_rankList + "R1-50.txt").
-// Job 24: the friend ranking, from the friends' base info the server sent (ReadFriendListWithBaseInfo).
-// Job 25: the cup arena's daily sort list, opened from the cup match window (UserSortStart, ReadUserSort, WriteUserArenaInfo).
-// Job 26: an arena (JJC) ranking page, opened from the arena window: its list from the server (getrankinfo on
+// The world ranking, the server's ranking file (url_rankList + "R1-50.txt").
+// The friend ranking, from the friends' base info the server sent (ReadFriendListWithBaseInfo).
+// The cup arena's daily sort list, opened from the cup match window (UserSortStart, ReadUserSort, WriteUserArenaInfo).
+// An arena (JJC) ranking page, opened from the arena window: its list from the server (getrankinfo on
 // url_jjcRankList) and its season reward; the 1v2 page's own list.
-// Job 28: the cup season: a new week's season, and last season's reward taken in the cup match window.
+// The cup season: a new week's season, and last season's reward taken in the cup match window.
 [Collection("Engine")]
 public class MenuRankingTests
 {
@@ -237,7 +237,7 @@ public class MenuRankingTests
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 	}
 
-	// Job 27: in the 1v1 arena's hours a player with no season record is asked to sign up; outside them the hub says it
+	// In the 1v1 arena's hours a player with no season record is asked to sign up; outside them the hub says it
 	// is not open. The arena is locked below its player level (2, shown as the header shows it).
 	[Fact]
 	public void ArenaHub_InItsHoursAsksToSignUp_OutsideSaysNotOpen()
@@ -271,7 +271,7 @@ public class MenuRankingTests
 		}
 	}
 
-	// Job 27: the arena hub's tier badges name each tier of the table and dim those above the best tier reached in an
+	// The arena hub's tier badges name each tier of the table and dim those above the best tier reached in an
 	// open arena season.
 	[Fact]
 	public void ArenaHub_TierBadges_DimTheTiersNotReached()
@@ -287,7 +287,7 @@ public class MenuRankingTests
 		Assert.Equal(new[] { 1f, 1f, 0.4f, 0.4f, 0.4f }, tiers.img_Icon.Select(i => i.color.a));
 	}
 
-	// Job 28: the cup tiers window shows each tier's chests (a coin range, diamonds only when there are some).
+	// The cup tiers window shows each tier's chests (a coin range, diamonds only when there are some).
 	[Fact]
 	public void CupGrading_EachTierShowsItsChests()
 	{

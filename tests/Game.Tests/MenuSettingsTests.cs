@@ -2,7 +2,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 71 (settings), 72 (help) and 73 (the cheat window): the windows the main menu's buttons open, as a player uses them.
+// Settings, help and the cheat window: the windows the main menu's buttons open, as a player uses them.
 [Collection("Engine")]
 public class MenuSettingsTests
 {
@@ -16,7 +16,7 @@ public class MenuSettingsTests
 		return GameFixture.Find<T>();
 	}
 
-	// Job 71: language and region change in memory at once (opening marks the loaded region: here not the
+	// Language and region change in memory at once (opening marks the loaded region: here not the
 	// self-hosted server), and are saved only when the window closes.
 	[Fact]
 	public void Settings_LanguageAndRegion_AreSavedOnClose()
@@ -44,7 +44,7 @@ public class MenuSettingsTests
 		Language.LanguageService.Instance.Language = null;
 	}
 
-	// Job 71: volume, quality, frame rate and auto-lock take effect and are saved at once.
+	// Volume, quality, frame rate and auto-lock take effect and are saved at once.
 	[Fact]
 	public void Settings_VolumeQualityFrameAutoLock_TakeEffectAndAreSaved()
 	{
@@ -78,7 +78,7 @@ public class MenuSettingsTests
 		ControllerSingleton.autoSelectTarget = true;
 	}
 
-	// Job 71: a theme is saved at once and the menu's theme panel follows it.
+	// A theme is saved at once and the menu's theme panel follows it.
 	[Fact]
 	public void Settings_Theme_SwitchesTheMenuTheme()
 	{
@@ -92,7 +92,7 @@ public class MenuSettingsTests
 		Assert.True(menu.panel_Theme_Default.activeSelf);
 	}
 
-	// Job 72: the help button's tip shows until the help window has been opened once; during the guide, before its
+	// The help button's tip shows until the help window has been opened once; during the guide, before its
 	// result step, the button does nothing.
 	[Fact]
 	public void Help_OpensOnceGuideAllowsAndClearsItsTip()
@@ -118,7 +118,7 @@ public class MenuSettingsTests
 		Assert.Equal(0.5f, panel.scrollbar.value);
 	}
 
-	// Job 73: the cheat window's hero page: a fragment added to the shown hero is written to the server at once.
+	// The cheat window's hero page: a fragment added to the shown hero is written to the server at once.
 	[Fact]
 	public void Cheat_HeroPageWritesTheAddedFragment()
 	{
@@ -139,7 +139,7 @@ public class MenuSettingsTests
 		Assert.Equal("11", cheat.cell_hero.txt_CrrtFragment.text);
 	}
 
-	// Job 73: the cheat window's arena test page sets an arena's state and closing hour by hand.
+	// The cheat window's arena test page sets an arena's state and closing hour by hand.
 	[Fact]
 	public void Cheat_ArenaTestPageSetsTheArenaHours()
 	{
@@ -159,7 +159,7 @@ public class MenuSettingsTests
 		GameTimeSingleton.RefreshArenaTime();
 	}
 
-	// Job 73: the cheat window's random test page shares each draw (5 to 10 fragments) 2:1 between two of its six cards
+	// The cheat window's random test page shares each draw (5 to 10 fragments) 2:1 between two of its six cards
 	// and tallies the runs; its test room makes the prefab a room object that the keys move.
 	[Fact]
 	public void Cheat_RandomTestPageSharesTheDrawsAndMovesTheRoomObject()

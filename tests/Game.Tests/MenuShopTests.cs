@@ -26,7 +26,7 @@ public class MenuShopTests
 		return order;
 	}
 
-	// Job 58: the random card shop makes a new list of cards (one per slot, no card twice) and saves it; buying a hero
+	// The random card shop makes a new list of cards (one per slot, no card twice) and saves it; buying a hero
 	// card pays its coin price, adds the card to the hero and saves hero and shop.
 	[Fact]
 	public void RandomShop_NewListAndBuyACard()
@@ -60,7 +60,7 @@ public class MenuShopTests
 		Assert.Equal("x4", card.txt_MaxNum.text);
 	}
 
-	// Job 58: a paid refresh costs 10 diamonds more each time; once paid, the shop has a new, unbought list, saved.
+	// A paid refresh costs 10 diamonds more each time; once paid, the shop has a new, unbought list, saved.
 	[Fact]
 	public void RandomShop_PaidRefresh()
 	{
@@ -84,7 +84,7 @@ public class MenuShopTests
 		Assert.NotEqual(first.sequence, MenuFixture.Pending("WriteUserShopInfo").sequence);
 	}
 
-	// Job 56: coins bought with diamonds: the diamond spend, once paid, sends the coin gain with its reason, and the
+	// Coins bought with diamonds: the diamond spend, once paid, sends the coin gain with its reason, and the
 	// server's record of it becomes the balance.
 	[Fact]
 	public void CurrencyShop_CoinsForDiamonds()
@@ -114,7 +114,7 @@ public class MenuShopTests
 		Assert.Null(GameFixture.Find<UITips_ConfirmPurchaseCoin>());
 	}
 
-	// Job 61: an egg (here the sign-in window's egg reward, opened as it opens it) draws its cards on this device:
+	// An egg (here the sign-in window's egg reward, opened as it opens it) draws its cards on this device:
 	// each hero, weapon or skin card adds its fragments and is written, coins and diamonds are sent as one gain.
 	[Fact]
 	public void Egg_DrawnCardsAreAddedAndWritten()
@@ -143,7 +143,7 @@ public class MenuShopTests
 			Assert.Null(gain);
 	}
 
-	// Job 61: once an egg's cards have each been shown, the draw's summary shows them all.
+	// Once an egg's cards have each been shown, the draw's summary shows them all.
 	[Fact]
 	public void Egg_SummaryShowsAfterTheCards()
 	{
@@ -159,7 +159,7 @@ public class MenuShopTests
 		Assert.Equal(cards, egg.panel_Summary.GetComponentsInChildren<UIPanel_ShowSummaryACard>().Length);
 	}
 
-	// Job 60: a skin bought in the hero skin shop shows as owned there (no lock, no price) once paid.
+	// A skin bought in the hero skin shop shows as owned there (no lock, no price) once paid.
 	[Fact]
 	public void HeroSkinShop_BoughtSkinShowsOwned()
 	{
@@ -177,7 +177,7 @@ public class MenuShopTests
 		Assert.False(Object.FindObjectsOfType<UIItem_HeroSkinShop_HeroSkin>().Single(k => k.skinId == 100102).panel_purchase.activeSelf);
 	}
 
-	// Job 56, real money: buying diamonds writes an order (price in cents) for the server; when the server has taken
+	// Real money: buying diamonds writes an order (price in cents) for the server; when the server has taken
 	// it, the payment SDK is asked to pay, and as nothing is paid the player sees the validation failure and gets no
 	// diamonds.
 	[Fact]
@@ -203,7 +203,7 @@ public class MenuShopTests
 		Assert.Null(MenuFixture.Pending("UpdateBaseInfo"));
 	}
 
-	// Job 75: an order the server has seen paid while the game was closed is found as the menu opens: it is marked
+	// An order the server has seen paid while the game was closed is found as the menu opens: it is marked
 	// checked and written back, once; an order still waiting for payment is left alone.
 	[Fact]
 	public void PaidOrderFoundAtStart_IsMarkedCheckedAndWrittenBack()
@@ -219,7 +219,7 @@ public class MenuShopTests
 		Assert.Equal((int)RabbitMQStatus.Checked, (int)written[0]["status"]);
 	}
 
-	// Job 59: the random skin shop offers one skin of each rarity and saves its list; buying one pays its diamond
+	// The random skin shop offers one skin of each rarity and saves its list; buying one pays its diamond
 	// price, the hero wears it (written), the shop marks it bought (saved); a bought skin only shows its details.
 	[Fact]
 	public void RandomSkinShop_BuyASkin()
@@ -250,7 +250,7 @@ public class MenuShopTests
 		Assert.NotNull(GameFixture.Find<UIPanel_ShopOutlookInfo>());
 	}
 
-	// Job 60: the hero skin shop shows the chosen hero's skins; a skin not owned shows its rarity's diamond price and
+	// The hero skin shop shows the chosen hero's skins; a skin not owned shows its rarity's diamond price and
 	// can be bought (the confirm tip opens with that price); a locked hero's skins cannot be bought.
 	[Fact]
 	public void HeroSkinShop_PricesAndLockedHero()
@@ -280,7 +280,7 @@ public class MenuShopTests
 		Assert.True(shop.tweener_PleaseUnlockHeroFirst.enabled);
 	}
 
-	// Job 63: a discount activity (an activity goal whose condition is paying coins or diamonds) shows in the shop's
+	// A discount activity (an activity goal whose condition is paying coins or diamonds) shows in the shop's
 	// discount tab as its reward's card, with price, discount and count; a goal already taken shows as bought.
 	[Fact]
 	public void Discounts_ShowTheDiscountGoals()
@@ -330,7 +330,7 @@ public class MenuShopTests
 		Assert.DoesNotContain(GameFixture.Log, m => m.Contains("Exception"));
 	}
 
-	// Job 57: the first-charge promotion shows what it gives (hero and weapon cards, skin, diamonds, slot machine
+	// The first-charge promotion shows what it gives (hero and weapon cards, skin, diamonds, slot machine
 	// turns) and leads to the diamond shop; the currency shop shows the new-year offer until it is bought.
 	[Fact]
 	public void Promotions_FirstChargeAndNewYearOffer()
@@ -359,7 +359,7 @@ public class MenuShopTests
 		Assert.True(currency.item_TeamIntro.activeSelf);
 	}
 
-	// Job 62: the slot machine: with 200 coins a turn starts, the lever pulls itself a second later and the reel spins
+	// The slot machine: with 200 coins a turn starts, the lever pulls itself a second later and the reel spins
 	// round its rows (it loops), slows, redraws the prizes of the rows ahead (each row asked of the controller again as it
 	// comes into view), stops on one row, and the prize that row shows is paid.
 	[Fact]
@@ -404,7 +404,7 @@ public class MenuShopTests
 		return Object.FindObjectsOfType<UIPanel_Shop_ChouDan_1>().Single(m => m.m_GroupNum == groupNum);
 	}
 
-	// Job 61: the page's one-egg button spins its machine's reel, hiding the buttons; it snaps on a row once it slows,
+	// The page's one-egg button spins its machine's reel, hiding the buttons; it snaps on a row once it slows,
 	// the row's egg opens the chest popup, and the buttons come back.
 	[Fact]
 	public void EggMachine_StopsOnARow_AndOpensItsChest()

@@ -5,9 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Social jobs of the main menu: the friend list and its online state (15), friend requests (17), a friend leaving
-// (18), private chat (19), world chat (20), the group tab (21), battle
-// invitations (22). Other players' messages
+// Social jobs of the main menu: the friend list and its online state, friend requests, a friend leaving, private
+// chat, world chat, the group tab, battle invitations. Other players' messages
 // come as pushes on the player's queue (UserEcho, UserCommunication), crafted here as the peer's client sends them.
 [Collection("Engine")]
 public class MenuSocialTests
@@ -33,7 +32,7 @@ public class MenuSocialTests
 		return Object.FindObjectsOfType<FriendListSlotCellView>().Where(c => c.gameObject.activeInHierarchy).OrderBy(c => c.dataIndex).ToArray();
 	}
 
-	// Job 15: friends show offline until they answer the handshake; one that answers comes first, shown online.
+	// Friends show offline until they answer the handshake; one that answers comes first, shown online.
 	[Fact]
 	public void FriendList_AnsweringFriendShowsOnlineFirst()
 	{
@@ -49,7 +48,7 @@ public class MenuSocialTests
 		Assert.Equal(Color.red, rows[1].img_FriendOnline.color);
 	}
 
-	// Job 15, as after a log-in: the friends' base info, read when the window opens, shows them at once, offline.
+	// As after a log-in: the friends' base info, read when the window opens, shows them at once, offline.
 	[Fact]
 	public void FriendList_BaseInfoReadOnOpeningShowsRows()
 	{
@@ -65,7 +64,7 @@ public class MenuSocialTests
 		Assert.Equal(Color.red, row.img_FriendOnline.color);
 	}
 
-	// Job 19: a sent message is kept with sensitive words masked and shown as the player's own; a friend's message
+	// A sent message is kept with sensitive words masked and shown as the player's own; a friend's message
 	// marks that friend's row while another chat is open, and shows in the friend's chat.
 	[Fact]
 	public void PrivateChat_SendAndReceive()
@@ -94,7 +93,7 @@ public class MenuSocialTests
 		Assert.Equal("bob", theirs.senderName_O.text);
 	}
 
-	// Jobs 17 and 18: another player's friend request pops up; agreeing tells them, saves the friend list with them
+	// Another player's friend request pops up; agreeing tells them, saves the friend list with them
 	// in it and reads their profile, which then shows in the friends; when they delete the player later, they leave
 	// the list, which is saved again.
 	[Fact]
@@ -121,7 +120,7 @@ public class MenuSocialTests
 		Assert.Equal(2, RabbitMQSingleton.rmqMessageRequestList.Count(r => r.action == "WriteFriendListInfo"));
 	}
 
-	// Job 17, the asking side: the other player's agreement pops up; OK keeps them as a friend (so their hello is
+	// The asking side: the other player's agreement pops up; OK keeps them as a friend (so their hello is
 	// answered as a friend's), saves the list and reads their profile.
 	[Fact]
 	public void FriendRequest_AgreedByThem_KeepsTheFriend()
@@ -136,7 +135,7 @@ public class MenuSocialTests
 		Assert.Equal(7003, (long)MenuFixture.Content(MenuFixture.Pending("ReadBaseInfo"))["uid"]);
 	}
 
-	// Job 21: the friends window's group tab is not open yet: choosing it shows a tip.
+	// The friends window's group tab is not open yet: choosing it shows a tip.
 	[Fact]
 	public void GroupTab_ShowsNotOpenYet()
 	{
@@ -146,7 +145,7 @@ public class MenuSocialTests
 		Assert.Equal("功能暂未开放", TipsCenterManager.instance.txt_Tips.text);
 	}
 
-	// Job 16 over RabbitMQ: a signed-up player asks the sender of a world message to be friends; the request goes to that
+	// Over RabbitMQ: a signed-up player asks the sender of a world message to be friends; the request goes to that
 	// player's own queue (its device and uid) as a FriendInvitation "0", which their client pops up.
 	[Fact]
 	public void AddFriend_FromAWorldMessage_SendsTheRequestToTheirQueue()
@@ -172,7 +171,7 @@ public class MenuSocialTests
 		}
 	}
 
-	// Job 20: a world message shows on the menu's chat button and in the world chat list; an empty or over-long
+	// A world message shows on the menu's chat button and in the world chat list; an empty or over-long
 	// message is refused with a tip, a sent one clears the input.
 	[Fact]
 	public void WorldChat_ReceiveAndSendRules()
@@ -202,7 +201,7 @@ public class MenuSocialTests
 		Assert.Null(SocialSingleton.latestWorldChatMessage);
 	}
 
-	// Job 20 over Photon Chat, in the older social window (the HTTP backend's log-in connects its chat client): a sent
+	// World chat over Photon Chat, in the older social window (the HTTP backend's log-in connects its chat client): a sent
 	// world message comes back on the world channel into the world tab's list as the player's own, and while the
 	// friend tab is up it lights the world tab's tip instead; an empty input sends nothing.
 	[Fact]
@@ -243,7 +242,7 @@ public class MenuSocialTests
 		ServerSingleton.b_useRabbitMQ = true;
 	}
 
-	// Job 18: a friend's details open from the friend ranking; deleting the friend (after the confirm step) drops them
+	// A friend's details open from the friend ranking; deleting the friend (after the confirm step) drops them
 	// from the friends and saves the friend list.
 	[Fact]
 	public void FriendDetails_DeleteFriend()
@@ -269,7 +268,7 @@ public class MenuSocialTests
 		Assert.Null(GameFixture.Find<UIPanel_PlayerBaseDataInfo>());
 	}
 
-	// Job 22: a friend's battle invitation ("room#created") pops up with who sent it; agreeing opens the lobby for
+	// A friend's battle invitation ("room#created") pops up with who sent it; agreeing opens the lobby for
 	// that room.
 	[Fact]
 	public void BattleInvitation_AgreeOpensTheLobbyForTheRoom()
@@ -288,7 +287,7 @@ public class MenuSocialTests
 		Assert.Null(GameFixture.Find<UIPop_JoinBattleMsg>());
 	}
 
-	// Job 22: a friend's refusal of the player's invitation ("rjb") pops up as a notice to the inviter.
+	// A friend's refusal of the player's invitation ("rjb") pops up as a notice to the inviter.
 	[Fact]
 	public void BattleInvitation_RefusalIsShownToTheInviter()
 	{

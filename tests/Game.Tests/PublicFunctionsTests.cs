@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job N5: the name and password rules, time formatting and the sensitive-word filter that the login and chat screens use.
+// The name and password rules, time formatting and the sensitive-word filter that the login and chat screens use.
 [Collection("Engine")]
 public class PublicFunctionsTests
 {

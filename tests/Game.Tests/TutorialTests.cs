@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 8 against the game server stand-in: with the guide on, a new guest goes from the log-in to the tutorial level
+// The tutorial against the game server stand-in: with the guide on, a new guest goes from the log-in to the tutorial level
 // with the training hero and weapons; coming in opens its zone (the NPC and the first guide step), clearing the zone
 // shows the closing step, which ends the level and moves the guide on to the menu's first step, saved on the server.
 [Collection("Engine")]
