@@ -355,15 +355,7 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 					
 				}else{
 					
-					weaponColor[w].color = Color.grey;
-					weaponColorBackground[w].color = Color.grey;
-					weaponLevel[w].text = string.Empty;
-					weaponName[w].text = string.Empty;
-					weaponIcon[w].sprite = null;
-					weaponIcon[w].gameObject.SetActive( false );
-					
-					if(weaponModel[w])
-						Destroy( weaponModel[w] );
+					ClearWeaponSlot(w);
 					
 				}
 				
@@ -489,6 +481,21 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 	}
 	
 	
+	/// <summary>
+	/// An empty slot: grey, no level, name or icon, and no model.
+	/// </summary>
+	void ClearWeaponSlot(int w){
+		weaponColor[w].color = Color.grey;
+		weaponColorBackground[w].color = Color.grey;
+		weaponLevel[w].text = string.Empty;
+		weaponName[w].text = string.Empty;
+		weaponIcon[w].sprite = null;
+		weaponIcon[w].gameObject.SetActive( false );
+		
+		if(weaponModel[w])
+			Destroy( weaponModel[w] );
+	}
+	
 	[Beebyte.Obfuscator.SkipRename]
 	public void BttnClick_RemoveAllSelectedWeapon(){
 		
@@ -501,16 +508,8 @@ public class UIPanel_GO_SelectWeapon : MonoBehaviour {
 		// list.
 		crrtSelectingSlotIndex = 0;
 
-		for(int w = 0; w < 3; w ++){
-			weaponColor[w].color = Color.grey;
-			weaponColorBackground[w].color = Color.grey;
-			weaponLevel[w].text = string.Empty;
-			weaponName[w].text = string.Empty;
-			weaponIcon[w].sprite = null;
-			weaponIcon[w].gameObject.SetActive( false );
-			if(weaponModel[w])
-				Destroy( weaponModel[w] );
-		}
+		for(int w = 0; w < 3; w ++)
+			ClearWeaponSlot(w);
 
 		foreach(UIScrollItem_SelectWeapon weapon in weaponItemList){
 
