@@ -65,12 +65,9 @@ public class MenuRankingTests
 	{
 		MenuFixture.Login();
 		int today = GameTimeSingleton.DateOfYear(GameTimeSingleton.today()), yesterday = GameTimeSingleton.DateOfYear(GameTimeSingleton.yesterday());
-		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
-		EngineHost.Step(1);
 		JObject played = Arena(today, 2, 1, 4);
 		played["value"]["battletimes"] = 5;
-		foreach (RMQMessageDtoReq read in RabbitMQSingleton.rmqMessageRequestList.Where(r => r.action == "ReadUserArenaInfo").ToList())
-			MenuFixture.Answer(read, (int)MenuFixture.Content(read)["sortdate"] == yesterday ? Arena(yesterday, 0, 1, 0) : played);
+		OpenCupMatch(Arena(yesterday, 0, 1, 0), played);
 
 		RMQMessageDtoReq write = MenuFixture.Pending("WriteUserArenaInfo");
 		Assert.Equal(today, (int)MenuFixture.Content(write)["sortdate"]);
@@ -78,6 +75,19 @@ public class MenuRankingTests
 		MenuFixture.Answer(write);
 		Assert.Equal(4, (int)PlayerGameDataSingleton.lastplayergamedata_arena_cup.value.wintimes);
 		Assert.True(GameFixture.Find<UIPanel_CupMatch>().panel_ArenaGetReward.activeSelf);
+	}
+
+	/// <summary>Opens the cup match window, answering its reads of the cup arena's two days.</summary>
+	static void OpenCupMatch(JObject yesterdays, JObject todays)
+	{
+		int yesterday = GameTimeSingleton.DateOfYear(GameTimeSingleton.yesterday());
+		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
+		EngineHost.Step(1);
+		foreach (RMQMessageDtoReq read in RabbitMQSingleton.rmqMessageRequestList.Where(r => r.action == "ReadUserArenaInfo").ToList())
+		{
+			Assert.Equal(1, (int)MenuFixture.Content(read)["sorttype"]);
+			MenuFixture.Answer(read, (int)MenuFixture.Content(read)["sortdate"] == yesterday ? yesterdays : todays);
+		}
 	}
 
 	static JObject Arena(int date, int status, int tier, int wins)
@@ -93,14 +103,7 @@ public class MenuRankingTests
 	{
 		MenuFixture.Login();
 		int today = GameTimeSingleton.DateOfYear(GameTimeSingleton.today()), yesterday = GameTimeSingleton.DateOfYear(GameTimeSingleton.yesterday());
-		GameFixture.Find<UIPanel_Start>().BttnClick_OpenPanel_CupMatch();
-		EngineHost.Step(1);
-		foreach (RMQMessageDtoReq read in RabbitMQSingleton.rmqMessageRequestList.Where(r => r.action == "ReadUserArenaInfo").ToList())
-		{
-			int date = (int)MenuFixture.Content(read)["sortdate"];
-			Assert.Equal(1, (int)MenuFixture.Content(read)["sorttype"]);
-			MenuFixture.Answer(read, date == yesterday ? Arena(yesterday, 3, 1, 3) : Arena(today, 0, 0, 0));
-		}
+		OpenCupMatch(Arena(yesterday, 3, 1, 3), Arena(today, 0, 0, 0));
 		UIPanel_CupMatch cup = GameFixture.Find<UIPanel_CupMatch>();
 		Assert.True(cup.panel_ArenaGetReward.activeSelf);
 

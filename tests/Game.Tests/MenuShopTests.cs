@@ -280,23 +280,28 @@ public class MenuShopTests
 		Assert.True(shop.tweener_PleaseUnlockHeroFirst.enabled);
 	}
 
-	// A discount activity (an activity goal whose condition is paying coins or diamonds) shows in the shop's
-	// discount tab as its reward's card, with price, discount and count; a goal already taken shows as bought.
-	[Fact]
-	public void Discounts_ShowTheDiscountGoals()
+	/// <summary>Logs in with this activity list from the server and opens the shop's discount tab.</summary>
+	static UIPanel_Shop_Discount OpenDiscounts(string activities)
 	{
 		MenuFixture.Login(loadMenu: false);
-		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[
-			{id:1,type:9,title:'Sale',oddActivityEvents:[
-				{id:11,activityid:1,conditionid:17,minvalue:50,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:1002,rewardnum:10}]},
-				{id:12,activityid:1,conditionid:18,minvalue:900,maxvalue:0,maxprogress:10,status:1,oddActivityEventsRewards:[{rewardid:31001,rewardnum:5}]}]}]"));
+		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(activities));
 		MenuFixture.LoadMenu();
 		EngineHost.Command("click UIButton_Shop");
 		EngineHost.Step(1);
 		GameFixture.Find<UIPanel_ShopMain>().BttnClick_OpenDiscount();
 		EngineHost.Step(1);
+		return GameFixture.Find<UIPanel_Shop_Discount>();
+	}
 
-		UIPanel_Shop_Discount tab = GameFixture.Find<UIPanel_Shop_Discount>();
+	// A discount activity (an activity goal whose condition is paying coins or diamonds) shows in the shop's
+	// discount tab as its reward's card, with price, discount and count; a goal already taken shows as bought.
+	[Fact]
+	public void Discounts_ShowTheDiscountGoals()
+	{
+		UIPanel_Shop_Discount tab = OpenDiscounts(@"[
+			{id:1,type:9,title:'Sale',oddActivityEvents:[
+				{id:11,activityid:1,conditionid:17,minvalue:50,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:1002,rewardnum:10}]},
+				{id:12,activityid:1,conditionid:18,minvalue:900,maxvalue:0,maxprogress:10,status:1,oddActivityEventsRewards:[{rewardid:31001,rewardnum:5}]}]}]");
 		UIItem_Discount_Hero hero = Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Hero>());
 		Assert.Equal(new[] { "Hero1002", "x10", "50", "30%" }, new[] { hero.txt_Name.text, hero.txt_Num.text, hero.txt_Cost.text, hero.txt_PersentOff.text });
 		Assert.False(hero.panel_Purchased.activeSelf);
@@ -311,18 +316,12 @@ public class MenuShopTests
 	[Fact]
 	public void Discounts_AnEmptyRollMessageAndAnUnknownReward_LeaveTheOtherCards()
 	{
-		MenuFixture.Login(loadMenu: false);
-		MenuFixture.Reply("ReadActivityInfoRsp", 0, JArray.Parse(@"[
+		OpenDiscounts(@"[
 			{id:5,type:8,title:'R0',oddActivityEvents:[]},
 			{id:6,type:8,title:'R1',oddActivityEvents:[{id:61,activityid:6,minvalue:0,maxvalue:0,status:0}]},
 			{id:1,type:9,title:'Sale',oddActivityEvents:[
 				{id:13,activityid:1,conditionid:17,minvalue:70,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:39999,rewardnum:1}]},
-				{id:11,activityid:1,conditionid:17,minvalue:50,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:1002,rewardnum:10}]}]}]"));
-		MenuFixture.LoadMenu();
-		EngineHost.Command("click UIButton_Shop");
-		EngineHost.Step(1);
-		GameFixture.Find<UIPanel_ShopMain>().BttnClick_OpenDiscount();
-		EngineHost.Step(1);
+				{id:11,activityid:1,conditionid:17,minvalue:50,maxvalue:0,maxprogress:30,status:0,oddActivityEventsRewards:[{rewardid:1002,rewardnum:10}]}]}]");
 
 		Assert.Equal(2, ActiveEventSingleton.rollMessageList.Count);
 		Assert.Equal("70", Assert.Single(Object.FindObjectsOfType<UIItem_Discount_Weapon>()).txt_Cost.text);
