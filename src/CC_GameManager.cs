@@ -192,6 +192,19 @@ public class CC_GameManager : MonoBehaviour {
 		return -1;
 	}
 
+	/// <summary>
+	/// The coins each band (up, stay, down) of this arena's list gets at a tier.
+	/// </summary>
+	public int[] JJCTier_To_RewardCoins(JJCType type, int tier)
+	{
+		for (int i = 0; i < JJcRewards.JJCRewards.Length; i++)
+		{
+			if (JJcRewards.JJCRewards[i].JJCType == type)
+				return JJcRewards.JJCRewards[i].arenaTier[tier].reward_Coin;
+		}
+		return null;
+	}
+
 	public int CupTier_To_SharedCupTier(int cuptier)
 	{
 		return cupTies[cuptier].sharedCupTier;

@@ -209,6 +209,7 @@ public class UIPanel_Ranking_JJC1v1 : UIPanel_Ranking_JJC
             // keeps, 2 demotes.
             float position = gamemanager.JJCRankId_To_ListPosition(PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.rkid, array_length);
             tierIndex = gamemanager.JJCRankId_To_TierIndex(JJCType.JJC1v1, position);
+            canGetCoinNum = gamemanager.JJCTier_To_RewardCoins(JJCType.JJC1v1, PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.tierId)[tierIndex];
             panelMain.txt_FinalRankId.text = PlayerGameDataSingleton.antiplayergamedata_jjc1v1Ranking.rkid.ToString();
 
 

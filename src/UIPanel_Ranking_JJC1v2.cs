@@ -196,6 +196,7 @@ public class UIPanel_Ranking_JJC1v2 : UIPanel_Ranking_JJC
             // Rank becomes a place in the list, then a band: 0 promotes, 1 keeps, 2 demotes.
             float position = gamemanager.JJCRankId_To_ListPosition(PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.rkid, array_length);
             tierIndex = gamemanager.JJCRankId_To_TierIndex(JJCType.JJC1v2, position);
+            canGetCoinNum = gamemanager.JJCTier_To_RewardCoins(JJCType.JJC1v2, PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.tierId)[tierIndex];
             panelMain.txt_FinalRankId.text = PlayerGameDataSingleton.antiplayergamedata_jjc1v2Ranking.rkid.ToString();
 
 

@@ -92,6 +92,7 @@ public class UIPanel_Ranking_JJC2v2 : UIPanel_Ranking_JJC
         else if (PlayerGameDataSingleton.antiplayergamedata_lastjjc2v2Ranking != null) crrtTierId = PlayerGameDataSingleton.antiplayergamedata_lastjjc2v2Ranking.tierId;
         for (int i = 0; i < panelMain.txt_Rewards.Length; i++)
         {
+            panelMain.txt_Rewards[i].text = gamemanager.JJCTier_To_RewardCoins(JJCType.JJC2v2, crrtTierId)[i].ToString();
         }
 
         GetRankingListSuccess();
@@ -231,6 +232,7 @@ public class UIPanel_Ranking_JJC2v2 : UIPanel_Ranking_JJC
             // promotion, 1 means stay, 2 means demotion.
             float positionOfRank = gamemanager.JJCRankId_To_ListPosition(PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.rkid, listcount);
             tierIndex = gamemanager.JJCRankId_To_TierIndex(JJCType.JJC2v2, positionOfRank);
+            canGetCoinNum = gamemanager.JJCTier_To_RewardCoins(JJCType.JJC2v2, PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.tierId)[tierIndex];
 
             panelMain.txt_FinalRankId.text = PlayerGameDataSingleton.antiplayergamedata_jjc2v2Ranking.rkid.ToString();
 

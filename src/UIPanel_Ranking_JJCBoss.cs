@@ -85,6 +85,7 @@ public class UIPanel_Ranking_JJCBoss : UIPanel_Ranking_JJC
         else if (PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking != null) crrtTierId = PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking.tierId;
         for (int i = 0; i < panelMain.txt_Rewards.Length; i++)
         {
+            panelMain.txt_Rewards[i].text = gamemanager.JJCTier_To_RewardCoins(JJCType.JJCBoss, crrtTierId)[i].ToString();
         }
 
 
@@ -219,6 +220,7 @@ public class UIPanel_Ranking_JJCBoss : UIPanel_Ranking_JJC
             // in a list of listcount entries.
             float positionOfRank = gamemanager.JJCRankId_To_ListPosition(PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.rkid, listcount);
             tierIndex = gamemanager.JJCRankId_To_TierIndex(JJCType.JJCBoss, positionOfRank);
+            canGetCoinNum = gamemanager.JJCTier_To_RewardCoins(JJCType.JJCBoss, PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.tierId)[tierIndex];
 
             panelMain.txt_FinalRankId.text = PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking.rkid.ToString();
 

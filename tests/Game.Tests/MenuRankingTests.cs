@@ -174,7 +174,7 @@ public class MenuRankingTests
 	// waiting for its result once the arena's hours are over;
 	// past the refresh stamp and the 30 s wait the list is read again and shows the tier's players with the player's
 	// rank, and the result pops up: a new player, last of its tier, falls in the bottom band and taking the reward
-	// moves it down a tier and closes the season.
+	// pays that band's coins, moves it down a tier and closes the season.
 	[Fact]
 	public void ArenaBossRanking_ListShowsAndTheSeasonRewardIsTaken()
 	{
@@ -205,8 +205,10 @@ public class MenuRankingTests
 		Assert.Equal(rows.Length.ToString(), page.panelMain.txt_FinalRankId.text);
 		Assert.True(page.panelMain.panel_Tier_DOWN.activeSelf);
 
+		Assert.Equal("400", page.panelMain.txt_Rewards[0].text);   // the bands' coins at the season's tier
+
 		page.BttnClick_GetReward();
-		Assert.NotNull(GameFixture.Find<UIPanel_CareerReward>());
+		Assert.Equal("100", GameFixture.Find<UIPanel_CareerReward>().txt_GetCoin.text);   // the bottom band's coins
 		Assert.False(page.panelMain.panel_CanGetReward.activeSelf);
 		Assert.Null(PlayerGameDataSingleton.antiplayergamedata_jjcBossRanking);
 		Assert.Equal(0, (int)PlayerGameDataSingleton.antiplayergamedata_lastjjcBossRanking.tierId);
