@@ -500,10 +500,6 @@ public class PlayerGuideSingleton
                             if (repeatableAvailable) //if reset time is come, reset status to not triggered
                             {
                                 ActiveEventSingleton.activePromotionList[i].activities[j].activeEvents[k].status = (int)ActiveEventStatus.NOT_TRIGGERED;
-                                // The flag is overwritten, not accumulated. A later event that
-                                // resets or falls out of time range sets it back to false, so the
-                                // result reflects the last event that changed it.
-                                hasAvailableEvent = false;
                             }
 
                             if (eventAvailable)
@@ -512,15 +508,15 @@ public class PlayerGuideSingleton
                                     || ActiveEventSingleton.activePromotionList[i].activities[j].activeEvents[k].status == (int)ActiveEventStatus.REACHED_LIMIT_HAS_GOT)
                                 {
                                     ActiveEventSingleton.activePromotionList[i].activities[j].activeEvents[k].status = (int)ActiveEventStatus.REACHED_BUT_NOT_GET;
-                                    hasAvailableEvent = true;
                                 }
                             }
+                            // Any event ready to claim, reached now or earlier, keeps the flag.
+                            if (ActiveEventSingleton.activePromotionList[i].activities[j].activeEvents[k].status == (int)ActiveEventStatus.REACHED_BUT_NOT_GET) hasAvailableEvent = true;
 
                         }
                         else
                         {
                             ActiveEventSingleton.activePromotionList[i].activities[j].activeEvents[k].status = (int)ActiveEventStatus.OUT_OF_TIMERANGE;
-                            hasAvailableEvent = false;
                         }
 
                         // Discount products tied to an expired event are dropped so they are no

@@ -17,6 +17,7 @@ public class MenuActivityTests
 			{id:1,type:2,weight:2,title:'Daily',content:'Play every day',oddActivityEvents:[{id:11,activityid:1,minvalue:3,maxvalue:0,status:1,oddActivityEventsRewards:[{rewardid:0,rewardnum:100}]}]},
 			{id:2,type:1,weight:1,title:'Fun',content:'Have fun',oddActivityEvents:[{id:21,activityid:2,minvalue:1,maxvalue:0,status:0,oddActivityEventsRewards:[{rewardid:1,rewardnum:5}]}]}]"));
 		MenuFixture.LoadMenu();
+		Assert.True(GameFixture.Find<UIPanel_MainMenuTips>().tip_ActiveEvent.activeSelf);
 		Assert.Equal("", EngineHost.Command("click Bttn_ActivePromotion"));
 		EngineHost.Step(2);
 
