@@ -190,10 +190,10 @@ public class PlayerGuideSingleton
     {
         System.DayOfWeek crrtDay = GameTimeSingleton.today().DayOfWeek;
 
-        // 8 opens the mode every day. Any other value holds up to two weekdays as digits, counted
-        // from Sunday as 0, so 63 opens on Saturday and Wednesday. A one-digit value also matches
-        // Sunday, because open / 10 is then 0.
-        return  open == 8 ? true : ((int)crrtDay == open % 10) || ((int)crrtDay == open / 10);
+        // 0 closes the mode and 8 opens it every day. Any other value holds one or two weekdays as
+        // digits, counted from Sunday as 0, so 63 opens on Saturday and Wednesday and 6 on Saturday
+        // alone; the tens digit counts only above 10, as the mode list shows it.
+        return  open == 8 ? true : open != 0 && (((int)crrtDay == open % 10) || (open > 10 && (int)crrtDay == open / 10));
     }
 
     public static void CheckRandomShopRefresh(CC_GameManager gamemanager)

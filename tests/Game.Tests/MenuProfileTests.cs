@@ -34,7 +34,8 @@ public class MenuProfileTests
 		Assert.False(p.button_GuestToFormal.activeSelf);
 	}
 
-	// At the menu's open the play hub badges the mode recommended today (tug, open every day in the settings).
+	// At the menu's open the play hub badges the mode recommended today (tug, open every day in the settings), and
+	// only a mode open that weekday is recommended.
 	[Fact]
 	public void PlayHub_BadgesTheRecommendedModeAtOpen()
 	{
@@ -44,6 +45,17 @@ public class MenuProfileTests
 		Assert.Equal(GamePlayType.TUG, GamePlaySingleton.recommandGameplayType);
 		Assert.True(hub.panel_TugType.activeSelf);
 		Assert.False(hub.panel_BossType.activeSelf);
+
+		// On a Sunday a mode open on Saturday alone (6) or closed (0) is not open, so the landlord mode is recommended.
+		GamePlaySingleton.recommandGameplayType = 0;
+		MenuFixture.Login(loadMenu: false);
+		GamePlaySingleton.enableCheatTime = true;
+		GameTimeSingleton.cheatNow = GameTimeSingleton.cheatToday = new System.DateTime(2026, 12, 13);
+		SystemSingleton.riverOpen = 6;
+		SystemSingleton.flagOpen = 0;
+		try { MenuFixture.LoadMenu(); }
+		finally { SystemSingleton.riverOpen = SystemSingleton.flagOpen = 8; }
+		Assert.Equal(GamePlayType.LANDLORD, GamePlaySingleton.recommandGameplayType);
 	}
 
 	// Experience waiting from earlier play flies into the header: enough for two levels raises the level twice,
