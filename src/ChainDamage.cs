@@ -42,6 +42,9 @@ public class ChainDamage : DamageBase
 								{
 									GameObject ObjectTemp = (GameObject)Instantiate(ChainObject, transform.position, transform.rotation);
 									Quaternion lookRotation = Quaternion.LookRotation(_ObjectTarget[_j].transform.position - ObjectTemp.transform.position);	
+									// Each ray takes the chain's sides, so it spares the ones the chain spares.
+									DamageBase chainDB = ObjectTemp.GetComponent<DamageBase>();
+									if(chainDB) { chainDB.TargetTag = TargetTag; chainDB.IgnoreTag = IgnoreTag; }
 									ObjectTemp.transform.rotation = lookRotation;
 									_countspawn++;
 								}

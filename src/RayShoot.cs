@@ -27,9 +27,10 @@ public class RayShoot : DamageBase
 			}
 
 
-			// Damage goes to the hit object only, and objects without ApplyDamage are skipped
-			// silently.
-			hit.collider.gameObject.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
+			// Damage goes to the hit object only, unless it is on a side this shot ignores (as a
+			// bullet's hit checks); objects without ApplyDamage are skipped silently.
+			if (DoDamageCheck(hit.collider.gameObject))
+				hit.collider.gameObject.SendMessage("ApplyDamage", Damage, SendMessageOptions.DontRequireReceiver);
 		}
 
 		else
