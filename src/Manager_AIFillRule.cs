@@ -118,9 +118,9 @@ public class Manager_AIFillRule : MonoBehaviour {
 				else{
 					if (i==AIIQList.Count-1){
 						// The last AI takes the leftover so levels add up to deltawl, e.g. deltawl
-						// 10 over 3 gives average 3, last gets 10-3*1=7. The -2 assumes the count
+						// 10 over 3 gives average 3, last gets 10-3*2=4. This assumes the count
 						// here matches the playernum used for the average.
-						curwl=deltawl-averagewl*(AIIQList.Count-2);
+						curwl=deltawl-averagewl*(AIIQList.Count-1);
 					}
 					
 					// Clamped into the tier's level range, moved down by one.
@@ -173,9 +173,9 @@ public class Manager_AIFillRule : MonoBehaviour {
 		for (int i = 0; i < gamemanager.aiManager.WeaponManager.AIWeapons.Length; i++) {
 			max += gamemanager.aiManager.WeaponManager.AIWeapons[i].aiWeaponTierBase[cuptier].loot;
 			if (rand < max) {
-				// This is the configured array itself, so the level writes below change the shared
-				// weapon setup.
-				re = gamemanager.aiManager.WeaponManager.AIWeapons[i].takingWeapon;
+				// A copy of the configured set, so the level writes below leave the shared weapon
+				// setup and the other AIs' weapons as they are.
+				re = System.Array.ConvertAll(gamemanager.aiManager.WeaponManager.AIWeapons[i].takingWeapon, w => new TakingWeaponAttribute{ObIndex=w.ObIndex, ObLevel=w.ObLevel});
 				break;
 			}
 		}

@@ -43,6 +43,13 @@ public class BattleRulesTests
 		Assert.DoesNotContain(ais, a => a.playerName == "Alpha");
 		Assert.All(ais, a => Assert.Equal(a.heroid, a.herooutlookid / 100));
 		Assert.All(AIManagerSingleton.AI.AIs, a => Assert.Equal(3, a.AIDoes.NPC_TakingWeapon.Length));
+		// The robots' weapon levels are their own: the configured weapon sets keep their levels.
+		Assert.All(GameFixture.Gm.aiManager.WeaponManager.AIWeapons.SelectMany(w => w.takingWeapon), w => Assert.Equal(0, (int)w.ObLevel));
+
+		// Two robots share their team's level total: team 2's wl 2 over team 1's two robots gives each 1.
+		AIManagerSingleton.AI.AIs.Clear();
+		fill.Fill_AI(0, 2, 1, 0, 0, 0, PhotonNetwork.playerList);
+		Assert.Equal(new[] { 1, 1 }, AIManagerSingleton.AI.AIs.Where(a => a.AIStatus.posid == -1).Select(a => a.AIStatus.herolevel));
 
 		// Arena 1v1: the one robot takes the arena's fixed hero and weapon levels (J1v1_hl - 1, J1v1_wl - 1).
 		AIManagerSingleton.AI.AIs.Clear();
