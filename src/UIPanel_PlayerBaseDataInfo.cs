@@ -129,7 +129,7 @@ public class UIPanel_PlayerBaseDataInfo : ServerConnectManager, ServerConnectInt
 
         if (m_data.hbbyhero != 0)
         {
-            txt_hobbyhero.text = StrUtil.GetText(FileType.WeaponIntro, gamemanager.characters[gamemanager.CharacterIndex_To_ListIndex(m_data.hbbyhero)]._characterBase.FormalName);
+            txt_hobbyhero.text = StrUtil.GetText(FileType.HeroIntro, gamemanager.characters[gamemanager.CharacterIndex_To_ListIndex(m_data.hbbyhero)]._characterBase.FormalName);
         }
         else
         {
