@@ -489,13 +489,15 @@ public class NPCSpawnerController : MonoBehaviour
 		{
 			timer_SuperToNormal = 0f;
 
-			for(int i = 0; i < spawner.npcs.Count; i ++)
+			// The two lists are not parallel (dead rigs are dropped from npcBaseRoots), so each is
+			// reset within its own count.
+			for(int i = 0; i < Mathf.Max(spawner.npcs.Count, spawner.npcBaseRoots.Count); i ++)
 			{
-				if(spawner.npcBaseRoots[i] != null)
+				if(i < spawner.npcBaseRoots.Count && spawner.npcBaseRoots[i] != null)
 				{
 					spawner.npcBaseRoots[i].characterstatus = FightingCharacterStatus.NORMAL;
 				}
-				else if(spawner.npcs[i] != null && spawner.npcs[i].GetComponent<ROOTPlayerManager>())
+				if(i < spawner.npcs.Count && spawner.npcs[i] != null && spawner.npcs[i].GetComponent<ROOTPlayerManager>())
 				{
 					spawner.npcs[i].GetComponent<ROOTPlayerManager>().characterstatus = FightingCharacterStatus.NORMAL;
 				}
