@@ -372,8 +372,9 @@ public class UI_LobbyMain : MonoBehaviour
 
     public void OpenAndCloseButtons(bool show)
     {
-        // Once the guide is finished the back button is always hidden here, whatever show is.
-        if(PlayerGuideSingleton.playerGuideStep == NewPlayerGuide.Guide5_Finished)
+        // Until the guide is finished the back button stays hidden, whatever show is, as at
+        // Initial.
+        if(PlayerGuideSingleton.playerGuideStep != NewPlayerGuide.Guide5_Finished)
         {
             button_Back.SetActive(false);
         }
