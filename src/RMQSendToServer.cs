@@ -3,14 +3,15 @@ using UnityEngine;
 public class RMQSendToServer : MonoBehaviour
 {
 	RMQMessageFactory messageFactory;
-	string hostName;
-	int Port;
-	string username;
-	string password;
-	string exchange;
-	string type;
-	string routingKey;
-	string queue;
+	// The connection's settings, set in the inspector where this is placed.
+	public string hostName;
+	public int Port;
+	public string username;
+	public string password;
+	public string exchange;
+	public string type;
+	public string routingKey;
+	public string queue;
 	string message;
 
 	void Awake ()
