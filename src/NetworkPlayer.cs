@@ -572,6 +572,36 @@ public class NetworkPlayer : NetworkActor {
 
 	}
 
+	public void TransmitChangeAmmo(float newammo, bool abs){
+		if (photonView.isMine) {
+			photonView.RPC ("ChangeAmmo", PhotonTargets.All, newammo, abs);
+		}
+	}
+	[PunRPC]
+	public void ChangeAmmo(float newammo, bool abs){
+		rootplayermanager.weaponhandler.weaponcontroller.ChangeAmmoLocally (newammo, abs);
+	}
+
+	public void TransmitChangeDamage(float newdamage, bool abs){
+		if (photonView.isMine) {
+			photonView.RPC ("ChangeDamage", PhotonTargets.All, newdamage, abs);
+		}
+	}
+	[PunRPC]
+	public void ChangeDamage(float newdamage, bool abs){
+		rootplayermanager.weaponhandler.weaponcontroller.ChangeDamageLocally (newdamage, abs);
+	}
+
+	public void TransmitChangeReloadTime(float newtime, bool abs){
+		if (photonView.isMine) {
+			photonView.RPC ("ChangeReloadTime", PhotonTargets.All, newtime, abs);
+		}
+	}
+	[PunRPC]
+	public void ChangeReloadTime(float newtime, bool abs){
+		rootplayermanager.weaponhandler.weaponcontroller.ChangeReloadTimeLocally (newtime, abs);
+	}
+
 
 	public void TransmitSwitchWeapon(int index){
 		if (photonView.isMine) {

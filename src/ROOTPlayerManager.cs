@@ -857,17 +857,17 @@ public class ROOTPlayerManager : Actor
 
 	public void TransmitChangeAmmo(float newRate, bool abs)
 	{
-		networkplayer.TransmitChangeForce(newRate,abs);
+		networkplayer.TransmitChangeAmmo(newRate,abs);
 	}
 
 	public void TransmitChangeDamage(float newRate, bool abs)
 	{
-		networkplayer.TransmitChangeForce(newRate,abs);
+		networkplayer.TransmitChangeDamage(newRate,abs);
 	}
 
 	public void TransmitChangeReloadTime(float newRate, bool abs)
 	{
-		networkplayer.TransmitChangeForce(newRate,abs);
+		networkplayer.TransmitChangeReloadTime(newRate,abs);
 	}
 
 	public void TransmitSwitchWeapon(int index)

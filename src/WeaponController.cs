@@ -268,9 +268,13 @@ public class WeaponController : MonoBehaviour {
 		if (GamePlaySingleton.b_ConnectNetwork) {
 			rootplayermanager.TransmitChangeAmmo(newammo, abs);
 		} else {
-			for (int i = 0; i < WeaponLists.Length; i++) {
-				if (WeaponLists[i] != null) WeaponLists[i].ChangeAmmo(newammo, abs);
-			}
+			ChangeAmmoLocally(newammo, abs);
+		}
+	}
+
+	public void ChangeAmmoLocally (float newammo, bool abs) {
+		for (int i = 0; i < WeaponLists.Length; i++) {
+			if (WeaponLists[i] != null) WeaponLists[i].ChangeAmmo(newammo, abs);
 		}
 	}
 
@@ -278,9 +282,13 @@ public class WeaponController : MonoBehaviour {
 		if (GamePlaySingleton.b_ConnectNetwork) {
 			rootplayermanager.TransmitChangeDamage(newdamage, abs);
 		} else {
-			for (int i = 0; i < WeaponLists.Length; i++) {
-				if (WeaponLists[i] != null) WeaponLists[i].ChangeDamage(newdamage, abs);
-			}
+			ChangeDamageLocally(newdamage, abs);
+		}
+	}
+
+	public void ChangeDamageLocally (float newdamage, bool abs) {
+		for (int i = 0; i < WeaponLists.Length; i++) {
+			if (WeaponLists[i] != null) WeaponLists[i].ChangeDamage(newdamage, abs);
 		}
 	}
 
@@ -288,9 +296,13 @@ public class WeaponController : MonoBehaviour {
 		if (GamePlaySingleton.b_ConnectNetwork) {
 			rootplayermanager.TransmitChangeReloadTime(newtime, abs);
 		} else {
-			for (int i = 0; i < WeaponLists.Length; i++) {
-				if (WeaponLists[i] != null) WeaponLists[i].ChangeReloadTime(newtime, abs);
-			}
+			ChangeReloadTimeLocally(newtime, abs);
+		}
+	}
+
+	public void ChangeReloadTimeLocally (float newtime, bool abs) {
+		for (int i = 0; i < WeaponLists.Length; i++) {
+			if (WeaponLists[i] != null) WeaponLists[i].ChangeReloadTime(newtime, abs);
 		}
 	}
 
