@@ -17,16 +17,10 @@ public class UIItem_ArenaTierInfo : MonoBehaviour
 		int tier = LastTier(type);
 		img_TierIcon.sprite = gamemanager.JJCTier.JJCTiers[tier].tierIcon;
 		txt_TierName.text = gamemanager.JJCTier.JJCTiers[tier].formalName;
-		for (int i = 0; i < gamemanager.JJcRewards.JJCRewards.Length; i++)
+		int[] coins = gamemanager.JJCTier_To_RewardCoins(type, tier);
+		for (int j = 0; coins != null && j < txt_Rewards.Length && j < coins.Length; j++)
 		{
-			if (gamemanager.JJcRewards.JJCRewards[i].JJCType == type)
-			{
-				int[] coins = gamemanager.JJcRewards.JJCRewards[i].arenaTier[tier].reward_Coin;
-				for (int j = 0; j < txt_Rewards.Length && j < coins.Length; j++)
-				{
-					txt_Rewards[j].text = coins[j].ToString();
-				}
-			}
+			txt_Rewards[j].text = coins[j].ToString();
 		}
 	}
 
